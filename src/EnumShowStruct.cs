@@ -74,14 +74,6 @@ public delegate void Callback<T>(T arg1);
 public delegate void Callback<T, U>(T arg1, U arg2);
 public delegate void Callback<T, U, V>(T arg1, U arg2, V arg3);
 
-public enum CutsTutType
-{
-	joystick,
-	skill,
-	move,
-	none
-}
-
 public enum DelayActionType
 {
 	None,
@@ -930,14 +922,6 @@ public struct clanracts
 	public bool over;
 	public System.Collections.Generic.List<ranks> ranks;
 	public System.Collections.Generic.List<uint> gotawd;
-}
-
-internal struct Content2Data
-{
-	public UILabel label;
-	public int goalTime;
-	public string des;
-	public int index;
 }
 
 public struct colm
