@@ -1,0 +1,58 @@
+// Stand-in for Unity's small types: attributes, KeyCode, LayerMask, animator infos, GUIContent, UnityAction.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+
+    public enum KeyCode { None = 0, Escape = 27 }
+
+    public struct LayerMask
+    {
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int>
+        { ["Default"] = 0, ["TransparentFX"] = 1, ["Ignore Raycast"] = 2, ["Water"] = 4, ["UI"] = 5 };
+
+        // The project's own layer names are missing: each new name takes the next user layer (8..31).
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            if (layers.TryGetValue(layerName, out int l)) return l;
+            l = layers.Count + 3;
+            if (l > 31) return -1;
+            layers[layerName] = l;
+            return l;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int fullPathHash;
+        public float length, normalizedTime;
+    }
+
+    public struct AnimatorTransitionInfo
+    {
+        public int fullPathHash;
+        public float normalizedTime;
+    }
+
+    public class GUIContent
+    {
+        public string text;
+        public GUIContent() { }
+        public GUIContent(string text) { this.text = text; }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}
