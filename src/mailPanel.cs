@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Cross;
 using NetSocket;
+using Request = NetSocket.Request;
 
 /// <summary>
 /// Mailbox panel: builds one list row per mail, shows the selected mail's text and up to

@@ -1,0 +1,10 @@
+// Stands in for the game's audio manager; the host has no sound output, so a played sound is only recorded.
+public class AudioManager
+{
+	public string lastSound;
+
+	public void PlayPeristSoundWithName(string name, string cacheName, bool loop = false, bool force = false)
+	{
+		lastSound = name;
+	}
+}

@@ -1,0 +1,31 @@
+// Stands in for the bag item model: an item template id with its config entry and instance info.
+using Cross;
+
+public class BagItem
+{
+	public PositionType posType = PositionType.None;
+	public BaseItemInfo info;
+	public Variant baseItemTemp;
+
+	public static BagItem Create(BagItemType type)
+	{
+		return new BagItem();
+	}
+
+	public void Init(uint tpid)
+	{
+		info = new BaseItemInfo { tpid = tpid, cnt = 1 };
+		baseItemTemp = LoadConfigManager.svrItemConfig.get_item_conf(tpid);
+		Variant qual = GetBaseItemTempValue("qual");
+		if (qual != null)
+			info.qual = qual._uint;
+	}
+
+	/// <summary>A value of the template's "conf", or null when the item or the key is missing.</summary>
+	public Variant GetBaseItemTempValue(string key)
+	{
+		if (baseItemTemp == null || !baseItemTemp.ContainsKey("conf") || !baseItemTemp["conf"].ContainsKey(key))
+			return null;
+		return baseItemTemp["conf"][key];
+	}
+}

@@ -1,0 +1,10 @@
+// Stands in for an item instance's info: template id, count, bind state, levels and quality.
+public class BaseItemInfo
+{
+	public uint tpid;
+	public uint cnt;
+	public bool bnd;
+	public uint fh;
+	public uint flvl;
+	public uint qual;
+}

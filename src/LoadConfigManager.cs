@@ -1,0 +1,63 @@
+// Stands in for the game's config loader: each config reads one JSON file of src/Data into a Variant tree.
+global using LoadConfigManager = Welrovo.Game.LoadConfigManager;
+using System.IO;
+using System.Collections.Generic;
+using Cross;
+
+namespace Welrovo.Game
+{
+    public class LoadConfigManager
+    {
+        public static SvrItemsConfig svrItemConfig;
+        public static SvrSkillConfig svrSkillConfig;
+        public static ClientGeneralConfig clientGeneralConfig;
+
+        public static void Load(string dataDir)
+        {
+            svrItemConfig = new SvrItemsConfig(Read(dataDir, "svr_item.json"));
+            svrSkillConfig = new SvrSkillConfig(Read(dataDir, "svr_skill.json"));
+            clientGeneralConfig = new ClientGeneralConfig(Read(dataDir, "client_general.json"));
+        }
+
+        // A config whose file is absent loads empty.
+        public static Variant Read(string dataDir, string file)
+        {
+            string path = Path.Combine(dataDir, file);
+            return File.Exists(path) ? Variant.Parse(File.ReadAllText(path)) : new Variant();
+        }
+    }
+}
+
+// Items by template id: {"tpid": {"id", "tp", "conf": {"itemname", "spritename", "qual", ...}}}.
+public class SvrItemsConfig
+{
+    readonly Variant items;
+    public SvrItemsConfig(Variant data) { items = data; }
+
+    public Variant get_item_conf(Variant tpid) => tpid is null ? null : items[tpid._str];
+}
+
+// Skills by id: {"id": {"icon": ...}}.
+public class SvrSkillConfig
+{
+    readonly Variant skills;
+    public SvrSkillConfig(Variant data) { skills = data; }
+
+    public string GetSkillIconName(int id) => skills[id]?["icon"]?._str;
+}
+
+// {"common": {key: value}, "messenger": [{"id", "carr" (0 = every class), "title", "frmnm", "msg", "msg1"}]}.
+public class ClientGeneralConfig
+{
+    readonly Variant data;
+    public ClientGeneralConfig(Variant conf) { data = conf; }
+
+    public Variant GetCommonConf(string key) => data["common"]?[key];
+
+    public Variant GetMessengerConf(int id, uint carr)
+    {
+        foreach (Variant m in data["messenger"]?._arr ?? new List<Variant>())
+            if (m["id"]._int == id && (!m.ContainsKey("carr") || m["carr"]._uint == 0 || m["carr"]._uint == carr)) return m;
+        return null;
+    }
+}

@@ -1,0 +1,70 @@
+// The game's start class, on the first scene object: loads settings, configs and texts, creates the managers and data stores, connects and builds the UI root.
+using System;
+using System.IO;
+using System.Text.Json;
+using Mogo.Util;
+using UnityEngine;
+
+public class SystemManager : MonoBehaviour
+{
+    public class LoadingScreen : MonoBehaviour
+    {
+        public Action LoadOverAct;
+    }
+
+    public static SystemManager instance;
+    public static GameDatabase database;
+    public static string assetEnd = ".assetbundle";
+    public static string AssetIp = "127.0.0.1";
+    public static int charCreateLevel;
+    public static bool IsChangingMap;
+    public static LoadingScreen Loading;
+
+    // Set by the host before the start object is created; 0 keeps the port from settings.json.
+    public static int serverPort;
+    public static string dataDir = Path.Combine(AppContext.BaseDirectory, "Data");
+
+    void Awake()
+    {
+        instance = this;
+        JsonElement settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataDir, "settings.json"))).RootElement;
+        string host = settings.GetProperty("host").GetString();
+        int port = serverPort > 0 ? serverPort : settings.GetProperty("port").GetInt32();
+
+        LoadConfigManager.Load(dataDir);
+        database = new GameDatabase(dataDir);
+
+        PadBase.activePadBaseList.Clear();
+        PadBase.activePadBaseListClone.Clear();
+        PadBase.needCallBack = false;
+        PadBase.callback = null;
+        PadBase.cachePb = null;
+        PlayerManager.Instance = new PlayerManager();
+        PlayerManager.characterInfo = new RoleInfo();
+
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.AddComponent<GUIManager>();
+        AddChild(uiRoot, "UIToolTipManager").AddComponent<UIToolTipManager>();
+        GameObject loading = AddChild(uiRoot, "Loading");
+        Loading = loading.AddComponent<LoadingScreen>();
+        loading.SetActive(false);
+
+        GameDataManager.Init();
+        NetworkManager.Connect(host, port);
+    }
+
+    static GameObject AddChild(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    void Update()
+    {
+        NetworkManager.Update();
+        APP.Tick();
+        TimerHeap.Tick();
+        FrameTimerHeap.Tick();
+    }
+}

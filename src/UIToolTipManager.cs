@@ -1,0 +1,74 @@
+// The game's missing tooltip manager: a pop tip label and an OK/cancel system tip dialog under the UI root.
+using System;
+using UnityEngine;
+
+public class UIToolTipManager : MonoBehaviour
+{
+    public static UIToolTipManager Instance;
+    UILabel popTip;
+    GameObject systemTip;
+    UILabel systemTipText;
+    GameObject itemTip;
+    UILabel itemTipName;
+
+    void Awake() { Instance = this; }
+
+    GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localScale = Vector3.one;
+        return go;
+    }
+
+    public void ShowPopTipMessage(string msg, PopTipMsgType type)
+    {
+        if (popTip == null) popTip = Child(gameObject, "PopTip").AddComponent<UILabel>();
+        popTip.text = msg;
+        popTip.gameObject.SetActive(true);
+        CancelInvoke("HidePopTip");
+        Invoke("HidePopTip", 2f);
+    }
+
+    void HidePopTip() { popTip.gameObject.SetActive(false); }
+
+    public void ShowSystemTip(string msg, Action onOk, Action onCancel, string okText, string cancelText)
+    {
+        if (systemTip == null)
+        {
+            systemTip = Child(gameObject, "SystemTip");
+            systemTipText = Child(systemTip, "Text").AddComponent<UILabel>();
+            Child(Child(systemTip, "OK"), "Label").AddComponent<UILabel>();
+            Child(Child(systemTip, "Cancel"), "Label").AddComponent<UILabel>();
+        }
+        systemTipText.text = msg;
+        SetButton("OK", okText, onOk);
+        SetButton("Cancel", cancelText, onCancel);
+        systemTip.SetActive(true);
+    }
+
+    // The item info tip of a bag slot: the item's name, closed by its Close button.
+    public void ShowPad(bool isShow, BagItem item)
+    {
+        if (itemTip == null)
+        {
+            itemTip = Child(gameObject, "ItemTip");
+            itemTipName = Child(itemTip, "Name").AddComponent<UILabel>();
+            UIEventListener.Get(Child(itemTip, "Close")).onClick = go => itemTip.SetActive(false);
+        }
+        if (isShow && item != null && item.info != null)
+            itemTipName.text = SystemManager.database.GetLanguagePark("itemname", item.info.tpid.ToString());
+        itemTip.SetActive(isShow);
+    }
+
+    void SetButton(string name, string text, Action act)
+    {
+        Transform button = systemTip.transform.Find(name);
+        button.Find("Label").GetComponent<UILabel>().text = text;
+        UIEventListener.Get(button.gameObject).onClick = go =>
+        {
+            systemTip.SetActive(false);
+            if (act != null) act();
+        };
+    }
+}

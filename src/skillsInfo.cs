@@ -1,0 +1,4 @@
+// Stands in for a learned skill's info; the built files only carry it.
+public class skillsInfo
+{
+}

@@ -1,0 +1,57 @@
+// Starts the game through its start class, as the player stand-in does, with the server stand-in on a free loopback port.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameFixture : IDisposable
+{
+    public readonly GameServer Server = new GameServer(0, TextWriter.Null);
+
+    public GameFixture()
+    {
+        SystemManager.serverPort = Server.Port;
+        EngineHost.Reset();
+        new GameObject("SystemManager").AddComponent<SystemManager>();
+        Frames();
+    }
+
+    // Every request the server got, as "c2s_xxx {json}".
+    public List<string> Requests { get { return Server.Lines; } }
+
+    // Body of the next request of this type (waits up to 5 s), or null.
+    public string WaitFor(string type) { return Server.WaitFor(type, TimeSpan.FromSeconds(5)); }
+
+    public void Open(open_window_type window) { GUIManager.OpenWindow(window); Frames(); }
+    public void Click(string path)
+    {
+        GameObject go = EngineHost.FindPath(path);
+        Assert.True(go != null, "no object at " + path);
+        NGUIHost.Click(go);
+        Frames();
+    }
+    public void Send(string type, string json) { Server.Send(type, json); Frames(); }
+    public void Wait(float seconds) { EngineHost.Run(seconds); Frames(); }
+    public string Dump(string path = null) { return NGUIHost.Dump(path == null ? null : EngineHost.FindPath(path)); }
+
+    // Frames with a short pause each, so frames the server sent meanwhile arrive and are dispatched.
+    public void Frames(int count = 10)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Thread.Sleep(10);
+            EngineHost.Step(0.02f);
+        }
+    }
+
+    public void Dispose()
+    {
+        NetworkManager.Close();
+        Server.Dispose();
+        EngineHost.Reset();
+    }
+}
