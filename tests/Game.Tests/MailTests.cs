@@ -22,14 +22,7 @@ public class MailTests : IDisposable
     void OpenWith(string mails)
     {
         g.Send("s2c_mail_list", mails);
-        GUIManager.OpenWindow(open_window_type.MailPanel);
-        // What the row prefab's inspector holds: one toggle group, and OnClickMail on change.
-        foreach (template_mail row in Pad.mailList.Values)
-        {
-            row.GetComponent<UIToggle>().group = 9;
-            EventDelegate.Add(row.GetComponent<UIToggle>().onChange, row.OnClickMail);
-        }
-        g.Frames();
+        g.Open(open_window_type.MailPanel);
     }
 
     void Select(uint id)
@@ -75,7 +68,7 @@ public class MailTests : IDisposable
     {
         OpenWith(list);
         Select(1);
-        Pad.OnClickGet();
+        g.Click("UI Root/mailPanel/right/BtnGet");
         Assert.Equal("{\"id\":1}", g.WaitFor("c2s_get_mail_item"));
         g.Send("s2c_get_mail_item", "{\"id\":1}");
         Assert.False(Clip(1));
@@ -85,7 +78,7 @@ public class MailTests : IDisposable
     public void ClaimAllClaimsMailsAndMonthCard()
     {
         OpenWith(list);
-        Pad.OnClickOneKey();
+        g.Click("UI Root/mailPanel/left/BtnOneKey");
         Assert.Equal("{\"id\":1}", g.WaitFor("c2s_get_mail_item"));
         Assert.Equal("{\"tp\":5}", g.WaitFor("c2s_get_card_awd"));
         g.Send("s2c_get_mail_item", "{\"id\":1}");
@@ -98,7 +91,7 @@ public class MailTests : IDisposable
     {
         OpenWith(list);
         Select(2);
-        Pad.OnClickDel();
+        g.Click("UI Root/mailPanel/right/BtnDel");
         Confirm();
         Assert.Equal("{\"id\":2}", g.WaitFor("c2s_del_mail"));
         g.Send("s2c_del_mail", "{\"id\":2}");
@@ -110,10 +103,10 @@ public class MailTests : IDisposable
     public void DeleteAllRemovesMailsWithoutAttachments()
     {
         OpenWith(list);
-        Pad.OnClickOneKey();
+        g.Click("UI Root/mailPanel/left/BtnOneKey");
         g.Send("s2c_get_mail_item", "{\"id\":1}");
         g.Send("s2c_get_card_awd", "{\"tp\":5}");
-        Pad.OnClickDelAll();
+        g.Click("UI Root/mailPanel/left/BtnDelAll");
         Confirm();
         Assert.Equal("{\"id\":1}", g.WaitFor("c2s_del_mail"));
         Assert.Equal("{\"id\":2}", g.WaitFor("c2s_del_mail"));
@@ -128,9 +121,9 @@ public class MailTests : IDisposable
     {
         OpenWith("{\"mails\":[{\"id\":1,\"tm\":" + now + ",\"title\":\"offlinetime\",\"itms_cnt\":2}]}");
         Select(1);
-        Pad.OnClickDel();
+        g.Click("UI Root/mailPanel/right/BtnDel");
         Assert.Equal("Claim the attachments before deleting this mail.", Tip());
-        Pad.OnClickDelAll();
+        g.Click("UI Root/mailPanel/left/BtnDelAll");
         Confirm();
         Assert.Equal("Claim the attachments before deleting this mail.", Tip());
         Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_del_mail"));

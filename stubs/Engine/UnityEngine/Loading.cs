@@ -83,6 +83,7 @@ namespace UnityEngine
                 var go = new GameObject(name) { asset = true, placeholder = true };
                 var script = Script(name);
                 if (script != null) go.AddComponent(script);
+                PrefabView.Apply(go, path);
                 o = go;
             }
             else if (type.IsAbstract) return null;
