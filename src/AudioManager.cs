@@ -2,6 +2,10 @@
 public class AudioManager
 {
 	public string lastSound;
+	public bool BlMusicStop;
+	public bool BlSoundStop;
+	public float MusicVolume = 1f;
+	public float SoundVolume = 1f;
 
 	public void PlayPeristSoundWithName(string name, string cacheName, bool loop = false, bool force = false)
 	{

@@ -10,6 +10,12 @@ public class GUIManager : MonoBehaviour
 
     public static mailPanel MailPanel { get { return Pad<mailPanel>(); } }
     public static FriendPanel FriendPanel { get { return Pad<FriendPanel>(); } }
+    public static MainGUIPanel MainGUIPanel { get { return Pad<MainGUIPanel>(); } }
+    public static chattingroomPanel chattingroomPanel { get { return Pad<chattingroomPanel>(); } }
+    public static RoleInfoPanel RoleInfoPanel { get { return Pad<RoleInfoPanel>(); } }
+    public static pad_system SystemPanel { get { return Pad<pad_system>(); } }
+    public static ChangeNamePanel ChangeNamePanel { get { return Pad<ChangeNamePanel>(); } }
+    public static pad_CopyMap pad_CopyMap { get { return Pad<pad_CopyMap>(); } }
 
     void Awake()
     {
@@ -41,6 +47,9 @@ public class GUIManager : MonoBehaviour
         {
             case open_window_type.MailPanel: MailPanel.ShowPad(true); break;
             case open_window_type.FriendPanel: FriendPanel.ShowPad(true); break;
+            case open_window_type.MainGUIPanel: MainGUIPanel.ShowPad(true); break;
+            case open_window_type.chattingroomPanel: chattingroomPanel.ShowPad(true); break;
+            case open_window_type.SystemPanel: SystemPanel.ShowPad(true); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

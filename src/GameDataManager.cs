@@ -5,15 +5,41 @@ public static class GameDataManager
 {
 	public static MailData mailData;
 	public static CardData cardData;
+	public static SystemData systemData;
+	public static PlayerFunData playerFunData;
+	public static BuddyData buddyData;
+	public static TeamData teamData;
 
 	public static void Init()
 	{
 		mailData = new MailData();
 		cardData = new CardData();
+		systemData = new SystemData();
+		playerFunData = new PlayerFunData();
+		buddyData = new BuddyData();
+		teamData = new TeamData();
 		NetworkManager.Register<s2c_mail_list>(mailData.onMailList);
 		NetworkManager.Register<s2c_get_mail>(mailData.onGetMail);
 		NetworkManager.Register<s2c_get_mail_item>(mailData.onGetMailItem);
 		NetworkManager.Register<s2c_del_mail>(mailData.onDelMail);
 		NetworkManager.Register<s2c_get_card_awd>(cardData.onGetCardAwd);
+		NetworkManager.Register<s2c_line_info_res>(systemData.onLineInfo);
+		NetworkManager.Register<s2c_ply_msg>(playerFunData.onPlyMsg);
+		NetworkManager.Register<s2c_buddy_list>(buddyData.onBuddyList);
+		NetworkManager.Register<s2c_add_buddy>(buddyData.onAddBuddy);
+		NetworkManager.Register<s2c_rmv_buddy>(buddyData.onRmvBuddy);
+		NetworkManager.Register<s2c_recommend_buddy>(buddyData.onRecommendBuddy);
+		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
+		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
+		RemotePlayerManager rpm = RemotePlayerManager.Instance;
+		NetworkManager.Register<s2c_player_enter_zone>(rpm.RemotePlayerEnter);
+		NetworkManager.Register<s2c_player_show_info>(rpm.AddRemotePlayer);
+		NetworkManager.Register<s2c_move>(rpm.HandleRemotePlayerMove);
+		NetworkManager.Register<s2c_stop>(rpm.HandleRemoteStopMove);
+		NetworkManager.Register<s2c_other_eqp_change>(rpm.OnOtherEquipChange);
+		NetworkManager.Register<s2c_attchange>(rpm.UpdateHpValues);
+		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
+		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
+		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
 	}
 }

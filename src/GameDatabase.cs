@@ -6,10 +6,12 @@ using System.Text.Json;
 public class GameDatabase
 {
     readonly Dictionary<string, Dictionary<string, string>> language;
+    readonly Dictionary<int, SkillTemplate> skills;
 
     public GameDatabase(string dataDir)
     {
         language = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(Path.Combine(dataDir, "language.json")));
+        skills = JsonSerializer.Deserialize<Dictionary<int, SkillTemplate>>(File.ReadAllText(Path.Combine(dataDir, "skill.json")), new JsonSerializerOptions { IncludeFields = true });
     }
 
     // The text of key in part; a missing text shows the key itself.
@@ -18,4 +20,6 @@ public class GameDatabase
         if (part != null && key != null && language.TryGetValue(part, out Dictionary<string, string> texts) && texts.TryGetValue(key, out string text)) return text;
         return key;
     }
+
+    public SkillTemplate GetSkill(int id) { return skills.TryGetValue(id, out SkillTemplate s) ? s : null; }
 }

@@ -2,4 +2,11 @@
 public class GameManager
 {
 	public static AudioManager audioManager = new AudioManager();
+	public static GameManager Instance = new GameManager();
+	// The settings pad's display choices: the scene detail level and how many other players are shown.
+	public int showLevel = 2;
+	public int maxShowPlayerNum = 10;
+
+	public void UpdateSettingInfo(int level) { showLevel = level; }
+	public void OnMaxSettingShowChange(int num) { maxShowPlayerNum = num; }
 }

@@ -11,12 +11,16 @@ namespace Welrovo.Game
         public static SvrItemsConfig svrItemConfig;
         public static SvrSkillConfig svrSkillConfig;
         public static ClientGeneralConfig clientGeneralConfig;
+        public static SvrGeneralConfig svrGeneralConfig;
+        public static SvrMarketConfig svrMarketConfig;
 
         public static void Load(string dataDir)
         {
             svrItemConfig = new SvrItemsConfig(Read(dataDir, "svr_item.json"));
             svrSkillConfig = new SvrSkillConfig(Read(dataDir, "svr_skill.json"));
             clientGeneralConfig = new ClientGeneralConfig(Read(dataDir, "client_general.json"));
+            svrGeneralConfig = new SvrGeneralConfig(Read(dataDir, "svr_general.json"));
+            svrMarketConfig = new SvrMarketConfig(Read(dataDir, "svr_market.json"));
         }
 
         // A config whose file is absent loads empty.
@@ -53,6 +57,9 @@ public class ClientGeneralConfig
     public ClientGeneralConfig(Variant conf) { data = conf; }
 
     public Variant GetCommonConf(string key) => data["common"]?[key];
+
+    // The item that does a game feature ("features": {"live": tpid} is the respawn item).
+    public uint get_itemId_byFeatures(string feature) => data["features"]?[feature]?._uint ?? 0;
 
     public Variant GetMessengerConf(int id, uint carr)
     {

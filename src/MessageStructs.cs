@@ -17,6 +17,7 @@ public class dropItem
 
 public class EquipInfo
 {
+    public uint tpid;
 }
 
 public class SkillUIButton : UnityEngine.MonoBehaviour

@@ -1,5 +1,6 @@
 // The game's start class, on the first scene object: loads settings, configs and texts, creates the managers and data stores, connects and builds the UI root.
 using System;
+using System.Collections;
 using System.IO;
 using System.Text.Json;
 using Mogo.Util;
@@ -41,6 +42,7 @@ public class SystemManager : MonoBehaviour
         PadBase.cachePb = null;
         PlayerManager.Instance = new PlayerManager();
         PlayerManager.characterInfo = new RoleInfo();
+        PlayerManager.bagPacks = new BagPacks();
 
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<GUIManager>();
@@ -48,6 +50,8 @@ public class SystemManager : MonoBehaviour
         GameObject loading = AddChild(uiRoot, "Loading");
         Loading = loading.AddComponent<LoadingScreen>();
         loading.SetActive(false);
+        GameObject remotePlayers = new GameObject("RemotePlayerManager");
+        remotePlayers.AddComponent<RemotePlayerManager>().remotePlayerParent = remotePlayers;
 
         GameDataManager.Init();
         NetworkManager.Connect(host, port);
@@ -58,6 +62,18 @@ public class SystemManager : MonoBehaviour
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
         return go;
+    }
+
+    public Coroutine StartCoroutines(IEnumerator routine) { return StartCoroutine(routine); }
+
+    // Back to role choice: the open pads close, the loading screen shows and the session with the server ends.
+    public IEnumerator OnClickChangeRole(int level)
+    {
+        charCreateLevel = level;
+        foreach (PadBase pad in PadBase.activePadBaseListClone) pad.ShowPad(false);
+        Loading.gameObject.SetActive(true);
+        yield return null;
+        NetworkManager.Close();
     }
 
     void Update()

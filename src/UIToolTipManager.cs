@@ -47,6 +47,22 @@ public class UIToolTipManager : MonoBehaviour
         systemTip.SetActive(true);
     }
 
+    // A confirm dialog; hasCancel shows its Cancel button, the texts default to Yes/No.
+    public void ShowDialogTip(string msg, Action onOk, Action onCancel = null, bool hasCancel = true, string okText = null, string cancelText = null)
+    {
+        ShowSystemTip(msg, onOk, onCancel, okText ?? SystemManager.database.GetLanguagePark("systembox", "btnyes"), cancelText ?? SystemManager.database.GetLanguagePark("systembox", "btnno"));
+        systemTip.transform.Find("Cancel").gameObject.SetActive(hasCancel);
+    }
+
+    // The shop's buy confirmation: the item's name and count; OK sends the buy request.
+    public void ShowShopSecondPad(bool isShow, TempShop shop)
+    {
+        if (!isShow) { if (systemTip != null) systemTip.SetActive(false); return; }
+        uint cnt = Math.Max(shop.cnt, 1u);
+        ShowDialogTip(SystemManager.database.GetLanguagePark("itemname", shop.tpid.ToString()) + " x" + cnt, () => NetworkManager.ClientHandle.Send(
+            new NetSocket.Request.c2s_buy_itm { tpid = shop.tpid, cnt = cnt, mktp = shop.mktp, npcid = shop.npcid, gift_cid = shop.gift_cid }));
+    }
+
     // The item info tip of a bag slot: the item's name, closed by its Close button.
     public void ShowPad(bool isShow, BagItem item)
     {

@@ -17,4 +17,10 @@ public static class UIUtility
     {
         return qualColors[System.Math.Clamp(qual - 1, 0, qualColors.Length - 1)];
     }
+
+    // The career's name from {"carr", "camp", "carrlvl"}.
+    public static string DecodeCarrNew(Variant data)
+    {
+        return SystemManager.database.GetLanguagePark("carr", data["carr"]._int.ToString());
+    }
 }

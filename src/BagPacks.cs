@@ -1,0 +1,15 @@
+// Stands in for the game's bag (PlayerManager.bagPacks): the items held, by bag slot.
+using System.Collections.Generic;
+
+public class BagPacks
+{
+	public Dictionary<int, BagItem> BagItemPackIndexs = new Dictionary<int, BagItem>();
+
+	public int GetItemCount(int tpid)
+	{
+		int count = 0;
+		foreach (BagItem item in BagItemPackIndexs.Values)
+			if (item.info != null && item.info.tpid == tpid) count += (int)item.info.cnt;
+		return count;
+	}
+}

@@ -1,0 +1,27 @@
+// Stands in for the game's map manager: the walk grid of the current map (no map data here, so every tile is open).
+using System.Collections.Generic;
+
+public class MapManager
+{
+	public static readonly MapManager Instance = new MapManager();
+
+	public bool IsWalkAble(int x, int y) { return true; }
+
+	// On an open grid the path is the straight line: start and end, or just the start when they meet.
+	public List<Point> findPath(Point from, Point to, List<Point> path)
+	{
+		path = path ?? new List<Point>();
+		path.Clear();
+		path.Add(from);
+		if ((int)from.x != (int)to.x || (int)from.y != (int)to.y) path.Add(to);
+		return path;
+	}
+}
+
+public class Point
+{
+	public float x;
+	public float y;
+
+	public Point(float x, float y) { this.x = x; this.y = y; }
+}

@@ -1,0 +1,183 @@
+// Stands in for the other-players protocol messages (who is in the zone, their moves and hits, player info and name lookups).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Cross;
+using UnityEngine;
+
+namespace NetSocket
+{
+	public class PlayerRespawnInfo
+	{
+		public uint iid;
+		public uint hp;
+		public int shield;
+		public int x;
+		public int y;
+	}
+
+	public class msg_state_par
+	{
+		public uint id;
+	}
+
+	// A flag sent as a Variant goes over the wire as a JSON bool.
+	public class VariantFlagJson : JsonConverter<Variant>
+	{
+		public override Variant Read(ref Utf8JsonReader r, Type t, JsonSerializerOptions o)
+		{
+			return r.TokenType == JsonTokenType.Number ? r.GetDouble() != 0 : r.GetBoolean();
+		}
+
+		public override void Write(Utf8JsonWriter w, Variant v, JsonSerializerOptions o) { w.WriteBooleanValue(v._bool); }
+	}
+}
+
+namespace NetSocket.Request
+{
+	public class msg_jump { }
+	public class msg_fly { }
+	public class msg_telep { }
+
+	public class msg_hpchange
+	{
+		public int hpadd;
+		public uint frm_iid;
+		public uint sid;
+		public bool die;
+	}
+
+	/// <summary>Where a player stands in the zone; rev changes when its full info changes.</summary>
+	public class RemotePlayerEnter
+	{
+		public uint iid;
+		public uint cid;
+		public uint rev;
+		public int x;
+		public int y;
+		public uint face;
+		public uint speed;
+		public bool isdie;
+		public bool invisible;
+		public bool ghost;
+		public bool in_pczone;
+		public uint lvlsideid;
+		public uint hp;
+		public uint max_hp;
+		public uint max_dp;
+		public uint mlmisid;
+		public uint follow;
+		public List<msg_state_par> states;
+	}
+
+	/// <summary>A player's full show info; the zone fields are copied from its enter record.</summary>
+	public class RemotePlayerInfo
+	{
+		public uint iid;
+		public uint cid;
+		public uint rev;
+		public string name;
+		public Vector3 pos;
+		public uint _speed;
+		public uint face;
+		public bool isdie;
+		public bool invisible;
+		public bool ghost;
+		public bool in_pczone;
+		public uint lvlsideid;
+		public int hp;
+		public int max_hp;
+		public int max_dp;
+		public uint mlmisid;
+		public uint follow;
+		public List<msg_state_par> states;
+	}
+
+	public class s2c_player_enter_zone
+	{
+		public List<RemotePlayerEnter> pary;
+	}
+
+	public class c2s_get_player_show_info
+	{
+		public List<uint> cidary;
+	}
+
+	public class s2c_player_show_info
+	{
+		public List<RemotePlayerInfo> pary;
+	}
+
+	/// <summary>is_rocker: joystick move straight to to_x/to_y (hundredths); else a path move.</summary>
+	public class s2c_move
+	{
+		public uint iid;
+		public bool is_rocker;
+		public int to_x;
+		public int to_y;
+	}
+
+	public class s2c_stop
+	{
+		public uint iid;
+		public int x;
+		public int y;
+		public uint tm;
+	}
+
+	public class s2c_other_eqp_change
+	{
+		public uint iid;
+		public EquipInfo add;
+		public EquipInfo rmv;
+	}
+
+	public class s2c_attchange
+	{
+		public uint iid;
+		public msg_hpchange hpchange;
+		[JsonConverter(typeof(VariantFlagJson))] public Variant in_pczone;
+	}
+
+	public class s2c_single_skill_res
+	{
+		public uint frm_iid;
+		public uint to_iid;
+		public msg_state_par states;
+	}
+
+	/// <summary>tp 1 asks for the equipment too; bslvl asks the cross server; needdb reads the stored record.</summary>
+	public class c2s_query_ply_info
+	{
+		public uint cid;
+		public uint tp;
+		[JsonConverter(typeof(VariantFlagJson))] public Variant bslvl;
+		[JsonConverter(typeof(VariantFlagJson))] public Variant needdb;
+	}
+
+	/// <summary>svrid/svrnm are set when the player is on another server.</summary>
+	public class s2c_query_ply_info_res
+	{
+		public uint cid;
+		public string name;
+		public uint svrid;
+		public string svrnm;
+		public List<EquipInfo> equip;
+	}
+
+	/// <summary>ol: only online players.</summary>
+	public class c2s_get_user_cid
+	{
+		public string name;
+		public bool ol;
+		public uint func;
+	}
+
+	/// <summary>cid 0: no player of that name.</summary>
+	public class s2c_get_user_cid_res
+	{
+		public string name;
+		public uint cid;
+	}
+}

@@ -1,0 +1,5 @@
+// Stands in for the game's skill config entry (SystemManager.database.GetSkill).
+public class SkillTemplate
+{
+	public int skillID;
+}

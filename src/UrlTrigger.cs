@@ -1,0 +1,13 @@
+// Stands in for the game's link handler: "openui_<window>[_<tab>]" opens that window.
+using System;
+
+public static class UrlTrigger
+{
+	public static void Linkfun(string link)
+	{
+		string[] p = link.Split('_');
+		open_window_type type;
+		if (p.Length > 1 && p[0] == "openui" && (Enum.TryParse(p[1] + "Panel", true, out type) || Enum.TryParse(p[1], true, out type)))
+			GUIManager.OpenWindow(type);
+	}
+}

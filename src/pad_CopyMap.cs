@@ -1,0 +1,9 @@
+// Stands in for the missing dungeon-map pad: keeps the player info the server sent while it is open.
+using NetSocket.Request;
+
+public class pad_CopyMap : PadBase
+{
+	public s2c_query_ply_info_res plyData;
+
+	public void OnGetPlyData(s2c_query_ply_info_res data) { plyData = data; }
+}
