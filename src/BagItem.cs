@@ -21,6 +21,13 @@ public class BagItem
 			info.qual = qual._uint;
 	}
 
+	// An item instance the server sent: its template from the config, its own info kept.
+	public void Init(BaseItemInfo item)
+	{
+		Init(item.tpid);
+		info = item;
+	}
+
 	/// <summary>A value of the template's "conf", or null when the item or the key is missing.</summary>
 	public Variant GetBaseItemTempValue(string key)
 	{

@@ -3,7 +3,15 @@ using System.Collections.Generic;
 
 public class BagPacks
 {
-	public Dictionary<int, BagItem> BagItemPackIndexs = new Dictionary<int, BagItem>();
+	public Dictionary<uint, BagItem> BagItemPackIndexs = new Dictionary<uint, BagItem>();
+	public int bagOpenCount = 100;
+
+	public BagItem GetItemDataBytpid(uint tpid)
+	{
+		foreach (BagItem item in BagItemPackIndexs.Values)
+			if (item.info != null && item.info.tpid == tpid) return item;
+		return null;
+	}
 
 	public int GetItemCount(int tpid)
 	{

@@ -1006,7 +1006,7 @@ public class BaseController : MonoBehaviour
 
             if (ObType == ObjectType.MajorCharacter)
             {
-                ShaderEffectManager.PlayerHitEffect(this);
+                ShaderEffectManager.PlayerHitEffect(this, 1f);
             }
         }
     }

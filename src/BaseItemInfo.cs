@@ -2,6 +2,8 @@
 public class BaseItemInfo
 {
 	public uint tpid;
+	public uint id;
+	public uint expire;
 	public uint cnt;
 	public bool bnd;
 	public uint fh;

@@ -16,6 +16,11 @@ public class GUIManager : MonoBehaviour
     public static pad_system SystemPanel { get { return Pad<pad_system>(); } }
     public static ChangeNamePanel ChangeNamePanel { get { return Pad<ChangeNamePanel>(); } }
     public static pad_CopyMap pad_CopyMap { get { return Pad<pad_CopyMap>(); } }
+    public static Pad_Trade TradPanel { get { return Pad<Pad_Trade>(); } }
+    public static CopyEndPanel CopyEndPanel { get { return Pad<CopyEndPanel>(); } }
+    public static CopyGuidePanel CopyGuidePanel { get { return Pad<CopyGuidePanel>(); } }
+    public static BagPanel BagPanel { get { return Pad<BagPanel>(); } }
+    public static HeadsDisplay headsDisplay;
 
     void Awake()
     {

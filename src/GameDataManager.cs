@@ -9,6 +9,10 @@ public static class GameDataManager
 	public static PlayerFunData playerFunData;
 	public static BuddyData buddyData;
 	public static TeamData teamData;
+	public static LevelData levelData;
+	public static TradeData tradeData;
+	public static ClanData clanData;
+	public static ItemData itemData;
 
 	public static void Init()
 	{
@@ -18,6 +22,10 @@ public static class GameDataManager
 		playerFunData = new PlayerFunData();
 		buddyData = new BuddyData();
 		teamData = new TeamData();
+		levelData = new LevelData();
+		tradeData = new TradeData();
+		clanData = new ClanData();
+		itemData = new ItemData();
 		NetworkManager.Register<s2c_mail_list>(mailData.onMailList);
 		NetworkManager.Register<s2c_get_mail>(mailData.onGetMail);
 		NetworkManager.Register<s2c_get_mail_item>(mailData.onGetMailItem);
@@ -31,6 +39,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_recommend_buddy>(buddyData.onRecommendBuddy);
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
+		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;
 		NetworkManager.Register<s2c_player_enter_zone>(rpm.RemotePlayerEnter);
 		NetworkManager.Register<s2c_player_show_info>(rpm.AddRemotePlayer);

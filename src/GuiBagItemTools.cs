@@ -100,7 +100,7 @@ public class GuiBagItemTools : MonoBehaviour
 
         for (int i = 0; i < column; i++)
         {
-            if (direct == BagItemDiret.Horizontal)
+            if (direct == BagItemDiret.horizontal)
             {
                 position = new Vector3(leftOffest + width * i, position.y, position.z);
             }
@@ -144,7 +144,7 @@ public class GuiBagItemTools : MonoBehaviour
         }
         for (int i = 0; i < column; i++)
         {
-            if (direct == BagItemDiret.Horizontal)
+            if (direct == BagItemDiret.horizontal)
             {
                 position = new Vector3(leftOffest + width * i, position.y, position.z);
             }

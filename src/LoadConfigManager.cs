@@ -13,6 +13,8 @@ namespace Welrovo.Game
         public static ClientGeneralConfig clientGeneralConfig;
         public static SvrGeneralConfig svrGeneralConfig;
         public static SvrMarketConfig svrMarketConfig;
+        public static SvrMonsterConfig svrMonsterConfig;
+        public static SvrLevelConfig svrLevelConfig;
 
         public static void Load(string dataDir)
         {
@@ -21,6 +23,8 @@ namespace Welrovo.Game
             clientGeneralConfig = new ClientGeneralConfig(Read(dataDir, "client_general.json"));
             svrGeneralConfig = new SvrGeneralConfig(Read(dataDir, "svr_general.json"));
             svrMarketConfig = new SvrMarketConfig(Read(dataDir, "svr_market.json"));
+            svrMonsterConfig = new SvrMonsterConfig(Read(dataDir, "svr_monster.json"));
+            svrLevelConfig = new SvrLevelConfig(Read(dataDir, "svr_level.json"));
         }
 
         // A config whose file is absent loads empty.
@@ -39,6 +43,9 @@ public class SvrItemsConfig
     public SvrItemsConfig(Variant data) { items = data; }
 
     public Variant get_item_conf(Variant tpid) => tpid is null ? null : items[tpid._str];
+
+    // The equipment slot (EQP.POS) of an item: its conf's "pos".
+    public int getEqpPosByTpid(uint tpid) => items[(int)tpid]?["conf"]?["pos"] ?? 0;
 }
 
 // Skills by id: {"id": {"icon": ...}}.
@@ -48,6 +55,10 @@ public class SvrSkillConfig
     public SvrSkillConfig(Variant data) { skills = data; }
 
     public string GetSkillIconName(int id) => skills[id]?["icon"]?._str;
+
+    // States and blessings by id: {"states": {"id": {"mark", "mvaction", "die_keep"}}, "bless": {...}}.
+    public Variant get_state_desc(int id) => skills["states"]?[id];
+    public Variant get_bless_data(int id) => skills["bless"]?[id];
 }
 
 // {"common": {key: value}, "messenger": [{"id", "carr" (0 = every class), "title", "frmnm", "msg", "msg1"}]}.
@@ -60,6 +71,22 @@ public class ClientGeneralConfig
 
     // The item that does a game feature ("features": {"live": tpid} is the respawn item).
     public uint get_itemId_byFeatures(string feature) => data["features"]?[feature]?._uint ?? 0;
+
+    // Models by id: {"model": {"id": {"die_fadetm" (ms), "die_eff" (skill effect id)}}}.
+    public float GetModelDieFadetm(int modelId) => data["model"]?[modelId]?["die_fadetm"] ?? 0;
+    public int GetModelDieffect(int modelId) => data["model"]?[modelId]?["die_eff"] ?? 0;
+
+    // A mount item's ride: {"ride": {"tpid": {"obj": model id}}}.
+    public Variant GetRideObj(int tpid) => data["ride"]?[tpid];
+
+    // An education look by id and line: {"edu": {"id": {"line": {"ava": [{"id", "pos"}], "followid", "cha": [...]}}}}.
+    public Variant GetEduConfByIdAndLine(uint id, uint line) => data["edu"]?[(int)id]?[(int)line];
+
+    // A monster's fixed facing: {"mon_ori": {"mid": {"octOri": eighths of a turn}}}.
+    public Variant GetMonOriConf(uint mid) => data["mon_ori"]?[(int)mid];
+
+    // Levels that hide the whole UI at their end: {"hide_all_ui": {"tpid": true}}.
+    public bool GetHidAllUI(int tpid) => (bool)data["hide_all_ui"]?[tpid];
 
     public Variant GetMessengerConf(int id, uint carr)
     {

@@ -7,6 +7,9 @@ using UnityEngine;
 public class Locomotor : MonoBehaviour
 {
 	public List<Point> _curMovePath;
+	public BaseController owner;
+
+	public void SetEntityScript(BaseController bc) { owner = bc; }
 
 	public void MoveTo(Vector3 pos, bool needSend, Action onArrive, bool isRocker)
 	{

@@ -7,6 +7,10 @@ public class MapManager
 
 	public bool IsWalkAble(int x, int y) { return true; }
 
+	// No map data: no map hides pets or plays a cutscene.
+	public bool IsCurMapHidePets() { return false; }
+	public bool IsCurmapCutSceneMap(bool onlyMine = false) { return false; }
+
 	// On an open grid the path is the straight line: start and end, or just the start when they meet.
 	public List<Point> findPath(Point from, Point to, List<Point> path)
 	{

@@ -1,4 +1,4 @@
-// Stands in for the game's monster registry: the monsters in the zone by iid (spawned by the missing level code).
+// Stands in for the game's monster registry: the monsters in the zone by iid (spawned by the missing level code) and their display options.
 using System.Collections.Generic;
 
 public class MonsterManager
@@ -6,7 +6,10 @@ public class MonsterManager
 	public static readonly MonsterManager Instance = new MonsterManager();
 
 	public Dictionary<uint, MonsterController> MonsterControllers = new Dictionary<uint, MonsterController>();
-}
 
-// Placeholder for the first-commit MonsterController.cs, which is not in the build (it needs the character model chain); delete this when that file builds.
-public class MonsterController : MovCharacterController { }
+	// Name plates on birth, boss camera locks and boss show cameras are display options of the missing level art: none here.
+	public bool CanShowNameOnBorn(uint mid) { return false; }
+	public int GetLockBossAction(uint mid) { return -1; }
+	public float GetBossShowCamAction(uint mid) { return 0; }
+	public bool OwnCameraMon(int modelId) { return false; }
+}

@@ -1,11 +1,9 @@
-using Loader;
-using ResoureManage;
 using UnityEngine;
+using AssetBundles;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ShaderUtil = Mogo.Util.ShaderManager;
 /// <summary>
 /// 坐骑类
 /// </summary>

@@ -1,4 +1,4 @@
-// Stands in for the game's other-player character: placed from the server's show info, kept up to date, removed on leave (its model is the missing model code's).
+// Stands in for the game's other-player character: built from the server's show info (a placeholder model), kept up to date, removed on leave.
 using NetSocket.Request;
 using UnityEngine;
 
@@ -6,12 +6,19 @@ public class RemotePlayerController : MovCharacterController
 {
 	public void Spawn(RemotePlayerInfo info)
 	{
+		ObType = ObjectType.RemoteCharacter;
 		MainObject = gameObject;
 		CacheTrans = transform;
-		components.attr = new CharacterAttr();
-		components.locomotor = gameObject.AddComponent<Locomotor>();
+		characterGene = new CharacterGene(ObType);
+		characterGene.CreateCharByJobAndSex((int)info.carr, (int)info.sex, false);
+		CoreModel = characterGene.normalRoot;
+		CoreModel.transform.parent = transform;
+		CoreModel.transform.localPosition = Vector3.zero;
+		isModelSpawnedOver = true;
+		components.attr = new AttributeInfo(this);
 		components.aiMgr = new AImgr { owner = this };
 		IsInitial = true;
+		ModelReadyInit();
 		UpdateRemotePlayer(info);
 		transform.position = info.pos;
 		if (info.states != null) AddStates(info.states);
@@ -21,6 +28,7 @@ public class RemotePlayerController : MovCharacterController
 	{
 		IID = info.iid;
 		components.attr.RemotePlayerInfo = info;
+		components.health.maxHp = info.max_hp;
 		components.health.currenthp = info.hp;
 		SetDeathFlag(info.isdie);
 		IsSheildHide = info.invisible;
@@ -29,6 +37,7 @@ public class RemotePlayerController : MovCharacterController
 	public void UpdateRemotePlayer(RemotePlayerEnter enter)
 	{
 		transform.position = new Vector3(enter.x, transform.position.y, enter.y);
+		components.health.maxHp = (int)enter.max_hp;
 		components.health.currenthp = (int)enter.hp;
 		SetDeathFlag(enter.isdie);
 		IsSheildHide = enter.invisible;

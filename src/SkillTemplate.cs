@@ -2,4 +2,5 @@
 public class SkillTemplate
 {
 	public int skillID;
+	public int resourceId;
 }

@@ -52,6 +52,9 @@ public class SystemManager : MonoBehaviour
         loading.SetActive(false);
         GameObject remotePlayers = new GameObject("RemotePlayerManager");
         remotePlayers.AddComponent<RemotePlayerManager>().remotePlayerParent = remotePlayers;
+        GameObject shaderEffects = new GameObject("ShaderEffectManager");
+        shaderEffects.AddComponent<ShaderEffectManager>();
+        shaderEffects.AddComponent<ShaderEfectManagerN>();
 
         GameDataManager.Init();
         NetworkManager.Connect(host, port);

@@ -5,6 +5,13 @@ using NetSocket.Request;
 public class TeamData
 {
 	public uint team_leader;
+	public System.Collections.Generic.List<team_teammate> teamdata = new System.Collections.Generic.List<team_teammate>();
+	System.Action onCreated;
+
+	public int TeamPlayNum() { return teamdata.Count; }
+
+	// onCreated runs when the server's team info shows the new team.
+	public void create_teamToCid(int cid, System.Action onCreated) { this.onCreated = onCreated; create_teamToCid(cid); }
 
 	public bool selfHasTeam { get { return team_leader > 0; } }
 
@@ -15,5 +22,12 @@ public class TeamData
 	/// <summary>data: {"cid": a member of the team to join}.</summary>
 	public void JoinTeam(Variant data) { NetworkManager.ClientHandle.Send(new c2s_join_team { cid = data["cid"] }); }
 
-	public void onTeamInfo(s2c_team_info data) { team_leader = data.leader; }
+	public void onTeamInfo(s2c_team_info data)
+	{
+		team_leader = data.leader;
+		teamdata = data.members ?? new System.Collections.Generic.List<team_teammate>();
+		System.Action act = onCreated;
+		onCreated = null;
+		if (act != null && selfHasTeam) act();
+	}
 }

@@ -32,6 +32,15 @@ public class UIToolTipManager : MonoBehaviour
 
     void HidePopTip() { popTip.gameObject.SetActive(false); }
 
+    public void ShowPopTipMessage(string msg, PopTipMsgType type, int delay, bool isTop) { ShowPopTipMessage(msg, type); }
+
+    // The death dialog: who killed the player; respawn here or go back to the city.
+    public void ShowDeathTip(string killer, Action onRespawn, Action onBack)
+    {
+        ShowDialogTip(DebugTrace.Printf(SystemManager.database.GetLanguagePark("deathtip", "msg"), killer), onRespawn, onBack, true,
+            SystemManager.database.GetLanguagePark("deathtip", "respawn"), SystemManager.database.GetLanguagePark("deathtip", "back"));
+    }
+
     public void ShowSystemTip(string msg, Action onOk, Action onCancel, string okText, string cancelText)
     {
         if (systemTip == null)

@@ -6,6 +6,9 @@ public class WorldManager : MonoBehaviour
 	static WorldManager instance;
 	public GameObject Elfani;
 
+	// The on-screen joystick is drawn by the missing main screen.
+	public void ShowJoyStick(bool show) { }
+
 	public static WorldManager Instance
 	{
 		get

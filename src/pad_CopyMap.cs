@@ -6,4 +6,9 @@ public class pad_CopyMap : PadBase
 	public s2c_query_ply_info_res plyData;
 
 	public void OnGetPlyData(s2c_query_ply_info_res data) { plyData = data; }
+
+	// The tower floor the player chose (its level conf); none until the tower page is shown.
+	public Cross.Variant towerLvlData;
+	public Cross.Variant Get_towerLvlData() { return towerLvlData; }
+	public void reflushPageData(int page) { }
 }

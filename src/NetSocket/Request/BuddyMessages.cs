@@ -74,5 +74,6 @@ namespace NetSocket.Request
 	public class s2c_team_info
 	{
 		public uint leader;
+		public List<team_teammate> members;
 	}
 }

@@ -20,6 +20,7 @@ namespace NetSocket
 	public class msg_state_par
 	{
 		public uint id;
+		public long start_tm;
 	}
 
 	// A flag sent as a Variant goes over the wire as a JSON bool.
@@ -78,6 +79,10 @@ namespace NetSocket.Request
 		public uint cid;
 		public uint rev;
 		public string name;
+		public uint carr;
+		public uint sex;
+		public uint camp;
+		public uint level;
 		public Vector3 pos;
 		public uint _speed;
 		public uint face;
@@ -163,6 +168,7 @@ namespace NetSocket.Request
 		public string name;
 		public uint svrid;
 		public string svrnm;
+		public uint clanid;
 		public List<EquipInfo> equip;
 	}
 
@@ -179,5 +185,20 @@ namespace NetSocket.Request
 	{
 		public string name;
 		public uint cid;
+	}
+
+	// A stop at x, y (hundredths) at the server time tm.
+	public class c2s_stop
+	{
+		public uint x;
+		public uint y;
+		public uint face;
+		public uint tm;
+	}
+
+	public class c2s_respawn
+	{
+		public int tp;
+		public int useitm;
 	}
 }

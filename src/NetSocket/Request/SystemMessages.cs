@@ -24,6 +24,7 @@ namespace NetSocket.Request
 		public int offline_robot_respawn;
 		public int offline_robot_sale;
 		public int is_offline_robot;
+		public uint id;
 	}
 
 	public class s2c_ply_msg
@@ -33,6 +34,7 @@ namespace NetSocket.Request
 		public List<uint> offline_robot_pick_qual;
 		public int offline_robot_respawn;
 		public int offline_robot_sale;
+		public string name;
 		public int offline_time;
 	}
 }

@@ -1,0 +1,49 @@
+// Stands in for the trade protocol messages: asking a player to trade, answering, putting items and gold on the table or taking them off, locking, closing the deal and cancelling.
+using System.Collections.Generic;
+
+namespace NetSocket.Request
+{
+	public class s2c_trade_req
+	{
+		public uint cid;
+		public string name;
+	}
+
+	public class s2c_trade_add_itm
+	{
+		public int gold;
+		public List<BaseItemInfo> add;
+	}
+
+	public class s2c_trade_rmv_itm
+	{
+		public List<BaseItemInfo> rmv;
+	}
+
+	public class c2s_trade_req
+	{
+		public uint cid;
+	}
+
+	public class c2s_trade_req_confirm
+	{
+		public uint cid;
+		public bool agree;
+	}
+
+	public class c2s_trade_add_itm
+	{
+		public uint gold;
+		public uint yb;
+		public List<uint> ids;
+	}
+
+	public class c2s_trade_rmv_itm
+	{
+		public List<uint> ids;
+	}
+
+	public class c2s_trade_lock { }
+	public class c2s_trade_done { }
+	public class c2s_cancel_trade { }
+}

@@ -1,0 +1,5 @@
+// Stands in for the game's npc template.
+public class NpcData
+{
+	public string name;
+}

@@ -1,0 +1,22 @@
+// Stands in for the game's trade store (GameDataManager.tradeData): the trade pad's requests to the server.
+using System.Collections.Generic;
+using NetSocket.Request;
+
+public class TradeData
+{
+	public void trade_req(uint cid) { NetworkManager.ClientHandle.Send(new c2s_trade_req { cid = cid }); }
+	public void trade_req_confirm(uint cid, bool agree) { NetworkManager.ClientHandle.Send(new c2s_trade_req_confirm { cid = cid, agree = agree }); }
+	public void trade_add_itm(uint gold, uint yb, List<uint> ids) { NetworkManager.ClientHandle.Send(new c2s_trade_add_itm { gold = gold, yb = yb, ids = ids }); }
+	public void trade_rmv_itm(List<uint> ids) { NetworkManager.ClientHandle.Send(new c2s_trade_rmv_itm { ids = ids }); }
+	public void trade_lock() { NetworkManager.ClientHandle.Send(new c2s_trade_lock()); }
+	public void trade_done() { NetworkManager.ClientHandle.Send(new c2s_trade_done()); }
+	public void cancel_trade() { NetworkManager.ClientHandle.Send(new c2s_cancel_trade()); }
+}
+
+// The trade pad's views.
+public enum trade_panel_type
+{
+	Trade,
+	Apply,
+	SeeTip,
+}
