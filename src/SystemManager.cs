@@ -56,6 +56,7 @@ public class SystemManager : MonoBehaviour
         shaderEffects.AddComponent<ShaderEffectManager>();
         shaderEffects.AddComponent<ShaderEfectManagerN>();
 
+        NetworkManager.ClientHandle.ClearHandlers();
         GameDataManager.Init();
         NetworkManager.Connect(host, port);
     }

@@ -17,10 +17,14 @@ namespace NetSocket
         TcpClient tcp;
         NetworkStream stream;
 
+        // Several stores may handle one message type; each gets it, in the order registered.
         public void Register<T>(Action<T> handler)
         {
-            handlers[typeof(T).Name] = (typeof(T), o => handler((T)o));
+            Action<object> h = o => handler((T)o);
+            handlers[typeof(T).Name] = (typeof(T), handlers.TryGetValue(typeof(T).Name, out var old) ? old.handler + h : h);
         }
+
+        public void ClearHandlers() { handlers.Clear(); }
 
         public void Connect(string host, int port)
         {
