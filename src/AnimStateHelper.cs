@@ -16,6 +16,9 @@ public class AnimStateHelper : MonoBehaviour
 
 	// The clip to show; the clips and the animator are the missing model art's.
 	public void SetAction(int act) { action = act; }
+	public float moveSpeed;
+	public void SetMoveSpeed(float speed) { moveSpeed = speed; }
+	public void NpcFunnyIdle() { }
 
 	public bool IsInAttacking() { return controller != null && controller.ObState == ObjectState.Attack; }
 

@@ -35,6 +35,7 @@ public class AttributeInfo
 public class BaseAttrInfo
 {
 	public uint _speed;
+	public float speed { get { return _speed; } }
 	public int _StateEffectmark;
 	public msg_edu edu_baobao;
 	public msg_edu edu_pet;

@@ -7,6 +7,11 @@ public class AudioManager
 	public float MusicVolume = 1f;
 	public float SoundVolume = 1f;
 
+	public void PlayAndCacheSoundWithName(string name)
+	{
+		lastSound = name;
+	}
+
 	public void PlayPeristSoundWithName(string name, string cacheName, bool loop = false, bool force = false)
 	{
 		lastSound = name;

@@ -6,10 +6,13 @@ public class BagItem
 	public PositionType posType = PositionType.None;
 	public BaseItemInfo info;
 	public Variant baseItemTemp;
+	public BagItemType type;
+
+	public string itemName { get { return SystemManager.database.GetLanguagePark("itemname", info.tpid.ToString()); } }
 
 	public static BagItem Create(BagItemType type)
 	{
-		return new BagItem();
+		return new BagItem { type = type };
 	}
 
 	public void Init(uint tpid)

@@ -9,4 +9,7 @@ public class BaseItemInfo
 	public uint fh;
 	public uint flvl;
 	public uint qual;
+	public uint t_lvl;
+	public System.Collections.Generic.List<StoneInfo> stn = new System.Collections.Generic.List<StoneInfo>();
+	public AdditionAtt addition_att = new AdditionAtt();
 }

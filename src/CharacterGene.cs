@@ -11,10 +11,51 @@ public class CharacterGene
 
 	public CharacterGene(ObjectType type) { objectType = type; }
 
-	public void CreateCharByJobAndSex(int job, int sex, bool isUI)
+	public PartBindTransform partBindTransform;
+	public GameObject characterRoot { get { return normalRoot; } }
+	readonly System.Collections.Generic.Dictionary<string, GameObject> parts = new System.Collections.Generic.Dictionary<string, GameObject>();
+
+	// Returns the base model id of the class and sex.
+	public int CreateCharByJobAndSex(int job, int sex, bool isUI, bool keepAsset = false)
 	{
 		normalRoot = (GameObject)Object.Instantiate(Resources.Load("Character/role_" + job + "_" + sex));
+		partBindTransform = new PartBindTransform(normalRoot.transform);
 		isDone = true;
+		return GetModelByJobAndSex(job, sex);
+	}
+
+	// client_general "common": {"role_model_<job>_<sex>": model id}; 0 when not configured.
+	public int GetModelByJobAndSex(int job, int sex)
+	{
+		return LoadConfigManager.clientGeneralConfig.GetCommonConf("role_model_" + job + "_" + sex) ?? 0;
+	}
+
+	// The body is the part without a bind point.
+	public void ChangeBodyCloth(int modelId, bool isUI) { ChangePartSimple(modelId, isUI); }
+
+	// Puts the model's part (its bundle's placeholder) on its bind point, replacing the part there.
+	public void ChangePartSimple(int modelId, bool isUI)
+	{
+		PlayerAndEquipModel m = SystemManager.database.GetPlayerModel(modelId);
+		if (m == null || normalRoot == null) return;
+		string point = m.bindPoint ?? string.Empty;
+		GameObject old;
+		if (parts.TryGetValue(point, out old) && old != null) Object.Destroy(old);
+		Transform parent = point.Length == 0 ? normalRoot.transform : partBindTransform.GetBindParent(point);
+		GameObject part = (GameObject)Object.Instantiate(Resources.Load("Model/" + m.bundlelName));
+		part.name = m.bundlelName;
+		part.transform.SetParent(parent, false);
+		parts[point] = part;
+	}
+
+	public void DestroyPartObject(string bindPoint, string bundleName)
+	{
+		GameObject old;
+		if (parts.TryGetValue(bindPoint, out old) && old != null && old.name == bundleName)
+		{
+			Object.Destroy(old);
+			parts.Remove(bindPoint);
+		}
 	}
 
 	public void DestroyCha(bool destroyRoot)

@@ -15,4 +15,12 @@ public class ClanData
 public class ItemData
 {
 	public void split_item(uint id, uint cnt) { NetworkManager.ClientHandle.Send(new c2s_split_item { id = id, cnt = cnt }); }
+	public s2c_get_dbmkt_itm_res dbmkt;
+	public void get_dbmkt_itm() { NetworkManager.ClientHandle.Send(new c2s_get_dbmkt_itm()); }
+	public s2c_get_dbmkt_itm_res get_dbmkt_itm1() { return dbmkt; }
+	public void onDbmktItm(s2c_get_dbmkt_itm_res msg) { dbmkt = msg; }
+	// Asks the server to sort the bag (tp 0) or the warehouse.
+	public void sort_pkg(int tp) { NetworkManager.ClientHandle.Send(new c2s_sort_pkg { tp = tp }); }
+	// A merge result goes to the compose pad.
+	public void onItmMerge(s2c_itm_merge_res res) { if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail(); }
 }

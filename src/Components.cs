@@ -32,6 +32,35 @@ public class SkillMgr
 	}
 
 	public void StartLockEnemyAI(BaseController enemy) { target = enemy; }
+
+	// The local player's cast goes to the server with the locked target; skill 0 (a locked or empty slot) casts nothing.
+	public void UseSkill(int skid, bool auto)
+	{
+		if (skid <= 0) return;
+		skill = SystemManager.database.GetSkill(skid);
+		NetworkManager.ClientHandle.Send(new c2s_cast_skill { sid = (uint)skid, to_iid = Iid(target) });
+	}
+
+	public void UseSpecificSkill(int skid) { UseSkill(skid, false); }
+
+	// Locks the next player or monster after the current target, in the order they appeared.
+	public void SwitchEnemy(ObjectType type)
+	{
+		System.Collections.Generic.List<BaseController> all = new System.Collections.Generic.List<BaseController>();
+		if (type == ObjectType.Monster && MonsterManager.Instance != null) all.AddRange(MonsterManager.Instance.MonsterControllers.Values);
+		if (type == ObjectType.RemoteCharacter && RemotePlayerManager.Instance != null) all.AddRange(RemotePlayerManager.Instance.RemotePlayerControllers.Values);
+		if (all.Count > 0) target = all[(all.IndexOf(target) + 1) % all.Count];
+	}
+
+	static uint Iid(BaseController bc)
+	{
+		if (bc == null) return 0;
+		if (MonsterManager.Instance != null)
+			foreach (var kv in MonsterManager.Instance.MonsterControllers) if (kv.Value == bc) return kv.Key;
+		if (RemotePlayerManager.Instance != null)
+			foreach (var kv in RemotePlayerManager.Instance.RemotePlayerControllers) if (kv.Value == bc) return kv.Key;
+		return 0;
+	}
 }
 
 // The rider's mount: a MountController spawned under the rider's position.
@@ -104,10 +133,19 @@ public class AImgr
 {
 	public BaseController owner;
 
+	// Walks the player to a tile; the map switch itself is the level system's, so only a tile of the current map is reached.
+	public static void goto_map(uint mapid, uint x, uint y, bool fight)
+	{
+		PlayController pc = PlayerManager.Instance != null ? PlayerManager.Instance.PlayerController : null;
+		if (pc != null && pc.components != null && pc.components.aiMgr != null) pc.components.aiMgr.MoveToPt(x, y);
+	}
+
 	public void MoveToPt(uint x, uint y)
 	{
 		owner.components.locomotor.MoveTo(new Vector3(x, owner.CacheTrans.position.y, y), false, null, false);
 	}
+
+	public void doAct(AIActCrossMapMove act) { MoveToPt(act.x, act.y); }
 
 	public void stop()
 	{

@@ -7,4 +7,8 @@ public class CopyGuidePanel : PadBase
 
 	// A guide's event when the level is lost or left ("onNextLvl"); no guide listens here.
 	public void loseCallback(string evt, Variant data) { }
+
+	// Goes to a monster spot to fight there: the last spot asked for, and the walk to it.
+	public uint[] killSpot;
+	public void autokillmon(uint mapid, uint x, uint y) { killSpot = new[] { mapid, x, y }; AImgr.goto_map(mapid, x, y, true); }
 }

@@ -9,6 +9,10 @@ public class GUIManager : MonoBehaviour
     static readonly Dictionary<Type, PadBase> pads = new Dictionary<Type, PadBase>();
 
     public static mailPanel MailPanel { get { return Pad<mailPanel>(); } }
+    public static ComposePanel ComposePanel { get { ComposePanel p = Pad<ComposePanel>(); if (p._composeConf == null) p.InitData(); return p; } }
+    public static LotteryPanel LotteryPanel { get { return Pad<LotteryPanel>(); } }
+    static EffectManager effects;
+    public static EffectManager effectManager { get { if (!effects) { effects = new GameObject("EffectManager").AddComponent<EffectManager>(); effects.transform.parent = Instance.transform; effects.label = new GameObject("label").AddComponent<UILabel>(); effects.label.transform.parent = effects.transform; } return effects; } }
     public static FriendPanel FriendPanel { get { return Pad<FriendPanel>(); } }
     public static MainGUIPanel MainGUIPanel { get { return Pad<MainGUIPanel>(); } }
     public static chattingroomPanel chattingroomPanel { get { return Pad<chattingroomPanel>(); } }
@@ -20,6 +24,15 @@ public class GUIManager : MonoBehaviour
     public static CopyEndPanel CopyEndPanel { get { return Pad<CopyEndPanel>(); } }
     public static CopyGuidePanel CopyGuidePanel { get { return Pad<CopyGuidePanel>(); } }
     public static BagPanel BagPanel { get { return Pad<BagPanel>(); } }
+    public static ForgePanel ForgePanel { get { return Pad<ForgePanel>(); } }
+    public static SkillPanel SkillPanel { get { return Pad<SkillPanel>(); } }
+    public static WuxunPanel WuxunPanel { get { return Pad<WuxunPanel>(); } }
+    public static ActivityHallPanel ActivityHallPanel { get { return Pad<ActivityHallPanel>(); } }
+    public static TaijiPanel taijiPan { get { return Pad<TaijiPanel>(); } }
+    public static ShopPanel PadShop { get { return Pad<ShopPanel>(); } }
+    public static pad_rank PadRank { get { return Pad<pad_rank>(); } }
+    public static Pad_TeamConfirm TeamConfirmPanel { get { return Pad<Pad_TeamConfirm>(); } }
+    public static Teampanel Teampanel { get { return Pad<Teampanel>(); } }
     public static HeadsDisplay headsDisplay;
 
     void Awake()
@@ -44,17 +57,34 @@ public class GUIManager : MonoBehaviour
 
     public void _LoadTexture(string iconName, UISprite sprite) { sprite.spriteName = iconName; }
 
-    public UIAtlas GetPreloadedAtlas(string atlasName) { return Resources.Load<UIAtlas>("Atlas/" + atlasName); }
+    // A system opens at its level in client_general common "system_open_<name>"; one not listed is open.
+    public bool CheckSystemOpened(string name)
+    {
+        Cross.Variant lvl = LoadConfigManager.clientGeneralConfig.GetCommonConf("system_open_" + name);
+        return lvl == null || PlayerManager.characterInfo.level >= lvl._uint;
+    }
+
+    public UIAtlas GetPreloadedAtlas(string atlasName) { return PreLoadUIManager.Instance.GetPreloadedAtlas(atlasName); }
+
+    // flag: the caller asks to come back when the window closes (PadBase.needCallBack does that).
+    public static void OpenWindow(open_window_type type, bool flag) { OpenWindow(type); }
 
     public static void OpenWindow(open_window_type type)
     {
         switch (type)
         {
             case open_window_type.MailPanel: MailPanel.ShowPad(true); break;
+            case open_window_type.ComposePanel: ComposePanel.ShowPad(true); break;
             case open_window_type.FriendPanel: FriendPanel.ShowPad(true); break;
             case open_window_type.MainGUIPanel: MainGUIPanel.ShowPad(true); break;
             case open_window_type.chattingroomPanel: chattingroomPanel.ShowPad(true); break;
             case open_window_type.SystemPanel: SystemPanel.ShowPad(true); break;
+            case open_window_type.ActivityHallPanel: ActivityHallPanel.ShowPad(true); break;
+            case open_window_type.RankPanel: PadRank.ShowPad(true); break;
+            case open_window_type.Teampanel: Teampanel.ShowPad(true); break;
+            case open_window_type.ShopPanel: PadShop.ShowPad(true); break;
+            case open_window_type.ForgePanel: ForgePanel.ShowPad(true, 0); break;
+            case open_window_type.ForgePanelInlay: ForgePanel.ShowPad(true, 1); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

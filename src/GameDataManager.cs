@@ -10,22 +10,45 @@ public static class GameDataManager
 	public static BuddyData buddyData;
 	public static TeamData teamData;
 	public static LevelData levelData;
+	public static WorldBossData worldboss;
 	public static TradeData tradeData;
 	public static ClanData clanData;
 	public static ItemData itemData;
+	public static ForgeData forgeData;
+	public static SkillData skillData;
+	public static EducationData educationData;
 
+	public static RankData rankData;
+	public static ArenaData arenaData;
 	public static void Init()
 	{
+		rankData = new RankData();
+		NetworkManager.Register<s2c_get_rank_info_res>(rankData.onRankInfo);
+		NetworkManager.Register<s2c_olarena_ladder>(rankData.onOlarenaLadder);
+		arenaData = new ArenaData();
 		mailData = new MailData();
 		cardData = new CardData();
 		systemData = new SystemData();
 		playerFunData = new PlayerFunData();
 		buddyData = new BuddyData();
 		teamData = new TeamData();
+		NetworkManager.Register<s2c_team_confirm>(teamData.onTeamConfirm);
+		NetworkManager.Register<s2c_create_team_res>(teamData.onCreateTeamRes);
+		NetworkManager.Register<s2c_lvl_err_msg>(teamData.onLvlErrMsg);
 		levelData = new LevelData();
+		worldboss = new WorldBossData();
 		tradeData = new TradeData();
 		clanData = new ClanData();
 		itemData = new ItemData();
+		forgeData = new ForgeData();
+		NetworkManager.Register<s2c_eqp_list>(forgeData.onEqpList);
+		NetworkManager.Register<s2c_eqp_forge_res>(forgeData.onEqpForgeRes);
+		skillData = new SkillData();
+		NetworkManager.Register<s2c_skill_list>(skillData.onSkillList);
+		educationData = new EducationData();
+		NetworkManager.Register<s2c_edu_list>(educationData.onEduList);
+		NetworkManager.Register<s2c_get_lvlmis_res>(levelData.onLvlmis);
+		NetworkManager.Register<s2c_itm_merge_res>(itemData.onItmMerge);
 		NetworkManager.Register<s2c_mail_list>(mailData.onMailList);
 		NetworkManager.Register<s2c_get_mail>(mailData.onGetMail);
 		NetworkManager.Register<s2c_get_mail_item>(mailData.onGetMailItem);
@@ -40,6 +63,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
+		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
+		NetworkManager.Register<s2c_get_dbmkt_itm_res>(itemData.onDbmktItm);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;
 		NetworkManager.Register<s2c_player_enter_zone>(rpm.RemotePlayerEnter);
 		NetworkManager.Register<s2c_player_show_info>(rpm.AddRemotePlayer);

@@ -8,6 +8,7 @@ public class GameDatabase
     readonly Dictionary<string, Dictionary<string, string>> language;
     readonly Dictionary<int, SkillTemplate> skills;
     public Dictionary<int, Monster> monsterIndexs;
+    readonly Cross.Variant openSystemPages;
 
     public GameDatabase(string dataDir)
     {
@@ -15,6 +16,7 @@ public class GameDatabase
         skills = JsonSerializer.Deserialize<Dictionary<int, SkillTemplate>>(File.ReadAllText(Path.Combine(dataDir, "skill.json")), new JsonSerializerOptions { IncludeFields = true });
         string monsters = Path.Combine(dataDir, "monster.json");
         monsterIndexs = File.Exists(monsters) ? JsonSerializer.Deserialize<Dictionary<int, Monster>>(File.ReadAllText(monsters), new JsonSerializerOptions { IncludeFields = true }) : new Dictionary<int, Monster>();
+        openSystemPages = LoadConfigManager.Read(dataDir, "open_system_page.json");
     }
 
     // The text of key in part; a missing text shows the key itself.
@@ -24,12 +26,42 @@ public class GameDatabase
         return key;
     }
 
+    // A system's page by system id and page: {"sys": {"page": {"OpenLevel"}}}; a page not listed is open from the start.
+    public OpenSystemPageData getOpenSystemPageDataById(int sys, int page)
+    {
+        return new OpenSystemPageData { OpenLevel = openSystemPages[sys]?[page]?["OpenLevel"] ?? 0 };
+    }
+
+    // Activity table rows of one type, in file order: new_server_active.json / festival_active.json hold arrays of rows.
+    public NewServerActiveData[] getNewServerActiveDatasbyType(int type) { return Rows<NewServerActiveData>("new_server_active.json").FindAll(r => r.type == type).ToArray(); }
+    public FestivalAcitveData[] getFestivalActiveDatasbyType(int type) { return Rows<FestivalAcitveData>("festival_active.json").FindAll(r => r.type == type).ToArray(); }
+    readonly Dictionary<string, object> tables = new Dictionary<string, object>();
+    List<T> Rows<T>(string file)
+    {
+        if (!tables.TryGetValue(file, out object rows))
+            tables[file] = rows = JsonSerializer.Deserialize<List<T>>(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Data", file)), new JsonSerializerOptions { IncludeFields = true });
+        return (List<T>)rows;
+    }
+
+    // Days since the server opened (settings "open_tm", Unix seconds), the opening day being day 1.
+    public int GetServerDays() { long open = LoadConfigManager.Read(SystemManager.dataDir, "settings.json")["open_tm"] ?? 0; return (int)((NetSocket.Connection.cur_server_tm / 1000 - open) / 86400) + 1; }
+
+    // The experience guide of a mission at the player's level (ex_guide.json rows).
+    public GuildData GetEXGuildDataByID(int level, int missionID) { return Rows<GuildData>("ex_guide.json").Find(r => r.missionId == missionID && level >= r.minLevel && level <= r.maxLevel); }
+
     public SkillTemplate GetSkill(int id) { return skills.TryGetValue(id, out SkillTemplate s) ? s : null; }
 
     public Monster GetMonster(int mid) { return monsterIndexs.TryGetValue(mid, out Monster m) ? m : null; }
 
     // Skill effects (particles and sounds) are art: there are none in this host.
     public Skill GetSkillEff(int id) { return null; }
+    public StateConfig GetStateConfig(int effectId, int soundId) { return null; }
+
+    // Character and equipment models: player_model.json rows {"id", "bundlelName", "relatedEquip", "bindPoint"}.
+    public PlayerAndEquipModel GetPlayerModel(int id) { return Rows<PlayerAndEquipModel>("player_model.json").Find(r => r.id == id); }
+    public PlayerAndEquipModel GetModle(int id) { return GetPlayerModel(id); }
+    // Textures and materials of art are art: none in this host.
+    public ArtRes GetArtRes(string name) { return null; }
 
     public string GetSystemErrorMsg(int code) { return GetLanguagePark("ServerErrorCode", code.ToString()); }
 }

@@ -231,7 +231,7 @@ public class GuiBagItem : MonoBehaviour
     /// 
     /// 物品数据由tp 和 cfg 组成
     /// </summary>
-    public void SetValue(BagItem bi)
+    public void SetValue(BagItem bi = null)
     {
         // Bindings are reset on every call, so flags, callbacks, itemNum and bagItem from the
         // previous item never carry over.

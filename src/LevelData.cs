@@ -18,7 +18,16 @@ public class LevelData
 		killedMonsters.Clear();
 	}
 
+	public bool in_level { get { return _cur_level != null; } }
+
+	// Asks to enter a level (a script dungeon) of this difficulty.
+	public void enter_scritp(uint ltpid, uint sid, uint diff) { NetworkManager.ClientHandle.Send(new c2s_enter_lvl { ltpid = ltpid, sid = sid, diff_lvl = diff }); }
+
 	public s2c_enter_lvl_res get_curr_lvl_info() { return _cur_level; }
+
+	s2c_get_lvlmis_res lvlmis;
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; }
+	public s2c_get_lvlmis_res get_lvlmis_data() { return lvlmis; }
 
 	public Variant get_curr_lvl_conf() { return _cur_level == null ? null : LoadConfigManager.svrLevelConfig.get_level_data(_cur_level.ltpid); }
 

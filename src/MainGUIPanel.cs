@@ -14,4 +14,14 @@ public class MainGUIPanel : PadBase
 	public void ShowOtherPlayerHead(bool show) { }
 	public void UpdateRoleValue() { }
 	public void ShowFbExpInfo(bool show) { }
+	public void OnClickAutoGame() { }
+
+	// A level's guide takes the screen: the main screen hides.
+	public void HideMainUI() { ShowPad(false); }
+
+	// The bottom reminder icons, guide arrow, mission check and ride-trial countdown are art of the missing main screen.
+	public void ShowBottomTip(int type, bool show) { }
+	public void ShowArrow(bool show, bool isMission) { }
+	public void CheckLevelOrMission() { }
+	public void setRidertimer() { }
 }

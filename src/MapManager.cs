@@ -5,7 +5,13 @@ public class MapManager
 {
 	public static readonly MapManager Instance = new MapManager();
 
+	public uint currentId;
+	public MapInfo _mapInfo = new MapInfo();
+
 	public bool IsWalkAble(int x, int y) { return true; }
+
+	// The tile of a map position (pixels).
+	public Point getGPosByPPos(int x, int y) { return new Point(x / _mapInfo.param.tile_size, y / _mapInfo.param.tile_size); }
 
 	// No map data: no map hides pets or plays a cutscene.
 	public bool IsCurMapHidePets() { return false; }
@@ -28,4 +34,14 @@ public class Point
 	public float y;
 
 	public Point(float x, float y) { this.x = x; this.y = y; }
+}
+
+public class MapInfo
+{
+	public MapParam param = new MapParam();
+}
+
+public class MapParam
+{
+	public int tile_size = 32;
 }

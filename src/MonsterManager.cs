@@ -8,6 +8,12 @@ public class MonsterManager
 	public Dictionary<uint, MonsterController> MonsterControllers = new Dictionary<uint, MonsterController>();
 
 	// Name plates on birth, boss camera locks and boss show cameras are display options of the missing level art: none here.
+	public MonsterController GetMonsterByMid(uint mid)
+	{
+		foreach (MonsterController mc in MonsterControllers.Values) if (mc.mid == mid) return mc;
+		return null;
+	}
+
 	public bool CanShowNameOnBorn(uint mid) { return false; }
 	public int GetLockBossAction(uint mid) { return -1; }
 	public float GetBossShowCamAction(uint mid) { return 0; }

@@ -21,10 +21,12 @@ public class PadBase : MonoBehaviour
     protected virtual void OnEnable() { }
     protected virtual void OnDisable() { }
     public virtual bool CheckRedPoint() { return false; }
+    public bool IsShow() { return isShow && gameObject.activeInHierarchy; }
 
-    public virtual void ShowPad(bool isShow) { ShowPad(isShow, 0); }
+    // Pads override either form and call base.ShowPad(isShow), so the one-argument form does the work.
+    public virtual void ShowPad(bool isShow, int index) { ShowPad(isShow); }
 
-    public virtual void ShowPad(bool isShow, int index)
+    public virtual void ShowPad(bool isShow)
     {
         this.isShow = isShow;
         gameObject.SetActive(isShow);

@@ -576,7 +576,7 @@ public class Pad_FestivalActive : PadBase
     }
     #endregion
     //给保存的msg赋值
-    public void InitFestivalContent(List<int> msg, List<msg_cards> msg_card)
+    public void InitFestivalContent(List<int> msg, List<msg_cards> msg_card = null)
     {
         Content5_Msg = msg_card;
         Content5_MsgInt = msg;

@@ -2818,7 +2818,7 @@ public class Pad_NewServerActive : PadBase
 				List<Variant> firstChargeAwdItems = getFirstChargeAwdItems();
 				// Creates Count-2 slots, but SetItems fills exactly 4; the config list is expected
 				// to hold six entries.
-				FirstGifts = GuiBagItemTools.instance.CreateGuiBagItems(ShowItems, firstChargeAwdItems.Count - 2, 93f, BagItemDiret.horizontal);
+				FirstGifts = GuiBagItemTools.instance.CreateGuiBagItems(ShowItems, firstChargeAwdItems.Count - 2, 93f, BagItemDiret.horizontal, BagItemStartingPoint.center);
 				SetItems(firstChargeAwdItems);
 			}
 			_isfst = false;

@@ -5,12 +5,6 @@ using UnityEngine;
 using Welrovo.GameData;
 using Welrovo.Util;
 using Welrovo.Game;
-using GameMain.GlobalManager;
-using GameMain.GlobalManager.SubSystem;
-using GameMain.GlobalManager.World;
-using Welrovo.Game.Data;
-using Welrovo.RPC;
-using GameMain.Entities;
 
 public class PlayCrapsPanel : PadBase
 {

@@ -39,6 +39,22 @@ public class PlayerManager
     public void InitialHudtext(BaseController bc) { }
     public void SetnNobName(BaseController bc, int wuxunLevel, int camp, bool show, bool isMonster) { }
     public string getPlayerName() { return string.Empty; }
+
+    // The learned skills of one skill_type (svr_skill entry "skill_type"), for refilling a special skill slot.
+    public System.Collections.Generic.List<skillsInfo> GetCurrentTypeSkil(uint skillType)
+    {
+        return GameDataManager.skillData.skills.FindAll(s => LoadConfigManager.svrSkillConfig.get_skill_conf((int)s.skid)?["skill_type"]?._uint == skillType);
+    }
+
+    // The skill bar's slots go to the server as the quickbar config.
+    public void SaveQuickbar()
+    {
+        if (PlayerSkillUseController.Instance != null)
+            NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_conf { quickbar = PlayerSkillUseController.Instance.GetQuickBarArr() });
+    }
+
+    // A skill slot's swipe: "showUI" opens the pad that manages that skill type (the wings' and cloak's pads are the missing main UI's).
+    public void _shortcutBtnEventBack(string evt, uint skillType, int slot) { }
 }
 
 public class RoleInfo
@@ -54,13 +70,38 @@ public class RoleInfo
     public int hp;
     public uint shield;
     public uint lvlsideid;
+    public uint pk_state;
     public uint clanid;
     public string clanname = string.Empty;
     public long exp;
     public long max_exp_;
     public uint gold;
+    public uint fhpt;
+    public uint eqp_flvl_total_lvl, eqp_stone_total_lvl, eqp_fh_total_lvl;
     public uint BaoBao_id;
     public bool pandaState;
+
+    public uint marryid;
+    public uint mate_cid;
+    public uint yb;
+    public uint noblv, pet_breeder_lvl;
+    public uint ybpt;
+    public uint agry, cur_mission_id;
+    public bool GetShowPand;
+    public int carrlvl, lotexpt;
+    public msg_pro_shield pro_shield;
+    public int combpt;
+    public int vip;
+    public uint eqp_cloak_bpt;
+    // Online seconds today (cdol_tm), as last sent (cdol_tm_old) at server time serverTime (ms).
+    public uint cdol_tm, cdol_tm_old;
+    public long serverTime;
+    public msg_edu edu_equip = new msg_edu();
+    public msg_edu edu_weapon = new msg_edu();
+    public int clothing;
+    public int weapon_right_;
+    public bool isEduCloth;
+    public bool isEduWeapon;
 
     public void SetPandaState(bool state) { pandaState = state; }
 }

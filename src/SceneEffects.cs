@@ -4,6 +4,14 @@ using UnityEngine;
 public class ParticleManager
 {
 	public void ClearSkillEffect(BaseController bc) { }
+
+	// The effect is a blank object named after it under the parent, handed to done.
+	public void PlayParticleWithName(string name, Transform parent, float duration, System.Action<GameObject> done)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		if (done != null) done(go);
+	}
 }
 
 public class CutsceneManager

@@ -3,4 +3,6 @@ public class SkillTemplate
 {
 	public int skillID;
 	public int resourceId;
+	public int cdgroup;
+	public int skillPos;
 }

@@ -20,6 +20,7 @@ public class SystemManager : MonoBehaviour
     public static int charCreateLevel;
     public static bool IsChangingMap;
     public static LoadingScreen Loading;
+    public static XLua.LuaEnv luaEnv;
 
     // Set by the host before the start object is created; 0 keeps the port from settings.json.
     public static int serverPort;
@@ -47,6 +48,7 @@ public class SystemManager : MonoBehaviour
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<GUIManager>();
         AddChild(uiRoot, "UIToolTipManager").AddComponent<UIToolTipManager>();
+        AddChild(uiRoot, "PreLoadUIManager").AddComponent<PreLoadUIManager>().StartPreloadUI();
         GameObject loading = AddChild(uiRoot, "Loading");
         Loading = loading.AddComponent<LoadingScreen>();
         loading.SetActive(false);
@@ -58,6 +60,7 @@ public class SystemManager : MonoBehaviour
 
         NetworkManager.ClientHandle.ClearHandlers();
         GameDataManager.Init();
+        luaEnv = new XLua.LuaEnv();
         NetworkManager.Connect(host, port);
     }
 

@@ -22,6 +22,21 @@ public class TeamData
 	/// <summary>data: {"cid": a member of the team to join}.</summary>
 	public void JoinTeam(Variant data) { NetworkManager.ClientHandle.Send(new c2s_join_team { cid = data["cid"] }); }
 
+	public bool isLeader { get { return selfHasTeam && team_leader == PlayerManager.characterInfo.cid; } }
+
+	// The ready check's answer; the leader also forwards a member's confirmation (cid).
+	public void AskTeamBack(bool agree, uint cid = 0) { NetworkManager.ClientHandle.Send(new c2s_team_confirm { agree = agree, cid = cid }); }
+
+	public void onTeamConfirm(s2c_team_confirm data)
+	{
+		GUIManager.TeamConfirmPanel.Set_Team_Confirm(data.members ?? new System.Collections.Generic.List<team_teammate>());
+		GUIManager.TeamConfirmPanel.ShowPad(true);
+	}
+
+	public void onCreateTeamRes(s2c_create_team_res data) { GUIManager.TeamConfirmPanel.SendSvreCentPly(data); }
+
+	public void onLvlErrMsg(s2c_lvl_err_msg data) { GUIManager.TeamConfirmPanel.SetErrLvl(data); }
+
 	public void onTeamInfo(s2c_team_info data)
 	{
 		team_leader = data.leader;

@@ -7,4 +7,7 @@ public class TempShop
 	public uint npcid;
 	public int gift_cid;
 	public uint cnt;
+	public bool usegold;
+	public System.Action buyCallback;
+	public Cross.Variant buydata;
 }

@@ -13,6 +13,9 @@ public class UIToolTipManager : MonoBehaviour
 
     void Awake() { Instance = this; }
 
+    ToolTeamTip toolTeamTip;
+    public ToolTeamTip ToolTeamTip { get { if (toolTeamTip == null) toolTeamTip = Child(gameObject, "ToolTeamTip").AddComponent<ToolTeamTip>(); return toolTeamTip; } }
+
     GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
@@ -84,6 +87,54 @@ public class UIToolTipManager : MonoBehaviour
         if (isShow && item != null && item.info != null)
             itemTipName.text = SystemManager.database.GetLanguagePark("itemname", item.info.tpid.ToString());
         itemTip.SetActive(isShow);
+    }
+
+    // A text tip (rich tip, help text) shown in a label of its own until hidden.
+    UILabel TextTip(string name, string text, bool show)
+    {
+        Transform t = transform.Find(name);
+        UILabel label = t != null ? t.GetComponent<UILabel>() : Child(gameObject, name).AddComponent<UILabel>();
+        label.text = text;
+        label.gameObject.SetActive(show);
+        return label;
+    }
+
+    public void ShowRichTip(bool isShow, string text) { TextTip("RichTip", text, isShow); }
+
+    // A skill's tip: its name.
+    public void ShowPad(bool isShow, skillsInfo skill) { TextTip("SkillTip", SystemManager.database.GetLanguagePark("skillName", skill.skid.ToString()), isShow); }
+
+    // A short text tip that hides itself after seconds.
+    public void ShowQuickTip(string msg, float seconds) { TextTip("QuickTip", msg, true); CancelInvoke("HideQuickTip"); Invoke("HideQuickTip", seconds); }
+    void HideQuickTip() { TextTip("QuickTip", string.Empty, false); }
+
+    // The shop tip of an event's item: the buy confirmation.
+    public class ShopTip { public void Show(TempShop shop) { Instance.ShowShopSecondPad(true, shop); } }
+    public ShopTip ToolTipShop = new ShopTip();
+
+    // The arena's buy-challenges tip keeps the ladder answer it shows.
+    public class PvpBuyCountTip { public NetSocket.Request.s2c_olarena_ladder data; public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; } }
+    public PvpBuyCountTip ToolPvpBuyCountTip = new PvpBuyCountTip();
+
+    public void ShowHelpTip(string text) { TextTip("HelpTip", text, true); }
+
+    // The item origin tip: where an item comes from, shown as the item's tip.
+    public void ShowItemOrigian(bool isShow, BagItem item) { ShowPad(isShow, item); }
+
+    // A forge chain's tip: the title, then the locked text or the current and next tiers.
+    public void ShowBagLinkInfos(int index, string title, BagLinkInfo info, bool isShow, int needlvl, string text)
+    {
+        if (info != null) text = info.curlevel + "\n" + info.curAtt + info.nextlevel + "\n" + info.nextAtt;
+        TextTip("BagLinkTip", title + "\n" + text, isShow);
+    }
+
+    public void SetToolTipsHide()
+    {
+        foreach (string name in new[] { "PopTip", "SystemTip", "ItemTip", "RichTip", "HelpTip" })
+        {
+            Transform t = transform.Find(name);
+            if (t != null) t.gameObject.SetActive(false);
+        }
     }
 
     void SetButton(string name, string text, Action act)

@@ -11,4 +11,8 @@ public class pad_CopyMap : PadBase
 	public Cross.Variant towerLvlData;
 	public Cross.Variant Get_towerLvlData() { return towerLvlData; }
 	public void reflushPageData(int page) { }
+
+	// The tower page (floors, counters, drops) and its sweep panel.
+	public UnityEngine.GameObject nineSweepPanel;
+	public void RefreshTowerDropItemPage(Cross.Variant lvl) { towerLvlData = lvl; }
 }

@@ -1,7 +1,5 @@
 using Cross;
-using DevelopData;
 using UnityEngine;
-using NetSocket.Response;
 
 public class template_score_rank : MonoBehaviour
 {

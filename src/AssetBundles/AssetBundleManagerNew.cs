@@ -20,7 +20,7 @@ namespace AssetBundles
 		}
 
 		// A model instance from its bundle; the info is done at once.
-		public ABLoadInfo CreateModelAB(int modelId, bool disableInstantiate, bool isPublic)
+		public ABLoadInfo CreateModelAB(int modelId, bool disableInstantiate, bool isPublic, bool isUI = false, bool keepAsset = false)
 		{
 			ABLoadInfo info = new ABLoadInfo { AssetbundleName = "model_" + modelId, DisableInstantiate = disableInstantiate, IsPublic = isPublic };
 			Object asset = Resources.Load("Model/" + info.AssetbundleName);
@@ -35,6 +35,16 @@ namespace AssetBundles
 			LoadedAssetBundle bundle;
 			if (!bundles.TryGetValue(assetBundleName, out bundle)) bundles[assetBundleName] = bundle = new LoadedAssetBundle(new AssetBundle { name = assetBundleName });
 			return bundle;
+		}
+
+		public static string GetStreamingAssetsPath() { return Application.streamingAssetsPath; }
+
+		public static void UnloadModelAssetbundles(int modelId, bool unloadAllLoadedObjects)
+		{
+			LoadedAssetBundle bundle;
+			if (!bundles.TryGetValue("model_" + modelId, out bundle)) return;
+			bundle.m_AssetBundle.Unload(unloadAllLoadedObjects);
+			bundles.Remove("model_" + modelId);
 		}
 
 		public static void SetManifest(AssetBundleManifest manifest, AssetType type) { manifests[type] = manifest; }

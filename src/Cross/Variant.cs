@@ -229,6 +229,7 @@ namespace Cross
         public static implicit operator float(Variant v) => v is null ? 0 : v._float;
         public static implicit operator double(Variant v) => v is null ? 0 : v.ToDouble();
         public static implicit operator string(Variant v) => v?._str;
-        public static explicit operator bool(Variant v) => !(v is null) && v._bool;
+        public static implicit operator List<Variant>(Variant v) => v?._arr;
+        public static implicit operator bool(Variant v) => !(v is null) && v._bool;
     }
 }

@@ -170,6 +170,13 @@ namespace NetSocket.Request
 		public string svrnm;
 		public uint clanid;
 		public List<EquipInfo> equip;
+		public int marryid;
+		public uint sex;
+		public uint carr;
+		public msg_edu edu_equip;
+		public msg_edu edu_weapon;
+		public uint camp;
+		public uint combpt;
 	}
 
 	/// <summary>ol: only online players.</summary>

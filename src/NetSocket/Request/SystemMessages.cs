@@ -25,6 +25,9 @@ namespace NetSocket.Request
 		public int offline_robot_sale;
 		public int is_offline_robot;
 		public uint id;
+		public uint self_level_iid;
+		public uint add_time_id;
+		public uint buy_cnt;
 	}
 
 	public class s2c_ply_msg
@@ -36,5 +39,21 @@ namespace NetSocket.Request
 		public int offline_robot_sale;
 		public string name;
 		public int offline_time;
+		// In-level refreshes: subtp, the level's stages, its monsters' health and respawns, its player count; a boss's damage list.
+		public uint subtp;
+		public List<Mogo.RPC.tmtrigs> tmtrigs;
+		public List<monC> mons;
+		public uint ply_cnt;
+		public bool result;
+		public List<msg_ply_fun_list> ply_fun_list;
+		public List<km> awdact_killmon = new List<km>();
+		// The dice board (PlayerFunData.RICHMAN): stage, step, pending move, next roll time (s), rolls left and bought, the rolled face.
+		public uint cur_gate;
+		public uint cur_step;
+		public uint mov_to_step;
+		public uint next_throw_tm;
+		public uint richman_leftcnt;
+		public uint bndyb_buy_cnt;
+		public int num;
 	}
 }

@@ -1,12 +1,13 @@
 // Stands in for the event wiring a missing NGUI prefab holds (button clicks, toggle groups and changes), read from a plain view file.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 
 internal static class PrefabView
 {
-    // Data/Resources/<path>.json: { "child/path": { "click": "Type.Method", "group": 1, "change": "Type.Method" } }
+    // Data/Resources/<path>.json: { "child/path": { "click": "Type.Method", "group": 1, "change": "Type.Method", "name": "NewName", "add": "ScriptType" } }
     internal static void Apply(GameObject root, string path)
     {
         string file = Path.Combine(AppContext.BaseDirectory, "Data", "Resources", path + ".json");
@@ -21,6 +22,8 @@ internal static class PrefabView
                     case "click": EventDelegate.Add(go.GetComponent<UIButton>().onClick, Target(go, p.Value.GetString())); break;
                     case "group": go.GetComponent<UIToggle>().group = p.Value.GetInt32(); break;
                     case "change": EventDelegate.Add(go.GetComponent<UIToggle>().onChange, Target(go, p.Value.GetString())); break;
+                    case "name": go.name = p.Value.GetString(); break;
+                    case "add": go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p.Value.GetString())).First(t => t != null)); break;
                 }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's small types: attributes, KeyCode, LayerMask, animator infos, GUIContent, UnityAction.
+// Stand-in for Unity's small types: attributes, KeyCode, LayerMask, animator infos, GUIContent, UnityAction and UnityEvent.
 using System;
 using System.Collections.Generic;
 
@@ -55,4 +55,22 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    // Listeners run in the order they were added; removing takes out one equal delegate (same method and target).
+    public class UnityEvent
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+    }
 }

@@ -1,0 +1,8 @@
+// An education line the player holds (its config id), as the server sends it.
+namespace CitRuntime
+{
+	public class education
+	{
+		public uint id;
+	}
+}

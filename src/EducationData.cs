@@ -1,0 +1,13 @@
+// Stands in for the game's education store (GameDataManager.educationData): the education lines the server sent.
+using System.Collections.Generic;
+using CitRuntime;
+using NetSocket.Request;
+
+public class EducationData
+{
+	List<education> edus = new List<education>();
+
+	public void onEduList(s2c_edu_list msg) { edus = msg.edus ?? new List<education>(); }
+
+	public List<education> GetEduData() { return edus; }
+}

@@ -1,0 +1,40 @@
+// Stands in for the in-level guides' protocol messages: monsters entering the zone, the score board, collecting.
+using System.Collections.Generic;
+
+namespace NetSocket.Request
+{
+	public class s2c_monster_enter_zone
+	{
+		public List<msg_monster_enter> monsters = new List<msg_monster_enter>();
+	}
+
+	public class msg_monster_enter
+	{
+		public uint iid;
+		public uint mid;
+	}
+
+	public class c2s_lvl_pvpinfo_board
+	{
+	}
+
+	public class s2c_lvl_pvpinfo_board_res
+	{
+		public List<msg_pvipinfo_board> infos = new List<msg_pvipinfo_board>();
+	}
+
+	public class c2s_collect_itm
+	{
+		public uint to_iid;
+	}
+
+	public class c2s_get_wrdboss_respawntm
+	{
+		public bool all;
+	}
+
+	public class s2c_wrdboss_respawntm_res
+	{
+		public List<boss_spawn> bosses = new List<boss_spawn>();
+	}
+}

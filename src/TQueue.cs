@@ -1,0 +1,2 @@
+// The game's first-in first-out queue.
+public class TQueue<T> : System.Collections.Generic.Queue<T> { }

@@ -1,0 +1,89 @@
+// The in-level guides: entering a level shows the guide its config names, and the server's level messages update it.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class LevelGuideTests : IDisposable
+{
+    readonly GameFixture g = new GameFixture();
+
+    public void Dispose() { g.Dispose(); }
+
+    static long Now { get { return NetSocket.Connection.cur_server_tm / 1000; } }
+
+    void Enter(int ltpid) { g.Send("s2c_enter_lvl_res", "{\"ltpid\":" + ltpid + ",\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 600) + "}"); }
+
+    static string Text(string path) { return EngineHost.FindPath("UI Root/CopyGuidePanel/" + path).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void BattleStagesFollowTheServersTriggers()
+    {
+        Enter(101);
+        Assert.Contains("\"tp\":28,\"subtp\":2", g.WaitFor("c2s_ply_msg"));
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":1,\"tm\":" + (Now + 2) + "},{\"showid\":2,\"tm\":" + (Now + 60) + "}]}");
+        Assert.Equal("Battlefield", Text("Battle/title"));
+        Assert.Equal("Stage 1: Gather", Text("Battle/stuas"));
+        Assert.Equal("Hold your ground until the gate opens.", Text("Battle/des"));
+        g.Wait(3);
+        Assert.Equal("Stage 2: Storm", Text("Battle/stuas"));
+        Assert.Equal("09:57", Text("Battle/timeLabel"));
+    }
+
+    [Fact]
+    public void ExitAsksThenLeavesTheLevel()
+    {
+        Enter(101);
+        g.Click("UI Root/CopyGuidePanel/Battle/btn_exit");
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
+    }
+
+    [Fact]
+    public void ClanWarProgressFollowsTheBossesHealth()
+    {
+        Enter(102);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":5,\"tm\":" + (Now + 300) + "}]}");
+        Assert.Equal("4/4", Text("ClanWar/processLabel"));
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":3,\"mons\":[{\"mon_id\":1,\"hp_per\":0},{\"mon_id\":2,\"hp_per\":40},{\"mon_id\":3,\"hp_per\":100}]}");
+        Assert.Equal("2/4", Text("ClanWar/processLabel"));
+        Assert.Equal("40%", Text("ClanWar/bloodLabel"));
+        Assert.Equal("Defend the inner gate", Text("ClanWar/tragetLabel"));
+        Assert.Equal("The outer gate fell: fall back!", Text("ClanWar/stepTipLable"));
+    }
+
+    [Fact]
+    public void TowerShowsItsFloorAndCountdown()
+    {
+        Enter(103);
+        Assert.Equal("Floor 3", Text("Tower/curFloor"));
+        Assert.Equal("Chapter 1", Text("Tower/curDays"));
+        Assert.Equal("Trial Tower", Text("Tower/titleName"));
+        Assert.Equal("The third floor's guardian hits hard.", Text("Tower/curDesc"));
+        Assert.Equal("10:00", Text("Tower/ToptimeRemain"));
+    }
+
+    [Fact]
+    public void FactionBoardFillsRankRowsWithPlayerNames()
+    {
+        Enter(108);
+        Assert.NotNull(g.WaitFor("c2s_lvl_pvpinfo_board"));
+        Assert.Equal("Not ranked", Text("Fight/myRank"));
+        g.Send("s2c_lvl_pvpinfo_board_res", "{\"infos\":[{\"cid\":50,\"pt\":300,\"sideid\":2}]}");
+        Assert.Contains("\"cid\":50", g.WaitFor("c2s_query_ply_info"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":50,\"name\":\"Aria\"}");
+        Assert.Equal("Aria", Text("Fight/scoreRank0/nameLabel"));
+        Assert.Equal("300", Text("Fight/scoreRank0/scoreLabel"));
+        Assert.Equal("xie", Text("Fight/scoreRank0/campLabel"));
+    }
+
+    [Fact]
+    public void BossLevelShowsBossAndDamageRanking()
+    {
+        Enter(106);
+        Assert.Contains("\"tp\":45,\"subtp\":1", g.WaitFor("c2s_ply_msg"));
+        Assert.Equal("[C7BA9C]Swamp Lord[-] Health 100%", Text("Point/BossBlood"));
+        g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":true,\"ply_fun_list\":[{\"name\":\"Bo\",\"dmg\":120000},{\"name\":\"Aria\",\"dmg\":250000}]}");
+        Assert.Equal("[fff004]Aria[-]\n[fe9b00]Bo[-]\n", Text("bossHurtRank/Names"));
+        Assert.Equal("25w \n12w \n", Text("bossHurtRank/Damages"));
+    }
+}
