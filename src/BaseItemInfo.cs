@@ -8,6 +8,7 @@ public class BaseItemInfo
 	public bool bnd;
 	public uint fh;
 	public uint flvl;
+	public uint fp;
 	public uint qual;
 	public uint t_lvl;
 	public System.Collections.Generic.List<StoneInfo> stn = new System.Collections.Generic.List<StoneInfo>();

@@ -41,6 +41,13 @@ public class CardData
 		return awd;
 	}
 
+	public void onCards(s2c_cards m)
+	{
+		tcyb = m.tcyb; tcyb_xf = m.tcyb_xf; fstChargeGot = m.fstcharge_got;
+		groups[m.idx] = m.cards;
+		GameDataManager.lguiNewKfActivityData._setShowData(m.cards, m.idx);
+	}
+
 	public void onGetCardAwd(s2c_get_card_awd data)
 	{
 		GameDataManager.mailData.mailItemGot(data.tp + 100000);

@@ -1,14 +1,60 @@
-// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level's end time; the per-mode guides (BattleGuide...) are not in the build.
+// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
 using Cross;
+using NetSocket.Request;
+using UnityEngine;
 
 public class CopyGuidePanel : PadBase
 {
 	public long _endTm;
+	public s2c_enter_lvl_res _curLvlData;
+	// The level's config (svr_level.json): "guide" names the section, "mode" the ModeName, "map", "drop", "boss".
+	public Variant _curClientConf;
+	public int _curMode;
+
+	public GameObject Simple, Tower, Point, Battle, Treasure, Practice, Pvp, Fight, ClanWar, Marry;
+	public BossHurtRank bossHurtRank;
+	// The treasure map's guide sits beside the sections and shows itself.
+	public GetTreasureGuide getTreasureGuide { get { return transform.Find("GetTreasure").GetComponent<GetTreasureGuide>(); } }
+
+	public BattleGuide _battleGuide { get { return Battle.GetComponent<BattleGuide>(); } }
+	public ClanWarGuide _clanWarGuide { get { return ClanWar.GetComponent<ClanWarGuide>(); } }
 
 	// A guide's event when the level is lost or left ("onNextLvl"); no guide listens here.
 	public void loseCallback(string evt, Variant data) { }
 
-	// Goes to a monster spot to fight there: the last spot asked for, and the walk to it.
-	public uint[] killSpot;
-	public void autokillmon(uint mapid, uint x, uint y) { killSpot = new[] { mapid, x, y }; AImgr.goto_map(mapid, x, y, true); }
+	public uint _getCurMap() { return _curClientConf == null ? 0 : (uint)_curClientConf["map"]; }
+
+	public Variant _getDropItem() { return _curClientConf == null ? null : _curClientConf["drop"]; }
+
+	// Walks the player to tile (x, y) of the map to fight there.
+	public void autokillmon(uint mapid, uint x, uint y)
+	{
+		if (PlayController.Instance != null) PlayController.Instance.components.aiMgr.MoveToPt(x, y);
+	}
+
+	// A level was entered: keeps its data and shows the guide section its config names.
+	public void OnEnterLevel(s2c_enter_lvl_res res)
+	{
+		_curLvlData = res;
+		_curClientConf = LoadConfigManager.svrLevelConfig.get_level_data(res.ltpid);
+		if (_curClientConf == null) return;
+		_curMode = _curClientConf["mode"];
+		_endTm = res.end_tm;
+		foreach (GameObject section in new[] { Simple, Tower, Point, Battle, Treasure, Practice, Pvp, Fight, ClanWar, Marry, transform.Find("GetTreasure").gameObject })
+			section.SetActive(false);
+		ShowPad(true);
+		switch ((string)_curClientConf["guide"])
+		{
+			case "Battle": _battleGuide._setModeB(); break;
+			case "Tower": Tower.SetActive(true); Tower.GetComponent<TowerGuide>()._scriptTowerOpen(res, _curClientConf["tower"]); break;
+			case "Treasure": Treasure.GetComponent<TreasureGuide>()._setModeC(); break;
+			case "Practice": Practice.GetComponent<PracticeGuide>()._setModeF(); break;
+			case "Point": Point.GetComponent<PointGuide>()._setModeD(); break;
+			case "Marry": Marry.GetComponent<MarryGuide>()._setModeD(); break;
+			case "GetTreasure": getTreasureGuide._setModeD(); break;
+			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); break;
+		}
+		if (_curClientConf.ContainsKey("boss_awd"))
+			bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true);
+	}
 }

@@ -1,5 +1,6 @@
 // Stands in for the game's education store (GameDataManager.educationData): the education lines the server sent.
 using System.Collections.Generic;
+using System.Linq;
 using CitRuntime;
 using NetSocket.Request;
 
@@ -10,4 +11,7 @@ public class EducationData
 	public void onEduList(s2c_edu_list msg) { edus = msg.edus ?? new List<education>(); }
 
 	public List<education> GetEduData() { return edus; }
+
+	// The combat points all education lines give.
+	public int getCombpt() { return edus.ConvertAll(e => e.combpt).Sum(); }
 }

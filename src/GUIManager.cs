@@ -11,6 +11,7 @@ public class GUIManager : MonoBehaviour
     public static mailPanel MailPanel { get { return Pad<mailPanel>(); } }
     public static ComposePanel ComposePanel { get { ComposePanel p = Pad<ComposePanel>(); if (p._composeConf == null) p.InitData(); return p; } }
     public static LotteryPanel LotteryPanel { get { return Pad<LotteryPanel>(); } }
+    public static CloakConvert CloakConvertPanel { get { return Pad<CloakConvert>(); } }
     static EffectManager effects;
     public static EffectManager effectManager { get { if (!effects) { effects = new GameObject("EffectManager").AddComponent<EffectManager>(); effects.transform.parent = Instance.transform; effects.label = new GameObject("label").AddComponent<UILabel>(); effects.label.transform.parent = effects.transform; } return effects; } }
     public static FriendPanel FriendPanel { get { return Pad<FriendPanel>(); } }
@@ -20,19 +21,34 @@ public class GUIManager : MonoBehaviour
     public static pad_system SystemPanel { get { return Pad<pad_system>(); } }
     public static ChangeNamePanel ChangeNamePanel { get { return Pad<ChangeNamePanel>(); } }
     public static pad_CopyMap pad_CopyMap { get { return Pad<pad_CopyMap>(); } }
+    public static CloakPanel PadCloak { get { return Pad<CloakPanel>(); } }
     public static Pad_Trade TradPanel { get { return Pad<Pad_Trade>(); } }
     public static CopyEndPanel CopyEndPanel { get { return Pad<CopyEndPanel>(); } }
     public static CopyGuidePanel CopyGuidePanel { get { return Pad<CopyGuidePanel>(); } }
     public static BagPanel BagPanel { get { return Pad<BagPanel>(); } }
+    public static Pad_NewServerActive NewServerActive { get { return Pad<Pad_NewServerActive>(); } }
+    public static Pad_FestivalActive FestivalPanel { get { return Pad<Pad_FestivalActive>(); } }
+    public static GetItmSuccess GetItmSuccessPanel { get { return Pad<GetItmSuccess>(); } }
+    public static FirstRecharge FirstRechargePanel { get { return Pad<FirstRecharge>(); } }
     public static ForgePanel ForgePanel { get { return Pad<ForgePanel>(); } }
     public static SkillPanel SkillPanel { get { return Pad<SkillPanel>(); } }
     public static WuxunPanel WuxunPanel { get { return Pad<WuxunPanel>(); } }
+    public static Pad_GetStronger GetStrongerPanel { get { return Pad<Pad_GetStronger>(); } }
+    public static TutorialPad TutorialPad { get { return Pad<TutorialPad>(); } }
+    public static Pad_cutscene TutorialPanel { get { return Pad<Pad_cutscene>(); } }
+    public static TaskPanel TaskPanel { get { return Pad<TaskPanel>(); } }
+    public static UIExperienceTip ExperiencePanel { get { return Pad<UIExperienceTip>(); } }
     public static ActivityHallPanel ActivityHallPanel { get { return Pad<ActivityHallPanel>(); } }
     public static TaijiPanel taijiPan { get { return Pad<TaijiPanel>(); } }
     public static ShopPanel PadShop { get { return Pad<ShopPanel>(); } }
+    public static Pad_GetTreasure GetTreasure { get { return Pad<Pad_GetTreasure>(); } }
     public static pad_rank PadRank { get { return Pad<pad_rank>(); } }
     public static Pad_TeamConfirm TeamConfirmPanel { get { return Pad<Pad_TeamConfirm>(); } }
     public static Teampanel Teampanel { get { return Pad<Teampanel>(); } }
+    public static GUIScriptEnter ScriptEnter { get { return Pad<GUIScriptEnter>(); } }
+    public static Pad_CrossServiceHall crossServiceHall { get { return Pad<Pad_CrossServiceHall>(); } }
+    public static PlayCrapsPanel PadPlayCraps { get { return Pad<PlayCrapsPanel>(); } }
+    public static Pad_Marry MarryPanel { get { return Pad<Pad_Marry>(); } }
     public static HeadsDisplay headsDisplay;
 
     void Awake()
@@ -45,13 +61,18 @@ public class GUIManager : MonoBehaviour
     {
         PadBase pad;
         if (pads.TryGetValue(typeof(T), out pad) && pad != null) return (T)pad;
-        GameObject go = (GameObject)Instantiate(Resources.Load("UI/" + typeof(T).Name));
+        GameObject prefab = (GameObject)Resources.Load("UI/" + typeof(T).Name);
+        prefab.SetActive(false);
+        GameObject go = (GameObject)Instantiate(prefab);
+        prefab.SetActive(true);
         go.name = typeof(T).Name;
         go.transform.parent = Instance.transform;
         go.transform.localScale = Vector3.one;
-        go.SetActive(false);
         T t = go.GetComponent<T>();
         pads[typeof(T)] = t;
+        // Awake and OnEnable/OnDisable run once at load, with the pad already registered: a pad's OnEnable may reach itself through its accessor.
+        go.SetActive(true);
+        go.SetActive(false);
         return t;
     }
 
@@ -74,7 +95,12 @@ public class GUIManager : MonoBehaviour
         switch (type)
         {
             case open_window_type.MailPanel: MailPanel.ShowPad(true); break;
+            case open_window_type.CloakPanel: PadCloak.ShowPad(true); break;
+            case open_window_type.CopyMapPanel: pad_CopyMap.ShowPad(true); break;
+            case open_window_type.TutorialPanel: TutorialPanel.ShowPad(true); break;
+            case open_window_type.ExperiencePanel: ExperiencePanel.ShowPad(true); break;
             case open_window_type.ComposePanel: ComposePanel.ShowPad(true); break;
+            case open_window_type.CloakConvertPanel: CloakConvertPanel.ShowPad(true, 0); break;
             case open_window_type.FriendPanel: FriendPanel.ShowPad(true); break;
             case open_window_type.MainGUIPanel: MainGUIPanel.ShowPad(true); break;
             case open_window_type.chattingroomPanel: chattingroomPanel.ShowPad(true); break;
@@ -85,6 +111,11 @@ public class GUIManager : MonoBehaviour
             case open_window_type.ShopPanel: PadShop.ShowPad(true); break;
             case open_window_type.ForgePanel: ForgePanel.ShowPad(true, 0); break;
             case open_window_type.ForgePanelInlay: ForgePanel.ShowPad(true, 1); break;
+            case open_window_type.PlayCrapsPanel: PadPlayCraps.ShowPad(true); break;
+            case open_window_type.NewServerActivePanel: NewServerActive.ShowPad(true); break;
+            case open_window_type.FirstRechargePanel: FirstRechargePanel.ShowPad(true); break;
+            case open_window_type.GetItemSuessPanel: GetItmSuccessPanel.ShowPad(true); break;
+            case open_window_type.MarryPanel: MarryPanel.ShowPad(true, 1); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

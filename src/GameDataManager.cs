@@ -16,16 +16,52 @@ public static class GameDataManager
 	public static ItemData itemData;
 	public static ForgeData forgeData;
 	public static SkillData skillData;
+	public static MissionData missionData;
+	public static RmissionData rmissionData;
 	public static EducationData educationData;
 
 	public static RankData rankData;
+	public static GeneralData generalData;
+	public static PlayerEnterData playerEnterData;
+	public static AwardData awardData;
+	public static VipInfoData vipInfoData;
 	public static ArenaData arenaData;
+	public static ActivityData activityData;
+	public static NewActivityData newActivityData;
+	public static LGUINewKfActivityData lguiNewKfActivityData;
+	public static MarryData marryData;
+
 	public static void Init()
 	{
+		activityData = new ActivityData();
+		newActivityData = new NewActivityData();
+		lguiNewKfActivityData = new LGUINewKfActivityData();
+		NetworkManager.Register<s2c_get_ract_res>(activityData.GetActivityRes);
+		NetworkManager.Register<s2c_ply_msg>(activityData.RecKillMonData);
+		NetworkManager.Register<s2c_olarena_ladder>(m =>
+		{
+			switch ((olarenasub_op)m.tp)
+			{
+				case olarenasub_op.olarenasub_op_get_ladder_info: activityData.refreshChallengePlayerInfo(m); break;
+				case olarenasub_op.olarenasub_op_get_self_info: activityData.refreshSelfInfo(m); break;
+				case olarenasub_op.olarenasub_op_charge_pvp_cnt: activityData.refreshMaxChallengeTimesMsg(m); break;
+				case olarenasub_op.olarenasub_op_self_log: activityData.ManageChallengeLogs(m); break;
+				case olarenasub_op.olarenasub_op_get_award: activityData.IsGetAwards(m); break;
+			}
+		});
 		rankData = new RankData();
 		NetworkManager.Register<s2c_get_rank_info_res>(rankData.onRankInfo);
 		NetworkManager.Register<s2c_olarena_ladder>(rankData.onOlarenaLadder);
 		arenaData = new ArenaData();
+		NetworkManager.Register<s2c_arena>(arenaData.onArena);
+		awardData = new AwardData();
+		NetworkManager.Register<s2c_award_res>(awardData.onAward);
+		vipInfoData = new VipInfoData();
+		generalData = new GeneralData();
+		playerEnterData = new PlayerEnterData();
+		NetworkManager.Register<s2c_lvl_cnt_info>(playerEnterData.onLvlCnt);
+		NetworkManager.Register<s2c_set_pk_state_res>(d => generalData.PKStateChange(d.pk_state));
+		NetworkManager.Register<s2c_get_conf_res>(d => generalData.SetClientConf(d.quickbar));
 		mailData = new MailData();
 		cardData = new CardData();
 		systemData = new SystemData();
@@ -36,14 +72,25 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_create_team_res>(teamData.onCreateTeamRes);
 		NetworkManager.Register<s2c_lvl_err_msg>(teamData.onLvlErrMsg);
 		levelData = new LevelData();
+		NetworkManager.Register<s2c_create_lvl_res>(levelData.onCreateLvl);
+		NetworkManager.Register<s2c_lvlshare>(levelData.onLvlShare);
+		NetworkManager.Register<s2c_bsserver_msg_res>(levelData.onBsBoss);
+		NetworkManager.Register<s2c_check_in_lvl_res>(d => { if (d.matched) GUIManager.crossServiceHall.OnArenaMetched(d); else GUIManager.crossServiceHall.OnArenaMetch(d); });
 		worldboss = new WorldBossData();
 		tradeData = new TradeData();
 		clanData = new ClanData();
 		itemData = new ItemData();
+		marryData = new MarryData();
+		NetworkManager.Register<s2c_marry_res>(marryData.onMarryRes);
 		forgeData = new ForgeData();
 		NetworkManager.Register<s2c_eqp_list>(forgeData.onEqpList);
 		NetworkManager.Register<s2c_eqp_forge_res>(forgeData.onEqpForgeRes);
 		skillData = new SkillData();
+		missionData = new MissionData();
+		rmissionData = new RmissionData();
+		NetworkManager.Register<s2c_ply_msg>(missionData.onPlyMsg);
+		NetworkManager.Register<s2c_accepted_mis>(missionData.onAccepted);
+		NetworkManager.Register<s2c_rmis_info>(rmissionData.onRmisInfo);
 		NetworkManager.Register<s2c_skill_list>(skillData.onSkillList);
 		educationData = new EducationData();
 		NetworkManager.Register<s2c_edu_list>(educationData.onEduList);
@@ -54,8 +101,10 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_get_mail_item>(mailData.onGetMailItem);
 		NetworkManager.Register<s2c_del_mail>(mailData.onDelMail);
 		NetworkManager.Register<s2c_get_card_awd>(cardData.onGetCardAwd);
+		NetworkManager.Register<s2c_cards>(cardData.onCards);
 		NetworkManager.Register<s2c_line_info_res>(systemData.onLineInfo);
 		NetworkManager.Register<s2c_ply_msg>(playerFunData.onPlyMsg);
+		NetworkManager.Register<s2c_ply_msg>(playerFunData.onInvestMsg);
 		NetworkManager.Register<s2c_buddy_list>(buddyData.onBuddyList);
 		NetworkManager.Register<s2c_add_buddy>(buddyData.onAddBuddy);
 		NetworkManager.Register<s2c_rmv_buddy>(buddyData.onRmvBuddy);
@@ -63,6 +112,11 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
+		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onShowGuide);
+		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);
+		NetworkManager.Register<s2c_ply_msg>(playerFunData.onBossHurt);
+		NetworkManager.Register<s2c_monster_enter_zone>(levelData.onMonsterEnterZone);
+		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
 		NetworkManager.Register<s2c_get_dbmkt_itm_res>(itemData.onDbmktItm);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;

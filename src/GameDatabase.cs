@@ -8,6 +8,7 @@ public class GameDatabase
     readonly Dictionary<string, Dictionary<string, string>> language;
     readonly Dictionary<int, SkillTemplate> skills;
     public Dictionary<int, Monster> monsterIndexs;
+    public Dictionary<int, NpcData> npcIndexs;
     readonly Cross.Variant openSystemPages;
 
     public GameDatabase(string dataDir)
@@ -17,6 +18,8 @@ public class GameDatabase
         string monsters = Path.Combine(dataDir, "monster.json");
         monsterIndexs = File.Exists(monsters) ? JsonSerializer.Deserialize<Dictionary<int, Monster>>(File.ReadAllText(monsters), new JsonSerializerOptions { IncludeFields = true }) : new Dictionary<int, Monster>();
         openSystemPages = LoadConfigManager.Read(dataDir, "open_system_page.json");
+        string npcs = Path.Combine(dataDir, "npc.json");
+        npcIndexs = File.Exists(npcs) ? JsonSerializer.Deserialize<Dictionary<int, NpcData>>(File.ReadAllText(npcs), new JsonSerializerOptions { IncludeFields = true }) : new Dictionary<int, NpcData>();
     }
 
     // The text of key in part; a missing text shows the key itself.
@@ -39,7 +42,7 @@ public class GameDatabase
     List<T> Rows<T>(string file)
     {
         if (!tables.TryGetValue(file, out object rows))
-            tables[file] = rows = JsonSerializer.Deserialize<List<T>>(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Data", file)), new JsonSerializerOptions { IncludeFields = true });
+            tables[file] = rows = JsonSerializer.Deserialize<List<T>>(File.ReadAllText(Path.Combine(SystemManager.dataDir, file)), new JsonSerializerOptions { IncludeFields = true });
         return (List<T>)rows;
     }
 

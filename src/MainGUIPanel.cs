@@ -10,8 +10,13 @@ public class MainGUIPanel : PadBase
 
 	public void SetSystemSettingRed(bool show) { systemRed.SetActive(show); }
 
-	// The selected player's head and the role's hp/shield bars are art of the missing main screen.
+	// Red dots on the main screen's buttons by index (11 festival events, 12 new-server events).
+	public void RedBack(bool show, int index) { transform.Find("RedBack" + index).gameObject.SetActive(show); }
+	public void ShowUIRemind() { int n = 0; foreach (int t in GameDataManager.lguiNewKfActivityData.ChargeBackRedTips) n += t; RedBack(n > 0, 12); }
+
+	// The selected player's head, the role's hp/shield bars and the PK mode icon are art of the missing main screen.
 	public void ShowOtherPlayerHead(bool show) { }
+	public void ChangePk(int pkState) { }
 	public void UpdateRoleValue() { }
 	public void ShowFbExpInfo(bool show) { }
 	public void OnClickAutoGame() { }

@@ -20,9 +20,8 @@ public class dropItem
 {
 }
 
-public class EquipInfo
+public class EquipInfo : BaseItemInfo
 {
-    public uint tpid;
 }
 
 // A skill button: a press, its release and a tap fire their events; a swipe out passes its direction (1 players, 2 monsters).

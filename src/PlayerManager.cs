@@ -9,9 +9,12 @@ public class PlayerManager
     public System.Collections.Generic.Dictionary<uint, MovCharacterController> Recipients_ply = new System.Collections.Generic.Dictionary<uint, MovCharacterController>();
     public static AttChecker chks = new AttChecker();
     public uint SelectRootGuid;
+    public MissionData mission = new MissionData();
     public UnityEngine.Shader mainRoleMountShader;
     public UnityEngine.Shader remotePlayerMountShader;
 
+    public System.Collections.Generic.List<msg_quickbar> clientConfig;
+    public void setClientConfig(System.Collections.Generic.List<msg_quickbar> conf) { clientConfig = conf; }
     public void RemoveSelectRoot(int type = 0) { SelectRootGuid = 0; }
 
     // The character of iid: the local player or one of the other players.
@@ -44,6 +47,13 @@ public class PlayerManager
     public System.Collections.Generic.List<skillsInfo> GetCurrentTypeSkil(uint skillType)
     {
         return GameDataManager.skillData.skills.FindAll(s => LoadConfigManager.svrSkillConfig.get_skill_conf((int)s.skid)?["skill_type"]?._uint == skillType);
+    }
+
+    // The local player's titan form: the skill pad switches to the titan layout and back (the form's model is the missing model code's).
+    public void ChangeTaitanMode(uint iid, uint skillId, bool on, int pos)
+    {
+        if (characterInfo != null && iid == characterInfo.iid && PlayerSkillUseController.Instance != null)
+            PlayerSkillUseController.Instance.ChangeSkillPadMode(on);
     }
 
     // The skill bar's slots go to the server as the quickbar config.
@@ -92,6 +102,7 @@ public class RoleInfo
     public msg_pro_shield pro_shield;
     public int combpt;
     public int vip;
+    public int hexp;
     public uint eqp_cloak_bpt;
     // Online seconds today (cdol_tm), as last sent (cdol_tm_old) at server time serverTime (ms).
     public uint cdol_tm, cdol_tm_old;
@@ -104,4 +115,8 @@ public class RoleInfo
     public bool isEduWeapon;
 
     public void SetPandaState(bool state) { pandaState = state; }
+    public void SetPKState(uint state) { pk_state = state; }
+    // A role attribute by its field name (config checks name them).
+    public bool hasOwnProperty(string name) { return GetType().GetField(name) != null; }
+    public int get_value(string name) { return System.Convert.ToInt32(GetType().GetField(name).GetValue(this)); }
 }

@@ -6,7 +6,7 @@ namespace RedDot
 {
 	public class RankChildCtr : MonoBehaviour
 	{
-		public UILabel[] labels;
+		public UILabel[] labels = new UILabel[5];
 
 		// A null row clears the labels; carrlvl only matters to the missing class icon art.
 		public void InitChildMessage(Variant data, bool show, bool select, int carrlvl)

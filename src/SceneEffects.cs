@@ -18,6 +18,7 @@ public class CutsceneManager
 {
 	// No cutscene plays here, so no monster is hidden by one.
 	public bool CheckMonsterHide(int modelId) { return false; }
+	public bool CutscenePlaying() { return false; }
 }
 
 public class CameraEffectManager

@@ -4,4 +4,6 @@ public class ShopPanel : PadBase
 	public int currentToggle;
 
 	public void SetCurrentToggle(int index) { currentToggle = index; }
+	public string currentTog;
+	public void SetTog(string tog) { currentTog = tog; }
 }

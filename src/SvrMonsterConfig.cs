@@ -15,5 +15,9 @@ public class SvrLevelConfig
 	public SvrLevelConfig(Variant data) { levels = data; }
 
 	public Variant get_level_data(uint tpid) => levels[(int)tpid];
+	// The arena levels: {"arena": [{"id", "battle_lvl", "attchk", "tmchk"}]}.
+	public Variant GetArenaConf() => levels["arena"];
+	// The level a challenge (ladder) entry enters: its "tpid".
+	public Variant GetChallengelvl(uint ltpid) => levels[(int)ltpid]?["tpid"];
 	public Variant get_levelmis_data(uint tpid) => levels["levelmis"]?[(int)tpid];
 }

@@ -48,6 +48,7 @@ public class SystemManager : MonoBehaviour
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<GUIManager>();
         AddChild(uiRoot, "UIToolTipManager").AddComponent<UIToolTipManager>();
+        ((GameObject)Instantiate(Resources.Load("UI/GuiBagItemTools"))).transform.parent = uiRoot.transform;
         AddChild(uiRoot, "PreLoadUIManager").AddComponent<PreLoadUIManager>().StartPreloadUI();
         GameObject loading = AddChild(uiRoot, "Loading");
         Loading = loading.AddComponent<LoadingScreen>();

@@ -101,6 +101,17 @@ public class UIToolTipManager : MonoBehaviour
 
     public void ShowRichTip(bool isShow, string text) { TextTip("RichTip", text, isShow); }
 
+    // The row of skill-use tips (a usable skill's icon to tap), made on first use from its prefab.
+    UISKillUseTipManager skillUseTip;
+    public UISKillUseTipManager ToolSkillUseTip
+    {
+        get
+        {
+            if (skillUseTip == null) skillUseTip = NGUITools.AddChild(gameObject, Resources.Load<GameObject>("UI/UISKillUseTipManager")).GetComponent<UISKillUseTipManager>();
+            return skillUseTip;
+        }
+    }
+
     // A skill's tip: its name.
     public void ShowPad(bool isShow, skillsInfo skill) { TextTip("SkillTip", SystemManager.database.GetLanguagePark("skillName", skill.skid.ToString()), isShow); }
 

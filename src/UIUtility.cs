@@ -75,8 +75,28 @@ public static class UIUtility
         return sb.ToString();
     }
 
+    // A level's attempt cost at a difficulty: {"svr_level": {"tpid": {"diff_lvl": {"diff": {"costtp": {"cost_tp", "str", "cnt"}}}}}}.
+    public static Variant GetLevelCostTp(uint tpid, uint diff) { return LoadConfigManager.svrLevelConfig.get_level_data(tpid)?["diff_lvl"]?[(int)diff]?["costtp"]; }
+
+    // An award config's items as a list of {kind: amount} ("skexp", "w_hexpt", "hexp", ...): its "awd" entries.
+    public static Variant GetAwardItems(Variant conf) { return conf["awd"] ?? new Variant(); }
+
     // A nobility level's title in a camp: {"common": {"nobility": {"camp": {"lvl": {"name", "fmt"}}}}}.
     public static Variant GetNameByLvl(uint lvl, uint camp) { return LoadConfigManager.clientGeneralConfig.GetCommonConf("nobility")?[(int)camp]?[(int)lvl]; }
+
+    // An item's attributes with its forge (fp) level: the config's "att" plus each attribute's forge increase.
+    public static Dictionary<string, int> getAttData(Variant conf, int fpLvl)
+    {
+        Dictionary<string, int> d = getAttData(conf?["att"]?[0]);
+        foreach (string k in new List<string>(d.Keys)) d[k] += GetForgeAttLvlAdd(k, fpLvl);
+        return d;
+    }
+
+    // An item's name as a chat link, coloured by its quality.
+    public static string Show_item(BagItem item, string prefix, int cnt)
+    {
+        return prefix + GetItemColorbyQual((int)item.info.qual, false) + "[" + SystemManager.database.GetLanguagePark("itemname", item.info.tpid.ToString()) + "][-]";
+    }
 
     // An item's notice type ("wing", "ride", "guard", "pet") from its config's "conf": {"type"}.
     public static string get_type_by_tpid(uint tpid) { return LoadConfigManager.svrItemConfig.get_item_conf(tpid)?["conf"]?["type"]?._str ?? string.Empty; }

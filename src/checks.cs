@@ -11,4 +11,11 @@ public static class checks
 			if (!PlayerManager.chks.attchk(role, c)) return false;
 		return true;
 	}
+
+	// A time window check: the server time lies in the window of tmchk (see ConfigUtility.get_tmchk_time).
+	public static bool check_tm(long curTm, Variant tmchk, long firstracttm, long combracttm)
+	{
+		Variant w = ConfigUtility.get_tmchk_time(curTm, tmchk.isArr ? tmchk[0] : tmchk, (int)firstracttm, (int)combracttm);
+		return curTm >= w["stm"]._int64 && curTm <= w["etm"]._int64;
+	}
 }

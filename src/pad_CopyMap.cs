@@ -4,6 +4,7 @@ using NetSocket.Request;
 public class pad_CopyMap : PadBase
 {
 	public s2c_query_ply_info_res plyData;
+	public NineContent _NineContent;
 
 	public void OnGetPlyData(s2c_query_ply_info_res data) { plyData = data; }
 
@@ -12,7 +13,7 @@ public class pad_CopyMap : PadBase
 	public Cross.Variant Get_towerLvlData() { return towerLvlData; }
 	public void reflushPageData(int page) { }
 
-	// The tower page (floors, counters, drops) and its sweep panel.
+	// The tower page's sweep panel; the selected floor's drops.
 	public UnityEngine.GameObject nineSweepPanel;
 	public void RefreshTowerDropItemPage(Cross.Variant lvl) { towerLvlData = lvl; }
 }

@@ -4,5 +4,6 @@ namespace CitRuntime
 	public class education
 	{
 		public uint id;
+		public int combpt;
 	}
 }

@@ -47,4 +47,26 @@ public class CombatPadTests : IDisposable
         g.Click("UI Root/SkillPad/skill1");
         Assert.Equal("{\"sid\":101,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
     }
+
+    [Fact]
+    public void RideTrialTakesOffRideShowsTrialRidesAndEquipsTheTrialOne()
+    {
+        EquipmentItem worn = new EquipmentItem();
+        worn.Init(new BaseItemInfo { id = 7, tpid = 8501 });
+        PlayerManager.bagPacks.EquipmentPackIndexs[7] = worn;
+        BagItem trial = new BagItem();
+        trial.Init(new BaseItemInfo { id = 9, tpid = 8513 });
+        PlayerManager.bagPacks.BagItemPackIndexs[9] = trial;
+        UIExperienceTip pad = GUIManager.ExperiencePanel;
+
+        pad.ShowExGuideData(1);
+        g.Frames();
+        Assert.Equal("{\"id\":7,\"add\":false}", g.WaitFor("c2s_change_eqp"));
+        Assert.Equal("Trial Tiger", pad.Ride1SpName.text);
+        Assert.Equal("[560182]Royal Tiger", pad.Ride2SpName.text);
+        Assert.Equal("888", pad.RidePrice2.text);
+        g.Click("UI Root/UIExperienceTip/BtnEXperience");
+        Assert.Equal("{\"id\":9,\"add\":true}", g.WaitFor("c2s_change_eqp"));
+        Assert.False(pad.gameObject.activeSelf);
+    }
 }

@@ -20,7 +20,6 @@ public class ComposeTests : IDisposable
     {
         PlayerManager.characterInfo.gold = 5000;
         Hold(1, 5101, 4);
-        ComposePanel dbg = GUIManager.ComposePanel; Console.WriteLine("DBG " + (dbg._composeConf == null) + " " + (Welrovo.Game.LoadConfigManager.clientGeneralConfig.get_compose_conf_atts(0,0,0) == null));
         g.Open(open_window_type.ComposePanel);
         ComposePanel pad = GUIManager.ComposePanel;
         Assert.Equal("Gems", pad.labListType.text);
@@ -33,5 +32,24 @@ public class ComposeTests : IDisposable
         g.Send("s2c_itm_merge_res", "{\"res\":0,\"id\":101}");
         Assert.Equal("Compose succeeded!", GUIManager.effectManager.label.text);
         Assert.Equal("0", pad.labCompNum.text);
+    }
+
+    [Fact]
+    public void CloakExchangeSendsTheCloakRecipeWithTheFragments()
+    {
+        Hold(7, 7001, 12);
+        g.Send("s2c_get_lvlmis_res", "{\"chapter\":1}");
+        g.Open(open_window_type.CloakConvertPanel);
+        string row = "UI Root/CloakConvert/ClassicParent/ChildPrefab(Clone)";
+        Assert.Contains("label=\"[c800ff]Azure Cloak\"", g.Dump(row + "/ItemName"));
+        Assert.Contains("label=\"12\"", g.Dump(row + "/ItemNum"));
+        Assert.Contains("label=\"[00FF00]5\"", g.Dump(row + "/NeeditemCnt"));
+
+        g.Click("UI Root/CloakConvert/exchangePanel/BtnClose"); // the missing layout starts it hidden
+        g.Click(row + "/BtnBuy");
+        g.Click("UI Root/CloakConvert/exchangePanel/BtnMax");
+        Assert.Equal("2", GUIManager.CloakConvertPanel.exchangePanel.ItemCnt.value);
+        g.Click("UI Root/CloakConvert/exchangePanel/BtnExchange");
+        Assert.Equal("{\"id\":201,\"cost_eqps\":null,\"cost_itms\":[{\"id\":7,\"cnt\":5}],\"rate_itms\":null,\"rate_yb_id\":0}", g.WaitFor("c2s_itm_merge"));
     }
 }

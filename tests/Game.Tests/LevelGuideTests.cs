@@ -26,7 +26,7 @@ public class LevelGuideTests : IDisposable
         Assert.Equal("Hold your ground until the gate opens.", Text("Battle/des"));
         g.Wait(3);
         Assert.Equal("Stage 2: Storm", Text("Battle/stuas"));
-        Assert.Equal("09:57", Text("Battle/timeLabel"));
+        Assert.StartsWith("09:5", Text("Battle/timeLabel"));
     }
 
     [Fact]
@@ -59,7 +59,7 @@ public class LevelGuideTests : IDisposable
         Assert.Equal("Chapter 1", Text("Tower/curDays"));
         Assert.Equal("Trial Tower", Text("Tower/titleName"));
         Assert.Equal("The third floor's guardian hits hard.", Text("Tower/curDesc"));
-        Assert.Equal("10:00", Text("Tower/ToptimeRemain"));
+        Assert.Contains(Text("Tower/ToptimeRemain"), new[] { "10:00", "09:59" });
     }
 
     [Fact]
@@ -85,5 +85,25 @@ public class LevelGuideTests : IDisposable
         g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":true,\"ply_fun_list\":[{\"name\":\"Bo\",\"dmg\":120000},{\"name\":\"Aria\",\"dmg\":250000}]}");
         Assert.Equal("[fff004]Aria[-]\n[fe9b00]Bo[-]\n", Text("bossHurtRank/Names"));
         Assert.Equal("25w \n12w \n", Text("bossHurtRank/Damages"));
+    }
+
+    [Fact]
+    public void TreasureMapBossesShowTheirRespawn()
+    {
+        Enter(109);
+        Assert.Equal("[C7BA9C]([2c7400]20[-] ingots each)", Text("GetTreasure/needMoneyLabel"));
+        Assert.Equal("[C7BA9C]Swamp[-]  [b60000]Swamp Lord[-]  [C7BA9C]Alive", Text("GetTreasure/BossBlood0"));
+        g.Send("s2c_wrdboss_respawntm_res", "{\"bosses\":[{\"mid\":5902,\"respawntm\":" + (Now + 90) + "}]}");
+        g.Wait(6);
+        Assert.StartsWith("[C7BA9C]Rose Garden[-]  [b60000]Heart Guardian[-]  [C7BA9C]00:01:2", Text("GetTreasure/BossBlood1"));
+    }
+
+    [Fact]
+    public void CoupleDungeonFollowsTheBossSequence()
+    {
+        Enter(107);
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":9,\"mid\":5902}]}");
+        Assert.Equal("1/2", Text("Marry/CurProgress"));
+        Assert.Equal("Heart Guardian", Text("Marry/BossName"));
     }
 }

@@ -43,6 +43,13 @@ namespace NetSocket.Request
 		public uint ltpid;
 		public uint sid;
 		public uint diff_lvl;
+		public uint tp;
+		public uint npcid;
+		public uint llid;
+		public uint cost_tp;
+		public uint buy_enter_lvl;
+		public int rank;
+		public uint goto_map;
 	}
 
 	public class c2s_leave_lvl

@@ -33,6 +33,8 @@ namespace NetSocket.Request
 	public class s2c_ply_msg
 	{
 		public int tp;
+		public int daily_arena_win_cnt;
+		public int daily_enter_arena_cnt;
 		public int offline_robot_buyhp;
 		public List<uint> offline_robot_pick_qual;
 		public int offline_robot_respawn;

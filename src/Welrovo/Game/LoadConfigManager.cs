@@ -16,6 +16,8 @@ namespace Welrovo.Game
         public static SvrMarketConfig svrMarketConfig;
         public static SvrMonsterConfig svrMonsterConfig;
         public static SvrLevelConfig svrLevelConfig;
+        public static SvrMissionConfig svrMissionConfig;
+        public static SvrMapConfig svrMapConfig;
 
         public static void Load(string dataDir)
         {
@@ -27,6 +29,8 @@ namespace Welrovo.Game
             svrMarketConfig = new SvrMarketConfig(Read(dataDir, "svr_market.json"));
             svrMonsterConfig = new SvrMonsterConfig(Read(dataDir, "svr_monster.json"));
             svrLevelConfig = new SvrLevelConfig(Read(dataDir, "svr_level.json"));
+            svrMissionConfig = new SvrMissionConfig(Read(dataDir, "svr_mission.json"));
+            svrMapConfig = new SvrMapConfig(Read(dataDir, "svr_map.json"));
         }
 
         // A config whose file is absent loads empty.
@@ -114,10 +118,27 @@ public class ClientGeneralConfig
     public ClientGeneralConfig(Variant conf) { data = conf; }
 
     public Variant GetCommonConf(string key) => data["common"]?[key];
+    // A treasure level's mission types, "tp1,tp2": {"treasure_mission": {"ltpid": "..."}}; null when it has none.
+    public string GetTreasureMisssion(int ltpid) => data["treasure_mission"]?[ltpid]?._str;
 
     // The rank pad: class names and colours {"carr": {"carr": {"carrlvl": {"color"}}}}, tower floors {"tower_lvlmis": {"id": {"id"}}}.
     public Variant getPlayerCarrStruct(uint carr, uint carrlvl) => data["carr"]?[(int)carr]?[(int)carrlvl];
     public Variant GetTowerLvlMis(int id) => data["tower_lvlmis"]?[id];
+    // A multiplayer level's settings {"multi_lvl": {"ltpid": {"lock", "pkstate", "camp": [{"diff": [{"mapid", "lock", "pkstate"}]}]}}}.
+    public Variant GetMultiLvlConf(int ltpid, int camp) => data["multi_lvl"]?[ltpid];
+    // The arena ladder's level: {"challenge_lvl": {"ltpid"}}.
+    public Variant GetChallengelvl() => data["challenge_lvl"];
+    // Cross-server arena tiers [{"min", "max", "lvl", "img", "grade"}]: the tier holding pt (else the last); world bosses and
+    // drop packages by id: {"worldboss": {"mid": {"level", "drop"}}}, {"dropitmpkg": {"id": {"itm"}}}.
+    public Variant GetCrossWarAchieve(int pt)
+    {
+        Variant last = null;
+        foreach (Variant t in data["crosswar_achieve"]?._arr ?? new List<Variant>()) { last = t; if (pt <= t["max"]._int) break; }
+        return last;
+    }
+    public Variant getWorldBossConfById(int mid, RoleInfo role) => data["worldboss"]?[mid];
+    public Variant getBossDesc2(int mid, RoleInfo role) => data["worldboss"]?[mid]?["drop"];
+    public Variant GetDropItmpkg(uint id) => data["dropitmpkg"]?[(int)id];
 
     // The skill pad: a book's skills {"book_skill": {"bkid": [{"skid", "idx"}]}} (idx -1: all), the titan skills by class and
     // nobility {"nobility_skill": {"carr": {"noblv": [skid]}}} and each class's rage skill {"angry_skill": {"carr": skid}}.
@@ -159,6 +180,17 @@ public class ClientGeneralConfig
     public Variant GetRideObj(int tpid) => data["ride"]?[tpid];
     // The experience tip: permanent items by type {"permanent_items": {"ride": {"itm": [{"carr", "camp", "tpid": "a,b"}]}}}, a cloak's
     // reminder {"notify_wing": {"tpid": {"openid"}}}, reminder icons {"notify_img": {type: path}} and titan models [{"carr", "moid"}].
+    // The get-stronger scan: {"combat_conf": [{"type", "qual": [...], "fun", "carr" (0: all), "lvl"}]}, its light groups
+    // {"combat_types": [{"type", "arr": [types]}]}, next gear tiers {"next_item": {"pos": {"tpid": next}}} ("0": the first),
+    // gems {"stone_lvl": {"tpid": lvl}, "stone_tp": {"stntp": {"lvl": tpid}}, "default_stone": {"pos": {"lvl": tpid}}} and
+    // default extra attributes {"default_addatt": {"pos": attid}}.
+    public List<Variant> getcombatConfByInfo(RoleInfo info) => (data["combat_conf"]?._arr ?? new List<Variant>()).FindAll(c => ((int)c["carr"] == 0 || (int)c["carr"] == info.carr) && (uint)c["lvl"] <= info.level);
+    public List<Variant> getTypeArr() => data["combat_types"]?._arr ?? new List<Variant>();
+    public int getNextItemtpid(int pos, int tpid) => data["next_item"]?[pos]?[tpid] ?? 0;
+    public int getdeEqpStonelvlBytpid(int tpid) => data["stone_lvl"]?[tpid] ?? 0;
+    public int getdeEqpStoneTpidByStntpLvl(int stntp, int lvl) => data["stone_tp"]?[stntp]?[lvl] ?? 0;
+    public int getdefalultEqpStoneTpid(int pos, int lvl) => data["default_stone"]?[pos]?[lvl] ?? 0;
+    public int getdefalultAddattIdbyPos(int pos) => data["default_addatt"]?[pos] ?? 0;
     public Variant get_permanentItems_by_type(string type) => data["permanent_items"]?[type];
     public Variant GetNotifyWingInfoByTpid(int tpid) => data["notify_wing"]?[tpid];
     public string getNotificationImgPath(string type) => data["notify_img"]?[type]?._str ?? string.Empty;

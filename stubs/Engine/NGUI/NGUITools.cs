@@ -27,7 +27,7 @@ public static class NGUITools
         return depth + 1;
     }
 
-    public static void DestroyChildren(Transform t)
+    public static void DestroyChildren(this Transform t)
     {
         while (t.childCount != 0)
         {

@@ -63,7 +63,7 @@ namespace UnityEngine
 
     internal static class Placeholders
     {
-        const int ListCount = 3, MaxDepth = 4;
+        const int ListCount = 8, MaxDepth = 4;
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> scripts = new Dictionary<string, Type>();
 

@@ -1,0 +1,24 @@
+// Stands in for the arena protocol entries: a ladder opponent, a player shown in a ranking hall, and a shared entry pool.
+/// <summary>rank counts from 0; ismon: a monster stands in this place.</summary>
+public class msg_olarena_challenge
+{
+	public uint rank;
+	public uint id;
+	public bool ismon;
+	public int combpt;
+}
+
+public class msg_clanter_show_ply
+{
+	public uint cid;
+	public string name;
+}
+
+/// <summary>A shared entry pool: bought entries (buycnt, costbuycnt) and entries left.</summary>
+public class msg_lvlshare
+{
+	public uint tp;
+	public uint buycnt;
+	public int costbuycnt;
+	public int cntleft;
+}

@@ -1,0 +1,26 @@
+// Stands in for the game's mission list of the player (PlayerManager.Instance.mission): each mission's type and text, [{"tp", "str"}].
+using System.Collections.Generic;
+using Cross;
+
+public class MissionData
+{
+	public List<Variant> _content = new List<Variant>();
+
+	// GameDataManager.missionData: the travel to a mission's goal NPC (the walk itself is the missing level code's).
+	public uint goingToNpc;
+
+	// The arena hall's daily counts come in an s2c_ply_msg of tp 30; accepted missions in s2c_accepted_mis.
+	NetSocket.Request.s2c_ply_msg arenaDay;
+	List<uint> accepted = new List<uint>();
+	public void onPlyMsg(NetSocket.Request.s2c_ply_msg msg) { if (msg.tp == 30) arenaDay = msg; }
+	public void onAccepted(NetSocket.Request.s2c_accepted_mis msg) { accepted = msg.ids ?? new List<uint>(); }
+	public NetSocket.Request.s2c_ply_msg GetArenaDayData() { return arenaDay; }
+	public bool is_accepted_mis(uint id) { return accepted.Contains(id); }
+	public void comit_mis(uint id, bool a, bool b) { NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_mis { id = id }); }
+
+	public void go_toNpc(uint misId)
+	{
+		Variant conf = LoadConfigManager.svrMissionConfig.get_mission_conf(misId, PlayerManager.characterInfo.camp);
+		goingToNpc = conf["goal"]?["talknpc"] ?? 0u;
+	}
+}
