@@ -1,4 +1,4 @@
-// Stands in for the game's auto-walk action to a tile of a map: args {"mpid", "x", "y"} (tiles), run by AImgr.doAct.
+// The game's auto-walk action to a tile of a map: args {"mpid", "x", "y"} (tiles), run by AImgr.doAct.
 using Cross;
 
 public class AIActCrossMapMove

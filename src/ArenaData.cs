@@ -1,4 +1,4 @@
-// Stands in for the cross-server arena store (GameDataManager.arenaData): the player's arena records, and the requests for them and the arena lists.
+// The cross-server arena store (GameDataManager.arenaData): the player's arena records, and the requests for them and the arena lists.
 using System.Collections.Generic;
 using NetSocket.Request;
 

@@ -1,4 +1,4 @@
-// Stands in for the arena protocol entries: a ladder opponent, a player shown in a ranking hall, and a shared entry pool.
+// The arena protocol entries: a ladder opponent, a player shown in a ranking hall, and a shared entry pool.
 /// <summary>rank counts from 0; ismon: a monster stands in this place.</summary>
 public class msg_olarena_challenge
 {

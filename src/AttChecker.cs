@@ -1,4 +1,4 @@
-// Stands in for the game's requirement checker (PlayerManager.chks): an "attchk" entry ({"name": "carr"|"camp"|"sex"|"level", "equal"|"min"|"max": n}) against a role.
+// The game's requirement checker (PlayerManager.chks): an "attchk" entry ({"name": "carr"|"camp"|"sex"|"level", "equal"|"min"|"max": n}) against a role.
 using Cross;
 
 public class AttChecker

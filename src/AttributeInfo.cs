@@ -1,4 +1,4 @@
-// Stands in for the game's character attributes (BaseController.components.attr): who the character is, its equipment and its states.
+// The game's character attributes (BaseController.components.attr): who the character is, its equipment and its states.
 using System.Collections.Generic;
 using NetSocket;
 using NetSocket.Request;

@@ -1,4 +1,4 @@
-// Stands in for the arena award store (GameDataManager.awardData): the weekly honour and win-streak awards, and the claims.
+// The arena award store (GameDataManager.awardData): the weekly honour and win-streak awards, and the claims.
 using NetSocket.Request;
 
 public class AwardData

@@ -1,4 +1,4 @@
-// Stands in for the bag item model: an item template id with its config entry and instance info.
+// The bag item model: an item template id with its config entry and instance info.
 using Cross;
 
 public class BagItem

@@ -1,4 +1,4 @@
-// Stands in for the game's bag (PlayerManager.bagPacks): the items held, by bag slot.
+// The game's bag (PlayerManager.bagPacks): the items held, by bag slot.
 using System.Collections.Generic;
 
 public class BagPacks

@@ -1,4 +1,4 @@
-// Stands in for an item instance's info: template id, count, bind state, levels and quality.
+// An item instance's info: template id, count, bind state, levels and quality.
 public class BaseItemInfo
 {
 	public uint tpid;

@@ -1,4 +1,4 @@
-// Stands in for the friends data store: the friend, stranger and blacklist lists and the suggested players, with their requests.
+// The friends data store: the friend, stranger and blacklist lists and the suggested players, with their requests.
 using System.Collections.Generic;
 using NetSocket.Request;
 

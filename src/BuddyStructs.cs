@@ -1,4 +1,4 @@
-// Stands in for the friends protocol's player entry and the list kinds (serial ids) the friends pad shows.
+// The friends protocol's player entry and the list kinds (serial ids) the friends pad shows.
 public class msg_buddy
 {
 	public uint fcid;

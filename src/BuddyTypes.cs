@@ -1,4 +1,4 @@
-// Stands in for the game's buddy list kinds and buddy actions (the same serial ids as MsgSerDefine: 1 is the friends list).
+// The game's buddy list kinds and buddy actions (the same serial ids as MsgSerDefine: 1 is the friends list).
 public enum BuddyType
 {
 	BT_FRIEND = 1,

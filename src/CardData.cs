@@ -1,4 +1,4 @@
-// Stands in for the card store: month-card rewards, shown as mails with id = tp + 100000.
+// The card store: month-card rewards, shown as mails with id = tp + 100000.
 using System.Collections.Generic;
 using Cross;
 using NetSocket.Request;

@@ -1,4 +1,4 @@
-// Stands in for the game's rename pad, opened from the settings pad.
+// The game's rename pad, opened from the settings pad.
 public class ChangeNamePanel : PadBase
 {
 }

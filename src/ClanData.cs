@@ -1,4 +1,4 @@
-// Stands in for the game's clan store (GameDataManager.clanData): the clan's members and the invite requests.
+// The game's clan store (GameDataManager.clanData): the clan's members and the invite requests.
 using System.Collections.Generic;
 using NetSocket.Request;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's character parts held by BaseController.components: skills, health, attributes, movement, mount, pets, equipment models, auto-walk and master.
+// The game's character parts held by BaseController.components: skills, health, attributes, movement, mount, pets, equipment models, auto-walk and master.
 using NetSocket.Request;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's config time helper: an event's start and end ("stm"/"etm", ms) from a "tmchk" entry.
+// The game's config time helper: an event's start and end ("stm"/"etm", ms) from a "tmchk" entry.
 using System;
 using Cross;
 

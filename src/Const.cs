@@ -1,4 +1,4 @@
-// Stands in for the game's Const: animator parameter hashes, state flags and fixed map ids.
+// The game's Const: animator parameter hashes, state flags and fixed map ids.
 using UnityEngine;
 
 public static class Const

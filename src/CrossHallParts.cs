@@ -1,4 +1,4 @@
-// Stands in for the cross-server hall's missing widgets: a weekly reward row, the match view, a boss card and the boss award view.
+// The cross-server hall's missing widgets: a weekly reward row, the match view, a boss card and the boss award view.
 using Cross;
 using UnityEngine;
 

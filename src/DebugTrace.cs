@@ -1,4 +1,4 @@
-// Stands in for the game's DebugTrace: log output and text formatting of language strings.
+// The game's DebugTrace: log output and text formatting of language strings.
 using System.Text;
 
 public static class DebugTrace

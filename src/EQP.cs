@@ -1,4 +1,4 @@
-// Stands in for the game's equipment slot numbers.
+// The game's equipment slot numbers.
 public static class EQP
 {
 	public enum POS

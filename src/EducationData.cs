@@ -1,4 +1,4 @@
-// Stands in for the game's education store (GameDataManager.educationData): the education lines the server sent.
+// The game's education store (GameDataManager.educationData): the education lines the server sent.
 using System.Collections.Generic;
 using System.Linq;
 using CitRuntime;

@@ -1,4 +1,4 @@
-// Stands in for the game's item models beside BagItem: a worn equipment item, an inlaid stone and an attached attribute.
+// The game's item models beside BagItem: a worn equipment item, an inlaid stone and an attached attribute.
 public class EquipmentItem : BagItem
 {
 }

@@ -1,4 +1,4 @@
-// Stands in for the game's ExtensionMethods: string and list helpers the scripts call.
+// The game's ExtensionMethods: string and list helpers the scripts call.
 using System.Collections.Generic;
 
 public static class ExtensionMethods

@@ -1,4 +1,4 @@
-// Stands in for the game's forge store (GameDataManager.forgeData): the worn equipment the server sends and its forge results.
+// The game's forge store (GameDataManager.forgeData): the worn equipment the server sends and its forge results.
 using NetSocket.Request;
 
 public class ForgeData

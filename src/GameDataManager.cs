@@ -1,4 +1,4 @@
-// Stands in for the game's data-store registry: creates the stores and registers their server handlers.
+// The game's data-store registry: creates the stores and registers their server handlers.
 using NetSocket.Request;
 
 public static class GameDataManager

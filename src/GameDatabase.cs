@@ -1,4 +1,4 @@
-// Stands in for the game's database behind SystemManager.database: language texts and data tables from src/Data.
+// The game's database behind SystemManager.database: language texts and data tables from src/Data.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

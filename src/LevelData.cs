@@ -1,4 +1,4 @@
-// Stands in for the game's level store (GameDataManager.levelData): the level the player is in, its monster kills, and leaving it.
+// The game's level store (GameDataManager.levelData): the level the player is in, its monster kills, and leaving it.
 using System;
 using System.Collections.Generic;
 using Cross;

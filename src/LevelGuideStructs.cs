@@ -1,4 +1,4 @@
-// Stands in for the game's in-level protocol structs the guide panels read: boss health and respawns, score board rows, damage rows.
+// The game's in-level protocol structs the guide panels read: boss health and respawns, score board rows, damage rows.
 using System.Collections.Generic;
 
 /// <summary>A level monster's state: hp_per its health percent, respawn_tm the server second it returns.</summary>

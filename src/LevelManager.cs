@@ -1,4 +1,4 @@
-// Stands in for the game's level manager: the level difficulties and kinds the level requests carry.
+// The game's level manager: the level difficulties and kinds the level requests carry.
 public static class LevelManager
 {
 	public enum Difficulty { NORMAL = 1 }

@@ -1,4 +1,4 @@
-// Stands in for the game's character movement part: places the character on the points it is sent to.
+// The game's character movement part: places the character on the points it is sent to.
 using System;
 using System.Collections.Generic;
 using NetSocket.Request;

@@ -1,4 +1,4 @@
-// Stands in for the game's lottery pad: the files only reach its rebate exchange panel.
+// The game's lottery pad: the files only reach its rebate exchange panel.
 public class LotteryPanel : PadBase
 {
 	public Cloakexchange exchangePanel;

@@ -1,4 +1,4 @@
-// Stands in for the mailbox data store: holds the server's mail list and sends the mail requests.
+// The mailbox data store: holds the server's mail list and sends the mail requests.
 using System.Collections.Generic;
 using NetSocket.Request;
 

@@ -1,4 +1,4 @@
-// Stands in for the mail list entry structs of the protocol.
+// The mail list entry structs of the protocol.
 using System.Collections.Generic;
 
 public class mails

@@ -1,4 +1,4 @@
-// Stands in for the missing main screen pad: the red dots on its friends and system-settings buttons.
+// The missing main screen pad: the red dots on its friends and system-settings buttons.
 using UnityEngine;
 
 public class MainGUIPanel : PadBase

@@ -1,4 +1,4 @@
-// Stands in for the game's map manager: the walk grid of the current map (no map data here, so every tile is open).
+// The game's map manager: the walk grid of the current map (no map data here, so every tile is open).
 using System.Collections.Generic;
 
 public class MapManager

@@ -1,4 +1,4 @@
-// Stands in for the game's mission list of the player (PlayerManager.Instance.mission): each mission's type and text, [{"tp", "str"}].
+// The game's mission list of the player (PlayerManager.Instance.mission): each mission's type and text, [{"tp", "str"}].
 using System.Collections.Generic;
 using Cross;
 

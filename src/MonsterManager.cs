@@ -1,4 +1,4 @@
-// Stands in for the game's monster registry: the monsters in the zone by iid (spawned by the missing level code) and their display options.
+// The game's monster registry: the monsters in the zone by iid (spawned by the missing level code) and their display options.
 using System.Collections.Generic;
 
 public class MonsterManager

@@ -1,4 +1,4 @@
-// Stands in for the game's monster data: the server's monster record, a character's show info, and the monster template of the database.
+// The game's monster data: the server's monster record, a character's show info, and the monster template of the database.
 using System.Collections.Generic;
 using NetSocket;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stands in for the game's npc template.
+// The game's npc template.
 public class NpcData
 {
 	public string name;

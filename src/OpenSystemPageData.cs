@@ -1,4 +1,4 @@
-// Stands in for the game's open-system page entry: the character level a system page opens at.
+// The game's open-system page entry: the character level a system page opens at.
 public class OpenSystemPageData
 {
 	public int OpenLevel;

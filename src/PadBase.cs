@@ -1,4 +1,4 @@
-// Stands in for the game's missing base class of every NGUI screen ("pad"): show/hide, the open-pad list and the return-to callback.
+// The game's missing base class of every NGUI screen ("pad"): show/hide, the open-pad list and the return-to callback.
 using System;
 using System.Collections;
 using System.Collections.Generic;

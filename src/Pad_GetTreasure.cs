@@ -1,4 +1,4 @@
-// Stands in for the game's treasure map pad (GUIManager.GetTreasure): the bosses and drops of the map page picked, and the bosses' respawns.
+// The game's treasure map pad (GUIManager.GetTreasure): the bosses and drops of the map page picked, and the bosses' respawns.
 using System.Collections.Generic;
 using Cross;
 

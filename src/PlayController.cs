@@ -1,4 +1,4 @@
-// Stands in for the game's local-player character (created by the missing level code; none in this host) and its respawn request.
+// The game's local-player character (created by the missing level code; none in this host) and its respawn request.
 using NetSocket.Request;
 
 public class PlayController : MovCharacterController

@@ -1,4 +1,4 @@
-// Stands in for the level entry-count store (GameDataManager.playerEnterData): the free and bought entries left per level and difficulty.
+// The level entry-count store (GameDataManager.playerEnterData): the free and bought entries left per level and difficulty.
 using System.Collections.Generic;
 using Cross;
 using NetSocket.Request;

@@ -1,4 +1,4 @@
-// Stands in for the game's player-function store (GameDataManager.playerFunData): the offline robot's options, asked for and set through c2s_ply_msg.
+// The game's player-function store (GameDataManager.playerFunData): the offline robot's options, asked for and set through c2s_ply_msg.
 using System;
 using System.Collections.Generic;
 using NetSocket.Request;

@@ -1,4 +1,4 @@
-// Stands in for one row of the rank pad: a label per column, filled from the column objects ({"text", "fontcolor"}) the pad builds.
+// One row of the rank pad: a label per column, filled from the column objects ({"text", "fontcolor"}) the pad builds.
 using Cross;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the rank store (GameDataManager.rankData): asks the server for rank pages and the arena ladder, and hands the answers to the rank pad.
+// The rank store (GameDataManager.rankData): asks the server for rank pages and the arena ladder, and hands the answers to the rank pad.
 using NetSocket.Request;
 
 public class RankData

@@ -1,4 +1,4 @@
-// Stands in for the rank pad prefab's layout: its 11 column titles and 10 rows (a placeholder prefab gives each array 3).
+// The rank pad prefab's layout: its 11 column titles and 10 rows (a placeholder prefab gives each array 3).
 using RedDot;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the rank pad's registration records: a rank type's columns and each column's title and value functions.
+// The rank pad's registration records: a rank type's columns and each column's title and value functions.
 public class rank_reg_data
 {
 	public uint type;

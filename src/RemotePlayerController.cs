@@ -1,4 +1,4 @@
-// Stands in for the game's other-player character: built from the server's show info (a placeholder model), kept up to date, removed on leave.
+// The game's other-player character: built from the server's show info (a placeholder model), kept up to date, removed on leave.
 using NetSocket.Request;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's recurring-mission store (GameDataManager.rmissionData): a recurring mission's type from the mission config.
+// The game's recurring-mission store (GameDataManager.rmissionData): a recurring mission's type from the mission config.
 public class RmissionData
 {
 	public int GetRmisType(int rmis) => LoadConfigManager.svrMissionConfig.get_rmis_conf(rmis)?["type"] ?? 0;

@@ -1,4 +1,4 @@
-// Stands in for the missing role info pad: shows another player's info as the server sent it.
+// The missing role info pad: shows another player's info as the server sent it.
 using NetSocket.Request;
 
 public class RoleInfoPanel : PadBase

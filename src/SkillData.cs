@@ -1,4 +1,4 @@
-// Stands in for the game's skill store (GameDataManager.skillData): the skills the player has learned, with their levels.
+// The game's skill store (GameDataManager.skillData): the skills the player has learned, with their levels.
 using System.Collections.Generic;
 using NetSocket.Request;
 

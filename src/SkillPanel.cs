@@ -1,4 +1,4 @@
-// Stands in for the game's skill pad (GUIManager.SkillPanel); its layout is missing, only the tab it opens on is known.
+// The game's skill pad (GUIManager.SkillPanel); its layout is missing, only the tab it opens on is known.
 public class SkillPanel : PadBase
 {
 	public int tab;

@@ -1,4 +1,4 @@
-// Stands in for the game's skill config entry (SystemManager.database.GetSkill).
+// The game's skill config entry (SystemManager.database.GetSkill).
 public class SkillTemplate
 {
 	public int skillID;

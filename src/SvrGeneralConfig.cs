@@ -1,4 +1,4 @@
-// Stands in for the game's server general config: {"offline_robot": {"open_level": N}}.
+// The game's server general config: {"offline_robot": {"open_level": N}}.
 using System.Collections.Generic;
 using Cross;
 

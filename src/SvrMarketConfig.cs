@@ -1,4 +1,4 @@
-// Stands in for the game's market config: market entries by item template id, {"tpid": {"tp": market type bits}}.
+// The game's market config: market entries by item template id, {"tpid": {"tp": market type bits}}.
 using Cross;
 
 public class SvrMarketConfig

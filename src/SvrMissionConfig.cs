@@ -1,4 +1,4 @@
-// Stands in for the game's mission and map configs: {"mis": {"id": {"name", "type", "goal": {"talknpc"}, "rmis", "camp": {"camp": {...}}}},
+// The game's mission and map configs: {"mis": {"id": {"name", "type", "goal": {"talknpc"}, "rmis", "camp": {"camp": {...}}}},
 // "rmis": {"id": {"type"}}} in svr_mission.json and {"npc_map": {"npcid": mapid}} in svr_map.json.
 using Cross;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's server-side monster and level configs: monsters by id ({"mid": {"collect_tar", ...}}) and levels by template id ({"tpid": {"tpid", "tm", "diff_lvl", ...}}, tower floors under "levelmis").
+// The game's server-side monster and level configs: monsters by id ({"mid": {"collect_tar", ...}}) and levels by template id ({"tpid": {"tpid", "tm", "diff_lvl", ...}}, tower floors under "levelmis").
 using Cross;
 
 public class SvrMonsterConfig

@@ -1,4 +1,4 @@
-// Stands in for the game's settings store (GameDataManager.systemData): the pad's settings, kept in PlayerPrefs under their own names.
+// The game's settings store (GameDataManager.systemData): the pad's settings, kept in PlayerPrefs under their own names.
 using Cross;
 using NetSocket.Request;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stands in for the game's task pad (GUIManager.TaskPanel): the selected mission and which view its rows open (rewards or recurring missions).
+// The game's task pad (GUIManager.TaskPanel): the selected mission and which view its rows open (rewards or recurring missions).
 public class TaskPanel : PadBase
 {
 	public uint misId;

@@ -1,4 +1,4 @@
-// Stands in for the team data store: whether the player has a team, and the create, invite and join requests.
+// The team data store: whether the player has a team, and the create, invite and join requests.
 using Cross;
 using NetSocket.Request;
 

@@ -1,4 +1,4 @@
-// Stands in for the team protocol's join request entry (a player asking to join the team).
+// The team protocol's join request entry (a player asking to join the team).
 public class team_join_reqs
 {
 	public uint cid;

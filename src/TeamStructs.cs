@@ -1,4 +1,4 @@
-// Stands in for the team protocol's member entry.
+// The team protocol's member entry.
 public class team_teammate
 {
 	public uint cid;

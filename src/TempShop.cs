@@ -1,4 +1,4 @@
-// Stands in for the game's shop purchase request that a pad hands to the shop tip.
+// The game's shop purchase request that a pad hands to the shop tip.
 public class TempShop
 {
 	public string buyType;

@@ -1,4 +1,4 @@
-// Stands in for the team tip under UIToolTipManager: the join request the player picked from the request list.
+// The team tip under UIToolTipManager: the join request the player picked from the request list.
 using UnityEngine;
 
 public class ToolTeamTip : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stands in for the game's trade store (GameDataManager.tradeData): the trade pad's requests to the server.
+// The game's trade store (GameDataManager.tradeData): the trade pad's requests to the server.
 using System.Collections.Generic;
 using NetSocket.Request;
 

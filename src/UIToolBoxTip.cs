@@ -1,4 +1,4 @@
-// Stands in for the game's small confirm box (exit_control's quit prompt): a title, a text and an OK action.
+// The game's small confirm box (exit_control's quit prompt): a title, a text and an OK action.
 using System;
 using UnityEngine;
 

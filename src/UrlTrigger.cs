@@ -1,4 +1,4 @@
-// Stands in for the game's link handler: "openui_<window>[_<tab>]" opens that window.
+// The game's link handler: "openui_<window>[_<tab>]" opens that window.
 using System;
 
 public static class UrlTrigger

@@ -1,4 +1,4 @@
-// Stands in for the VIP store (GameDataManager.vipInfoData): whether the player is a VIP.
+// The VIP store (GameDataManager.vipInfoData): whether the player is a VIP.
 public class VipInfoData
 {
 	public bool isVip() { return PlayerManager.characterInfo.isVip; }

@@ -1,4 +1,4 @@
-// Stands in for the game's world boss store (GameDataManager.worldboss): each boss's next spawn time as the server sends it.
+// The game's world boss store (GameDataManager.worldboss): each boss's next spawn time as the server sends it.
 using System.Collections.Generic;
 using NetSocket.Request;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's nobility (titan) pad (GUIManager.WuxunPanel): the icon of the player's current titan form.
+// The game's nobility (titan) pad (GUIManager.WuxunPanel): the icon of the player's current titan form.
 public class WuxunPanel : PadBase
 {
 	public string GetCurTaitanIcon()

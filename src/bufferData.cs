@@ -1,4 +1,4 @@
-// Stands in for the arena card's snapshot of a player's look (to skip rebuilding an unchanged model).
+// The arena card's snapshot of a player's look (to skip rebuilding an unchanged model).
 public class bufferData
 {
 	public uint cid;

@@ -1,4 +1,4 @@
-// Stands in for the missing chat pad: its channel tabs (5 is private chat) and its input line.
+// The missing chat pad: its channel tabs (5 is private chat) and its input line.
 public class chattingroomPanel : PadBase
 {
 	public UIToggle[] radios = new UIToggle[6];

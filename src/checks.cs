@@ -1,4 +1,4 @@
-// Stands in for the game's config requirement checks: a list of "attchk" entries, each checked by PlayerManager.chks.
+// The game's config requirement checks: a list of "attchk" entries, each checked by PlayerManager.chks.
 using Cross;
 
 public static class checks

@@ -1,4 +1,4 @@
-// Stands in for the missing dungeon-map pad: keeps the player info the server sent while it is open.
+// The missing dungeon-map pad: keeps the player info the server sent while it is open.
 using NetSocket.Request;
 
 public class pad_CopyMap : PadBase

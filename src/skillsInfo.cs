@@ -1,4 +1,4 @@
-// Stands in for a learned skill's info: the skill, its level and the skill book (and book level) it comes from.
+// A learned skill's info: the skill, its level and the skill book (and book level) it comes from.
 public class skillsInfo
 {
 	public uint skid;

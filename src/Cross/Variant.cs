@@ -1,4 +1,4 @@
-// Stands in for the game's Cross.Variant: one value that is a number, a string, a bool, a list or a keyed map.
+// The game's Cross.Variant: one value that is a number, a string, a bool, a list or a keyed map.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json;

@@ -1,4 +1,4 @@
-// Stands in for the game's line-chooser row of the settings pad: one map line, its load, and a tap that picks it.
+// The game's line-chooser row of the settings pad: one map line, its load, and a tap that picks it.
 using UnityEngine;
 
 namespace MuGameAccelerator

@@ -1,4 +1,4 @@
-// Stands in for the game's character health part: current and max hp, moved by the server's hp changes, and which boss the boss bar shows.
+// The game's character health part: current and max hp, moved by the server's hp changes, and which boss the boss bar shows.
 using NetSocket.Request;
 
 namespace Nordarix

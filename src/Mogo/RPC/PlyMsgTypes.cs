@@ -1,4 +1,4 @@
-// Stands in for the game's RPC definitions the level guides use: the refresh request kinds of c2s_ply_msg and a timed level trigger.
+// The game's RPC definitions the level guides use: the refresh request kinds of c2s_ply_msg and a timed level trigger.
 namespace Mogo.RPC
 {
 	public enum C2S_PLY_MSG { REFRESH = 28 }

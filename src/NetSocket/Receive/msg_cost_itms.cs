@@ -1,4 +1,4 @@
-// Stands in for the protocol's item-cost entry: an item instance and how many of it are spent.
+// The protocol's item-cost entry: an item instance and how many of it are spent.
 namespace NetSocket.Receive
 {
 	public class msg_cost_itms

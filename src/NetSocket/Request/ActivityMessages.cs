@@ -1,4 +1,4 @@
-// Stands in for the timed-event protocol messages: event info and reward claims (tp is a ract_type).
+// The timed-event protocol messages: event info and reward claims (tp is a ract_type).
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the cross-server arena protocol messages: the player's arena record, awards, matching and the cross-server boss news.
+// The cross-server arena protocol messages: the player's arena record, awards, matching and the cross-server boss news.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

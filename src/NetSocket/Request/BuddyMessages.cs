@@ -1,4 +1,4 @@
-// Stands in for the friends and team protocol messages (requests and server answers).
+// The friends and team protocol messages (requests and server answers).
 using System.Collections.Generic;
 
 namespace NetSocket.Request

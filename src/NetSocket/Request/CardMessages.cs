@@ -1,4 +1,4 @@
-// Stands in for the card-group event messages: a group's rows (idx as in LGUINewKfActivityData._setShowData), the ingot totals and the first-charge gift.
+// The card-group event messages: a group's rows (idx as in LGUINewKfActivityData._setShowData), the ingot totals and the first-charge gift.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

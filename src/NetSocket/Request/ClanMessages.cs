@@ -1,4 +1,4 @@
-// Stands in for the clan invite and item split protocol messages.
+// The clan invite and item split protocol messages.
 namespace NetSocket.Request
 {
 	public class c2s_invite_add_clan

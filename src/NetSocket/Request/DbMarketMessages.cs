@@ -1,4 +1,4 @@
-// Stands in for the double-currency market's messages: the items on sale and their sale windows.
+// The double-currency market's messages: the items on sale and their sale windows.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

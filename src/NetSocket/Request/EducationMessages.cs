@@ -1,4 +1,4 @@
-// Stands in for the education protocol message: the education lines the player holds.
+// The education protocol message: the education lines the player holds.
 using System.Collections.Generic;
 using CitRuntime;
 

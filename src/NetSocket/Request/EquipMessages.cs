@@ -1,4 +1,4 @@
-// Stands in for the equipment protocol messages: wearing (add) or taking off an item, and dropping an expired trial item.
+// The equipment protocol messages: wearing (add) or taking off an item, and dropping an expired trial item.
 namespace NetSocket.Request
 {
 	public class c2s_change_eqp

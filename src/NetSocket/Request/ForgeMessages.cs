@@ -1,4 +1,4 @@
-// Stands in for the forge protocol messages: forge/inlay/decompose requests and the server's answers.
+// The forge protocol messages: forge/inlay/decompose requests and the server's answers.
 using System.Collections.Generic;
 using NetSocket.Receive;
 

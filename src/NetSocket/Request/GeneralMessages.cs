@@ -1,4 +1,4 @@
-// Stands in for the PK state and saved client settings (skill bar) protocol messages.
+// The PK state and saved client settings (skill bar) protocol messages.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

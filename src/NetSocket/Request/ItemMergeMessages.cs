@@ -1,4 +1,4 @@
-// Stands in for the item merge (compose) protocol messages: a recipe with the equipment and item stacks it uses, and the server's result.
+// The item merge (compose) protocol messages: a recipe with the equipment and item stacks it uses, and the server's result.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the in-level guides' protocol messages: monsters entering the zone, the score board, collecting.
+// The in-level guides' protocol messages: monsters entering the zone, the score board, collecting.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

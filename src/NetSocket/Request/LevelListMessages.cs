@@ -1,4 +1,4 @@
-// Stands in for the level instance and entry-count protocol: a level instance the player opened (llid) at a difficulty, and the entries left per level.
+// The level instance and entry-count protocol: a level instance the player opened (llid) at a difficulty, and the entries left per level.
 using System.Collections.Generic;
 
 namespace Torlevo.Unity

@@ -1,4 +1,4 @@
-// Stands in for the level protocol messages: entering a level (its end time and the sides' points), its end, and leaving it.
+// The level protocol messages: entering a level (its end time and the sides' points), its end, and leaving it.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

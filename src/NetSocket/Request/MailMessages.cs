@@ -1,4 +1,4 @@
-// Stands in for the mailbox protocol messages (requests and server answers).
+// The mailbox protocol messages (requests and server answers).
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the marriage protocol messages: proposals, divorce, couple info, interactions, flowers, sweetness and the couple dungeon.
+// The marriage protocol messages: proposals, divorce, couple info, interactions, flowers, sweetness and the couple dungeon.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the mission protocol messages the arena hall uses: commit a mission, accept and ask about a recurring mission, and their answers.
+// The mission protocol messages the arena hall uses: commit a mission, accept and ask about a recurring mission, and their answers.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

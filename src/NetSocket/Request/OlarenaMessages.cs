@@ -1,4 +1,4 @@
-// Stands in for the arena ladder protocol messages (tp is an olarenasub_op).
+// The arena ladder protocol messages (tp is an olarenasub_op).
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the other-players protocol messages (who is in the zone, their moves and hits, player info and name lookups).
+// The other-players protocol messages (who is in the zone, their moves and hits, player info and name lookups).
 using System;
 using System.Collections.Generic;
 using System.Text.Json;

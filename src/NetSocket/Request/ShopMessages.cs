@@ -1,4 +1,4 @@
-// Stands in for the shop's buy request, sent when a shop tip's purchase is confirmed.
+// The shop's buy request, sent when a shop tip's purchase is confirmed.
 namespace NetSocket.Request
 {
 	public class c2s_buy_itm

@@ -1,4 +1,4 @@
-// Stands in for the skill protocol messages: the skills the player has learned, the local player casting a skill at a target (0: none locked) and the saved skill bar.
+// The skill protocol messages: the skills the player has learned, the local player casting a skill at a target (0: none locked) and the saved skill bar.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

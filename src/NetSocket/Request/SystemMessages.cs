@@ -1,4 +1,4 @@
-// Stands in for the settings pad's protocol messages: the map line list and the player-function message (offline robot options).
+// The settings pad's protocol messages: the map line list and the player-function message (offline robot options).
 using System.Collections.Generic;
 
 namespace NetSocket.Request

@@ -1,4 +1,4 @@
-// Stands in for the team ready-check protocol: the check starts, members answer, a member is confirmed, a member cannot enter.
+// The team ready-check protocol: the check starts, members answer, a member is confirmed, a member cannot enter.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

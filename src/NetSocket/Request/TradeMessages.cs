@@ -1,4 +1,4 @@
-// Stands in for the trade protocol messages: asking a player to trade, answering, putting items and gold on the table or taking them off, locking, closing the deal and cancelling.
+// The trade protocol messages: asking a player to trade, answering, putting items and gold on the table or taking them off, locking, closing the deal and cancelling.
 using System.Collections.Generic;
 
 namespace NetSocket.Request

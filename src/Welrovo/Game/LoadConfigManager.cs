@@ -1,4 +1,4 @@
-// Stands in for the game's config loader: each config reads one JSON file of src/Data into a Variant tree.
+// The game's config loader: each config reads one JSON file of src/Data into a Variant tree.
 global using LoadConfigManager = Welrovo.Game.LoadConfigManager;
 using System.IO;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stands in for the game's monster respawn record: where and with how much hp and speed a monster comes back.
+// The game's monster respawn record: where and with how much hp and speed a monster comes back.
 namespace GameLoader.Utils.CustomType
 {
 	public class MonsterRespawnInfo
