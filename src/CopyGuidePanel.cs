@@ -1,4 +1,4 @@
-// The game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
+// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
 using Cross;
 using NetSocket.Request;
 using UnityEngine;
@@ -13,8 +13,9 @@ public class CopyGuidePanel : PadBase
 
 	public GameObject Simple, Tower, Point, Battle, Treasure, Practice, Pvp, Fight, ClanWar, Marry;
 	public BossHurtRank bossHurtRank;
-	// The treasure map's guide sits beside the sections and shows itself.
+	// The treasure map's and the cross-server boss map's guides sit beside the sections and show themselves.
 	public GetTreasureGuide getTreasureGuide { get { return transform.Find("GetTreasure").GetComponent<GetTreasureGuide>(); } }
+	public CrossBossGuide crossBossGuide { get { return transform.Find("CrossBoss").GetComponent<CrossBossGuide>(); } }
 
 	public BattleGuide _battleGuide { get { return Battle.GetComponent<BattleGuide>(); } }
 	public ClanWarGuide _clanWarGuide { get { return ClanWar.GetComponent<ClanWarGuide>(); } }
@@ -40,7 +41,7 @@ public class CopyGuidePanel : PadBase
 		if (_curClientConf == null) return;
 		_curMode = _curClientConf["mode"];
 		_endTm = res.end_tm;
-		foreach (GameObject section in new[] { Simple, Tower, Point, Battle, Treasure, Practice, Pvp, Fight, ClanWar, Marry, transform.Find("GetTreasure").gameObject })
+		foreach (GameObject section in new[] { Simple, Tower, Point, Battle, Treasure, Practice, Pvp, Fight, ClanWar, Marry, transform.Find("GetTreasure").gameObject, transform.Find("CrossBoss").gameObject })
 			section.SetActive(false);
 		ShowPad(true);
 		switch ((string)_curClientConf["guide"])
@@ -52,6 +53,7 @@ public class CopyGuidePanel : PadBase
 			case "Point": Point.GetComponent<PointGuide>()._setModeD(); break;
 			case "Marry": Marry.GetComponent<MarryGuide>()._setModeD(); break;
 			case "GetTreasure": getTreasureGuide._setModeD(); break;
+			case "CrossBoss": crossBossGuide._setModeD(); break;
 			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); break;
 		}
 		if (_curClientConf.ContainsKey("boss_awd"))

@@ -16,7 +16,7 @@ public class SystemManager : MonoBehaviour
     public static SystemManager instance;
     public static GameDatabase database;
     public static string assetEnd = ".assetbundle";
-    public static string AssetIp = "127.0.0.1";
+    public static string AssetIp;
     public static int charCreateLevel;
     public static bool IsChangingMap;
     public static LoadingScreen Loading;
@@ -31,6 +31,7 @@ public class SystemManager : MonoBehaviour
         instance = this;
         JsonElement settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataDir, "settings.json"))).RootElement;
         string host = settings.GetProperty("host").GetString();
+        AssetIp = host;
         int port = serverPort > 0 ? serverPort : settings.GetProperty("port").GetInt32();
 
         LoadConfigManager.Load(dataDir);

@@ -108,33 +108,48 @@ namespace UnityEngine
         internal static void Fill(Component c, int depth)
         {
             if (depth > MaxDepth || c.GetType().Assembly == typeof(Object).Assembly) return;
-            foreach (var f in Object.SerializedFields(c.GetType()).Where(f => f.DeclaringType.Assembly != typeof(Object).Assembly))
+            FillFields(c, c.transform, depth);
+        }
+
+        // Serialized fields of a script or of a plain [Serializable] class it holds (Unity creates those too).
+        static void FillFields(object owner, Transform at, int depth)
+        {
+            foreach (var f in Object.SerializedFields(owner.GetType()).Where(f => f.DeclaringType.Assembly != typeof(Object).Assembly))
             {
                 var ft = f.FieldType;
-                var value = f.GetValue(c);
-                if (ft.IsArray && Fits(ft.GetElementType()))
+                var value = f.GetValue(owner);
+                if (ft.IsArray && (Fits(ft.GetElementType()) || Plain(ft.GetElementType())))
                 {
                     var arr = value as Array;
-                    if (arr == null || arr.Length == 0) f.SetValue(c, arr = Array.CreateInstance(ft.GetElementType(), ListCount));
+                    if (arr == null || arr.Length == 0) f.SetValue(owner, arr = Array.CreateInstance(ft.GetElementType(), ListCount));
                     for (int i = 0; i < arr.Length; i++)
-                        if (!(arr.GetValue(i) as Object)) arr.SetValue(Child(c, ft.GetElementType(), f.Name + i, depth), i);
+                        if (arr.GetValue(i) == null || arr.GetValue(i) is Object o && !o) arr.SetValue(Child(at, ft.GetElementType(), f.Name + i, depth), i);
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fits(ft.GetGenericArguments()[0]))
                 {
                     if (value != null) continue;
                     var list = (IList)Activator.CreateInstance(ft);
-                    for (int i = 0; i < ListCount; i++) list.Add(Child(c, ft.GetGenericArguments()[0], f.Name + i, depth));
-                    f.SetValue(c, list);
+                    for (int i = 0; i < ListCount; i++) list.Add(Child(at, ft.GetGenericArguments()[0], f.Name + i, depth));
+                    f.SetValue(owner, list);
                 }
-                else if (Fits(ft) && !(value as Object)) f.SetValue(c, Child(c, ft, f.Name, depth));
+                else if (Fits(ft) && !(value as Object) || Plain(ft) && value == null) f.SetValue(owner, Child(at, ft, f.Name, depth));
             }
         }
 
+        static bool Plain(Type t) => t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+            && t.Assembly != typeof(Object).Assembly && t.Namespace?.StartsWith("System") != true && !t.IsArray;
+
         static bool Fits(Type t) => t == typeof(GameObject) || t == typeof(Transform) || GameObject.CanAdd(t);
 
-        static Object Child(Component owner, Type t, string name, int depth)
+        static object Child(Transform at, Type t, string name, int depth)
         {
-            var tr = owner.transform.Child(name) ?? owner.transform.Make(name);
+            var tr = at.Child(name) ?? at.Make(name);
+            if (Plain(t))
+            {
+                var plain = Object.New(t);
+                if (depth < MaxDepth) FillFields(plain, tr, depth + 1);
+                return plain;
+            }
             if (t == typeof(GameObject)) return tr.gameObject;
             if (t == typeof(Transform)) return tr;
             return tr.gameObject.components.Find(t.IsInstanceOfType) ?? tr.gameObject.Add(t, depth + 1);
