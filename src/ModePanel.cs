@@ -129,7 +129,7 @@ public class ModePanel : MonoBehaviour {
     public void SetModel()
     {
         // Player models load asynchronously. The reply arrives in onGetPlyModeChallengeInfoRes.
-        RemotePlayerManager.Instance.GetPlayerInfoByCid(data.id, onGetPlyModeChallengeInfoRes, 1);
+        RemotePlayerManager.Instance.GetPlayerInfoByCid(data.id, onGetPlyModeChallengeInfoRes, (int)RemotePlayerManager.PlayerInfoQueryType.EQUIP);
     }
 
     

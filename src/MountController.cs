@@ -1,3 +1,4 @@
+using ResoureManage;
 using UnityEngine;
 using AssetBundles;
 using System;

@@ -610,6 +610,7 @@ public class RemotePlayerManager : MonoBehaviour {
 	/// act is not called and no query is sent on that call. Any other miss stores act, replacing an
 	/// earlier one for this cid, and queries the server.
 	/// </summary>
+	public enum PlayerInfoQueryType { EQUIP = 1 }
 	public void GetPlayerInfoByCid(uint cid , Action<uint , s2c_query_ply_info_res> act , int tp = -1 , bool bslvl = false , bool needdb = false) {
 		long nowtime = APP.Instance.timer.getTimer();
 		if (bslvl) {
