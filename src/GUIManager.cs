@@ -34,6 +34,7 @@ public class GUIManager : MonoBehaviour
     public static SkillPanel SkillPanel { get { return Pad<SkillPanel>(); } }
     public static WuxunPanel WuxunPanel { get { return Pad<WuxunPanel>(); } }
     public static Pad_GetStronger GetStrongerPanel { get { return Pad<Pad_GetStronger>(); } }
+    public static FindTreasure FindTreasurePanel { get { return Pad<FindTreasure>(); } }
     public static TutorialPad TutorialPad { get { return Pad<TutorialPad>(); } }
     public static Pad_cutscene TutorialPanel { get { return Pad<Pad_cutscene>(); } }
     public static TaskPanel TaskPanel { get { return Pad<TaskPanel>(); } }
@@ -116,6 +117,7 @@ public class GUIManager : MonoBehaviour
             case open_window_type.FirstRechargePanel: FirstRechargePanel.ShowPad(true); break;
             case open_window_type.GetItemSuessPanel: GetItmSuccessPanel.ShowPad(true); break;
             case open_window_type.MarryPanel: MarryPanel.ShowPad(true, 1); break;
+            case open_window_type.Treasure: FindTreasurePanel.ShowPad(true); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

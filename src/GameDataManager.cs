@@ -78,6 +78,9 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_check_in_lvl_res>(d => { if (d.matched) GUIManager.crossServiceHall.OnArenaMetched(d); else GUIManager.crossServiceHall.OnArenaMetch(d); });
 		worldboss = new WorldBossData();
 		tradeData = new TradeData();
+		NetworkManager.Register<s2c_trade_req>(tradeData.onTradeReq);
+		NetworkManager.Register<s2c_trade_add_itm>(tradeData.onTradeAddItm);
+		NetworkManager.Register<s2c_trade_rmv_itm>(tradeData.onTradeRmvItm);
 		clanData = new ClanData();
 		itemData = new ItemData();
 		marryData = new MarryData();
@@ -117,6 +120,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_ply_msg>(playerFunData.onBossHurt);
 		NetworkManager.Register<s2c_monster_enter_zone>(levelData.onMonsterEnterZone);
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
+		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
 		NetworkManager.Register<s2c_get_dbmkt_itm_res>(itemData.onDbmktItm);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;

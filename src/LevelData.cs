@@ -147,6 +147,15 @@ public class LevelData
 		pad.Marry.GetComponent<MarryGuide>()._onAddMon(msg);
 	}
 
+	// The level ended: the result pad shows the win or loss with the level's rewards.
+	public void onLvlFin(s2c_lvl_fin msg)
+	{
+		Variant conf = get_curr_lvl_conf();
+		if (conf == null) return;
+		GUIManager.CopyEndPanel.SetLeveTpid(current_lvl);
+		GUIManager.CopyEndPanel.OnLevelFinish(conf, msg);
+	}
+
 	public void SetOutLevelAction(Action act) { outLevelAction = act; }
 
 	// Leaves the level: asks the server, forgets the level and runs the action set for leaving it.

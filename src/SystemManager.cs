@@ -50,6 +50,7 @@ public class SystemManager : MonoBehaviour
         uiRoot.AddComponent<GUIManager>();
         AddChild(uiRoot, "UIToolTipManager").AddComponent<UIToolTipManager>();
         ((GameObject)Instantiate(Resources.Load("UI/GuiBagItemTools"))).transform.parent = uiRoot.transform;
+        ((GameObject)Instantiate(Resources.Load("UI/exit_control"))).transform.parent = uiRoot.transform;
         AddChild(uiRoot, "PreLoadUIManager").AddComponent<PreLoadUIManager>().StartPreloadUI();
         GameObject loading = AddChild(uiRoot, "Loading");
         Loading = loading.AddComponent<LoadingScreen>();

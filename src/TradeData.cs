@@ -11,6 +11,33 @@ public class TradeData
 	public void trade_lock() { NetworkManager.ClientHandle.Send(new c2s_trade_lock()); }
 	public void trade_done() { NetworkManager.ClientHandle.Send(new c2s_trade_done()); }
 	public void cancel_trade() { NetworkManager.ClientHandle.Send(new c2s_cancel_trade()); }
+
+	// A player asks to trade: the pad's request list gets a row.
+	public void onTradeReq(s2c_trade_req msg)
+	{
+		GUIManager.TradPanel.ShowPanel(true, trade_panel_type.Apply);
+		GUIManager.TradPanel.addTradeApply(msg);
+	}
+
+	// Items or gold put on the table (cid: who put them); the first of a trade opens the table.
+	public void onTradeAddItm(s2c_trade_add_itm msg)
+	{
+		Pad_Trade pad = TradeTable();
+		if (msg.cid == PlayerManager.characterInfo.cid) pad.addSelfTrade(msg); else pad.addOppTradeBag(msg);
+	}
+
+	public void onTradeRmvItm(s2c_trade_rmv_itm msg)
+	{
+		Pad_Trade pad = TradeTable();
+		if (msg.cid == PlayerManager.characterInfo.cid) pad.rmvMyItem(msg); else pad.rmvOppoItem(msg);
+	}
+
+	Pad_Trade TradeTable()
+	{
+		Pad_Trade pad = GUIManager.TradPanel;
+		if (!pad.gameObject.activeSelf || !pad.trade.activeSelf) pad.ShowPanel(true, trade_panel_type.Trade);
+		return pad;
+	}
 }
 
 // The trade pad's views.

@@ -10,42 +10,36 @@ public class CombatPadTests : IDisposable
 
     public void Dispose() { g.Dispose(); }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    // One skill slot as the pad's prefab lays it out: the button, its icon, lock, lock label and frame.
-    static SkillBtnContainer Slot(GameObject pad, int pos)
-    {
-        GameObject go = Child(pad, "skill" + pos);
-        return new SkillBtnContainer
-        {
-            skillGo = go, skillPos = pos, skillbtn = go.AddComponent<SkillUIButton>(),
-            skillicon = Child(go, "icon").AddComponent<UISprite>(), skillLock = Child(go, "lock"),
-            locklable = Child(go, "locklabel").AddComponent<UILabel>(), lockbg = Child(go, "lockbg").AddComponent<UISprite>()
-        };
-    }
-
     [Fact]
     public void ClickingSkillButtonCastsItsSkill()
     {
         PlayController player = new GameObject("Player").AddComponent<PlayController>();
         typeof(BaseController).GetField("IsInitial", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, true);
-        GameObject go = Child(GUIManager.Instance.gameObject, "SkillPad");
-        go.SetActive(false);
-        PlayerSkillUseController pad = go.AddComponent<PlayerSkillUseController>();
-        pad.skillbutton0 = Slot(go, 0); pad.skillbutton1 = Slot(go, 1); pad.skillbutton2 = Slot(go, 2);
-        pad.skillbutton3 = Slot(go, 3); pad.skillbutton4 = Slot(go, 4); pad.skillbutton5 = Slot(go, 5);
-        go.SetActive(true);
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PlayerSkillUseController"));
+        go.name = "SkillPad";
+        go.transform.parent = GUIManager.Instance.transform;
+        PlayerSkillUseController pad = go.GetComponent<PlayerSkillUseController>();
 
         pad.AddSkill(101);
         Assert.Equal("skill_fireball", pad.skillbutton1.skillicon.spriteName);
         Assert.False(pad.skillbutton1.skillLock.activeSelf);
-        g.Click("UI Root/SkillPad/skill1");
+        g.Click("UI Root/SkillPad/skillbutton1/skillbtn");
         Assert.Equal("{\"sid\":101,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
+    }
+
+    [Fact]
+    public void GetStrongerScanScoresTheChecksAndLightsTheWeakOne()
+    {
+        // No pet (0.5 of 1) and cloak power 0 under its minimum 500 (0.3 of 1): 40%, the cloak light (sixth) red.
+        Pad_GetStronger pad = GUIManager.GetStrongerPanel;
+        pad.ShowPad(true);
+        g.Wait(3);
+        Assert.Equal("40", pad.checkScore.text);
+        Assert.True(pad._redWarnImgArr[5].activeSelf);
+        g.Click("UI Root/Pad_GetStronger/BtnCheck");
+        Assert.False(pad._redWarnImgArr[5].activeSelf);
+        g.Wait(3);
+        Assert.True(pad._redWarnImgArr[5].activeSelf);
     }
 
     [Fact]

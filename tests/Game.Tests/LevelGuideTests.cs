@@ -88,7 +88,7 @@ public class LevelGuideTests : IDisposable
     }
 
     [Fact]
-    public void TreasureMapBossesShowTheirRespawn()
+    public void TreasureMapBossesAndVaultChestsShowTheirRespawn()
     {
         Enter(109);
         Assert.Equal("[C7BA9C]([2c7400]20[-] ingots each)", Text("GetTreasure/needMoneyLabel"));
@@ -96,6 +96,10 @@ public class LevelGuideTests : IDisposable
         g.Send("s2c_wrdboss_respawntm_res", "{\"bosses\":[{\"mid\":5902,\"respawntm\":" + (Now + 90) + "}]}");
         g.Wait(6);
         Assert.StartsWith("[C7BA9C]Rose Garden[-]  [b60000]Heart Guardian[-]  [C7BA9C]00:01:2", Text("GetTreasure/BossBlood1"));
+        Enter(104);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"mons\":[{\"mon_id\":5703,\"respawn_tm\":" + (Now + 90) + "}]}");
+        Assert.StartsWith("01:", Text("Treasure/Items0/status"));
+        Assert.Equal("[00ff00]Ready", Text("Treasure/Items1/status"));
     }
 
     [Fact]

@@ -11,12 +11,14 @@ namespace NetSocket.Request
 
 	public class s2c_trade_add_itm
 	{
+		public uint cid;
 		public int gold;
 		public List<BaseItemInfo> add;
 	}
 
 	public class s2c_trade_rmv_itm
 	{
+		public uint cid;
 		public List<BaseItemInfo> rmv;
 	}
 
