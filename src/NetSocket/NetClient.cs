@@ -58,10 +58,14 @@ namespace NetSocket
             stream.Write(FrameDecoder.Encode(json));
         }
 
+        // Frames taken off the connection so far (the host waits on it).
+        public int FramesRead { get; private set; }
+
         public void Update()
         {
             while (received.TryDequeue(out var frame))
             {
+                FramesRead++;
                 using var doc = JsonDocument.Parse(frame);
                 var root = doc.RootElement;
                 if (root.TryGetProperty("tm", out var tm)) Connection.Sync(tm.GetInt64());

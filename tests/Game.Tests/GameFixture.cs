@@ -34,7 +34,14 @@ public class GameFixture : IDisposable
         NGUIHost.Click(go);
         Frames();
     }
-    public void Send(string type, string json) { Server.Send(type, json); Frames(); }
+    // The server sends; frames run until the client has taken the message (5 s at most), then a few more.
+    public void Send(string type, string json)
+    {
+        int before = NetworkManager.ClientHandle.FramesRead;
+        Server.Send(type, json);
+        for (int i = 0; i < 500 && NetworkManager.ClientHandle.FramesRead == before; i++) Frames(1);
+        Frames();
+    }
     public void Wait(float seconds) { EngineHost.Run(seconds); Frames(); }
     public string Dump(string path = null) { return NGUIHost.Dump(path == null ? null : EngineHost.FindPath(path)); }
 
