@@ -1,7 +1,7 @@
 using UnityEngine;
 using Mogo.Util;
 using Cross;
-using Welrovo.Game;
+using Mogo.Game;
 
 /// <summary>
 /// Singleton view of the combat skill pad. Buttons 0 to 5 are the normal attack and five skill
