@@ -36,6 +36,7 @@ public class CombatPadTests : IDisposable
         g.Wait(3);
         Assert.Equal("40", pad.checkScore.text);
         Assert.True(pad._redWarnImgArr[5].activeSelf);
+        Assert.Contains("info label=\"Raise your cloak power to 1000\"", g.Dump("UI Root/Pad_GetStronger/uitable"));
         g.Click("UI Root/Pad_GetStronger/BtnCheck");
         Assert.False(pad._redWarnImgArr[5].activeSelf);
         g.Wait(3);

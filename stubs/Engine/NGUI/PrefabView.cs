@@ -7,7 +7,7 @@ using UnityEngine;
 
 internal static class PrefabView
 {
-    // Data/Resources/<path>.json: { "child/path": { "click": "Type.Method", "group": 1, "change": "Type.Method", "name": "NewName", "add": "ScriptType" } }
+    // Data/Resources/<path>.json: { "child/path": { "click": "Type.Method", "group": 1, "change": "Type.Method", "name": "NewName", "add": "ScriptType", "active": false, "exact": true } }; exact: the child is laid out as it is, nothing is added to it on demand
     internal static void Apply(GameObject root, string path)
     {
         string file = Path.Combine(AppContext.BaseDirectory, "Data", "Resources", path + ".json");
@@ -23,6 +23,8 @@ internal static class PrefabView
                     case "group": go.GetComponent<UIToggle>().group = p.Value.GetInt32(); break;
                     case "change": EventDelegate.Add(go.GetComponent<UIToggle>().onChange, Target(go, p.Value.GetString())); break;
                     case "name": go.name = p.Value.GetString(); break;
+                    case "active": go.SetActive(p.Value.GetBoolean()); break;
+                    case "exact": go.placeholder = !p.Value.GetBoolean(); break;
                     case "add": go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p.Value.GetString())).First(t => t != null)); break;
                 }
         }
