@@ -17,8 +17,10 @@ static class Program
         new GameObject("SystemManager").AddComponent<SystemManager>();
         Frames();
         Console.WriteLine(Help);
+        bool quit = false;
+        Application.quitting += () => quit = true;
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!quit && (line = Console.ReadLine()) != null)
         {
             string[] a = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             if (a.Length == 0) continue;
