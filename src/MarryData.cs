@@ -36,21 +36,37 @@ public class MarryData
 
 	void Send(c2s_marry msg) { NetworkManager.ClientHandle.Send(msg); }
 
+	// Proposals, answers and divorce steps go to the pad's waiting methods; the other answers carry the couple's data.
 	public void onMarryRes(s2c_marry_res msg)
 	{
+		Pad_Marry pad = GUIManager.MarryPanel;
 		switch (msg.tp)
 		{
 			case APPLY:
-				GUIManager.MarryPanel.ShowPad(true, 2);
-				GUIManager.MarryPanel.OpenAskMarryPage(msg);
+				pad.ShowPad(true, 2);
+				pad.OpenAskMarryPage(msg);
+				break;
+			case REPLY:
+				if (msg.agree == 1) pad.MarrySucess(); else pad.DefeteMarry();
+				break;
+			case APPLY_DIVORCE: // from the spouse (cid set), or our own request went out
+				if (msg.cid > 0) pad._toDivorce.OpenDivorceSelect(); else pad._toDivorce.DivorForceSucess();
+				break;
+			case REPLY_DIVORCE:
+			case FORCE_DIVORCE:
+				pad._toDivorce.DivorForceDefeated();
+				break;
+			case TRANS:
 				break;
 			case LEVELS:
 				levels = msg.marry_levels;
+				pad.reflshMissiontime(levels);
 				break;
 			default:
 				info = msg;
 				marryeqp = msg.marryeqp;
-				if (GUIManager.MarryPanel.gameObject.activeSelf) GUIManager.MarryPanel.RefreshMarryInfoData(msg);
+				if (pad.gameObject.activeSelf) pad.RefreshMarryInfoData(msg);
+				if (msg.tp == SWEET_UP) pad.ReflushSweetlvl(msg, true);
 				break;
 		}
 	}

@@ -576,6 +576,7 @@ public class Pad_Marry : PadBase
                 else
                 {
                     seletedFriend = (msg_buddy)data;
+                    _setdata(seletedFriend.fcid);
                     openpanle(seletedFriend);
                 }
                 break;
@@ -905,13 +906,12 @@ public class Pad_Marry : PadBase
                 if (_istrans)
                 {
                     // Teleport uses a 60 second cooldown per character in PlayerPrefs. The new
-                    // deadline is written before the check, so a press during cooldown restarts
-                    // the 60 seconds as well as being refused.
+                    // deadline is written only when the press goes through.
                     int millstime = PlayerPrefs.GetInt(PlayerManager.characterInfo.cid + "trans");
                     int conumsTime = (int)(Connection.cur_server_tm / 1000L);
-                    PlayerPrefs.SetInt(PlayerManager.characterInfo.cid + "trans", conumsTime + 60);
                     if (conumsTime >= millstime)
                     {
+                        PlayerPrefs.SetInt(PlayerManager.characterInfo.cid + "trans", conumsTime + 60);
                         transToLovers();
                     }
 
@@ -1247,9 +1247,9 @@ public class Pad_Marry : PadBase
         }
         int Marrylvl = _marryInfoData.lvl;
         int marrylvlindex;
-        // Here the next row is checked with Contains(Marrylvl+1), unlike the Count test used
-        // elsewhere. Current stats use row Marrylvl-1, so lvl must be at least 1.
-        if (marrylvlconf.Contains(Marrylvl+1) && marrylvlconf[Marrylvl + 1] != null)
+        // The next row exists when the list holds more than Marrylvl rows. Current stats use row
+        // Marrylvl-1, so lvl must be at least 1.
+        if (marrylvlconf.Count > Marrylvl && marrylvlconf[Marrylvl] != null)
         {
             marrylvlindex = Marrylvl + 1;
         }
@@ -1292,7 +1292,7 @@ public class Pad_Marry : PadBase
         }
         int Marrylvl = _marryInfoData.lvl;
         int marrylvlindex;
-        if (marrylvlconf.Contains(Marrylvl + 1) && marrylvlconf[Marrylvl + 1] != null)
+        if (marrylvlconf.Count > Marrylvl && marrylvlconf[Marrylvl] != null)
         {
             marrylvlindex = Marrylvl + 1;
         }

@@ -28,6 +28,7 @@ namespace NetSocket.Request
 		public int swpt;
 		public int mateswlvl;
 		public int matelvl;
+		public int agree;
 		public msg_marry_mate mate;
 		public List<msg_marry_marryeqp> marryeqp = new List<msg_marry_marryeqp>();
 		public List<msg_marry_dlglog> dlglog = new List<msg_marry_dlglog>();

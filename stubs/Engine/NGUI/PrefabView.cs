@@ -25,6 +25,7 @@ internal static class PrefabView
                     case "name": go.name = p.Value.GetString(); break;
                     case "active": go.SetActive(p.Value.GetBoolean()); break;
                     case "exact": go.placeholder = !p.Value.GetBoolean(); break;
+                    case "parent": go.transform.SetParent(root.transform.Find(p.Value.GetString()), false); break;
                     case "add": go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p.Value.GetString())).First(t => t != null)); break;
                 }
         }
