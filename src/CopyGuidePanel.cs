@@ -1,4 +1,4 @@
-// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
+// The game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
 using Cross;
 using NetSocket.Request;
 using UnityEngine;
