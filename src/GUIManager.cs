@@ -71,9 +71,11 @@ public class GUIManager : MonoBehaviour
         go.transform.localScale = Vector3.one;
         T t = go.GetComponent<T>();
         pads[typeof(T)] = t;
-        // Awake and OnEnable/OnDisable run once at load, with the pad already registered: a pad's OnEnable may reach itself through its accessor.
+        // Awake runs at load, with the pad already registered; the pad is off meanwhile, so its OnEnable runs only when it is shown.
+        t.enabled = false;
         go.SetActive(true);
         go.SetActive(false);
+        t.enabled = true;
         return t;
     }
 

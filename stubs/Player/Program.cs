@@ -6,7 +6,7 @@ using UnityEngine;
 
 static class Program
 {
-    const string Help = "commands: open <window> | click <path> | show [path] | send <s2c type> <json> | wait <seconds> | quit";
+    const string Help = "commands: open <window> | click <path> | show [path] | send <s2c type> <json> | wait <seconds> | type <path> <text> | drag <path> <dx> <dy> | slide <path> <value> | key <KeyCode> | lua <chunk> | quit  (path: name#2 is the second child of that name)";
 
     static void Main(string[] args)
     {
@@ -37,6 +37,21 @@ static class Program
                         server.Send(s[0], s.Length > 1 ? s[1] : "{}");
                         break;
                     case "wait": EngineHost.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                    case "type":
+                        string[] t = PathAnd(rest);
+                        NGUIHost.Type(Find(t[0]), t[1]);
+                        break;
+                    case "drag":
+                        string[] d = PathAnd(rest);
+                        string[] xy = d[1].Split(' ');
+                        NGUIHost.Drag(Find(d[0]), new Vector2(Number(xy[0]), Number(xy[1])));
+                        break;
+                    case "slide":
+                        string[] v = PathAnd(rest);
+                        NGUIHost.Slide(Find(v[0]), Number(v[1]));
+                        break;
+                    case "key": Input.Press(Enum.Parse<KeyCode>(rest)); break;
+                    case "lua": Console.WriteLine(string.Join("\t", SystemManager.luaEnv.DoString(rest))); break;
                     case "quit": return;
                     default: Console.WriteLine(Help); break;
                 }
@@ -45,6 +60,17 @@ static class Program
             Frames();
         }
     }
+
+    // The longest leading words that name an object, and the words after them (a path may hold spaces: "UI Root/…").
+    static string[] PathAnd(string rest)
+    {
+        string[] w = rest.Split(' ');
+        for (int i = w.Length; i > 1; i--)
+            if (EngineHost.FindPath(string.Join(" ", w, 0, i)) != null) return new[] { string.Join(" ", w, 0, i), string.Join(" ", w, i, w.Length - i) };
+        return new[] { w[0], string.Join(" ", w, 1, w.Length - 1) };
+    }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     static GameObject Find(string path)
     {

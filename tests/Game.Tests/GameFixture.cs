@@ -27,12 +27,12 @@ public class GameFixture : IDisposable
     public string WaitFor(string type) { return Server.WaitFor(type, TimeSpan.FromSeconds(5)); }
 
     public void Open(open_window_type window) { GUIManager.OpenWindow(window); Frames(); }
-    public void Click(string path)
+    public void Click(string path) { NGUIHost.Click(Find(path)); Frames(); }
+    static GameObject Find(string path)
     {
         GameObject go = EngineHost.FindPath(path);
         Assert.True(go != null, "no object at " + path);
-        NGUIHost.Click(go);
-        Frames();
+        return go;
     }
     // The server sends; frames run until the client has taken the message (5 s at most), then a few more.
     public void Send(string type, string json)
@@ -43,6 +43,12 @@ public class GameFixture : IDisposable
         Frames();
     }
     public void Wait(float seconds) { EngineHost.Run(seconds); Frames(); }
+    public void Type(string path, string text) { NGUIHost.Type(Find(path), text); Frames(); }
+    public void Drag(string path, float dx, float dy) { NGUIHost.Drag(Find(path), new Vector2(dx, dy)); Frames(); }
+    public void Slide(string path, float value) { NGUIHost.Slide(Find(path), value); Frames(); }
+    public void Key(KeyCode key) { Input.Press(key); Frames(); }
+    // What `lua <chunk>` prints: the chunk's results, tab-separated.
+    public string Lua(string chunk) { string r = string.Join("\t", SystemManager.luaEnv.DoString(chunk)); Frames(); return r; }
     public string Dump(string path = null) { return NGUIHost.Dump(path == null ? null : EngineHost.FindPath(path)); }
 
     // Frames with a short pause each, so frames the server sent meanwhile arrive and are dispatched.

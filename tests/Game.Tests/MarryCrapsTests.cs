@@ -41,12 +41,10 @@ public class MarryCrapsTests : IDisposable
     [Fact]
     public void RollingTheDiceWalksThePieceToTheServersStep()
     {
-        PlayCrapsPanel pad = GUIManager.PadPlayCraps;
-        // The board's prefab holds five tip slots (start, lucky, back, random, end).
-        pad.Tips = new GuiBagItem[5];
-        for (int i = 0; i < 5; i++) pad.Tips[i] = pad.transform.Find("Tips" + i).GetComponent<GuiBagItem>();
         g.Open(open_window_type.PlayCrapsPanel);
+        PlayCrapsPanel pad = GUIManager.PadPlayCraps;
         Assert.NotNull(Richman(1));
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_ply_msg {\"tp\":61,\"subtp\":1,"));
         g.Send("s2c_ply_msg", "{\"tp\":61,\"subtp\":1,\"cur_gate\":1,\"cur_step\":1,\"richman_leftcnt\":3}");
         Assert.Equal("Rolls left:3", pad.leftTimes.text);
         Transform tiles = pad.BoxList;

@@ -94,6 +94,23 @@ public static class NGUIHost
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
+    // A drag: press, the scroll view it sits in moved by the delta while the drag and the release are handled, then back in bounds.
+    public static void Drag(GameObject go, Vector2 delta)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        UIScrollView view = go.GetComponentInParent<UIScrollView>();
+        Vector3 start = view != null ? view.transform.localPosition : Vector3.zero;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        if (view != null) view.transform.localPosition = start + new Vector3(delta.x, delta.y, 0f);
+        go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        if (view != null) view.transform.localPosition = start;
+    }
+
+    public static void Type(GameObject go, string text) { go.GetComponent<UIInput>().value = text; }
+
+    public static void Slide(GameObject go, float value) { go.GetComponent<UISlider>().value = value; }
+
     public static string Dump(GameObject root = null)
     {
         StringBuilder sb = new StringBuilder();

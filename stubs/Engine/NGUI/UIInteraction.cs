@@ -1,5 +1,6 @@
 // Stands in for NGUI's input widgets and events (EventDelegate, UIButton, UIToggle, UIEventListener, sliders, inputs, scroll views).
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -11,16 +12,32 @@ public class EventDelegate
     MonoBehaviour mTarget;
     string mMethodName;
     Callback mCallback;
+    // The widget the event comes from: a one-parameter method gets it, or its component of the parameter's type (NGUI's delegate parameter).
+    GameObject mSource;
 
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+    internal EventDelegate(MonoBehaviour target, string methodName, GameObject source) : this(target, methodName) { mSource = source; }
 
     public void Execute()
     {
         if (mCallback != null) { mCallback(); return; }
+        Call();
+    }
+
+    // The target's method of that name taking these arguments; with none given, a parameterless one or one taking the source.
+    internal void Call(params object[] args)
+    {
         if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
-        MethodInfo m = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
-        if (m != null) m.Invoke(mTarget, null);
+        MethodInfo[] ms = mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(x => x.Name == mMethodName).OrderBy(x => x.GetParameters().Length).ToArray();
+        MethodInfo m = ms.FirstOrDefault(x => x.GetParameters().Length == args.Length);
+        if (m == null && args.Length == 0 && (m = ms.FirstOrDefault(x => x.GetParameters().Length == 1)) != null)
+        {
+            System.Type t = m.GetParameters()[0].ParameterType;
+            args = new object[] { t == typeof(GameObject) ? mSource : mSource != null && typeof(Component).IsAssignableFrom(t) ? mSource.GetComponent(t) : null };
+        }
+        if (m != null) m.Invoke(mTarget, args);
     }
 
     bool Same(EventDelegate o)
@@ -216,8 +233,22 @@ public class UIScrollBar : UISlider { }
 
 public class UIInput : UIWidgetContainer
 {
+    public static UIInput current;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
     string mValue = "";
-    public string value { get { return mValue; } set { mValue = value ?? ""; } }
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            if (mValue == (value ?? "")) return;
+            mValue = value ?? "";
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = null; }
+        }
+    }
 }
 
 public class UIPopupList : UIWidgetContainer

@@ -25,8 +25,17 @@ namespace UnityEngine
         {
             var parts = path.Split('/');
             var t = Roots.FirstOrDefault(g => g.name == parts[0])?.transform;
-            for (int i = 1; i < parts.Length && t is not null; i++) t = t.Child(parts[i]);
+            for (int i = 1; i < parts.Length && t is not null; i++) t = Nth(t, parts[i]);
             return t?.gameObject;
+        }
+
+        // "name#2": the second child of that name (list rows are clones with one name).
+        static Transform Nth(Transform t, string part)
+        {
+            int hash = part.LastIndexOf('#');
+            if (hash < 0) return t.Child(part);
+            string name = part.Substring(0, hash);
+            return t.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(int.Parse(part.Substring(hash + 1)) - 1);
         }
 
         public static void Reset()
@@ -71,6 +80,7 @@ namespace UnityEngine
             foreach (var m in behaviours.ToArray()) if (m.started && m.onEnabled && !m.destroyed) Call(m, "LateUpdate");
             foreach (var m in behaviours.ToArray()) if (m.started && m.onEnabled && !m.destroyed) Call(m, "OnGUI");
             GUI.pressed = null;
+            Input.pressed = null;
             var due = doomed.Where(d => d.at <= Time.now).ToArray();
             doomed.RemoveAll(d => d.at <= Time.now);
             foreach (var d in due) DestroyNow(d.obj);

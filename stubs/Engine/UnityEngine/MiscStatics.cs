@@ -22,9 +22,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        // No pointer or keyboard: the host sets the pointer, keys are never released.
+        // No pointer or keyboard: the host sets the pointer; a key the host pressed is released in the next frame.
+        internal static KeyCode? pressed;
+        public static void Press(KeyCode key) => pressed = key;
         public static Vector3 mousePosition { get; set; }
-        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetKeyUp(KeyCode key) => pressed == key;
     }
 
     public static class Screen

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using MoonSharp.Interpreter;
+using MoonSharp.Interpreter.Interop;
+using MoonSharp.Interpreter.Interop.RegistrationPolicies;
 
 namespace XLua
 {
@@ -67,7 +69,18 @@ namespace XLua
         {
             loaders[type] = loader;
             types[type.FullName] = type;
+            lock (Wrapped.types) Wrapped.types.Add(type);
         }
+
+        // As xLua's translator does when it pushes an object: a registered type is wrapped then, even if no chunk named it yet.
+        sealed class Wrapped : IRegistrationPolicy
+        {
+            internal static readonly HashSet<Type> types = new HashSet<Type>();
+            public IUserDataDescriptor HandleRegistration(IUserDataDescriptor newDescriptor, IUserDataDescriptor oldDescriptor) { return newDescriptor; }
+            public bool AllowTypeAutoRegistration(Type type) { lock (types) return types.Contains(type); }
+        }
+
+        static ObjectTranslator() { UserData.RegistrationPolicy = new Wrapped(); }
 
         // A table whose missing keys resolve to the registered type of that full name (wrapped then) or to a deeper namespace.
         internal Table NamespaceTable(string prefix)
