@@ -9,7 +9,7 @@ using UnityEngine;
 
 internal static class PrefabView
 {
-    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …,
+    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click),
     // "name": "NewName", "add": "ScriptType", "active": false, "exact": true, "arrays": { "field": 15, "other": ["a", "b"] } } }; exact: the child is laid out as it is,
     // nothing is added to it on demand; arrays: an array or list field of a script on the child gets that many children (field0…) or the named ones
     internal static void Apply(GameObject root, string path)
@@ -30,6 +30,7 @@ internal static class PrefabView
                     case "input": EventDelegate.Add(go.GetComponent<UIInput>().onChange, Target(go, p.Value.GetString())); break;
                     case "drag": Events(go).drag = Target(go, p.Value.GetString()); break;
                     case "press": Events(go).press = Target(go, p.Value.GetString()); break;
+                    case "tap": Events(go).tap = Target(go, p.Value.GetString()); break;
                     case "arrays": foreach (JsonProperty a in p.Value.EnumerateObject()) Array(go, a.Name, a.Value); break;
                     case "name": go.name = p.Value.GetString(); break;
                     case "active": go.SetActive(p.Value.GetBoolean()); break;
@@ -76,11 +77,12 @@ internal static class PrefabView
     }
 }
 
-// Stands in for the drag and press handlers a prefab's listener would call: the ones a view file names, kept so that a copy of the prefab keeps them.
+// Stands in for the drag, press and click handlers a prefab's listener would call: the ones a view file names, kept so that a copy of the prefab keeps them.
 internal class ViewEvents : MonoBehaviour
 {
-    public EventDelegate drag, press;
+    public EventDelegate drag, press, tap;
 
+    void OnClick() { if (tap != null) tap.Call(); }
     void OnDrag(Vector2 delta) { if (drag != null) drag.Call(gameObject, delta); }
     void OnPress(bool pressed) { if (press != null) press.Call(gameObject, pressed); }
 }
