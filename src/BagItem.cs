@@ -24,11 +24,12 @@ public class BagItem
 			info.qual = qual._uint;
 	}
 
-	// An item instance the server sent: its template from the config, its own info kept.
+	// An item instance the server sent: its template from the config, its own info kept; the config's tp 2 (equipment, as GuiBagItem reads it) makes it Equement.
 	public void Init(BaseItemInfo item)
 	{
 		Init(item.tpid);
 		info = item;
+		if (type == BagItemType.NONE_BAG_TYPE && baseItemTemp != null) type = baseItemTemp["tp"]._int == 2 ? BagItemType.Equement : BagItemType.Generic;
 	}
 
 	/// <summary>A value of the template's "conf", or null when the item or the key is missing.</summary>

@@ -12,6 +12,56 @@ public class BagPacks
 	public System.Action eqpChangeBack;
 
 	public void SetEqpChangeBack(System.Action act) { eqpChangeBack = act; }
+	// Run when the server answers the purchase last confirmed (TempShop.buyCallback).
+	public System.Action buyBack;
+
+	// s2c_bag_list: the whole bag replaces the one held; a stack kept keeps its BagItem, so slots showing it see the new count.
+	// The open forge and compose pads redraw through their own hooks, then a pending eqpChangeBack runs.
+	public void onBagList(NetSocket.Request.s2c_bag_list msg)
+	{
+		Dictionary<uint, BagItem> old = BagItemPackIndexs;
+		Dictionary<uint, uint> oldCnt = new Dictionary<uint, uint>();
+		foreach (BagItem bi in old.Values) oldCnt[bi.info.id] = bi.info.cnt;
+		BagItemPackIndexs = new Dictionary<uint, BagItem>();
+		foreach (BaseItemInfo info in msg.itms ?? new List<BaseItemInfo>())
+		{
+			BagItem item;
+			if (!old.TryGetValue(info.id, out item)) item = new BagItem();
+			item.Init(info);
+			BagItemPackIndexs[info.id] = item;
+		}
+		ForgePanel forge = PlayerManager.OpenPad<ForgePanel>();
+		ComposePanel compose = PlayerManager.OpenPad<ComposePanel>();
+		HashSet<uint> changed = new HashSet<uint>();
+		foreach (BagItem item in old.Values)
+			if (!BagItemPackIndexs.ContainsKey(item.info.id)) { changed.Add(item.info.tpid); if (forge != null) forge.RemoveBagItem(item.info.id); }
+		foreach (BagItem item in BagItemPackIndexs.Values)
+		{
+			uint cnt;
+			if (!oldCnt.TryGetValue(item.info.id, out cnt)) { if (forge != null) forge.AddBagItemForBagItemPack(item); }
+			else if (cnt != item.info.cnt) { if (forge != null) forge.UpdateBagItems(item.info.id); }
+			else continue;
+			changed.Add(item.info.tpid);
+		}
+		if (compose != null)
+		{
+			foreach (uint tpid in changed) compose.InitPartSign(tpid);
+			compose.UpdatePanelShow();
+			compose.CheckRedPoint();
+		}
+		System.Action back = eqpChangeBack;
+		eqpChangeBack = null;
+		if (back != null) back();
+	}
+
+	// s2c_buy_itm_res: a purchase went through and the buyer's callback runs; a refusal shows the server's error.
+	public void onBuyItmRes(NetSocket.Request.s2c_buy_itm_res msg)
+	{
+		System.Action back = buyBack;
+		buyBack = null;
+		if (msg.res != 0) UIToolTipManager.Instance.ShowPopTipMessage(SystemManager.database.GetSystemErrorMsg(msg.res), PopTipMsgType.SYSMSG_TYPE_RB1);
+		else if (back != null) back();
+	}
 
 	// An expired trial item is dropped by the server; the bag changes when it answers.
 	public void DeleteTypeExprieItems(uint id) { NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_del_expire_itm { id = id }); }

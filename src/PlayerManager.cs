@@ -17,6 +17,23 @@ public class PlayerManager
     public void setClientConfig(System.Collections.Generic.List<msg_quickbar> conf) { clientConfig = conf; }
     public void RemoveSelectRoot(int type = 0) { SelectRootGuid = 0; }
 
+    // The shown pad of type T, or null.
+    public static T OpenPad<T>() where T : PadBase { return (T)PadBase.activePadBaseList.Find(p => p is T); }
+
+    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen and an open forge pad redraw the role's values.
+    public void onRoleInfo(NetSocket.Request.s2c_role_info msg)
+    {
+        if (msg.fields != null)
+            foreach (var f in msg.fields)
+            {
+                System.Reflection.FieldInfo field = typeof(RoleInfo).GetField(f.Key);
+                if (field != null) field.SetValue(characterInfo, System.Text.Json.JsonSerializer.Deserialize(f.Value, field.FieldType, NetSocket.NetClient.Json));
+            }
+        GUIManager.MainGUIPanel.UpdateRoleValue();
+        ForgePanel forge = OpenPad<ForgePanel>();
+        if (forge != null) forge.UpdateSoluValue();
+    }
+
     // The character of iid: the local player or one of the other players.
     public BaseController GetController(uint iid)
     {

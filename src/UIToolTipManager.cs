@@ -66,13 +66,26 @@ public class UIToolTipManager : MonoBehaviour
         systemTip.transform.Find("Cancel").gameObject.SetActive(hasCancel);
     }
 
-    // The shop's buy confirmation: the item's name and count; OK sends the buy request.
+    // The shop's buy confirmation: the item's name, count and price (its config's "gold" when usegold, else "yb", per item);
+    // OK refuses when the player holds too little, else buys, and the server's answer runs the shop's buyCallback.
     public void ShowShopSecondPad(bool isShow, TempShop shop)
     {
         if (!isShow) { if (systemTip != null) systemTip.SetActive(false); return; }
         uint cnt = Math.Max(shop.cnt, 1u);
-        ShowDialogTip(SystemManager.database.GetLanguagePark("itemname", shop.tpid.ToString()) + " x" + cnt, () => NetworkManager.ClientHandle.Send(
-            new NetSocket.Request.c2s_buy_itm { tpid = shop.tpid, cnt = cnt, mktp = shop.mktp, npcid = shop.npcid, gift_cid = shop.gift_cid }));
+        string cur = shop.usegold ? "gold" : "yb";
+        Cross.Variant conf = LoadConfigManager.svrItemConfig.get_item_conf(shop.tpid)?["conf"];
+        uint price = (conf != null && conf.ContainsKey(cur) ? conf[cur]._uint : 0) * cnt;
+        ShowDialogTip(DebugTrace.Printf(SystemManager.database.GetLanguagePark("shopbuy", "buy"), SystemManager.database.GetLanguagePark("itemname", shop.tpid.ToString()), cnt,
+            DebugTrace.Printf(SystemManager.database.GetLanguagePark("shopbuy", cur), price)), () =>
+        {
+            if (price > (shop.usegold ? PlayerManager.characterInfo.gold : PlayerManager.characterInfo.yb))
+            {
+                ShowPopTipMessage(SystemManager.database.GetLanguagePark("shopbuy", "no" + cur), PopTipMsgType.SYSMSG_TYPE_RB1);
+                return;
+            }
+            PlayerManager.bagPacks.buyBack = shop.buyCallback;
+            PlayerManager.bagPacks.BuyItemNormal((int)shop.npcid, shop.tpid, cnt, (int)shop.mktp, shop.gift_cid);
+        });
     }
 
     // The item info tip of a bag slot: the item's name, closed by its Close button.

@@ -46,12 +46,8 @@ public class CombatPadTests : IDisposable
     [Fact]
     public void RideTrialTakesOffRideShowsTrialRidesAndEquipsTheTrialOne()
     {
-        EquipmentItem worn = new EquipmentItem();
-        worn.Init(new BaseItemInfo { id = 7, tpid = 8501 });
-        PlayerManager.bagPacks.EquipmentPackIndexs[7] = worn;
-        BagItem trial = new BagItem();
-        trial.Init(new BaseItemInfo { id = 9, tpid = 8513 });
-        PlayerManager.bagPacks.BagItemPackIndexs[9] = trial;
+        g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":8513}]}");
         UIExperienceTip pad = GUIManager.ExperiencePanel;
 
         pad.ShowExGuideData(1);

@@ -8,18 +8,11 @@ public class ComposeTests : IDisposable
 
     public void Dispose() { g.Dispose(); }
 
-    static void Hold(uint id, uint tpid, uint cnt)
-    {
-        BagItem item = new BagItem();
-        item.Init(new BaseItemInfo { id = id, tpid = tpid, cnt = cnt });
-        PlayerManager.bagPacks.BagItemPackIndexs[id] = item;
-    }
-
     [Fact]
     public void ComposeSendsTheRecipeWithItsStonesAndShowsTheResult()
     {
-        PlayerManager.characterInfo.gold = 5000;
-        Hold(1, 5101, 4);
+        g.Send("s2c_role_info", "{\"gold\":5000}");
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":1,\"tpid\":5101,\"cnt\":4}]}");
         g.Open(open_window_type.ComposePanel);
         ComposePanel pad = GUIManager.ComposePanel;
         Assert.Equal("Gems", pad.labListType.text);
@@ -37,7 +30,7 @@ public class ComposeTests : IDisposable
     [Fact]
     public void CloakExchangeSendsTheCloakRecipeWithTheFragments()
     {
-        Hold(7, 7001, 12);
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":7,\"tpid\":7001,\"cnt\":12}]}");
         g.Send("s2c_get_lvlmis_res", "{\"chapter\":1}");
         g.Open(open_window_type.CloakConvertPanel);
         string row = "UI Root/CloakConvert/ClassicParent/ChildPrefab(Clone)";

@@ -20,9 +20,7 @@ public class MarryCrapsTests : IDisposable
     [Fact]
     public void ProposingToAnOnlineFriendSendsTheProposalWithTheRing()
     {
-        BagItem ring = new BagItem();
-        ring.Init(new BaseItemInfo { id = 9, tpid = 1501, cnt = 1 });
-        PlayerManager.bagPacks.BagItemPackIndexs[9] = ring;
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
         g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
             "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1}]}");
         g.Open(open_window_type.MarryPanel);

@@ -12,8 +12,7 @@ public class ModelBagTests : IDisposable
     [Fact]
     public void ForgeGlowPreviewShowsThePlayerInItsEquipment()
     {
-        RoleInfo me = PlayerManager.characterInfo;
-        me.carr = 1; me.sex = 1; me.clothing = 6001; me.weapon_right_ = 6002;
+        g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
         g.Open(open_window_type.ForgePanel);
 
         g.Click("UI Root/ForgePanel/BtnEffShow");

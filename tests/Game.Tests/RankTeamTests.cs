@@ -14,7 +14,7 @@ public class RankTeamTests : IDisposable
     [Fact]
     public void ReadyCheckConfirmsMemberAndNamesTheOthersAtTimeout()
     {
-        PlayerManager.characterInfo.cid = 2;
+        g.Send("s2c_role_info", "{\"cid\":2}");
         g.Send("s2c_team_info", "{\"leader\":1,\"members\":[]}");
         g.Send("s2c_team_confirm", "{\"members\":[{\"cid\":2,\"name\":\"Me\"},{\"cid\":1,\"name\":\"Lead\"},{\"cid\":3,\"name\":\"Cara\"}]}");
         Pad_TeamConfirm pad = GUIManager.TeamConfirmPanel;
@@ -38,7 +38,7 @@ public class RankTeamTests : IDisposable
     [Fact]
     public void RankPageFillsRowsAndTabAsksForItsList()
     {
-        PlayerManager.characterInfo.cid = 1;
+        g.Send("s2c_role_info", "{\"cid\":1}");
         g.Open(open_window_type.RankPanel);
         // The first tab asks for its list, and the class filter ("All") turning on asks again.
         for (int i = 0; i < 2; i++) Assert.Equal("{\"rnk_tp\":30,\"begin_idx\":0,\"end_idx\":10,\"carr\":0}", g.WaitFor("c2s_get_rank_info"));
