@@ -66,7 +66,7 @@ public class UIToolTipManager : MonoBehaviour
         systemTip.transform.Find("Cancel").gameObject.SetActive(hasCancel);
     }
 
-    // The shop's buy confirmation: the item's name, count and price (its config's "gold" when usegold, else "yb", per item);
+    // The shop's buy confirmation: the item's name (its config's, else its text), count and price (its config's "gold" when usegold, else "yb", per item);
     // OK refuses when the player holds too little, else buys, and the server's answer runs the shop's buyCallback.
     public void ShowShopSecondPad(bool isShow, TempShop shop)
     {
@@ -75,7 +75,8 @@ public class UIToolTipManager : MonoBehaviour
         string cur = shop.usegold ? "gold" : "yb";
         Cross.Variant conf = LoadConfigManager.svrItemConfig.get_item_conf(shop.tpid)?["conf"];
         uint price = (conf != null && conf.ContainsKey(cur) ? conf[cur]._uint : 0) * cnt;
-        ShowDialogTip(DebugTrace.Printf(SystemManager.database.GetLanguagePark("shopbuy", "buy"), SystemManager.database.GetLanguagePark("itemname", shop.tpid.ToString()), cnt,
+        string name = conf != null && conf.ContainsKey("itemname") ? conf["itemname"]._str : SystemManager.database.GetLanguagePark("itemname", shop.tpid.ToString());
+        ShowDialogTip(DebugTrace.Printf(SystemManager.database.GetLanguagePark("shopbuy", "buy"), name, cnt,
             DebugTrace.Printf(SystemManager.database.GetLanguagePark("shopbuy", cur), price)), () =>
         {
             if (price > (shop.usegold ? PlayerManager.characterInfo.gold : PlayerManager.characterInfo.yb))

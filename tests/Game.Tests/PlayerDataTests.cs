@@ -80,4 +80,23 @@ public class PlayerDataTests : IDisposable
         g.Click("UI Root/ShopPanel/tabs/1");
         Assert.True(EngineHost.FindPath("UI Root/ShopPanel/pages/1").activeSelf);
     }
+
+    [Fact]
+    public void ABoughtRideClosesTheTrialOnTheAnswerAndTheNextBagDropsTheExpiredTrial()
+    {
+        g.Send("s2c_role_info", "{\"yb\":1000}");
+        g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
+        // The ride trial (the game starts it from a mission) takes the ride off and waits for the bag.
+        GUIManager.ExperiencePanel.ShowExGuideData(1);
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":10,\"tpid\":8511,\"expire\":1},{\"id\":7,\"tpid\":8501}]}");
+        Assert.Equal("{\"id\":10}", g.WaitFor("c2s_del_expire_itm"));
+
+        g.Click("UI Root/UIExperienceTip/8512");
+        Assert.Equal("Buy Royal Tiger x1 for 888 ingots?", Label("UI Root/UIToolTipManager/SystemTip/Text"));
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.StartsWith("{\"tpid\":8512,\"cnt\":1,", g.WaitFor("c2s_buy_itm"));
+        Assert.True(GUIManager.ExperiencePanel.IsShow());
+        g.Send("s2c_buy_itm_res", "{\"res\":0,\"tpid\":8512,\"cnt\":1}");
+        Assert.False(GUIManager.ExperiencePanel.IsShow());
+    }
 }
