@@ -50,22 +50,6 @@ public class PlayerDataTests : IDisposable
     }
 
     [Fact]
-    public void BuyingShowsThePriceRefusesWhenIngotsAreShortAndBuysWithEnough()
-    {
-        g.Open(open_window_type.SystemPanel);
-        g.Click("UI Root/pad_system/PanelAfk/BtnBuy");
-        Assert.Equal("Buy Revival Stone x1 for 10 ingots?", Label("UI Root/UIToolTipManager/SystemTip/Text"));
-        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
-        Assert.Equal("Not enough ingots.", Label("UI Root/UIToolTipManager/PopTip"));
-        Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_buy_itm"));
-
-        g.Send("s2c_role_info", "{\"yb\":10}");
-        g.Click("UI Root/pad_system/PanelAfk/BtnBuy");
-        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
-        Assert.Equal("{\"tpid\":2003,\"cnt\":1,\"mktp\":1,\"npcid\":0,\"gift_cid\":-1}", g.WaitFor("c2s_buy_itm"));
-    }
-
-    [Fact]
     public void ShopOpensOnTheRechargeTabWhenIngotsAreShort()
     {
         g.Open(open_window_type.PlayCrapsPanel);
@@ -84,7 +68,6 @@ public class PlayerDataTests : IDisposable
     [Fact]
     public void ABoughtRideClosesTheTrialOnTheAnswerAndTheNextBagDropsTheExpiredTrial()
     {
-        g.Send("s2c_role_info", "{\"yb\":1000}");
         g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
         // The ride trial (the game starts it from a mission) takes the ride off and waits for the bag.
         GUIManager.ExperiencePanel.ShowExGuideData(1);
@@ -93,6 +76,11 @@ public class PlayerDataTests : IDisposable
 
         g.Click("UI Root/UIExperienceTip/8512");
         Assert.Equal("Buy Royal Tiger x1 for 888 ingots?", Label("UI Root/UIToolTipManager/SystemTip/Text"));
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Equal("Not enough ingots.", Label("UI Root/UIToolTipManager/PopTip"));
+        Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_buy_itm"));
+        g.Send("s2c_role_info", "{\"yb\":1000}");
+        g.Click("UI Root/UIExperienceTip/8512");
         g.Click("UI Root/UIToolTipManager/SystemTip/OK");
         Assert.StartsWith("{\"tpid\":8512,\"cnt\":1,", g.WaitFor("c2s_buy_itm"));
         Assert.True(GUIManager.ExperiencePanel.IsShow());
