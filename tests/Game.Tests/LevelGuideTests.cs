@@ -101,13 +101,4 @@ public class LevelGuideTests : IDisposable
         Assert.StartsWith("01:", Text("Treasure/Items0/status"));
         Assert.Equal("[00ff00]Ready", Text("Treasure/Items1/status"));
     }
-
-    [Fact]
-    public void CoupleDungeonFollowsTheBossSequence()
-    {
-        Enter(107);
-        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":9,\"mid\":5902}]}");
-        Assert.Equal("1/2", Text("Marry/CurProgress"));
-        Assert.Equal("Heart Guardian", Text("Marry/BossName"));
-    }
 }

@@ -1,4 +1,4 @@
-// The marriage pad's proposal job and the dice board's roll job, driven through Pad_Marry and PlayCrapsPanel.
+// The dice board's roll job, driven through PlayCrapsPanel (the marriage jobs are in MarriageJobTests).
 using System;
 using UnityEngine;
 using Xunit;
@@ -15,25 +15,6 @@ public class MarryCrapsTests : IDisposable
         for (string r = g.WaitFor("c2s_ply_msg"); r != null; r = g.WaitFor("c2s_ply_msg"))
             if (r.StartsWith("{\"tp\":61,\"subtp\":" + subtp + ",")) return r;
         return null;
-    }
-
-    [Fact]
-    public void ProposingToAnOnlineFriendSendsTheProposalWithTheRing()
-    {
-        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
-        g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
-            "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1}]}");
-        g.Open(open_window_type.MarryPanel);
-        string page = g.Dump("UI Root/Pad_Marry/_getMarryPage");
-        Assert.Contains("label=\"Alice\"", page);
-        Assert.DoesNotContain("Bob", page);
-        Assert.Contains("label=\"Silver Ring\"", page);
-
-        g.Click("UI Root/Pad_Marry/_getMarryPage/friendGrid/Alice");
-        g.Click("UI Root/Pad_Marry/_getMarryPage/BtnPropose");
-        Assert.Equal("Propose to Alice (female, Lv 60, class Warrior)?", EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip/Text").GetComponent<UILabel>().text);
-        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
-        Assert.Equal("{\"tp\":2,\"cid\":7,\"id\":0,\"tpid\":1501,\"cnt\":1,\"agree\":0,\"autobuy\":0}", g.WaitFor("c2s_marry"));
     }
 
     [Fact]
