@@ -51,6 +51,17 @@ public class MarriageJobTests : IDisposable
     }
 
     [Fact]
+    public void RefusalsSendNothing()
+    {
+        Married("{\"id\":21,\"tpid\":1501,\"cnt\":1}");
+        g.Click(M + "BtnUpgrade");
+        Assert.Equal("Not enough bond stones.", Text(Tip + "PopTip"));
+        g.Click(P + "MarriedBg/lvl");
+        Assert.Equal("Entries left: 0", Text(P + "ToLVLPage/_toLVL/CurLeftTimes"));
+        Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_marry {\"tp\":8,"));
+    }
+
+    [Fact]
     public void AnsweringAProposalAgreesOnceAndRefusesOnce()
     {
         g.Send("s2c_marry_res", "{\"tp\":2,\"id\":11,\"cid\":7,\"name\":\"Alice\"}");
