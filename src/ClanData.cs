@@ -21,6 +21,11 @@ public class ItemData
 	public void onDbmktItm(s2c_get_dbmkt_itm_res msg) { dbmkt = msg; }
 	// Asks the server to sort the bag (tp 0) or the warehouse.
 	public void sort_pkg(int tp) { NetworkManager.ClientHandle.Send(new c2s_sort_pkg { tp = tp }); }
-	// A merge result goes to the compose pad.
-	public void onItmMerge(s2c_itm_merge_res res) { if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail(); }
+	// A merge result goes to the compose pad; on a success an open cloak exchange sends its next conversion.
+	public void onItmMerge(s2c_itm_merge_res res)
+	{
+		if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail();
+		Cloakexchange exchange = GUIManager.CloakConvertPanel.exchangePanel;
+		if (res.res == 0 && exchange.gameObject.activeInHierarchy) exchange.SendMSG();
+	}
 }

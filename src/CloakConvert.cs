@@ -179,6 +179,7 @@ public class CloakConvert : PadBase
 
     public void RefreshPanel()
     {
+        initShopData();
         setSelectRadio(_curRadio);
     }
 
@@ -242,7 +243,8 @@ public class CloakConvert : PadBase
                 _item["lvlmisComplete"] = new Cross.Variant();
                 _item["lvlmisComplete"] = false;
                 NetSocket.Request.s2c_get_lvlmis_res lvlmisRes = GameDataManager.levelData.get_lvlmis_data();
-               int chapterId = (int)lvlmisRes.chapter;
+               // Before the server has answered (the store asks it) no chapter is known yet.
+               int chapterId = lvlmisRes == null ? 0 : (int)lvlmisRes.chapter;
                 // A chapter of 0 counts as 1, so an entry needing chapter 1 is unlocked from the
                 // start.
                 if (chapterId == 0) chapterId = 1;

@@ -223,7 +223,7 @@ public class Cloakexchange : MonoBehaviour
                 if (_curComposeNum >= 1)
                 {
                     // One compose request is sent per call, decrementing the remaining count; the
-                    // rest relies on further sends.
+                    // item store sends the next on each success answer.
                     _curComposeNum--;
                     PlayerManager.bagPacks.cur_recipe = _curdata["recipe"];
                     sendComposeMsg();

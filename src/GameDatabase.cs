@@ -58,7 +58,13 @@ public class GameDatabase
 
     // Skill effects (particles and sounds) are art: there are none in this host.
     public Skill GetSkillEff(int id) { return null; }
-    public StateConfig GetStateConfig(int effectId, int soundId) { return null; }
+    // A state's particles (rank auras): state_config.json {"effectId_soundId": {"ParticleInfos": [{"effectName", "effectParentName"}]}}.
+    public StateConfig GetStateConfig(int effectId, int soundId)
+    {
+        if (!tables.TryGetValue("state_config.json", out object t))
+            tables["state_config.json"] = t = JsonSerializer.Deserialize<Dictionary<string, StateConfig>>(File.ReadAllText(Path.Combine(SystemManager.dataDir, "state_config.json")), new JsonSerializerOptions { IncludeFields = true });
+        return ((Dictionary<string, StateConfig>)t).TryGetValue(effectId + "_" + soundId, out StateConfig s) ? s : null;
+    }
 
     // Character and equipment models: player_model.json rows {"id", "bundlelName", "relatedEquip", "bindPoint"}.
     public PlayerAndEquipModel GetPlayerModel(int id) { return Rows<PlayerAndEquipModel>("player_model.json").Find(r => r.id == id); }

@@ -64,8 +64,14 @@ public class LevelData
 	}
 
 	s2c_get_lvlmis_res lvlmis;
-	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; }
-	public s2c_get_lvlmis_res get_lvlmis_data() { return lvlmis; }
+	// The story chapter reached; an open cloak shop rereads it. Until the server has sent it, the first reader asks the server.
+	bool lvlmisAsked;
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; if (GUIManager.CloakConvertPanel.IsShow()) GUIManager.CloakConvertPanel.RefreshPanel(); }
+	public s2c_get_lvlmis_res get_lvlmis_data()
+	{
+		if (lvlmis == null && !lvlmisAsked) { lvlmisAsked = true; NetworkManager.ClientHandle.Send(new c2s_get_lvlmis()); }
+		return lvlmis;
+	}
 
 	public Variant get_curr_lvl_conf() { return _cur_level == null ? null : LoadConfigManager.svrLevelConfig.get_level_data(_cur_level.ltpid); }
 

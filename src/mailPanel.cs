@@ -282,7 +282,7 @@ public class mailPanel : PadBase
 					    }
 						if (data.itm.eqp != null) {		//装备
 							for (int j = 0; j< data.itm.eqp.Count; j++) {
-                                awardItems[k].ShowAwdInfo(APP.createGroup("tpid", data.itm.eqp[j].id, "cnt", data.itm.eqp[j].flvl), false);
+                                awardItems[k].ShowAwdInfo(APP.createGroup("tpid", data.itm.eqp[j].id, "flvl", data.itm.eqp[j].flvl), false);
 								k++;
                             }
 						}

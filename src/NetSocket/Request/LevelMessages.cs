@@ -27,6 +27,10 @@ namespace NetSocket.Request
 		public List<msg_lvlmis_line> misline;
 	}
 
+	public class c2s_get_lvlmis
+	{
+	}
+
 	public class msg_lvlmis_line
 	{
 		public uint lmisid;

@@ -145,8 +145,16 @@ public class ClientGeneralConfig
     public Variant GetBookSkillForIndex(int bkid, int idx) => idx < 0 ? data["book_skill"]?[bkid] : data["book_skill"]?[bkid]?[idx];
     public int[] GetNobilitySkillID(uint noblv, uint carr) => (data["nobility_skill"]?[(int)carr]?[(int)noblv]?._arr ?? new List<Variant>()).ConvertAll(v => v._int).ToArray();
     public int GetCurCarrAngerySkill(int carr) => data["angry_skill"]?[carr] ?? 0;
-    // Compose tabs: {"compose": [{"tp", "attchk", "items": [{"id", "name", "attchk", "info": [{"recipe", "itemid", "name", "type", "multi", "desc"}]}]}]} (one list for every camp, class and sex); "compose_material": {"tpid": {"fun", "isBuy", "fastget"}}.
-    public Variant get_compose_conf_atts(uint camp, uint carr, int sex) => data["compose"];
+    // Compose tabs: {"compose": [{"tp", "attchk", "items": [{"id", "name", "attchk", "info": [{"recipe", "itemid", "name", "type", "multi", "desc"}]}]}]}; a group whose attchk
+    // has {"name": "camp"|"carr"|"sex", "equal"} for another value is left out. "compose_material": {"tpid": {"fun", "isBuy", "fastget"}}.
+    public Variant get_compose_conf_atts(uint camp, uint carr, int sex)
+    {
+        Variant conf = data["compose"]?.clone();
+        long[] role = { camp, carr, sex };
+        foreach (Variant tab in conf?._arr ?? new List<Variant>())
+            tab["items"]._arr.RemoveAll(g => (g["attchk"]?._arr ?? new List<Variant>()).Exists(c => c.ContainsKey("equal") && System.Array.IndexOf(new[] { "camp", "carr", "sex" }, c["name"]._str) is int i && i >= 0 && c["equal"]._int64 != role[i]));
+        return conf;
+    }
     public Variant GetComposeMaterialConf() => data["compose_material"] ?? new Variant();
     // Cloak shop rows: [{"id", "page" (1 classic, 2 suit, 3 hidden), "itemid", "recipe", "chater", "lvlmis", "sex", "carr"}].
     public List<Variant> GetCloakConvertInfo() => data["cloak_convert"]?._arr ?? new List<Variant>();
