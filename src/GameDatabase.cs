@@ -46,8 +46,8 @@ public class GameDatabase
         return (List<T>)rows;
     }
 
-    // Days since the server opened (settings "open_tm", Unix seconds), the opening day being day 1.
-    public int GetServerDays() { long open = LoadConfigManager.Read(SystemManager.dataDir, "settings.json")["open_tm"] ?? 0; return (int)((NetSocket.Connection.cur_server_tm / 1000 - open) / 86400) + 1; }
+    // Days since the server opened (its opening date from the server: s2c_get_ract_res firstracttm, Unix seconds), the opening day being day 1.
+    public int GetServerDays() { long open = GameDataManager.activityData.firstracttmt; return (int)((NetSocket.Connection.cur_server_tm / 1000 - open) / 86400) + 1; }
 
     // The experience guide of a mission at the player's level (ex_guide.json rows).
     public GuildData GetEXGuildDataByID(int level, int missionID) { return Rows<GuildData>("ex_guide.json").Find(r => r.missionId == missionID && level >= r.minLevel && level <= r.maxLevel); }
