@@ -16,7 +16,7 @@ public class BagPacks
 	public System.Action buyBack;
 
 	// s2c_bag_list: the whole bag replaces the one held; a stack kept keeps its BagItem, so slots showing it see the new count.
-	// The open forge and compose pads redraw through their own hooks, then a pending eqpChangeBack runs.
+	// The open forge, compose and cloak shop pads redraw through their own hooks, then a pending eqpChangeBack runs.
 	public void onBagList(NetSocket.Request.s2c_bag_list msg)
 	{
 		Dictionary<uint, BagItem> old = BagItemPackIndexs;
@@ -49,6 +49,8 @@ public class BagPacks
 			compose.UpdatePanelShow();
 			compose.CheckRedPoint();
 		}
+		CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>();
+		if (cloak != null) cloak.RefreshPanel();
 		System.Action back = eqpChangeBack;
 		eqpChangeBack = null;
 		if (back != null) back();

@@ -20,10 +20,12 @@ internal static class PrefabView
         foreach (JsonProperty child in doc.RootElement.EnumerateObject())
         {
             GameObject go = child.Name == "" ? root : root.transform.Find(child.Name).gameObject;
+            // "arg": the prefab child a one-parameter handler gets (or its component), as an NGUI delegate's parameter names it; else the child itself.
+            GameObject arg = child.Value.TryGetProperty("arg", out JsonElement argPath) ? root.transform.Find(argPath.GetString()).gameObject : go;
             foreach (JsonProperty p in child.Value.EnumerateObject())
                 switch (p.Name)
                 {
-                    case "click": EventDelegate.Add(go.GetComponent<UIButton>().onClick, Target(go, p.Value.GetString())); break;
+                    case "click": EventDelegate.Add(go.GetComponent<UIButton>().onClick, Target(go, p.Value.GetString(), arg)); break;
                     case "group": go.GetComponent<UIToggle>().group = p.Value.GetInt32(); break;
                     case "change": EventDelegate.Add(go.GetComponent<UIToggle>().onChange, Target(go, p.Value.GetString())); break;
                     case "slider": EventDelegate.Add(go.GetComponent<UISlider>().onChange, Target(go, p.Value.GetString())); break;
@@ -41,12 +43,12 @@ internal static class PrefabView
     }
 
     // The named method of the nearest component of the named type on the object or its parents.
-    static EventDelegate Target(GameObject go, string call)
+    static EventDelegate Target(GameObject go, string call, GameObject arg = null)
     {
         int dot = call.LastIndexOf('.');
         for (Transform t = go.transform; t != null; t = t.parent)
             foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-                if (mb.GetType().Name == call.Substring(0, dot)) return new EventDelegate(mb, call.Substring(dot + 1), go);
+                if (mb.GetType().Name == call.Substring(0, dot)) return new EventDelegate(mb, call.Substring(dot + 1), arg ?? go);
         throw new InvalidOperationException("view " + go.name + ": no " + call);
     }
 
