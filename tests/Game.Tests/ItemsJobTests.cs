@@ -27,6 +27,7 @@ public class ItemsJobTests : IDisposable
         Assert.Equal("[00ff00]Attack Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("1000 gold", Label(Pad + "labCostCionNum"));
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
+        Assert.True(EngineHost.FindPath(Pad + "tfListFather/0/child1/child0/101/child2").activeSelf && EngineHost.FindPath(Pad + "Effect").activeSelf);
         g.Click(Pad + "goCompMul/BtnMax");
         Assert.Equal("4", Label(Pad + "labCompNum"));
 
@@ -55,6 +56,7 @@ public class ItemsJobTests : IDisposable
         Assert.Equal("Mounts", Label(Pad + "labListType"));
 
         g.Click(Pad + "BtnEquipmentUp");
+        Assert.DoesNotContain("Mage Upgrade", g.Dump(Pad + "tfListFather")); // a class-1 group
         Assert.Contains("SpriteIcon sprite=icon_sword", g.Dump(Pad + "tfNeedMaterials/0"));
         g.Click(Pad + "tfNeedMaterials/1/child1");
         g.Click(Pad + "tfSelectTtems/guiBagItem(Clone)");
@@ -121,6 +123,16 @@ public class ItemsJobTests : IDisposable
         g.Click(Shop + "SuitParent/ChildPrefab(Clone)/BtnBuy");
         Assert.Equal("Finish chapter 2 of the story first.", Label("UI Root/UIToolTipManager/SystemTip/Text"));
         Assert.Equal(0, Count("c2s_itm_merge"));
+    }
+
+    [Fact]
+    public void MailEquipmentRewardShowsNoForgeLevelAsCount()
+    {
+        g.Send("s2c_mail_list", "{\"mails\":[{\"id\":1,\"tm\":1765600000,\"title\":\"offlinetime\",\"itms_cnt\":1}]}");
+        g.Open(open_window_type.MailPanel);
+        g.Send("s2c_get_mail", "{\"id\":1,\"tm\":1765600000,\"title\":\"offlinetime\",\"msg\":\"\",\"itm\":{\"eqp\":[{\"id\":3001,\"flvl\":2}]}}");
+        Assert.Contains("SpriteIcon sprite=icon_sword", g.Dump("UI Root/mailPanel/awardItems0"));
+        Assert.Equal("", Label("UI Root/mailPanel/awardItems0/LabelCount"));
     }
 
     [Fact]
