@@ -23,7 +23,9 @@ public class ItemsJobTests : IDisposable
     public void CraftingBatchesTheRecipeBoostsAndSpendsChosenEquipment()
     {
         Hold("{\"id\":1,\"tpid\":5101,\"cnt\":12},{\"id\":21,\"tpid\":5001,\"cnt\":1},{\"id\":22,\"tpid\":5001,\"cnt\":1}");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"firstracttm\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2 * 86400) + "}"); // the server opened 3 days ago
         g.Open(open_window_type.ComposePanel);
+        Assert.False(EngineHost.FindPath(Pad + "BtnHiddenWeapon").activeSelf);
         Assert.Equal("[00ff00]Attack Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("1000 gold", Label(Pad + "labCostCionNum"));
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
