@@ -25,7 +25,7 @@ public class ItemData
 	public void onItmMerge(s2c_itm_merge_res res)
 	{
 		if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail();
-		Cloakexchange exchange = GUIManager.CloakConvertPanel.exchangePanel;
-		if (res.res == 0 && exchange.gameObject.activeInHierarchy) exchange.SendMSG();
+		CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>();
+		if (res.res == 0 && cloak != null && cloak.exchangePanel.gameObject.activeInHierarchy) cloak.exchangePanel.SendMSG();
 	}
 }

@@ -66,7 +66,7 @@ public class LevelData
 	s2c_get_lvlmis_res lvlmis;
 	// The story chapter reached; an open cloak shop rereads it. Until the server has sent it, the first reader asks the server.
 	bool lvlmisAsked;
-	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; if (GUIManager.CloakConvertPanel.IsShow()) GUIManager.CloakConvertPanel.RefreshPanel(); }
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>(); if (cloak != null) cloak.RefreshPanel(); }
 	public s2c_get_lvlmis_res get_lvlmis_data()
 	{
 		if (lvlmis == null && !lvlmisAsked) { lvlmisAsked = true; NetworkManager.ClientHandle.Send(new c2s_get_lvlmis()); }
