@@ -21,4 +21,10 @@ public class ArenaData
 	public void get_rmis_info(uint rmis) { NetworkManager.ClientHandle.Send(new c2s_get_arena_rmis { rmis = rmis }); }
 
 	public void GetWeekArenaList(int tp, int begin, int end) { NetworkManager.ClientHandle.Send(new c2s_week_arena_list { tp = tp, begin_idx = begin, end_idx = end }); }
+
+	// The weekly list fills the rank pad's cross-server tab (rank type 3).
+	public void onWeekArenaList(s2c_week_arena_list data)
+	{
+		GUIManager.PadRank.refreshRank(new s2c_get_rank_info_res { rnk_tp = 3, begin_idx = (uint)data.begin_idx, self_idx = data.self_idx, infos = data.infos });
+	}
 }

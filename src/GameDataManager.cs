@@ -54,6 +54,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_olarena_ladder>(rankData.onOlarenaLadder);
 		arenaData = new ArenaData();
 		NetworkManager.Register<s2c_arena>(arenaData.onArena);
+		NetworkManager.Register<s2c_week_arena_list>(arenaData.onWeekArenaList);
 		awardData = new AwardData();
 		NetworkManager.Register<s2c_award_res>(awardData.onAward);
 		vipInfoData = new VipInfoData();

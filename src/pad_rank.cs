@@ -270,13 +270,13 @@ public class pad_rank : PadBase
         else if (name == "AdCover")
         {
             _uintCurSelectedRankTypeIndex = 7;
-            contentLabel[4].text = SystemManager.database.GetLanguagePark(LANG_CONF_GROUP_NAME, "38");
+            contentLabel[4].text = SystemManager.database.GetLanguagePark(LANG_CONF_GROUP_NAME, "39");
             contentLabel[5].text = SystemManager.database.GetLanguagePark("ui_text", "mdlg_market_18");
         }
         else if (name == "CrossService")
         {
             _uintCurSelectedRankTypeIndex = 8;
-            contentLabel[4].text = SystemManager.database.GetLanguagePark(LANG_CONF_GROUP_NAME, "39");
+            contentLabel[4].text = SystemManager.database.GetLanguagePark(LANG_CONF_GROUP_NAME, "3");
             contentLabel[5].text = SystemManager.database.GetLanguagePark("ui_text", "mdlg_market_18");
         }
 		// Switching tab always goes back to page 1.
@@ -1262,6 +1262,7 @@ public class pad_rank : PadBase
 		else if (rankData.infos.Count >= 1) 
 		{
 			refreshRank2 (rankData);
+			if (rankData.rnk_tp != _arrRankTypes[(int)_uintCurSelectedRankTypeIndex]) return;
 			
 			// A positive self_idx is the player's place; 0 means unranked, and the player's row is
 			// then built with index 0.

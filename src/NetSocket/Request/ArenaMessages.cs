@@ -11,6 +11,14 @@ namespace NetSocket.Request
 		public int end_idx;
 	}
 
+	/// <summary>A page of the weekly arena rank list from begin_idx on; self_idx is the player's place (0 = unranked).</summary>
+	public class s2c_week_arena_list
+	{
+		public int begin_idx;
+		public int self_idx;
+		public List<msg_rank_info> infos = new List<msg_rank_info>();
+	}
+
 	public class c2s_get_arena_info
 	{
 		public uint id;

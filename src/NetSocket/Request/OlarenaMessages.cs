@@ -22,6 +22,7 @@ namespace NetSocket.Request
 		public int tp;
 		public List<msg_olarena_logs> logs;
 		public msg_olarena_self self;
+		public List<msg_olarena_challenge> infos;
 	}
 }
 
