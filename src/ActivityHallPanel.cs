@@ -1,4 +1,4 @@
-// The game's missing activity hall pad (GUIManager.ActivityHallPanel): the selected activity row and the arena ladder, self info and fight logs the server sends.
+// The game's missing activity hall pad (GUIManager.ActivityHallPanel): the activity rows and the selected one's description, and the arena ladder: opponent cards, the own place, the fight logs and the award button.
 using System.Collections.Generic;
 using Cross;
 using NetSocket.Request;
@@ -9,6 +9,11 @@ public class ActivityHallPanel : PadBase
 	public GameObject JoinIn;
 	public GameObject getAwardsBtn;
 	public UILabel actDesc;
+	public UILabel selfRank;
+	// Activity rows sit at acts/<index>/act: ActivityPrefab.OnClickAct reads the index from the parent's name.
+	public Transform acts;
+	public ModePanel[] modes;
+	public LogTemplate[] logRows;
 	public int ActIndex;
 	public Variant currAct;
 	public bool cd_lock;
@@ -17,10 +22,62 @@ public class ActivityHallPanel : PadBase
 	public s2c_olarena_ladder self;
 	public List<msg_olarena_logs> logs = new List<msg_olarena_logs>();
 
-	public void FreshData(s2c_olarena_ladder data) { ladder = data; }
-	public void SetSelfInfo(s2c_olarena_ladder data) { self = data; }
-	public void setlogInfo(List<msg_olarena_logs> list) { logs = list; }
+	public override void ShowPad(bool isShow)
+	{
+		base.ShowPad(isShow);
+		if (!isShow) return;
+		ShowActs();
+		GameDataManager.activityData.GetChallengePlayerInfo();
+		GameDataManager.activityData.GetSelfChallengeInfoMsg();
+		GameDataManager.activityData.sendGetChallengeLogMsg();
+	}
+
+	// The hall's activities: client_general common "activity_hall" [{"name" (activity_view_xml key), "tex", "desc" (activity_desc key), "isopen"}].
+	void ShowActs()
+	{
+		Variant list = LoadConfigManager.clientGeneralConfig.GetCommonConf("activity_hall");
+		for (int i = 0; list != null && i < list.Count; i++)
+		{
+			ActivityPrefab row = acts.Find(i + "/act").GetComponent<ActivityPrefab>();
+			row.SetInfo(SystemManager.database.GetLanguagePark("activity_view_xml", list[i]["name"]._str), string.Empty, list[i]["tex"]._str, string.Empty, list[i]);
+			UIEventListener.Get(row.gameObject).onClick = go => row.OnClickAct();
+		}
+	}
+
+	// The ladder's opponents, one card each; the cards are built only while the hall is open.
+	public void FreshData(s2c_olarena_ladder data)
+	{
+		ladder = data;
+		if (!isShow) return;
+		for (int i = 0; i < modes.Length; i++)
+		{
+			bool has = data.infos != null && i < data.infos.Count;
+			modes[i].gameObject.SetActive(has);
+			if (has) modes[i].SetValue(new ChallengeData(data.infos[i]));
+		}
+	}
+
+	public void SetSelfInfo(s2c_olarena_ladder data)
+	{
+		self = data;
+		selfRank.text = data.self == null || data.self.rank < 0 ? SystemManager.database.GetLanguagePark("rank_panel", "noRank") : (data.self.rank + 1).ToString();
+	}
+
+	public void setlogInfo(List<msg_olarena_logs> list)
+	{
+		logs = list;
+		for (int i = 0; i < logRows.Length; i++)
+		{
+			logRows[i].gameObject.SetActive(i < list.Count);
+			if (i < list.Count) logRows[i].SetValue(list[i]);
+		}
+	}
+
 	public void SetGetAwardsButton(s2c_olarena_ladder data) { getAwardsBtn.SetActive(data != null); }
+
+	public void OnGetAwards() { GameDataManager.activityData.SendGetAwards(); }
+	public void OnBuyTimes() { GameDataManager.activityData.SendChargeTimes(1); }
+	public void OnClearCd() { GameDataManager.activityData.sendClearCdTimeMsg(); }
 
 	// The selected activity's description.
 	public void ShowItems()
