@@ -78,6 +78,7 @@ public class ActivityHallPanel : PadBase
 	public void OnGetAwards() { GameDataManager.activityData.SendGetAwards(); }
 	public void OnBuyTimes() { GameDataManager.activityData.SendChargeTimes(1); }
 	public void OnClearCd() { GameDataManager.activityData.sendClearCdTimeMsg(); }
+	public void OpenCrossHall() { GUIManager.crossServiceHall.ShowPad(true); }
 
 	// The selected activity's description.
 	public void ShowItems()

@@ -5,10 +5,11 @@ public class AwardData
 {
 	s2c_award_res cwin;
 
+	// tp is the c2s_award tp answered: 1 the award info (weekly honour and place, and the streak), 2 a streak claim, 3 a grade claim.
 	public void onAward(s2c_award_res data)
 	{
-		cwin = data;
-		GUIManager.crossServiceHall.SetWeekArenaList(data);
+		if (data.tp <= 2) cwin = data;
+		if (data.tp <= 1) GUIManager.crossServiceHall.SetWeekArenaList(data);
 		GUIManager.crossServiceHall.refreshArenaUI();
 	}
 

@@ -12,7 +12,7 @@ public class MissionData
 	// The arena hall's daily counts come in an s2c_ply_msg of tp 30; accepted missions in s2c_accepted_mis.
 	NetSocket.Request.s2c_ply_msg arenaDay;
 	List<uint> accepted = new List<uint>();
-	public void onPlyMsg(NetSocket.Request.s2c_ply_msg msg) { if (msg.tp == 30) arenaDay = msg; }
+	public void onPlyMsg(NetSocket.Request.s2c_ply_msg msg) { if (msg.tp != 30) return; arenaDay = msg; if (GUIManager.crossServiceHall.isShow) GUIManager.crossServiceHall.SetRMis(); }
 	public void onAccepted(NetSocket.Request.s2c_accepted_mis msg) { accepted = msg.ids ?? new List<uint>(); }
 	public NetSocket.Request.s2c_ply_msg GetArenaDayData() { return arenaDay; }
 	public bool is_accepted_mis(uint id) { return accepted.Contains(id); }

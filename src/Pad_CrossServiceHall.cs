@@ -612,6 +612,7 @@ public class Pad_CrossServiceHall : PadBase {
 	/// //达标累积任务
 	/// </summary>
 	public void GetLsAwd() {
+		if (_curCwinTar == null) return;
 		GameDataManager.awardData.FetchArenaCwinAwd(_curCwinTar["ccnt"]._uint);
 	}
 	/// <summary>
@@ -780,6 +781,7 @@ public class Pad_CrossServiceHall : PadBase {
 		matchCtrl.ShowMatch();
 	}
 	protected void onMetchOpen(NetSocket.Request.s2c_check_in_lvl_res data = null) {
+		if (_curArenaConf == null) return;
 		NetSocket.Request.s2c_arena curArenaData = GameDataManager.arenaData.get_arena_info_by_id(_curArenaConf["id"]._uint);
 		NetSocket.Request.s2c_award_res cwin = GameDataManager.awardData.Get_cwin();
 		Cross.Variant selfInfo = new Cross.Variant();
@@ -1086,7 +1088,7 @@ public class Pad_CrossServiceHall : PadBase {
 	//刷新跨服活动界面（排行榜item被选中时候）
 	private void _refreshKuafuBossUI(uint mid = 0) {
 		if (gameObject.activeSelf) {
-			if (_bossDataArr.Length > 0) {
+			if (_bossDataArr != null && _bossDataArr.Length > 0) {
 				SetBoosInfo (_bossDataArr);
 			}
 			_isLvlOpen (null);

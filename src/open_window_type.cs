@@ -46,5 +46,6 @@ public enum open_window_type
     GetItemSuessPanel,
     PlayCrapsPanel,
     SheildPanel,
-    MarryPanel
+    MarryPanel,
+    CrossServiceHall
 }

@@ -49,6 +49,7 @@ namespace NetSocket.Request
 	/// <summary>Arena awards: the weekly honour points and place (self_idx, -1 = none), the win streak and the streak targets claimed.</summary>
 	public class s2c_award_res
 	{
+		public int tp;
 		public uint cw_hexpt;
 		public int self_idx = -1;
 		public int win;
