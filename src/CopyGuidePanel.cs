@@ -1,4 +1,4 @@
-// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
+// The game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
 using Cross;
 using NetSocket.Request;
 using UnityEngine;
@@ -56,7 +56,9 @@ public class CopyGuidePanel : PadBase
 			case "CrossBoss": crossBossGuide._setModeD(); break;
 			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); break;
 		}
+		// The damage ranking shows only in a level with a boss, set a frame on, after its Start (which collapses it) has run.
 		if (_curClientConf.ContainsKey("boss_awd"))
-			bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true);
+			DelayAction(1, () => bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true));
+		else bossHurtRank.CloseBossHurtRank();
 	}
 }

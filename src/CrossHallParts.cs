@@ -55,12 +55,33 @@ public class CrossBossCtrl : MonoBehaviour
 
 public class BossAwdCtr : MonoBehaviour
 {
-	public UILabel RankItemsLab;
-	public UILabel DropLab;
-	public UILabel LastHitLab;
+	public UILabel[] RankLabs;
+	public GuiBagItem[] RankItems;
+	public GuiBagItem[] DropItems;
+	public GuiBagItem[] LastHitItems;
 
-	// The damage-rank bands ({"awd", "minidx", "maxidx"} and "mid"), the boss's drops and the last-hit award items, as counts.
-	public void InitRankItems(Variant hurt) { RankItemsLab.text = (hurt.Count - 1).ToString(); }
-	public void InitBossDrop(Variant drop) { DropLab.text = drop.Count.ToString(); }
-	public void InitLastHit(Variant itm) { LastHitLab.text = itm.Count.ToString(); }
+	// The damage-rank bands ({"awd": [{"id", "cnt"}], "minidx", "maxidx"} by index, and "mid"): each band's ranks and first reward item.
+	public void InitRankItems(Variant hurt)
+	{
+		for (int i = 0; i < RankLabs.Length; i++)
+		{
+			Variant band = hurt[i];
+			RankLabs[i].gameObject.SetActive(band != null);
+			if (band != null) RankLabs[i].text = band["minidx"]._str + "-" + band["maxidx"]._str;
+			Fill(new[] { RankItems[i] }, band == null ? new Variant() : band["awd"]);
+		}
+	}
+
+	// The boss's drops and the last hit's award items ([{"id", "cnt"}]).
+	public void InitBossDrop(Variant drop) { Fill(DropItems, drop); }
+	public void InitLastHit(Variant itm) { Fill(LastHitItems, itm); }
+
+	static void Fill(GuiBagItem[] slots, Variant items)
+	{
+		for (int i = 0; i < slots.Length; i++)
+		{
+			slots[i].gameObject.SetActive(i < items.Count);
+			if (i < items.Count) { slots[i].SetValue(items[i]["id"]._int); slots[i].SetItemNum(items[i]["cnt"]._int); }
+		}
+	}
 }

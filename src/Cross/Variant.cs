@@ -47,7 +47,13 @@ namespace Cross
 
         Dictionary<string, Variant> Map()
         {
-            if (map == null) { kind = Kind.Map; map = new Dictionary<string, Variant>(); arr = null; }
+            if (map == null)
+            {
+                kind = Kind.Map; map = new Dictionary<string, Variant>();
+                // A list given a named key keeps its elements under their indexes.
+                for (int i = 0; arr != null && i < arr.Count; i++) map[i.ToString(CultureInfo.InvariantCulture)] = arr[i];
+                arr = null;
+            }
             return map;
         }
 
