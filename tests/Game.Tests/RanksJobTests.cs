@@ -1,0 +1,98 @@
+// Ranks jobs: leaderboards, the arena ladder on the activity hall, the cross-server hall and the boss damage ranking, driven by server messages and clicks.
+using System;
+using Xunit;
+
+public class RanksJobTests : IDisposable
+{
+	readonly GameFixture g = new GameFixture();
+
+	public void Dispose() { g.Dispose(); }
+
+	string D(string path) { return g.Dump("UI Root/" + path); }
+	string Ladder(int tp, string rest) { return "{\"tp\":" + tp + "," + rest + "}"; }
+	const string Rivals = "\"infos\":[{\"rank\":2,\"id\":7,\"name\":\"Aria\",\"camp\":1,\"carr\":2,\"combpt\":5000},{\"rank\":3,\"id\":5801,\"ismon\":true,\"combpt\":3000}]";
+	const string Arena = "{\"id\":1,\"fcnt\":20,\"win\":12,\"lose\":6,\"pt\":1200,\"pt_y\":1200,\"arena_yest_awd\":";
+
+	[Fact]
+	public void LeaderboardShowsClassesOwnRankLadderAndWeeklyList()
+	{
+		g.Open(open_window_type.RankPanel);
+		for (int i = 0; i < 2; i++) Assert.Equal("{\"rnk_tp\":30,\"begin_idx\":0,\"end_idx\":10,\"carr\":0}", g.WaitFor("c2s_get_rank_info"));
+		g.Send("s2c_get_rank_info_res", "{\"rnk_tp\":30,\"self_idx\":3,\"infos\":[{\"cid\":7,\"name\":\"Aria\",\"camp\":2,\"carr\":1,\"rnkv\":9000},{\"cid\":8,\"name\":\"Bran\",\"camp\":1,\"carr\":3,\"rnkv\":8000}]}");
+		Assert.Contains("label=\"Blade\"", D("pad_rank/rankChild0"));
+		Assert.Contains("label=\"Gun\"", D("pad_rank/rankChild1"));
+		Assert.Contains("[y3]", D("pad_rank/RankValue"));
+
+		g.Click("UI Root/pad_rank/carr/Knife");
+		Assert.Equal("{\"rnk_tp\":30,\"begin_idx\":0,\"end_idx\":10,\"carr\":1}", g.WaitFor("c2s_get_rank_info"));
+		g.Click("UI Root/pad_rank/tabs/Level");
+		Assert.Equal("{\"rnk_tp\":10,\"begin_idx\":0,\"end_idx\":10,\"carr\":1}", g.WaitFor("c2s_get_rank_info"));
+		g.Send("s2c_get_rank_info_res", "{\"rnk_tp\":10,\"infos\":[{\"cid\":9,\"name\":\"Dora\",\"camp\":1,\"carr\":1,\"rnkv\":50}]}");
+		g.Send("s2c_get_rank_info_res", "{\"rnk_tp\":30,\"self_idx\":3,\"infos\":[{\"cid\":7,\"name\":\"Old\",\"rnkv\":9000}]}");
+		Assert.Contains("Dora", D("pad_rank/rankChild0"));
+		Assert.Contains("My rank : --", D("pad_rank/MyRank"));
+
+		g.Click("UI Root/pad_rank/Pvp");
+		Assert.Equal("{\"tp\":2,\"begin_idx\":0,\"end_idx\":0,\"count\":0}", g.WaitFor("c2s_olarena_ladder"));
+		Assert.Equal("{\"tp\":1,\"begin_idx\":0,\"end_idx\":10,\"count\":0}", g.WaitFor("c2s_olarena_ladder"));
+		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
+		g.Send("s2c_olarena_ladder", Ladder(2, "\"self\":{\"rank\":4}"));
+		Assert.Contains("Aria", D("pad_rank/rankChild0"));
+		Assert.Contains("Swamp Lord", D("pad_rank/rankChild1"));
+		Assert.Contains("[y5]", D("pad_rank/RankValue"));
+
+		g.Click("UI Root/pad_rank/CrossService");
+		Assert.Equal("{\"tp\":0,\"begin_idx\":0,\"end_idx\":10}", g.WaitFor("c2s_week_arena_list"));
+		g.Send("s2c_week_arena_list", "{\"self_idx\":2,\"infos\":[{\"cid\":7,\"name\":\"Fay\",\"camp\":1,\"carr\":4,\"rnkv\":900}]}");
+		Assert.Contains("Doctor", D("pad_rank/rankChild0"));
+		Assert.Contains("Weekly Points", D("pad_rank/contentLabel4"));
+	}
+
+	[Fact]
+	public void ActivityHallAsksForTheLadderAndShowsPlaceLogsAndAward()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		foreach (int tp in new[] { 1, 2, 5 }) Assert.StartsWith("{\"tp\":" + tp + ",", g.WaitFor("c2s_olarena_ladder"));
+		g.Send("s2c_olarena_ladder", Ladder(2, "\"self\":{\"rank\":40}"));
+		g.Send("s2c_olarena_ladder", Ladder(5, "\"logs\":[{\"enemy_name\":\"Aria\",\"is_attack\":true,\"is_win\":true,\"rank_new\":3,\"tm\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 7300) + "}]"));
+		Assert.Contains("\"41\"", D("ActivityHallPanel/selfRank"));
+		Assert.Contains("You defeated Aria and rose to rank 4.", D("ActivityHallPanel/logRows0"));
+		g.Click("UI Root/ActivityHallPanel/getAwardsBtn");
+		Assert.StartsWith("{\"tp\":6,", g.WaitFor("c2s_olarena_ladder"));
+	}
+
+	[Fact]
+	public void ActivityRowSelectionShowsItsDescription()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		Assert.Contains("Battlefield", D("ActivityHallPanel/acts/1"));
+		g.Click("UI Root/ActivityHallPanel/acts/0/act");
+		Assert.Contains("Guilds fight for the city gates", D("ActivityHallPanel/actDesc"));
+		Assert.Contains("JoinIn", D("ActivityHallPanel"));
+	}
+
+	[Fact]
+	public void OpponentCardQueriesThePlayerAndChallengeEntersTheLadderLevel()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
+		Assert.StartsWith("{\"cid\":7,\"tp\":1,", g.WaitFor("c2s_query_ply_info"));
+		Assert.Contains("lableRank label=\"3\"", D("ActivityHallPanel/modes0"));
+		Assert.Contains("5000", D("ActivityHallPanel/modes0"));
+		Assert.Contains("Swamp Lord", D("ActivityHallPanel/modes1"));
+		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
+		Assert.Contains("\"ltpid\":9003,", g.WaitFor("c2s_enter_lvl"));
+	}
+
+	[Fact]
+	public void BattleLogRowsNameTheOpponentAndTime()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		g.Send("s2c_olarena_ladder", Ladder(5, "\"logs\":[{\"enemy_name\":\"Aria\",\"is_attack\":true,\"tm\":" + (now - 7300) + "},{\"enemy_name\":\"Bran\",\"rank_new\":9,\"tm\":" + (now - 200000) + "}]"));
+		Assert.Contains("You challenged Aria and lost.", D("ActivityHallPanel/logRows0"));
+		Assert.Contains("2 h ago", D("ActivityHallPanel/logRows0"));
+		Assert.Contains("Bran defeated you; you fell to rank 10.", D("ActivityHallPanel/logRows1"));
+		Assert.Contains("2 days ago", D("ActivityHallPanel/logRows1"));
+	}
+}
