@@ -42,7 +42,7 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("[y5]", D("pad_rank/RankValue"));
 
 		g.Click("UI Root/pad_rank/CrossService");
-		Assert.Equal("{\"tp\":0,\"begin_idx\":0,\"end_idx\":10}", g.WaitFor("c2s_week_arena_list"));
+		Assert.Contains("c2s_week_arena_list {\"tp\":0,\"begin_idx\":0,\"end_idx\":10}", g.Requests);
 		g.Send("s2c_week_arena_list", "{\"self_idx\":2,\"infos\":[{\"cid\":7,\"name\":\"Fay\",\"camp\":1,\"carr\":4,\"rnkv\":900}]}");
 		Assert.Contains("Doctor", D("pad_rank/rankChild0"));
 		Assert.Contains("Weekly Points", D("pad_rank/contentLabel4"));
@@ -94,5 +94,87 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("2 h ago", D("ActivityHallPanel/logRows0"));
 		Assert.Contains("Bran defeated you; you fell to rank 10.", D("ActivityHallPanel/logRows1"));
 		Assert.Contains("2 days ago", D("ActivityHallPanel/logRows1"));
+	}
+
+	void OpenCrossHall(int left, int yestAwd)
+	{
+		g.Open(open_window_type.CrossServiceHall);
+		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":" + left + "}]}");
+		g.Send("s2c_arena", Arena + yestAwd + "}");
+	}
+
+	[Fact]
+	public void BuyingAttemptsRefusesWhileSomeAreLeftThenConfirms()
+	{
+		OpenCrossHall(3, 0);
+		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
+		Assert.Contains("You still have fights left today.", D("UIToolTipManager/PopTip"));
+		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
+		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
+		Assert.Contains("Buy one more entry for 20 ingots?", D("UIToolTipManager/SystemTip/Text"));
+		g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+		Assert.Equal("{\"ltpid\":9001,\"cnt\":1}", g.WaitFor("c2s_buy_lvl_cnt"));
+	}
+
+	[Fact]
+	public void DailyAndStreakTasksShowGoalsAndClaim()
+	{
+		OpenCrossHall(3, 0);
+		g.Send("s2c_award_res", "{\"tp\":1,\"cw_hexpt\":300,\"self_idx\":4,\"win\":7,\"cwin\":7,\"max_cwin\":7}");
+		g.Send("s2c_ply_msg", "{\"tp\":30,\"daily_arena_win_cnt\":3,\"daily_enter_arena_cnt\":2}");
+		Assert.Equal("{\"rmis\":50}", g.WaitFor("c2s_get_arena_rmis"));
+		g.Send("s2c_rmis_info", "{\"rmis\":50,\"fincnt\":0,\"misid\":501}");
+		Assert.Contains("Win 3 fights in a row (7/3)", D("Pad_CrossServiceHall/WinTaskGoalLab"));
+		Assert.Contains("Fight 2 times today (2 / 2)", D("Pad_CrossServiceHall/RndTaskGoalLab"));
+		g.Click("UI Root/Pad_CrossServiceHall/WinTaskGetBtn");
+		Assert.Contains("c2s_award {\"tp\":2,\"id\":3}", g.Requests);
+		g.Click("UI Root/Pad_CrossServiceHall/RndTaskGetBtn");
+		Assert.Equal("{\"id\":501}", g.WaitFor("c2s_commit_mis"));
+	}
+
+	[Fact]
+	public void GradeAwardClaimsOnceAndWeeklyTiersShow()
+	{
+		OpenCrossHall(3, 1);
+		g.Send("s2c_award_res", "{\"tp\":1,\"cw_hexpt\":300,\"self_idx\":4}");
+		g.Click("UI Root/Pad_CrossServiceHall/OpenRankAwd");
+		g.Click("UI Root/Pad_CrossServiceHall/GetBtn");
+		g.Send("s2c_arena", Arena + "0}");
+		g.Click("UI Root/Pad_CrossServiceHall/OpenRankAwd");
+		g.Click("UI Root/Pad_CrossServiceHall/GetBtn");
+		Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_award {\"tp\":3")));
+		Assert.Contains("LabelCount label=\"200\"", D("Pad_CrossServiceHall/CurrentRankAwds0"));
+		g.Click("UI Root/Pad_CrossServiceHall/OpenWeekAwd");
+		Assert.Contains("Rank 1-3", D("Pad_CrossServiceHall/WeekRankAwdData0"));
+		Assert.Contains("LabelCount label=\"2\"", D("Pad_CrossServiceHall/MyWeekRankAwds0"));
+	}
+
+	[Fact]
+	public void HallLinksToTheWeeklyRankListAndBack()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		g.Click("UI Root/ActivityHallPanel/crossBtn");
+		g.Click("UI Root/Pad_CrossServiceHall/OpenRank");
+		Assert.Contains("CrossService toggle=true", D("pad_rank"));
+		Assert.Contains("c2s_week_arena_list {\"tp\":0,\"begin_idx\":0,\"end_idx\":10}", g.Requests);
+		g.Click("UI Root/pad_rank/BtnClose");
+		Assert.True(GUIManager.crossServiceHall.isShow);
+		g.Click("UI Root/Pad_CrossServiceHall/OpenShop");
+		Assert.True(GUIManager.PadShop.isShow);
+	}
+
+	[Fact]
+	public void CrossBossCardsAndRewardViewFill()
+	{
+		g.Open(open_window_type.CrossServiceHall);
+		g.Click("UI Root/Pad_CrossServiceHall/BossWar");
+		Assert.Equal("{\"mid\":5801}", g.WaitFor("c2s_bsboss_info"));
+		g.Send("s2c_bsserver_msg_res", "{\"monid\":5801,\"dmglist\":[{\"name\":\"Aria\",\"dmg\":5000},{\"name\":\"Bran\",\"dmg\":3000}],\"klname\":\"Aria\"}");
+		Assert.Contains("LV.60", D("Pad_CrossServiceHall/crossBoss0"));
+		Assert.Contains("HurtLab label=\"Aria\"", D("Pad_CrossServiceHall/crossBoss0"));
+		g.Click("UI Root/Pad_CrossServiceHall/OpenBossRankAwd");
+		Assert.Contains("RankLabs1 label=\"4-10\"", D("Pad_CrossServiceHall/bossAwdCtr"));
+		Assert.Contains("LabelCount label=\"5\"", D("Pad_CrossServiceHall/bossAwdCtr/RankItems0"));
+		Assert.Contains("LabelCount label=\"10\"", D("Pad_CrossServiceHall/bossAwdCtr/LastHitItems0"));
 	}
 }
