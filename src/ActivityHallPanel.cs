@@ -76,7 +76,7 @@ public class ActivityHallPanel : PadBase
 	public void SetGetAwardsButton(s2c_olarena_ladder data) { getAwardsBtn.SetActive(data != null); }
 
 	public void OnGetAwards() { GameDataManager.activityData.SendGetAwards(); }
-	public void OnBuyTimes() { GameDataManager.activityData.SendChargeTimes(1); }
+	public void OnBuyTimes() { UIToolTipManager.Instance.ToolPvpBuyCountTip.Show(); }
 	public void OnClearCd() { GameDataManager.activityData.sendClearCdTimeMsg(); }
 	public void OpenCrossHall() { GUIManager.crossServiceHall.ShowPad(true); }
 

@@ -123,8 +123,13 @@ public class UIToolTipManager : MonoBehaviour
     public class ShopTip { public void Show(TempShop shop) { Instance.ShowShopSecondPad(true, shop); } }
     public ShopTip ToolTipShop = new ShopTip();
 
-    // The arena's buy-challenges tip keeps the ladder answer it shows.
-    public class PvpBuyCountTip { public NetSocket.Request.s2c_olarena_ladder data; public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; } }
+    // The arena's buy-challenges tip: confirms buying one challenge, then shows the challenges the server's answer leaves.
+    public class PvpBuyCountTip
+    {
+        public NetSocket.Request.s2c_olarena_ladder data;
+        public void Show() { Instance.ShowDialogTip(SystemManager.database.GetLanguagePark("activity_colosseum", "buycnt"), () => GameDataManager.activityData.SendChargeTimes(1)); }
+        public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; Instance.ShowPopTipMessage(DebugTrace.Printf(SystemManager.database.GetLanguagePark("activity_colosseum", "leftcnt"), d.count), PopTipMsgType.SYSMSG_TYPE_MIDMSG); }
+    }
     public PvpBuyCountTip ToolPvpBuyCountTip = new PvpBuyCountTip();
 
     public void ShowHelpTip(string text) { TextTip("HelpTip", text, true); }

@@ -23,6 +23,8 @@ namespace NetSocket.Request
 		public List<msg_olarena_logs> logs;
 		public msg_olarena_self self;
 		public List<msg_olarena_challenge> infos;
+		// The challenges left after charging (tp 3).
+		public uint count;
 	}
 }
 
