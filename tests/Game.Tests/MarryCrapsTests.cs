@@ -20,9 +20,7 @@ public class MarryCrapsTests : IDisposable
     [Fact]
     public void ProposingToAnOnlineFriendSendsTheProposalWithTheRing()
     {
-        BagItem ring = new BagItem();
-        ring.Init(new BaseItemInfo { id = 9, tpid = 1501, cnt = 1 });
-        PlayerManager.bagPacks.BagItemPackIndexs[9] = ring;
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
         g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
             "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1}]}");
         g.Open(open_window_type.MarryPanel);
@@ -41,12 +39,10 @@ public class MarryCrapsTests : IDisposable
     [Fact]
     public void RollingTheDiceWalksThePieceToTheServersStep()
     {
-        PlayCrapsPanel pad = GUIManager.PadPlayCraps;
-        // The board's prefab holds five tip slots (start, lucky, back, random, end).
-        pad.Tips = new GuiBagItem[5];
-        for (int i = 0; i < 5; i++) pad.Tips[i] = pad.transform.Find("Tips" + i).GetComponent<GuiBagItem>();
         g.Open(open_window_type.PlayCrapsPanel);
+        PlayCrapsPanel pad = GUIManager.PadPlayCraps;
         Assert.NotNull(Richman(1));
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_ply_msg {\"tp\":61,\"subtp\":1,"));
         g.Send("s2c_ply_msg", "{\"tp\":61,\"subtp\":1,\"cur_gate\":1,\"cur_step\":1,\"richman_leftcnt\":3}");
         Assert.Equal("Rolls left:3", pad.leftTimes.text);
         Transform tiles = pad.BoxList;
