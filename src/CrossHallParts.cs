@@ -19,7 +19,7 @@ public class MatchScriptCtrl : MonoBehaviour
 	public void SetSelfInfo(Variant info)
 	{
 		SelfName.text = info["name"]._str;
-		SelfInfo.text = info["dw"]._str + " " + info["pt"]._str + " " + info["winrate"]._str;
+		SelfInfo.text = SystemManager.database.GetLanguagePark("division", info["dw"]._str) + " " + info["pt"]._str + " " + info["winrate"]._str;
 		EnemyName.text = string.Empty;
 	}
 

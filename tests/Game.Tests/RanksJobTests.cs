@@ -31,6 +31,9 @@ public class RanksJobTests : IDisposable
 		g.Send("s2c_get_rank_info_res", "{\"rnk_tp\":30,\"self_idx\":3,\"infos\":[{\"cid\":7,\"name\":\"Old\",\"rnkv\":9000}]}");
 		Assert.Contains("Dora", D("pad_rank/rankChild0"));
 		Assert.Contains("My rank : --", D("pad_rank/MyRank"));
+		g.Send("s2c_get_rank_info_res", "{\"rnk_tp\":10,\"infos\":[" + string.Join(",", Array.ConvertAll(new int[10], i => "{\"name\":\"Dora\"}")) + "]}");
+		g.Drag("UI Root/pad_rank/ContentScrollTrs", 0, 340);
+		Assert.Equal("{\"rnk_tp\":10,\"begin_idx\":10,\"end_idx\":20,\"carr\":1}", g.WaitFor("c2s_get_rank_info"));
 
 		g.Click("UI Root/pad_rank/Pvp");
 		Assert.Equal("{\"tp\":2,\"begin_idx\":0,\"end_idx\":0,\"count\":0}", g.WaitFor("c2s_olarena_ladder"));
@@ -104,6 +107,30 @@ public class RanksJobTests : IDisposable
 	}
 
 	[Fact]
+	public void CrossHallShowsTheRecordAndMatchesOnlyWithAttemptsLeft()
+	{
+		g.Send("s2c_role_info", "{\"name\":\"Cole\"}");
+		g.Open(open_window_type.ActivityHallPanel);
+		g.Click("UI Root/ActivityHallPanel/crossBtn");
+		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
+		g.Send("s2c_arena", Arena + "0}");
+		g.Click("UI Root/Pad_CrossServiceHall/StartMatchBtn");
+		Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_check_in_lvl"));
+		OpenCrossHall(3, 0);
+		g.Send("s2c_award_res", "{\"tp\":1,\"win\":7}");
+		Assert.Contains("20\\n12\\n6\\n2\\n60.0%", D("Pad_CrossServiceHall/MyRecordValueLab"));
+		Assert.Contains("silver", D("Pad_CrossServiceHall/MyRankIcon"));
+		Assert.Contains("Fights left today: 3", D("Pad_CrossServiceHall/LeftTimesLab"));
+		Assert.Contains("sprite=7", D("Pad_CrossServiceHall/WinTimes1"));
+		g.Click("UI Root/Pad_CrossServiceHall/StartMatchBtn");
+		Assert.Equal("{\"id\":1,\"multi\":false,\"cancel\":false}", g.WaitFor("c2s_check_in_lvl"));
+		g.Send("s2c_check_in_lvl_res", "{\"matched\":false}");
+		g.Send("s2c_check_in_lvl_res", "{\"matched\":true,\"name\":\"Rival\"}");
+		Assert.Contains("SelfName label=\"Cole\"", D("Pad_CrossServiceHall/matchCtrl"));
+		Assert.Contains("EnemyName label=\"Rival\"", D("Pad_CrossServiceHall/matchCtrl"));
+	}
+
+	[Fact]
 	public void BuyingAttemptsRefusesWhileSomeAreLeftThenConfirms()
 	{
 		OpenCrossHall(3, 0);
@@ -166,6 +193,7 @@ public class RanksJobTests : IDisposable
 	[Fact]
 	public void CrossBossCardsAndRewardViewFill()
 	{
+		g.Send("s2c_role_info", "{\"level\":60}");
 		g.Open(open_window_type.CrossServiceHall);
 		g.Click("UI Root/Pad_CrossServiceHall/BossWar");
 		Assert.Equal("{\"mid\":5801}", g.WaitFor("c2s_bsboss_info"));
@@ -176,5 +204,26 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("RankLabs1 label=\"4-10\"", D("Pad_CrossServiceHall/bossAwdCtr"));
 		Assert.Contains("LabelCount label=\"5\"", D("Pad_CrossServiceHall/bossAwdCtr/RankItems0"));
 		Assert.Contains("LabelCount label=\"10\"", D("Pad_CrossServiceHall/bossAwdCtr/LastHitItems0"));
+		g.Click("UI Root/Pad_CrossServiceHall/EnterBossBtn");
+		Assert.Equal("{\"ltpid\":9002,\"tp\":1}", g.WaitFor("c2s_check_in_bs_boss"));
+	}
+
+	[Fact]
+	public void BossDamageRankingExpandsRefreshesAndFindsTheOwnRank()
+	{
+		g.Send("s2c_role_info", "{\"name\":\"Cole\"}");
+		g.Send("s2c_enter_lvl_res", "{\"ltpid\":106}");
+		Assert.Contains("\"id\":5801", g.WaitFor("c2s_ply_msg"));
+		g.Click("UI Root/CopyGuidePanel/bossHurtRank/Show");
+		g.Wait(7);
+		Assert.Equal(4, g.Requests.FindAll(r => r.StartsWith("c2s_ply_msg {\"tp\":45,\"subtp\":1")).Count);
+		g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":true,\"ply_fun_list\":[{\"name\":\"Bran\",\"dmg\":30000},{\"name\":\"Aria\",\"dmg\":123456},{\"name\":\"Cole\",\"dmg\":5000},{\"name\":\"Dora\",\"dmg\":100}]}");
+		g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":false}");
+		string rank = D("CopyGuidePanel/bossHurtRank");
+		Assert.Contains("Names label=\"[fff004]Aria[-]", rank);
+		Assert.Contains("Damages label=\"12w \\n3w \\n0w \\n0w \\n\"", rank);
+		Assert.Contains("CurrentRankValue label=\"3\"", rank);
+		Assert.Contains("LabelCount label=\"2\"", D("CopyGuidePanel/bossHurtRank/items2"));
+		Assert.DoesNotContain("items3", rank);
 	}
 }
