@@ -226,4 +226,19 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("LabelCount label=\"2\"", D("CopyGuidePanel/bossHurtRank/items2"));
 		Assert.DoesNotContain("items3", rank);
 	}
+
+	[Fact]
+	public void SlipsTabHeadersAndEarlyAnswers()
+	{
+		g.Send("s2c_check_in_lvl_res", "{\"matched\":true,\"name\":\"Rival\"}");
+		g.Send("s2c_award_res", "{\"tp\":1,\"win\":7}");
+		g.Send("s2c_award_res", "{\"tp\":3}");
+		g.Open(open_window_type.RankPanel);
+		g.Click("UI Root/pad_rank/tabs/AdCover");
+		Assert.Contains("Shield Points", D("pad_rank/contentLabel4"));
+		OpenCrossHall(3, 0);
+		Assert.Contains("sprite=7", D("Pad_CrossServiceHall/WinTimes1"));
+		g.Click("UI Root/Pad_CrossServiceHall/WinTaskGetBtn");
+		Assert.DoesNotContain(g.Requests, r => r.StartsWith("c2s_award {\"tp\":2"));
+	}
 }
