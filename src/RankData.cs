@@ -1,5 +1,4 @@
 // The rank store (GameDataManager.rankData): asks the server for rank pages and the arena ladder, and hands the answers to the rank pad.
-using System.Collections.Generic;
 using NetSocket.Request;
 
 public class RankData

@@ -220,11 +220,14 @@ public class RanksJobTests : IDisposable
 		g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":true,\"ply_fun_list\":[{\"name\":\"Bran\",\"dmg\":30000},{\"name\":\"Aria\",\"dmg\":123456},{\"name\":\"Cole\",\"dmg\":5000},{\"name\":\"Dora\",\"dmg\":100}]}");
 		g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":false}");
 		string rank = D("CopyGuidePanel/bossHurtRank");
+		Assert.Contains("Hide", rank);
 		Assert.Contains("Names label=\"[fff004]Aria[-]", rank);
 		Assert.Contains("Damages label=\"12w \\n3w \\n0w \\n0w \\n\"", rank);
 		Assert.Contains("CurrentRankValue label=\"3\"", rank);
 		Assert.Contains("LabelCount label=\"2\"", D("CopyGuidePanel/bossHurtRank/items2"));
 		Assert.DoesNotContain("items3", rank);
+		g.Send("s2c_enter_lvl_res", "{\"ltpid\":101}");
+		Assert.DoesNotContain("Hide", D("CopyGuidePanel/bossHurtRank"));
 	}
 
 	[Fact]
