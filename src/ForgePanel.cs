@@ -2227,7 +2227,7 @@ public class ForgePanel : PadBase
             {
                 if (kvp.Value.info.tpid == needItem[j].id)
                 {
-                    if (kvp.Value.info.cnt >= needItem[j].cnt + num1)
+                    if (kvp.Value.info.cnt >= needItem[j].cnt - num1)
                     {
                         msg_cost_itms temp2 = new msg_cost_itms();
                         temp2.id = kvp.Value.info.id;
@@ -3166,8 +3166,7 @@ public class ForgePanel : PadBase
 		nsmsg.id = id;
 		nsmsg.tp = 1;
 		nsmsg.useprt = false;
-		// tar_lvl is only filled in when a rate item is given. With the default rateitem of 0 the
-		// request carries tar_lvl 0, so the flvl + 1 passed from OnClickStrengthen is not sent.
+		// The rate item is only filled in when one is given; the target level is always sent.
 		if (rateitem != 0)
 		{
             nsmsg.tar_lvl = tar_lvl;
@@ -3175,7 +3174,7 @@ public class ForgePanel : PadBase
 		}
         else
         {
-            nsmsg.tar_lvl = 0;
+            nsmsg.tar_lvl = tar_lvl;
         }
 		NetworkManager.ClientHandle.Send(nsmsg);
 	}

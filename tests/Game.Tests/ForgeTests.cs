@@ -28,7 +28,7 @@ public class ForgeTests : IDisposable
         Assert.Equal(1, req.GetProperty("tp").GetInt32());
         Assert.False(req.GetProperty("useprt").GetBoolean());
 
-        g.Send("s2c_eqp_forge_res", "{\"id\":77,\"flvl\":1}");
+        g.Send("s2c_eqp_forge_res", "{\"tp\":1,\"id\":77,\"flvl\":1}");
         Assert.Equal("1", Text("goStrenLevelUp/child0"));
         Assert.Equal("2", Text("goStrenLevelUp/child1"));
         Assert.Equal("[f90808]200", Text("labStrenCoinNum"));

@@ -51,12 +51,17 @@ namespace NetSocket.Request
 		public List<BaseItemInfo> eqps;
 	}
 
-	/// <summary>A forge action's result: res 0 is success, and the item id now has forge level flvl.</summary>
+	/// <summary>A forge action's result: res 0 is success; the item id now has what the action tp changed: forge level flvl (1),
+	/// attached attribute (9, 10), stones (11; also the answer to an inlay or removal), transfer level t_lvl (12), soul level fh (14, 15).</summary>
 	public class s2c_eqp_forge_res
 	{
 		public int res;
 		public int tp;
 		public uint id;
 		public uint flvl;
+		public AdditionAtt addition_att;
+		public List<StoneInfo> stn;
+		public uint t_lvl;
+		public uint fh;
 	}
 }
