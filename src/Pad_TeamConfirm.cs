@@ -52,6 +52,7 @@ public class Pad_TeamConfirm : PadBase
                 NoBtn.SetActive(false);
             }
             leastTime = 20;
+            APP.Instance.timer.clearTimer(_timerHandle);
             _timerHandle = APP.Instance.timer.doLoop(1000, _updateTeampopTime) as TimerHandler;
         }else
         {

@@ -721,8 +721,8 @@ public class RemotePlayerManager : MonoBehaviour {
 		}
 
 		int i = 0;
-		// The indexer throws if no lookup for this name is pending.
-		List<Action<string , uint>> arys = _playerCidCBs[data.name];
+		List<Action<string , uint>> arys;
+		_playerCidCBs.TryGetValue(data.name, out arys);
 		if(arys != null) {
 			for(i = 0 ; i < arys.Count ; i++) {
 				Action<string , uint> cb = arys[i];
