@@ -81,6 +81,10 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_trade_req>(tradeData.onTradeReq);
 		NetworkManager.Register<s2c_trade_add_itm>(tradeData.onTradeAddItm);
 		NetworkManager.Register<s2c_trade_rmv_itm>(tradeData.onTradeRmvItm);
+		NetworkManager.Register<s2c_trade_start>(tradeData.onTradeStart);
+		NetworkManager.Register<s2c_trade_lock>(tradeData.onTradeLock);
+		NetworkManager.Register<s2c_trade_done>(tradeData.onTradeDone);
+		NetworkManager.Register<s2c_cancel_trade>(tradeData.onCancelTrade);
 		clanData = new ClanData();
 		itemData = new ItemData();
 		marryData = new MarryData();
@@ -133,5 +137,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
+		NetworkManager.Register<s2c_player_leave_zone>(d => d.iidary.ForEach(rpm.OnRemotePlayerLeave));
+		NetworkManager.Register<s2c_player_respawn>(rpm.RemotePlayerRelive);
+		NetworkManager.Register<s2c_cast_skill>(d => rpm.HandleCastSkill(d.frm_iid, d.to_iid, d.skid, d.hp, d.jump, d.fly, d.telep, d.x, d.y));
 	}
 }

@@ -14,8 +14,13 @@ public class MainGUIPanel : PadBase
 	public void RedBack(bool show, int index) { transform.Find("RedBack" + index).gameObject.SetActive(show); }
 	public void ShowUIRemind() { int n = 0; foreach (int t in GameDataManager.lguiNewKfActivityData.ChargeBackRedTips) n += t; RedBack(n > 0, 12); }
 
-	// The selected player's head, the role's hp/shield bars and the PK mode icon are art of the missing main screen.
-	public void ShowOtherPlayerHead(bool show) { }
+	// The selected player's head: his name; a tap on it opens what can be done with him.
+	public GameObject otherHead;
+	public UILabel otherName;
+	public void ShowOtherPlayerHead(bool show) { otherHead.SetActive(show); otherName.text = GUIManager.TradPanel.Name; }
+	public void OnClickOtherHead() { GUIManager.TradPanel.ShowPanel(true, trade_panel_type.SeeTip); }
+
+	// The role's hp/shield bars and the PK mode icon are art of the missing main screen.
 	public void ChangePk(int pkState) { }
 	public void UpdateRoleValue() { }
 	public void ShowFbExpInfo(bool show) { }

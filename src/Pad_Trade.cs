@@ -249,7 +249,8 @@ public class Pad_Trade : PadBase
 		GameDataManager.tradeData.trade_req_confirm(currentApplyId, false);
 		clearApplyChild();
         // After removal every remaining row is marked selected and currentApplyId ends on the last
-        // key enumerated; with no rows left it keeps the refused id.
+        // key enumerated; with no rows left nothing is selected.
+        currentApplyId = 0;
         foreach (var item in applyDict)
         {
             currentApplyId = item.Key;

@@ -45,6 +45,16 @@ public class RemotePlayerController : MovCharacterController
 
 	public void UpdateAllianceType(RemotePlayerInfo info) { components.attr.RemotePlayerInfo = info; }
 
+	// A tap on the player selects him: the trade pad keeps who he is and his head shows on the main screen.
+	void OnClick()
+	{
+		PlayerManager.Instance.SelectRootGuid = GUID;
+		GUIManager.TradPanel.currentChoseGUID = GUID;
+		GUIManager.TradPanel.TradePid = components.attr.RemotePlayerInfo.cid;
+		GUIManager.TradPanel.Name = components.attr.RemotePlayerInfo.name;
+		GUIManager.MainGUIPanel.ShowOtherPlayerHead(true);
+	}
+
 	public void OnLeave()
 	{
 		IsLeaveHide = true;

@@ -138,11 +138,9 @@ public class RemotePlayerManager : MonoBehaviour {
 					iidList.Add(re.cid);
 				}
 			}
-			// This sits inside the loop, so each later entry sends the growing list again and
-			// earlier cids are asked for more than once.
-			if(iidList.Count>0){
-				AskRemotePlayer(iidList);
-			}
+		}
+		if(iidList.Count>0){
+			AskRemotePlayer(iidList);
 		}
 	}
 	

@@ -19,25 +19,34 @@ public class TradeData
 		GUIManager.TradPanel.addTradeApply(msg);
 	}
 
-	// Items or gold put on the table (cid: who put them); the first of a trade opens the table.
+	// The trade table opens (setOppoName: the asked player sees the asker's name, the asker looks the other up among nearby players).
+	public void onTradeStart(s2c_trade_start msg)
+	{
+		GUIManager.TradPanel.ShowPanel(true, trade_panel_type.Trade);
+		GUIManager.TradPanel.setOppoName(msg.cid, msg.name);
+	}
+
+	// Items or gold put on the table (cid: who put them).
 	public void onTradeAddItm(s2c_trade_add_itm msg)
 	{
-		Pad_Trade pad = TradeTable();
+		Pad_Trade pad = GUIManager.TradPanel;
 		if (msg.cid == PlayerManager.characterInfo.cid) pad.addSelfTrade(msg); else pad.addOppTradeBag(msg);
 	}
 
 	public void onTradeRmvItm(s2c_trade_rmv_itm msg)
 	{
-		Pad_Trade pad = TradeTable();
+		Pad_Trade pad = GUIManager.TradPanel;
 		if (msg.cid == PlayerManager.characterInfo.cid) pad.rmvMyItem(msg); else pad.rmvOppoItem(msg);
 	}
 
-	Pad_Trade TradeTable()
+	public void onTradeLock(s2c_trade_lock msg)
 	{
-		Pad_Trade pad = GUIManager.TradPanel;
-		if (!pad.gameObject.activeSelf || !pad.trade.activeSelf) pad.ShowPanel(true, trade_panel_type.Trade);
-		return pad;
+		if (msg.cid == PlayerManager.characterInfo.cid) GUIManager.TradPanel.refreshSelfLock(msg.@lock); else GUIManager.TradPanel.refreshTradeMask(msg.@lock);
 	}
+
+	public void onTradeDone(s2c_trade_done msg) { GUIManager.TradPanel.OnCloseTradePanel(); }
+
+	public void onCancelTrade(s2c_cancel_trade msg) { GUIManager.TradPanel.OnCloseTradeForTip(); }
 }
 
 // The trade pad's views.

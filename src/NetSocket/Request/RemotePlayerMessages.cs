@@ -104,6 +104,29 @@ namespace NetSocket.Request
 		public List<RemotePlayerEnter> pary;
 	}
 
+	/// <summary>Players who left the zone, by iid.</summary>
+	public class s2c_player_leave_zone
+	{
+		public List<uint> iidary;
+	}
+
+	/// <summary>A player respawns.</summary>
+	public class s2c_player_respawn : PlayerRespawnInfo { }
+
+	/// <summary>A player casts skid at to_iid (0: at the ground point x, y).</summary>
+	public class s2c_cast_skill
+	{
+		public uint frm_iid;
+		public uint to_iid;
+		public uint skid;
+		public int hp;
+		public msg_jump jump;
+		public msg_fly fly;
+		public msg_telep telep;
+		public uint x;
+		public uint y;
+	}
+
 	public class c2s_get_player_show_info
 	{
 		public List<uint> cidary;

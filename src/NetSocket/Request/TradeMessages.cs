@@ -22,6 +22,26 @@ namespace NetSocket.Request
 		public List<BaseItemInfo> rmv;
 	}
 
+	/// <summary>The trade starts: cid is the player who was asked, name the one who asked.</summary>
+	public class s2c_trade_start
+	{
+		public uint cid;
+		public string name;
+	}
+
+	/// <summary>cid locked (or unlocked) his side of the table.</summary>
+	public class s2c_trade_lock
+	{
+		public uint cid;
+		public bool @lock;
+	}
+
+	/// <summary>The trade is done.</summary>
+	public class s2c_trade_done { }
+
+	/// <summary>The other side cancelled the trade.</summary>
+	public class s2c_cancel_trade { }
+
 	public class c2s_trade_req
 	{
 		public uint cid;
