@@ -118,6 +118,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_recommend_buddy>(buddyData.onRecommendBuddy);
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
+		NetworkManager.Register<s2c_team_join_reqs>(teamData.onTeamJoinReqs);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onShowGuide);
 		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);

@@ -37,6 +37,21 @@ public class TeamData
 
 	public void onLvlErrMsg(s2c_lvl_err_msg data) { GUIManager.TeamConfirmPanel.SetErrLvl(data); }
 
+	// Players asking to join; the team pad lists them.
+	public System.Collections.Generic.List<team_join_reqs> joinReqs = new System.Collections.Generic.List<team_join_reqs>();
+
+	public void onTeamJoinReqs(s2c_team_join_reqs data)
+	{
+		joinReqs = data.reqs ?? new System.Collections.Generic.List<team_join_reqs>();
+		if (GUIManager.Teampanel.isShow) GUIManager.Teampanel.ShowJoinReqs();
+	}
+
+	public void confirm_join_team(uint cid, bool agree)
+	{
+		NetworkManager.ClientHandle.Send(new c2s_confirm_join_team { cid = cid, agree = agree });
+		joinReqs.RemoveAll(r => r.cid == cid);
+	}
+
 	public void onTeamInfo(s2c_team_info data)
 	{
 		team_leader = data.leader;

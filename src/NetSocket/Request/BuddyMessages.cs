@@ -70,6 +70,19 @@ namespace NetSocket.Request
 		public uint cid;
 	}
 
+	/// <summary>The players asking to join the player's team; replaces the list held.</summary>
+	public class s2c_team_join_reqs
+	{
+		public List<team_join_reqs> reqs;
+	}
+
+	/// <summary>The leader's answer to cid's request to join.</summary>
+	public class c2s_confirm_join_team
+	{
+		public uint cid;
+		public bool agree;
+	}
+
 	/// <summary>The player's team: its leader's cid, 0 when the player has no team.</summary>
 	public class s2c_team_info
 	{
