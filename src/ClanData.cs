@@ -9,6 +9,13 @@ public class ClanData
 	public bool isClanPly(uint cid) { return memberCids.Contains(cid); }
 	public void invite_add_clan(uint cid) { NetworkManager.ClientHandle.Send(new c2s_invite_add_clan { cid = cid }); }
 	public void agreeInvite_add_clan() { NetworkManager.ClientHandle.Send(new c2s_agree_invite_add_clan()); }
+
+	// The clan's members (the level-end page counts clanmates in the team).
+	public void onClanMembers(s2c_clan_members msg) { memberCids = msg.cids ?? new List<uint>(); }
+
+	// A player message of this type is a clan invite: name invites the player.
+	public const int INVITE_ADD_CLAN = 41;
+	public void onPlyMsg(s2c_ply_msg msg) { if (msg.tp == INVITE_ADD_CLAN) GUIManager.CopyEndPanel.SetInviteAdd(msg); }
 }
 
 // Stands in for the game's item store (GameDataManager.itemData): splitting a stack.

@@ -127,12 +127,16 @@ public class CopyEndPlayerItem : MonoBehaviour
 			return;
 		}
 		// The guild button state depends on the teammate's clan, which comes back asynchronously
-		// through the callback.
+		// through the callback; no second query goes out while one is waiting.
+		if (waiting) return;
+		waiting = true;
 		RemotePlayerManager.Instance.GetPlayerInfoByCid(_data.cid, onGetPlyModeChallengeInfoRes);
 	}
 
+	bool waiting;
 	void onGetPlyModeChallengeInfoRes(uint cid, NetSocket.Request.s2c_query_ply_info_res data)
 	{
+		waiting = false;
 		// A teammate already in any clan can't be invited, so the button is greyed and the label
 		// says whether it is our clan.
 		if (data.clanid > 0)

@@ -86,6 +86,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_trade_done>(tradeData.onTradeDone);
 		NetworkManager.Register<s2c_cancel_trade>(tradeData.onCancelTrade);
 		clanData = new ClanData();
+		NetworkManager.Register<s2c_clan_members>(clanData.onClanMembers);
+		NetworkManager.Register<s2c_ply_msg>(clanData.onPlyMsg);
 		itemData = new ItemData();
 		marryData = new MarryData();
 		NetworkManager.Register<s2c_marry_res>(marryData.onMarryRes);
