@@ -70,6 +70,13 @@ namespace NetSocket.Request
 		public uint cid;
 	}
 
+	/// <summary>A chat line on channel tp (5: private, the line starting with "/name ").</summary>
+	public class c2s_chat
+	{
+		public uint tp;
+		public string msg;
+	}
+
 	/// <summary>The players asking to join the player's team; replaces the list held.</summary>
 	public class s2c_team_join_reqs
 	{
