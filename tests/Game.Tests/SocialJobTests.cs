@@ -13,7 +13,7 @@ public class SocialJobTests : IDisposable
 
     string Tip() { return EngineHost.FindPath("UI Root/UIToolTipManager/PopTip").GetComponent<UILabel>().text; }
     string Label(string path) { return EngineHost.FindPath(path).GetComponent<UILabel>().text; }
-    int Count(string type) { return g.Requests.FindAll(r => r.StartsWith(type + " ")).Count; }
+    int Count(string start) { return g.Requests.FindAll(r => r.StartsWith(start.Contains(" ") ? start : start + " ")).Count; }
 
     void Friends()
     {
@@ -71,11 +71,16 @@ public class SocialJobTests : IDisposable
     [Fact]
     public void RowMenuActsOnThePlayerOfTheRow()
     {
+        g.Send("s2c_role_info", "{\"cid\":5}");
         Friends();
         g.Click(F + "listParent/_friend(Clone)/btn_offLien");
         Assert.Equal("Aria", Label(F + "OptNameLabel"));
         g.Click(F + "FriendOptPanel/BtnJoin");
         Assert.Equal("{\"cid\":7}", g.WaitFor("c2s_join_team"));
+        g.Click(F + "listParent/_friend(Clone)/btn_offLien");
+        g.Click(F + "FriendOptPanel/BtnInvite");
+        Assert.Equal("{\"cid\":5}", g.WaitFor("c2s_create_team"));
+        Assert.StartsWith("You have created a team", Tip());
         g.Click(F + "listParent/_friend(Clone)/btn_offLien");
         g.Click(F + "FriendOptPanel/BtnView");
         Assert.Equal("{\"cid\":7,\"tp\":1,\"bslvl\":null,\"needdb\":null}", g.WaitFor("c2s_query_ply_info"));
@@ -183,6 +188,8 @@ public class SocialJobTests : IDisposable
     public void TradeRequestsAreAnsweredAndThePartnersSideShows()
     {
         const string T = "UI Root/Pad_Trade/";
+        g.Send("s2c_role_info", "{\"cid\":5,\"gold\":1000}");
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":1502,\"cnt\":1}]}");
         g.Send("s2c_trade_req", "{\"cid\":77,\"name\":\"Bob\"}");
         g.Send("s2c_trade_req", "{\"cid\":78,\"name\":\"Cid\"}");
         Assert.Contains("label=\"Bob\"", g.Dump(T + "applyGrid"));
@@ -192,17 +199,37 @@ public class SocialJobTests : IDisposable
         Assert.Equal("{\"cid\":78,\"agree\":true}", g.WaitFor("c2s_trade_req_confirm"));
         g.Send("s2c_trade_add_itm", "{\"cid\":78,\"gold\":300,\"add\":[{\"tpid\":1501,\"id\":9,\"cnt\":1},{\"tpid\":1501,\"id\":10,\"cnt\":1}]}");
         Assert.False(GUIManager.TradPanel.trade.activeInHierarchy);
-        g.Send("s2c_trade_start", "{\"cid\":0,\"name\":\"Cid\"}");
+        g.Send("s2c_trade_start", "{\"cid\":5,\"name\":\"Cid\"}");
         Assert.True(GUIManager.TradPanel.trade.activeInHierarchy);
         Assert.Equal("Cid", Label(T + "oppName"));
         g.Send("s2c_trade_add_itm", "{\"cid\":78,\"gold\":300,\"add\":[{\"tpid\":1501,\"id\":9,\"cnt\":1},{\"tpid\":1501,\"id\":10,\"cnt\":1}]}");
         Assert.Equal("300", Label(T + "goldNum"));
         g.Send("s2c_trade_rmv_itm", "{\"cid\":78,\"rmv\":[{\"id\":9}]}");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(g.Dump(T + "topRight"), "icon_ring1"));
+        g.Click(T + "toggleAll");
+        g.Click(T + "bagObj/child0");
+        Assert.Equal("{\"gold\":0,\"yb\":0,\"ids\":[3]}", g.WaitFor("c2s_trade_add_itm"));
+        g.Send("s2c_trade_add_itm", "{\"cid\":5,\"add\":[{\"tpid\":1502,\"id\":3,\"cnt\":1}]}");
+        Assert.Contains("icon_ring2", g.Dump(T + "bottemRight/child0"));
         g.Send("s2c_trade_lock", "{\"cid\":78,\"lock\":true}");
         Assert.Equal("Locked", Label(T + "lockState"));
         g.Click(T + "tradeBtnButton");
         Assert.False(EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip")?.activeSelf ?? false);
+        g.Click(T + "lockBtn");
+        Assert.Equal("{}", g.WaitFor("c2s_trade_lock"));
+        g.Send("s2c_trade_lock", "{\"cid\":5,\"lock\":true}");
+        Assert.False(EngineHost.FindPath(T + "lockBtn").activeSelf);
+        g.Click(T + "tradeBtnButton");
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Equal("{}", g.WaitFor("c2s_trade_done"));
+        g.Send("s2c_trade_done", "{}");
+        Assert.False(GUIManager.TradPanel.isShow);
+    }
+
+    [Fact]
+    public void PartnersCancelClosesTheTable()
+    {
+        g.Send("s2c_trade_start", "{\"cid\":5,\"name\":\"Cid\"}");
         g.Send("s2c_cancel_trade", "{}");
         Assert.False(GUIManager.TradPanel.isShow);
     }
@@ -214,5 +241,56 @@ public class SocialJobTests : IDisposable
         g.Click("UI Root/Pad_Trade/tradeApply/BtnRefuse");
         g.Click("UI Root/Pad_Trade/tradeApply/BtnAgree");
         Assert.Equal(new[] { "c2s_trade_req_confirm {\"cid\":77,\"agree\":false}" }, g.Requests.FindAll(r => r.StartsWith("c2s_trade_req_confirm")));
+    }
+
+    [Fact]
+    public void ANearbyPlayerTappedOpensWhatCanBeDoneWithHim()
+    {
+        const string S = "UI Root/Pad_Trade/seeTip/";
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"cid\":501,\"name\":\"Aria\"}]}");
+        g.Open(open_window_type.MainGUIPanel);
+        g.Click("RemotePlayerManager/RemotePlayer_101");
+        g.Click("UI Root/MainGUIPanel/otherHead");
+        Assert.Equal("Aria", Label("UI Root/Pad_Trade/seeName"));
+        g.Click(S + "SendTrad");
+        Assert.Equal("Trading requires level 51.", Tip());
+        g.Click(S + "SearchInof");
+        Assert.Equal("{\"cid\":501,\"tp\":1,\"bslvl\":null,\"needdb\":null}", g.WaitFor("c2s_query_ply_info"));
+        g.Click(S + "addfiend");
+        Assert.Equal("{\"fcid\":501,\"tp\":1}", g.WaitFor("c2s_add_buddy"));
+        g.Send("s2c_role_info", "{\"cid\":5,\"level\":60}");
+        g.Click("UI Root/MainGUIPanel/otherHead");
+        g.Click(S + "SendTrad");
+        Assert.Equal("{\"cid\":501}", g.WaitFor("c2s_trade_req"));
+        g.Click("UI Root/MainGUIPanel/otherHead");
+        g.Click(S + "addTeam");
+        Assert.Equal("{\"cid\":5}", g.WaitFor("c2s_create_team"));
+        g.Send("s2c_team_info", "{\"leader\":5}");
+        Assert.Equal("{\"cid\":501}", g.WaitFor("c2s_invite_join_team"));
+    }
+
+    [Fact]
+    public void LevelEndTeamPageAddsFriendsInvitesToTheClanAndAcceptsAnInvite()
+    {
+        const string P = "UI Root/CopyEndPanel/TeamPlayerItems1/";
+        g.Send("s2c_role_info", "{\"cid\":2,\"camp\":1,\"clanid\":9,\"clanname\":\"Wolves\"}");
+        g.Send("s2c_clan_members", "{\"cids\":[1,3]}");
+        g.Send("s2c_team_info", "{\"leader\":1,\"members\":[{\"cid\":1,\"name\":\"Lead\",\"camp\":1},{\"cid\":2,\"name\":\"Me\"},{\"cid\":3,\"name\":\"Cara\",\"camp\":1}]}");
+        long now = NetSocket.Connection.cur_server_tm / 1000;
+        g.Send("s2c_enter_lvl_res", "{\"ltpid\":120,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (now + 600) + "}");
+        g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (now + 30) + "}");
+        Assert.Equal("Cara", Label(P + "PlayerName"));
+        Assert.Contains("+[00FF00]220", GUIManager.CopyEndPanel.addExpLable.text);
+        g.Wait(3);
+        Assert.Equal(1, Count("c2s_query_ply_info {\"cid\":3"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":3,\"name\":\"Cara\"}");
+        g.Click(P + "btnFriend");
+        Assert.Equal("{\"fcid\":3,\"tp\":1}", g.WaitFor("c2s_add_buddy"));
+        g.Click(P + "btnMenPai");
+        Assert.Equal("{\"cid\":3}", g.WaitFor("c2s_invite_add_clan"));
+        g.Send("s2c_ply_msg", "{\"tp\":41,\"name\":\"Lead\"}");
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Equal("{}", g.WaitFor("c2s_agree_invite_add_clan"));
     }
 }
