@@ -59,6 +59,22 @@ public class RemotePlayerManager : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// The player goes to another map: the old map's players go, and players entering while the
+	/// new map loads wait for OnChangeMapFin.
+	/// </summary>
+	public void OnChangeMap(s2c_change_map msg){
+		SystemManager.IsChangingMap = true;
+		Dispose();
+		StartCoroutine(LoadMap(msg.map));
+	}
+
+	System.Collections.IEnumerator LoadMap(uint map){
+		yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("map" + map, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+		SystemManager.IsChangingMap = false;
+		OnChangeMapFin();
+	}
+
+	/// <summary>
 	/// Replays what was queued while the map was changing. Pending enter records are moved into
 	/// RemotePlayerEnterInfos before the show-info request, because AddRemotePlayer ignores any cid
 	/// it cannot find there.

@@ -169,6 +169,10 @@ public class SocialJobTests : IDisposable
         g.Send("s2c_player_leave_zone", "{\"iidary\":[101]}");
         Assert.Equal(new uint[] { 102 }, new System.Collections.Generic.List<uint>(RemotePlayerManager.Instance.RemotePlayerControllers.Keys));
         Assert.Null(EngineHost.FindPath("RemotePlayerManager/RemotePlayer_101"));
+        g.Send("s2c_change_map", "{\"map\":11}");
+        Assert.Empty(RemotePlayerManager.Instance.RemotePlayerControllers);
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":103,\"cid\":503}]}");
+        Assert.Equal("{\"cidary\":[503]}", g.Requests.FindLast(r => r.StartsWith("c2s_get_player_show_info")).Substring(25));
     }
 
     [Fact]

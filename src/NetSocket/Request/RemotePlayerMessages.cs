@@ -104,6 +104,12 @@ namespace NetSocket.Request
 		public List<RemotePlayerEnter> pary;
 	}
 
+	/// <summary>The player goes to another map.</summary>
+	public class s2c_change_map
+	{
+		public uint map;
+	}
+
 	/// <summary>Players who left the zone, by iid.</summary>
 	public class s2c_player_leave_zone
 	{
