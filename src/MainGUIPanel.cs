@@ -19,6 +19,7 @@ public class MainGUIPanel : PadBase
 	public UILabel otherName;
 	public void ShowOtherPlayerHead(bool show) { otherHead.SetActive(show); otherName.text = GUIManager.TradPanel.Name; }
 	public void OnClickOtherHead() { GUIManager.TradPanel.ShowPanel(true, trade_panel_type.SeeTip); }
+	public void OnClickFollow() { RemotePlayerManager.Instance.SetFollowTarget(RemotePlayerManager.Instance.get_iid_by_cid(GUIManager.TradPanel.TradePid)); }
 
 	// The role's hp/shield bars and the PK mode icon are art of the missing main screen.
 	public void ChangePk(int pkState) { }
