@@ -34,6 +34,8 @@ public class SocialJobTests : IDisposable
         Assert.True(EngineHost.FindPath(F + "RedPoint0").activeSelf && EngineHost.FindPath(F + "RedPoint1").activeSelf);
         g.Wait(3.1f);
         Assert.Equal("{}", g.WaitFor("c2s_query_online_buddy"));
+        g.Send("s2c_online_buddy", "{\"cids\":[7,8,9]}");
+        Assert.Equal("Friends online：2/2", Label(F + "firend_num"));
         g.Click(F + "Toggle_2");
         Assert.Equal("Strangers online：1/1", Label(F + "black_num"));
         Assert.Contains("\"Cato\"", g.Dump(F + "listParent"));
