@@ -168,6 +168,8 @@ public class SocialJobTests : IDisposable
         Assert.Equal(new[] { "c2s_get_player_show_info {\"cidary\":[501,502]}" }, g.Requests.FindAll(r => r.StartsWith("c2s_get_player_show_info")));
         g.Send("s2c_player_show_info", "{\"pary\":[{\"cid\":501,\"name\":\"Aria\",\"carr\":1},{\"cid\":502,\"name\":\"Bo\"}]}");
         g.Send("s2c_cast_skill", "{\"frm_iid\":101,\"to_iid\":102,\"skid\":101}");
+        SkillMgr cast = RemotePlayerManager.Instance.RemotePlayerControllers[101].components.skillmgr;
+        Assert.True(cast.skill != null && cast.target == RemotePlayerManager.Instance.RemotePlayerControllers[102]);
         g.Send("s2c_player_leave_zone", "{\"iidary\":[101]}");
         Assert.Equal(new uint[] { 102 }, new System.Collections.Generic.List<uint>(RemotePlayerManager.Instance.RemotePlayerControllers.Keys));
         Assert.Null(EngineHost.FindPath("RemotePlayerManager/RemotePlayer_101"));
