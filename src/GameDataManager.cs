@@ -82,7 +82,13 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_trade_req>(tradeData.onTradeReq);
 		NetworkManager.Register<s2c_trade_add_itm>(tradeData.onTradeAddItm);
 		NetworkManager.Register<s2c_trade_rmv_itm>(tradeData.onTradeRmvItm);
+		NetworkManager.Register<s2c_trade_start>(tradeData.onTradeStart);
+		NetworkManager.Register<s2c_trade_lock>(tradeData.onTradeLock);
+		NetworkManager.Register<s2c_trade_done>(tradeData.onTradeDone);
+		NetworkManager.Register<s2c_cancel_trade>(tradeData.onCancelTrade);
 		clanData = new ClanData();
+		NetworkManager.Register<s2c_clan_members>(clanData.onClanMembers);
+		NetworkManager.Register<s2c_ply_msg>(clanData.onPlyMsg);
 		itemData = new ItemData();
 		marryData = new MarryData();
 		NetworkManager.Register<s2c_marry_res>(marryData.onMarryRes);
@@ -118,6 +124,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_recommend_buddy>(buddyData.onRecommendBuddy);
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
+		NetworkManager.Register<s2c_team_join_reqs>(teamData.onTeamJoinReqs);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onShowGuide);
 		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);
@@ -137,5 +144,9 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
+		NetworkManager.Register<s2c_player_leave_zone>(d => d.iidary.ForEach(rpm.OnRemotePlayerLeave));
+		NetworkManager.Register<s2c_player_respawn>(rpm.RemotePlayerRelive);
+		NetworkManager.Register<s2c_change_map>(rpm.OnChangeMap);
+		NetworkManager.Register<s2c_cast_skill>(d => rpm.HandleCastSkill(d.frm_iid, d.to_iid, d.skid, d.hp, d.jump, d.fly, d.telep, d.x, d.y));
 	}
 }
