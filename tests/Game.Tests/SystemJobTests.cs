@@ -1,0 +1,46 @@
+// The system jobs: settings and sliders, the server line, the offline robot, account actions, quest travel, task rows, the back key, the update dialog.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class SystemJobTests : IDisposable
+{
+    readonly GameFixture g = new GameFixture();
+
+    public void Dispose() { g.Dispose(); }
+
+    const string Pad = "UI Root/pad_system/";
+
+    [Fact]
+    public void DisplayLevelAndSlidersReachTheGame()
+    {
+        g.Open(open_window_type.SystemPanel);
+        g.Click(Pad + "ShowLevel3");
+        Assert.Equal(3, GameManager.Instance.showLevel);
+        g.Slide(Pad + "musicValue", 0.3f);
+        g.Slide(Pad + "autoHpValue", 0.4f);
+        g.Slide(Pad + "ShowPlayerNum", 0.4f);
+        Assert.Equal(0.3f, GameManager.audioManager.MusicVolume);
+        Assert.Equal(0.4f, GameDataManager.systemData.autoHp);
+        Assert.Equal(10, GameManager.Instance.maxShowPlayerNum);
+        Assert.Equal("0.3", PlayerPrefs.GetString("musicValue"));
+    }
+
+    [Fact]
+    public void LineChooserOpensHiddenRefusesCloseAndTakesAnyRow()
+    {
+        g.Open(open_window_type.SystemPanel);
+        g.Send("s2c_line_info_res", "{\"nor_line\":3,\"line_busy\":[0,1,2]}");
+        Assert.Equal("", g.Dump(Pad + "PanelChose"));
+        g.Click(Pad + "BtnAfk");
+        g.Click(Pad + "PanelAfk/BtnLine");
+        Assert.Contains("line_busy_2", g.Dump(Pad + "ChoselineParent"));
+        g.Click(Pad + "BtnClose");
+        Assert.True(GUIManager.SystemPanel.IsShow());
+        g.Click(Pad + "ChoselineParent/template_chose(Clone)#2");
+        g.Click(Pad + "PanelChose/BtnSure");
+        Assert.Contains("Line 2", g.Dump(Pad + "lineText"));
+        Assert.Equal(1, GameDataManager.systemData._autoData["autoMap"]._int);
+        Assert.Equal("1", PlayerPrefs.GetString("autoMap"));
+    }
+}
