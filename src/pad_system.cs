@@ -765,7 +765,7 @@ public class pad_system : PadBase
 		ProtectToggle.Set(msg.offline_robot_buyhp != 0);
 		// Only an 8-entry list is mapped onto the toggles, reading slots 0,1,2,4,5,6. Anything
 		// else (null or another length) turns every toggle on, sends the defaults from
-		// SendSettingFirst and returns early, so isSendMessage stays false and the fight and sell
+		// SendSettingFirst (the robot switched on only when the server had no list) and returns early, so isSendMessage stays false and the fight and sell
 		// toggles are left unchanged.
 		if (msg.offline_robot_pick_qual != null && msg.offline_robot_pick_qual.Count == 8)
 		{
@@ -783,7 +783,7 @@ public class pad_system : PadBase
 			{
 				OffLinePickToggles[i].Set(true);
 			}
-			SendSettingFirst();
+			SendSettingFirst(msg.offline_robot_pick_qual == null);
 			GameDataManager.playerFunData.init_offline_robot();
 			return;
 		}
@@ -900,9 +900,9 @@ public class pad_system : PadBase
 
 	/// <summary>
 	/// Defaults sent when the server has no valid pick list: buy HP, picks {0,0,5,0,2,32,0,0},
-	/// respawn and sell on, and offline robot enabled.
+	/// respawn and sell on, and offline robot enabled the first time (no list yet).
 	/// </summary>
-	public void SendSettingFirst()
+	public void SendSettingFirst(bool first = true)
 	{
 		GameDataManager.playerFunData.set_offline_robot_buyhp(true);
 		List<uint> list = new List<uint>();
@@ -917,7 +917,10 @@ public class pad_system : PadBase
 		GameDataManager.playerFunData.set_offline_robot_pick_qual(list);
 		GameDataManager.playerFunData.set_offline_robot_respawn(true);
 		GameDataManager.playerFunData.set_offline_robot_sale(true);
-		GameDataManager.playerFunData.set_is_offline_robot(true);
+		if (first)
+		{
+			GameDataManager.playerFunData.set_is_offline_robot(true);
+		}
 	}
 
 	public void OnClickUserCenter()

@@ -43,4 +43,22 @@ public class SystemJobTests : IDisposable
         Assert.Equal(1, GameDataManager.systemData._autoData["autoMap"]._int);
         Assert.Equal("1", PlayerPrefs.GetString("autoMap"));
     }
+
+    [Fact]
+    public void OfflineRobotSavesThePicksAtLevel40AndAnswersABadListWithoutSwitchingOn()
+    {
+        g.Send("s2c_role_info", "{\"level\":40}");
+        g.Open(open_window_type.SystemPanel);
+        g.Click(Pad + "OffLineAfk");
+        g.Send("s2c_ply_msg", "{\"tp\":60,\"offline_robot_pick_qual\":[3,0,5,0,2,0,16,0],\"offline_time\":7500}");
+        Assert.Contains("2 h", g.Dump(Pad + "TimeLabel"));
+        g.Click(Pad + "PanelOffLine/autoPickPurpleEqp");
+        g.Click(Pad + "FightToggle");
+        g.Click(Pad + "SetOptionBtn");
+        Assert.Contains("\"offline_robot_pick_qual\":[3,4,5,0,2,0,16,0]", string.Join("\n", g.Requests));
+        g.Send("s2c_ply_msg", "{\"tp\":60,\"offline_robot_pick_qual\":[3,4],\"offline_time\":300}");
+        Assert.Contains("5 min", g.Dump(Pad + "TimeLabel"));
+        Assert.Contains("[0,0,5,0,2,32,0,0]", string.Join("\n", g.Requests));
+        Assert.DoesNotContain("\"is_offline_robot\":1", string.Join("\n", g.Requests));
+    }
 }
