@@ -76,12 +76,17 @@ public class SystemManager : MonoBehaviour
 
     public Coroutine StartCoroutines(IEnumerator routine) { return StartCoroutine(routine); }
 
-    // Back to role choice: the open pads close, the loading screen shows and the session with the server ends.
+    // Back to role choice: the open pads close, the loading screen shows with the role's model and the session with the server ends.
     public IEnumerator OnClickChangeRole(int level)
     {
         charCreateLevel = level;
         foreach (PadBase pad in PadBase.activePadBaseListClone) pad.ShowPad(false);
         Loading.gameObject.SetActive(true);
+        // The role choice shows the role's model.
+        CharBuilderModelBag roleModel = Loading.GetComponent<CharBuilderModelBag>() ?? Loading.gameObject.AddComponent<CharBuilderModelBag>();
+        roleModel.dragObj = Loading.gameObject;
+        RoleInfo role = PlayerManager.characterInfo;
+        roleModel.SpawnCharModel(Loading.transform, role.carr, (int)role.sex, role.clothing, role.weapon_right_);
         yield return null;
         NetworkManager.Close();
     }

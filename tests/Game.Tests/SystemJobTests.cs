@@ -61,4 +61,24 @@ public class SystemJobTests : IDisposable
         Assert.Contains("[0,0,5,0,2,32,0,0]", string.Join("\n", g.Requests));
         Assert.DoesNotContain("\"is_offline_robot\":1", string.Join("\n", g.Requests));
     }
+
+    [Fact]
+    public void RenameNeedsVipAndChangeRoleShowsTheRoleModel()
+    {
+        g.Send("s2c_role_info", "{\"carr\":2,\"sex\":1}");
+        g.Open(open_window_type.SystemPanel);
+        g.Click(Pad + "BtnSystem");
+        g.Click(Pad + "PanelSystem/BtnChangeName");
+        Assert.Contains("Only VIP players", g.Dump("UI Root/UIToolTipManager"));
+        g.Send("s2c_role_info", "{\"isVip\":true}");
+        g.Click(Pad + "PanelSystem/BtnChangeName");
+        g.Type("UI Root/ChangeNamePanel/nameInput", "Bob");
+        g.Click("UI Root/ChangeNamePanel/BtnOK");
+        Assert.Equal("{\"name\":\"Bob\"}", g.WaitFor("c2s_change_name"));
+        g.Click(Pad + "BtnAnimal");
+        Assert.False(pad_system.animal);
+        g.Click(Pad + "PanelSystem/BtnChangeRole");
+        Assert.Contains("role_2_1", g.Dump("UI Root/Loading"));
+        Assert.False(GUIManager.SystemPanel.IsShow());
+    }
 }

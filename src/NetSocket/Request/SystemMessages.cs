@@ -7,6 +7,11 @@ namespace NetSocket.Request
 	{
 	}
 
+	public class c2s_change_name
+	{
+		public string name;
+	}
+
 	/// <summary>nor_line normal lines; line_busy[i] is line i's load (0 idle, 1 busy, 2 full).</summary>
 	public class s2c_line_info_res
 	{
