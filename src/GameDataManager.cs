@@ -119,6 +119,9 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);
 		NetworkManager.Register<s2c_ply_msg>(playerFunData.onBossHurt);
 		NetworkManager.Register<s2c_monster_enter_zone>(levelData.onMonsterEnterZone);
+		NetworkManager.Register<s2c_monster_enter_zone>(MonsterManager.Instance.OnMonsterEnter);
+		NetworkManager.Register<s2c_monster_leave_zone>(MonsterManager.Instance.OnMonsterLeave);
+		NetworkManager.Register<s2c_monster_respawn>(MonsterManager.Instance.OnMonsterRespawn);
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);

@@ -142,7 +142,7 @@ public class LevelData
 	public void onMonsterEnterZone(s2c_monster_enter_zone msg)
 	{
 		CopyGuidePanel pad = GUIManager.CopyGuidePanel;
-		foreach (msg_monster_enter m in msg.monsters) pad.Marry.GetComponent<MarryGuide>().flushBossSpawn(m.mid);
+		foreach (MonsterInfo m in msg.monsters) pad.Marry.GetComponent<MarryGuide>().flushBossSpawn(m.mid);
 		pad.Point.GetComponent<PointGuide>()._onAddMon(msg);
 		pad.Marry.GetComponent<MarryGuide>()._onAddMon(msg);
 	}

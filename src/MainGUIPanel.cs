@@ -1,10 +1,12 @@
-// The missing main screen pad: the red dots on its friends and system-settings buttons.
+// The missing main screen pad: the skill bar and the red dots on its friends and system-settings buttons.
 using UnityEngine;
 
 public class MainGUIPanel : PadBase
 {
 	public GameObject buddyRed;
 	public GameObject systemRed;
+	// The skill bar of the player in the world.
+	public PlayerSkillUseController skillPad;
 
 	public void setBuddyRedPoint() { buddyRed.SetActive(GUIManager.FriendPanel.IsNeedShowRed()); }
 

@@ -25,6 +25,16 @@ public class PlayerManager
         return RemotePlayerManager.Instance.RemotePlayerControllers.TryGetValue(iid, out rpc) ? rpc : null;
     }
 
+    // The player enters the world once the role has arrived: the local character, and the main screen with its skill bar holding the learned skills.
+    public void EnterWorld()
+    {
+        if (PlayerController != null || characterInfo.iid == 0) return;
+        PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
+        PlayerController.Spawn(characterInfo);
+        GUIManager.MainGUIPanel.ShowPad(true);
+        GameDataManager.skillData.ToSkillBar();
+    }
+
     // An education mount look: the character rides the look's model, or gets down.
     public void UpEduRider(uint iid, bool up, uint modelId)
     {

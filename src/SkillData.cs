@@ -6,7 +6,14 @@ public class SkillData
 {
 	public List<skillsInfo> skills = new List<skillsInfo>();
 
-	public void onSkillList(s2c_skill_list msg) { skills = msg.skills ?? new List<skillsInfo>(); }
+	public void onSkillList(s2c_skill_list msg) { skills = msg.skills ?? new List<skillsInfo>(); ToSkillBar(); }
+
+	// The learned skills take their slots on the skill bar, once the player is in the world.
+	public void ToSkillBar()
+	{
+		if (PlayController.Instance == null || PlayerSkillUseController.Instance == null) return;
+		foreach (skillsInfo s in skills) PlayerSkillUseController.Instance.AddSkill((int)s.skid);
+	}
 
 	public bool isLearnSkill(int skid) { return skills.Exists(s => s.skid == skid); }
 

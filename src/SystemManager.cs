@@ -43,6 +43,7 @@ public class SystemManager : MonoBehaviour
         PadBase.callback = null;
         PadBase.cachePb = null;
         PlayerManager.Instance = new PlayerManager();
+        MonsterManager.Instance = new MonsterManager();
         PlayerManager.characterInfo = new RoleInfo();
         PlayerManager.bagPacks = new BagPacks();
 

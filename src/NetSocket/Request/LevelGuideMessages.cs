@@ -1,18 +1,19 @@
-// The in-level guides' protocol messages: monsters entering the zone, the score board, collecting.
+// The in-level guides' protocol messages: monsters entering and leaving the zone, the score board, collecting.
 using System.Collections.Generic;
 
 namespace NetSocket.Request
 {
 	public class s2c_monster_enter_zone
 	{
-		public List<msg_monster_enter> monsters = new List<msg_monster_enter>();
+		public List<MonsterInfo> monsters = new List<MonsterInfo>();
 	}
 
-	public class msg_monster_enter
+	public class s2c_monster_leave_zone
 	{
-		public uint iid;
-		public uint mid;
+		public List<uint> iids = new List<uint>();
 	}
+
+	public class s2c_monster_respawn : GameLoader.Utils.CustomType.MonsterRespawnInfo { }
 
 	public class c2s_lvl_pvpinfo_board
 	{
