@@ -1,4 +1,4 @@
-// The combat pad jobs: a skill button casts its skill, the experience tip's ride trial, the get-stronger scan.
+// The world and combat jobs: the player enters the world and a skill button casts its skill, monsters come and go, the experience tip's ride trial, the get-stronger scan.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -11,20 +11,25 @@ public class CombatPadTests : IDisposable
     public void Dispose() { g.Dispose(); }
 
     [Fact]
-    public void ClickingSkillButtonCastsItsSkill()
+    public void EnteringTheWorldBuildsThePlayerAndItsSkillBar()
     {
-        PlayController player = new GameObject("Player").AddComponent<PlayController>();
-        typeof(BaseController).GetField("IsInitial", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, true);
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PlayerSkillUseController"));
-        go.name = "SkillPad";
-        go.transform.parent = GUIManager.Instance.transform;
-        PlayerSkillUseController pad = go.GetComponent<PlayerSkillUseController>();
-
-        pad.AddSkill(101);
-        Assert.Equal("skill_fireball", pad.skillbutton1.skillicon.spriteName);
-        Assert.False(pad.skillbutton1.skillLock.activeSelf);
-        g.Click("UI Root/SkillPad/skillbutton1/skillbtn");
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"name\":\"Hero\",\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1}]}");
+        Assert.Contains("role_1_1(Clone)", g.Dump("Player"));
+        Assert.Contains("skillicon sprite=skill_fireball", g.Dump("UI Root/MainGUIPanel/skillPad/skillbutton1"));
+        g.Click("UI Root/MainGUIPanel/skillPad/skillbutton1/skillbtn");
         Assert.Equal("{\"sid\":101,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
+    }
+
+    [Fact]
+    public void MonstersEnterAndLeaveTheZone()
+    {
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"x\":1000,\"y\":2000,\"hp\":100,\"max_hp\":100},{\"iid\":802,\"mid\":1002}]}");
+        Assert.Contains("model_3001(Clone)", g.Dump("Monster_801"));
+        Assert.Equal(new Vector3(10, 0, 20), MonsterManager.Instance.MonsterControllers[801].transform.position);
+        g.Send("s2c_monster_leave_zone", "{\"iids\":[801]}");
+        Assert.Null(EngineHost.FindPath("Monster_801"));
+        Assert.NotNull(EngineHost.FindPath("Monster_802"));
     }
 
     [Fact]
