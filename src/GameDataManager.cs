@@ -137,6 +137,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_stop>(rpm.HandleRemoteStopMove);
 		NetworkManager.Register<s2c_other_eqp_change>(rpm.OnOtherEquipChange);
 		NetworkManager.Register<s2c_attchange>(rpm.UpdateHpValues);
+		NetworkManager.Register<s2c_attchange>(PlayerManager.Instance.OnAttChange);
+		NetworkManager.Register<s2c_respawn>(PlayerManager.Instance.OnRespawn);
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);

@@ -52,6 +52,30 @@ public class PlayerManager
         GameDataManager.skillData.ToSkillBar();
     }
 
+    // The local player's or a monster's hp change (other players' go to RemotePlayerManager); a death runs the character's death, killer named.
+    public void OnAttChange(NetSocket.Request.s2c_attchange msg)
+    {
+        BaseController bc = Character(msg.iid);
+        if (bc == null || msg.hpchange == null) return;
+        if (!(bc is RemotePlayerController)) bc.components.health.OnHpChange(msg.hpchange);
+        AddHeadHudText(bc.GUID, msg.hpchange.hpadd);
+        if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
+    }
+
+    // The local player comes back to life where the server says; another player through RemotePlayerManager.
+    public void OnRespawn(NetSocket.Request.s2c_respawn msg)
+    {
+        if (PlayerController != null && msg.iid == characterInfo.iid) PlayerController.WhenReSpawn(msg);
+        else RemotePlayerManager.Instance.RemotePlayerRelive(msg);
+    }
+
+    // A character in the zone by iid: the local player, another player or a monster.
+    BaseController Character(uint iid)
+    {
+        MonsterController mc;
+        return GetController(iid) ?? (MonsterManager.Instance.MonsterControllers.TryGetValue(iid, out mc) ? mc : null);
+    }
+
     // An education mount look: the character rides the look's model, or gets down.
     public void UpEduRider(uint iid, bool up, uint modelId)
     {

@@ -203,6 +203,9 @@ namespace NetSocket.Request
 		public uint tm;
 	}
 
+	/// <summary>A player comes back to life: the local player or another one.</summary>
+	public class s2c_respawn : PlayerRespawnInfo { }
+
 	public class c2s_respawn
 	{
 		public int tp;
