@@ -58,7 +58,7 @@ public class PlayerManager
         BaseController bc = Character(msg.iid);
         if (bc == null || msg.hpchange == null) return;
         if (!(bc is RemotePlayerController)) bc.components.health.OnHpChange(msg.hpchange);
-        AddHeadHudText(bc.GUID, msg.hpchange.hpadd);
+        ShowHeadWord(bc, msg.hpchange.hpadd);
         if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
     }
 
@@ -85,12 +85,35 @@ public class PlayerManager
         else bc.GetDownMount();
     }
 
-    // Pets, babies, fashion models, head texts and nobility rings are drawn by the missing model and head display code.
+    // Fashion models and nobility rings are drawn by the missing model and head display code.
     public void ChangeBaoBao(uint iid, bool add, uint tpid) { }
     public void ChangeFollowPet(uint iid, bool add, uint tpid) { }
     public void AddFashionEquip(uint iid, uint tpid, bool isFashion, int pos) { }
-    public void AddHeadHudText(uint guid) { }
-    public void InitialHudtext(BaseController bc) { }
+
+    // Head words: one HUDText per character (by GUID) under the HUD root, whose camera places the words.
+    System.Collections.Generic.Dictionary<uint, HUDText> hudTexts = new System.Collections.Generic.Dictionary<uint, HUDText>();
+
+    public void AddHeadHudText(uint guid)
+    {
+        if (hudTexts.ContainsKey(guid)) return;
+        if (HUDRoot.go == null) ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/HUDRoot"))).transform.parent = GUIManager.Instance.transform;
+        UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/HUDText"));
+        go.name = "HUDText_" + guid;
+        go.transform.parent = HUDRoot.go.transform;
+        hudTexts[guid] = go.GetComponent<HUDText>();
+    }
+
+    public void InitialHudtext(BaseController bc) { AddHeadHudText(bc.GUID); }
+
+    // A character's hp change shows as a number above it.
+    public void ShowHeadWord(BaseController bc, int hpadd)
+    {
+        HUDText hud;
+        if (!hudTexts.TryGetValue(bc.GUID, out hud)) return;
+        UnityEngine.Camera cam = HUDRoot.go.GetComponent<UnityEngine.Camera>();
+        hud.Add(bc is PlayController ? HeadWordsUsage.PlayerDropBlood : HeadWordsUsage.MosnterDropBlooad, hpadd, 0f, 1f,
+            UnityEngine.Vector3.right, UnityEngine.Vector3.up, UnityEngine.Vector3.forward, cam, cam, bc.CacheTrans.position);
+    }
     public void SetnNobName(BaseController bc, int wuxunLevel, int camp, bool show, bool isMonster) { }
     public string getPlayerName() { return string.Empty; }
 

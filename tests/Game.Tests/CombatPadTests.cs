@@ -22,6 +22,21 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void ThePlayersDeathOffersRespawnAndAMonsterHitShowsItsDamage()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100,\"max_hp\":100}]}");
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-120,\"frm_iid\":5}}");
+        Assert.Contains("label=\"-120\"", g.Dump("UI Root/HUDRoot(Clone)"));
+        g.Send("s2c_attchange", "{\"iid\":5,\"hpchange\":{\"hpadd\":-1000,\"frm_iid\":801,\"die\":true}}");
+        Assert.Equal("You were defeated by Wild Wolf.", EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip/Text").GetComponent<UILabel>().text);
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Equal("{\"tp\":1,\"useitm\":1}", g.WaitFor("c2s_respawn"));
+        g.Send("s2c_respawn", "{\"iid\":5,\"hp\":1000}");
+        Assert.False(PlayController.Instance.isDead());
+    }
+
+    [Fact]
     public void MonstersEnterAndLeaveTheZone()
     {
         g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"x\":1000,\"y\":2000,\"hp\":100,\"max_hp\":100},{\"iid\":802,\"mid\":1002}]}");

@@ -125,7 +125,7 @@ namespace UnityEngine
                     for (int i = 0; i < arr.Length; i++)
                         if (arr.GetValue(i) == null || arr.GetValue(i) is Object o && !o) arr.SetValue(Child(at, ft.GetElementType(), f.Name + i, depth), i);
                 }
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fits(ft.GetGenericArguments()[0]))
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && (Fits(ft.GetGenericArguments()[0]) || Plain(ft.GetGenericArguments()[0])))
                 {
                     if (value != null) continue;
                     var list = (IList)Activator.CreateInstance(ft);
