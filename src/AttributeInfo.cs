@@ -27,8 +27,18 @@ public class AttributeInfo
 		if (info.states != null) mBaseAttrib.AddStates(info.states, false);
 	}
 
-	public void AddEqp(List<EquipInfo> add) { eqps.AddRange(add); }
-	public void RemoEqp(EquipInfo rmv) { eqps.RemoveAll(e => e.tpid == rmv.tpid); }
+	// Worn pieces show on the character: weapon and cloth models, the pet, the baby, the ride.
+	public void AddEqp(List<EquipInfo> add)
+	{
+		eqps.AddRange(add);
+		foreach (EquipInfo e in add) owner.AddShowEquip(e.tpid);
+	}
+
+	public void RemoEqp(EquipInfo rmv)
+	{
+		eqps.RemoveAll(e => e.tpid == rmv.tpid);
+		owner.RemoveShowEquip(rmv.tpid);
+	}
 }
 
 // The character's base attributes: speed, education looks and the states on it (their effects are the missing model code's).

@@ -79,6 +79,7 @@ public class Mount
 	{
 		currentmountid = id;
 		mountInst = new GameObject("mount").AddComponent<MountController>();
+		mountInst.transform.parent = master.CacheTrans;
 		mountInst.SpawnMount(master, id);
 		master.readyState = eReadyState.Mount;
 	}
