@@ -89,6 +89,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_eqp_list>(forgeData.onEqpList);
 		NetworkManager.Register<s2c_eqp_forge_res>(forgeData.onEqpForgeRes);
 		NetworkManager.Register<s2c_role_info>(PlayerManager.Instance.onRoleInfo);
+		NetworkManager.Register<s2c_role_info>(d => PlayerManager.Instance.EnterWorld());
 		NetworkManager.Register<s2c_bag_list>(PlayerManager.bagPacks.onBagList);
 		NetworkManager.Register<s2c_buy_itm_res>(PlayerManager.bagPacks.onBuyItmRes);
 		skillData = new SkillData();
@@ -122,6 +123,9 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);
 		NetworkManager.Register<s2c_ply_msg>(playerFunData.onBossHurt);
 		NetworkManager.Register<s2c_monster_enter_zone>(levelData.onMonsterEnterZone);
+		NetworkManager.Register<s2c_monster_enter_zone>(MonsterManager.Instance.OnMonsterEnter);
+		NetworkManager.Register<s2c_monster_leave_zone>(MonsterManager.Instance.OnMonsterLeave);
+		NetworkManager.Register<s2c_monster_respawn>(MonsterManager.Instance.OnMonsterRespawn);
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
@@ -133,6 +137,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_stop>(rpm.HandleRemoteStopMove);
 		NetworkManager.Register<s2c_other_eqp_change>(rpm.OnOtherEquipChange);
 		NetworkManager.Register<s2c_attchange>(rpm.UpdateHpValues);
+		NetworkManager.Register<s2c_attchange>(PlayerManager.Instance.OnAttChange);
+		NetworkManager.Register<s2c_respawn>(PlayerManager.Instance.OnRespawn);
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
