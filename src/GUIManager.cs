@@ -120,6 +120,7 @@ public class GUIManager : MonoBehaviour
             case open_window_type.GetItemSuessPanel: GetItmSuccessPanel.ShowPad(true); break;
             case open_window_type.MarryPanel: MarryPanel.ShowPad(true, 1); break;
             case open_window_type.Treasure: FindTreasurePanel.ShowPad(true); break;
+            case open_window_type.TaskPanel: TaskPanel.ShowPad(true); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

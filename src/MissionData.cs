@@ -6,12 +6,12 @@ public class MissionData
 {
 	public List<Variant> _content = new List<Variant>();
 
-	// GameDataManager.missionData: the travel to a mission's goal NPC (the walk itself is the missing level code's).
+	// GameDataManager.missionData: the travel to a mission's goal NPC, whose tile is in the map config.
 	public uint goingToNpc;
 
 	// The arena hall's daily counts come in an s2c_ply_msg of tp 30; accepted missions in s2c_accepted_mis.
 	NetSocket.Request.s2c_ply_msg arenaDay;
-	List<uint> accepted = new List<uint>();
+	public List<uint> accepted = new List<uint>();
 	public void onPlyMsg(NetSocket.Request.s2c_ply_msg msg) { if (msg.tp == 30) arenaDay = msg; }
 	public void onAccepted(NetSocket.Request.s2c_accepted_mis msg) { accepted = msg.ids ?? new List<uint>(); }
 	public NetSocket.Request.s2c_ply_msg GetArenaDayData() { return arenaDay; }
@@ -22,5 +22,7 @@ public class MissionData
 	{
 		Variant conf = LoadConfigManager.svrMissionConfig.get_mission_conf(misId, PlayerManager.characterInfo.camp);
 		goingToNpc = conf["goal"]?["talknpc"] ?? 0u;
+		Variant pos = LoadConfigManager.svrMapConfig.get_npc_pos(goingToNpc);
+		if (pos != null) AImgr.goto_map(LoadConfigManager.svrMapConfig.get_npc_map_id(goingToNpc), pos["x"], pos["y"], false);
 	}
 }

@@ -1,5 +1,5 @@
 // The game's mission and map configs: {"mis": {"id": {"name", "type", "goal": {"talknpc"}, "rmis", "camp": {"camp": {...}}}},
-// "rmis": {"id": {"type"}}} in svr_mission.json and {"npc_map": {"npcid": mapid}} in svr_map.json.
+// "rmis": {"id": {"type"}}} in svr_mission.json and {"npc_map": {"npcid": mapid}, "npc": {"npcid": {"x", "y"}}} in svr_map.json.
 using Cross;
 
 public class SvrMissionConfig
@@ -20,4 +20,6 @@ public class SvrMapConfig
 	public SvrMapConfig(Variant conf) { data = conf; }
 
 	public uint get_npc_map_id(uint npcid) => data["npc_map"]?[(int)npcid] ?? 0u;
+	// The NPC's tile on its map, or null.
+	public Variant get_npc_pos(uint npcid) => data["npc"]?[(int)npcid];
 }

@@ -126,6 +126,17 @@ public class UIToolTipManager : MonoBehaviour
         }
     }
 
+    // The quest travel prompt (UIToolmissonTip), made on first use from its prefab.
+    UIToolmissonTip missonTip;
+    public UIToolmissonTip ToolMissonTip
+    {
+        get
+        {
+            if (missonTip == null) missonTip = NGUITools.AddChild(gameObject, Resources.Load<GameObject>("UI/UIToolmissonTip")).GetComponent<UIToolmissonTip>();
+            return missonTip;
+        }
+    }
+
     // A skill's tip: its name.
     public void ShowPad(bool isShow, skillsInfo skill) { TextTip("SkillTip", SystemManager.database.GetLanguagePark("skillName", skill.skid.ToString()), isShow); }
 

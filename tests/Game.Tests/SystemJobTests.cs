@@ -81,4 +81,23 @@ public class SystemJobTests : IDisposable
         Assert.Contains("role_2_1", g.Dump("UI Root/Loading"));
         Assert.False(GUIManager.SystemPanel.IsShow());
     }
+
+    [Fact]
+    public void TaskRowsOpenTheirViewAndTheTravelTipMovesThePlayerToTheNpc()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_accepted_mis", "{\"ids\":[1001,1002,1003]}");
+        g.Open(open_window_type.TaskPanel);
+        string rows = g.Dump("UI Root/TaskPanel/lineParent");
+        Assert.Contains("Visit the Elder", rows);
+        Assert.DoesNotContain("Clan Task", rows);
+        g.Click("UI Root/TaskPanel/lineParent/template_mis_line(Clone)#2");
+        Assert.Equal("rmis", GUIManager.TaskPanel.view);
+        g.Click("UI Root/TaskPanel/lineParent/template_mis_line(Clone)");
+        Assert.Contains("Visit the Elder", g.Dump("UI Root/TaskPanel/awardName"));
+        g.Click("UI Root/TaskPanel/BtnGo");
+        Assert.Contains("in Green Valley", g.Dump("UI Root/UIToolTipManager"));
+        g.Click("UI Root/UIToolTipManager/UIToolmissonTip(Clone)/BtnSure");
+        Assert.Equal(new Vector3(40, 0, 60), PlayerManager.Instance.PlayerController.transform.position);
+    }
 }
