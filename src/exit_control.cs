@@ -33,9 +33,8 @@ public class exit_control : MonoBehaviour
         {
             if (PadBase.activePadBaseList.Count > 0)
             {
-                // ShowPad(false) may remove the pad from activePadBaseList while this loop runs,
-                // so not every pad is sure to close in one press.
-                for (int i = 0; i < PadBase.activePadBaseList.Count; i++)
+                // ShowPad(false) removes the pad from activePadBaseList, so the loop runs from the end.
+                for (int i = PadBase.activePadBaseList.Count - 1; i >= 0; i--)
                 {
                     PadBase.activePadBaseList[i].ShowPad(false);
                 }
@@ -53,7 +52,7 @@ public class exit_control : MonoBehaviour
     {
         if (PadBase.activePadBaseList.Count > 0)
         {
-            for (int i = 0; i < PadBase.activePadBaseList.Count; i++)
+            for (int i = PadBase.activePadBaseList.Count - 1; i >= 0; i--)
             {
                 PadBase.activePadBaseList[i].ShowPad(false);
             }

@@ -100,4 +100,22 @@ public class SystemJobTests : IDisposable
         g.Click("UI Root/UIToolTipManager/UIToolmissonTip(Clone)/BtnSure");
         Assert.Equal(new Vector3(40, 0, 60), PlayerManager.Instance.PlayerController.transform.position);
     }
+
+    [Fact]
+    public void BackKeyClosesEveryOpenPadThenAsksToQuit()
+    {
+        g.Open(open_window_type.SystemPanel);
+        g.Open(open_window_type.FriendPanel);
+        g.Open(open_window_type.MailPanel);
+        g.Key(KeyCode.Escape);
+        Assert.Empty(PadBase.activePadBaseList);
+        g.Key(KeyCode.Escape);
+        Assert.Contains("Leave the game?", g.Dump("UI Root/exit_control(Clone)/toolbox"));
+        bool quit = false;
+        Action onQuit = () => quit = true;
+        Application.quitting += onQuit;
+        g.Click("UI Root/exit_control(Clone)/toolbox/BtnOK");
+        Application.quitting -= onQuit;
+        Assert.True(quit);
+    }
 }

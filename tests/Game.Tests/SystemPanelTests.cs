@@ -1,4 +1,4 @@
-// The settings pad: a toggled setting is kept in the settings store and in PlayerPrefs, so the next start reads it back; the back key closes the open pad.
+// The settings pad: a toggled setting is kept in the settings store and in PlayerPrefs, so the next start reads it back.
 using System;
 using UnityEngine;
 using Xunit;
@@ -17,14 +17,5 @@ public class SystemPanelTests : IDisposable
         Assert.True(GameDataManager.systemData.autoReauto);
         Assert.Equal("true", PlayerPrefs.GetString("autoReauto"));
         Assert.True(new SystemData()._autoData["autoReauto"]._bool);
-    }
-
-    [Fact]
-    public void BackKeyClosesTheOpenPad()
-    {
-        g.Open(open_window_type.SystemPanel);
-        g.Key(KeyCode.Escape);
-        Assert.False(GUIManager.SystemPanel.IsShow());
-        Assert.Equal("", g.Dump("UI Root/pad_system"));
     }
 }
