@@ -65,7 +65,19 @@ public class SystemManager : MonoBehaviour
         NetworkManager.ClientHandle.ClearHandlers();
         GameDataManager.Init();
         luaEnv = new XLua.LuaEnv();
-        NetworkManager.Connect(host, port);
+        GameObject dialog = (GameObject)Instantiate(Resources.Load("UI/ConfirmDialogUpdate"));
+        dialog.name = "ConfirmDialogUpdate";
+        dialog.transform.parent = uiRoot.transform;
+        Connect(host, port);
+    }
+
+    // The connecting animation shows while connecting; a failed connect shows the network error dialog, whose retry connects again.
+    static void Connect(string host, int port)
+    {
+        ConfirmDialogUpdate.ShowConnectingAnimation();
+        try { NetworkManager.Connect(host, port); }
+        catch (System.Net.Sockets.SocketException) { ConfirmDialogUpdate.ShowNetworkError(() => Connect(host, port)); }
+        finally { ConfirmDialogUpdate.HideConnectingAnimation(); }
     }
 
     static GameObject AddChild(GameObject parent, string name)

@@ -1,5 +1,6 @@
 // The system jobs: settings and sliders, the server line, the offline robot, account actions, quest travel, task rows, the back key, the update dialog.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -117,5 +118,24 @@ public class SystemJobTests : IDisposable
         g.Click("UI Root/exit_control(Clone)/toolbox/BtnOK");
         Application.quitting -= onQuit;
         Assert.True(quit);
+    }
+
+    [Fact]
+    public void AFailedConnectShowsTheNetworkErrorAndItsRetryConnects()
+    {
+        int port = g.Server.Port;
+        g.Server.Dispose();
+        NetworkManager.Close();
+        EngineHost.Reset();
+        SystemManager.serverPort = port;
+        new GameObject("SystemManager").AddComponent<SystemManager>();
+        g.Frames();
+        Assert.Contains("go_root", g.Dump("UI Root/ConfirmDialogUpdate"));
+        Assert.Contains("重试", g.Dump("UI Root/ConfirmDialogUpdate/lbl_confirmButton"));
+        using var server = new GameServer(port, TextWriter.Null);
+        g.Click("UI Root/ConfirmDialogUpdate/btn_confirm");
+        Assert.DoesNotContain("go_root", g.Dump("UI Root/ConfirmDialogUpdate"));
+        g.Open(open_window_type.SystemPanel);
+        Assert.NotNull(server.WaitFor("c2s_get_line_info", TimeSpan.FromSeconds(5)));
     }
 }
