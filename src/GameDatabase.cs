@@ -46,8 +46,8 @@ public class GameDatabase
         return (List<T>)rows;
     }
 
-    // Days since the server opened (settings "open_tm", Unix seconds), the opening day being day 1.
-    public int GetServerDays() { long open = LoadConfigManager.Read(SystemManager.dataDir, "settings.json")["open_tm"] ?? 0; return (int)((NetSocket.Connection.cur_server_tm / 1000 - open) / 86400) + 1; }
+    // Days since the server opened (its opening date from the server: s2c_get_ract_res firstracttm, Unix seconds), the opening day being day 1.
+    public int GetServerDays() { long open = GameDataManager.activityData.firstracttmt; return (int)((NetSocket.Connection.cur_server_tm / 1000 - open) / 86400) + 1; }
 
     // The experience guide of a mission at the player's level (ex_guide.json rows).
     public GuildData GetEXGuildDataByID(int level, int missionID) { return Rows<GuildData>("ex_guide.json").Find(r => r.missionId == missionID && level >= r.minLevel && level <= r.maxLevel); }
@@ -58,7 +58,13 @@ public class GameDatabase
 
     // Skill effects (particles and sounds) are art: there are none in this host.
     public Skill GetSkillEff(int id) { return null; }
-    public StateConfig GetStateConfig(int effectId, int soundId) { return null; }
+    // A state's particles (rank auras): state_config.json {"effectId_soundId": {"ParticleInfos": [{"effectName", "effectParentName"}]}}.
+    public StateConfig GetStateConfig(int effectId, int soundId)
+    {
+        if (!tables.TryGetValue("state_config.json", out object t))
+            tables["state_config.json"] = t = JsonSerializer.Deserialize<Dictionary<string, StateConfig>>(File.ReadAllText(Path.Combine(SystemManager.dataDir, "state_config.json")), new JsonSerializerOptions { IncludeFields = true });
+        return ((Dictionary<string, StateConfig>)t).TryGetValue(effectId + "_" + soundId, out StateConfig s) ? s : null;
+    }
 
     // Character and equipment models: player_model.json rows {"id", "bundlelName", "relatedEquip", "bindPoint"}.
     public PlayerAndEquipModel GetPlayerModel(int id) { return Rows<PlayerAndEquipModel>("player_model.json").Find(r => r.id == id); }
