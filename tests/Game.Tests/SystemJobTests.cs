@@ -76,6 +76,8 @@ public class SystemJobTests : IDisposable
         g.Type("UI Root/ChangeNamePanel/nameInput", "Bob");
         g.Click("UI Root/ChangeNamePanel/BtnOK");
         Assert.Equal("{\"name\":\"Bob\"}", g.WaitFor("c2s_change_name"));
+        g.Send("s2c_role_info", "{\"name\":\"Bob\"}");
+        Assert.Contains("Bob", g.Dump(Pad + "characterName"));
         g.Click(Pad + "BtnAnimal");
         Assert.False(pad_system.animal);
         g.Click(Pad + "PanelSystem/BtnChangeRole");
