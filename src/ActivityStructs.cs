@@ -62,6 +62,7 @@ public enum ract_type
 	ract_type_snp_rank,
 	ract_type_consume_yb,
 	ract_type_consume_yb_cs,
+	ract_type_shopping_get_info,	// the gift boxes of a shopping event: awdacts [{id, tar: [{tid = box, selfgot = bought}]}]
 }
 
 public enum olarenasub_op

@@ -118,6 +118,8 @@ public class GUIManager : MonoBehaviour
             case open_window_type.GetItemSuessPanel: GetItmSuccessPanel.ShowPad(true); break;
             case open_window_type.MarryPanel: MarryPanel.ShowPad(true, 1); break;
             case open_window_type.Treasure: FindTreasurePanel.ShowPad(true); break;
+            case open_window_type.FestivalPanel: FestivalPanel.ShowPad(true); break;
+            case open_window_type.GetStrongerPanel: GetStrongerPanel.ShowPad(true); break;
             default: Debug.LogWarning("OpenWindow: no pad for " + type); break;
         }
     }

@@ -38,6 +38,7 @@ public static class GameDataManager
 		lguiNewKfActivityData = new LGUINewKfActivityData();
 		NetworkManager.Register<s2c_get_ract_res>(activityData.GetActivityRes);
 		NetworkManager.Register<s2c_ply_msg>(activityData.RecKillMonData);
+		NetworkManager.Register<s2c_ply_msg>(newActivityData.RecKillMon);
 		NetworkManager.Register<s2c_olarena_ladder>(m =>
 		{
 			switch ((olarenasub_op)m.tp)

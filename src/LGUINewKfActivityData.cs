@@ -856,6 +856,9 @@ public class LGUINewKfActivityData
                 }
                 GUIManager.NewServerActive.InitContent5(ldatas);
                 break;
+            case 3:     // the weekly investment's days
+                for (int i = 0; i < ldatas.Count; i++) setTzBtnState(i, ldatas[i].st);
+                break;
             case 12:    // 节日消费狂欢
                 bool lshowRedTable = false;
                 for (int i = 0; i < ldatas.Count; i++)

@@ -6,6 +6,10 @@ public class MainGUIPanel : PadBase
 	public GameObject buddyRed;
 	public GameObject systemRed;
 
+	// The festival events and combat-power diagnosis buttons.
+	public void OnClickFestival() { GUIManager.OpenWindow(open_window_type.FestivalPanel); }
+	public void OnClickStronger() { GUIManager.OpenWindow(open_window_type.GetStrongerPanel); }
+
 	public void setBuddyRedPoint() { buddyRed.SetActive(GUIManager.FriendPanel.IsNeedShowRed()); }
 
 	public void SetSystemSettingRed(bool show) { systemRed.SetActive(show); }

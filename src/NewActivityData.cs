@@ -10,7 +10,7 @@ public class NewActivityData
 	public string TYPE_YBACT = ActivityData.TYPE_YBACT;
 	public string TYPE_SHOPPING = ActivityData.TYPE_SHOPPING;
 
-	readonly Dictionary<uint, awdacts> awdActs = new Dictionary<uint, awdacts>();
+	readonly Dictionary<uint, awdacts> awdActs = new Dictionary<uint, awdacts>(), shopActs = new Dictionary<uint, awdacts>();
 
 	static void Send(ract_type tp, uint ractid, uint awdid = 0, uint idx = 0)
 	{
@@ -25,17 +25,38 @@ public class NewActivityData
 	public void GetAct1Data() { Send(ract_type.ract_type_awds_get_info, 0); }
 	public void GetKfactData() { Send(ract_type.ract_type_rank_get_info, 0); }
 	public void GetHfactData() { Send(ract_type.ract_type_ybract_get_info, 0); }
-	public void GetShopingActData() { }
+	public void GetShopingActData() { Send(ract_type.ract_type_shopping_get_info, 1); }
 
 	// After ActivityData has taken the answer: keep the claim info and refresh the selected tab.
 	public void GetActivityRes(s2c_get_ract_res msg)
 	{
-		foreach (awdacts a in msg.awdacts) awdActs[a.id] = a;
 		ract_type tp = (ract_type)msg.tp;
+		foreach (awdacts a in msg.awdacts) (tp == ract_type.ract_type_shopping_get_info ? shopActs : awdActs)[a.id] = a;
+		if (tp == ract_type.ract_type_shopping_get_info && GameDataManager.lguiNewKfActivityData._curSelectActMode == 9) GameDataManager.lguiNewKfActivityData.RefreshActivityInfo();
 		if (tp == ract_type.ract_type_awds_get_info || tp == ract_type.ract_type_awds_get_awd)
 			GameDataManager.lguiNewKfActivityData.OnGetAwdInfo();
 		else if (tp == ract_type.ract_type_rank_get_info || tp == ract_type.ract_type_rank_get_awd || tp == ract_type.ract_type_ybract_get_info || tp == ract_type.ract_type_ybract_get_awd)
 			GameDataManager.lguiNewKfActivityData.RefreshActivityInfo();
+		SetDayTips();
+	}
+
+	// Kill counts reach the Monster Hunt rows when they are on screen.
+	public void RecKillMon(s2c_ply_msg msg)
+	{
+		LGUINewKfActivityData kf = GameDataManager.lguiNewKfActivityData;
+		if (msg.awdact_killmon.Count > 0 && kf._curSelectActMode == 1 && GUIManager.NewServerActive.gameObject.activeInHierarchy) _refershFirMode(null, kf._curSelectActType, kf._curSelectActId);
+	}
+
+	// The day tabs' red dots: claimable rows of each new-server event, in the tabs' order.
+	void SetDayTips()
+	{
+		List<kf_info> tabs = GameDataManager.lguiNewKfActivityData.activityConfArr;
+		for (int i = 0; tabs != null && i < tabs.Count; i++)
+		{
+			List<first_mode> rows = tabs[i].type == TYPE_RANKACT ? GetRankInfo(tabs[i].id)?.finAwdState : tabs[i].type == TYPE_YBACT ? GetYbRankInfo(tabs[i].id)?.finAwdState : Rows(tabs[i].type, tabs[i].id);
+			GUIManager.NewServerActive.SetSevenDayTips(i, rows == null ? 0 : rows.FindAll(m => m.isCanGet && !m.selfgot).Count);
+		}
+		GUIManager.NewServerActive.SetRedTips();
 	}
 
 	public awdacts GetAwdActInfo(uint actid)
@@ -60,6 +81,9 @@ public class NewActivityData
 			tar got = re == null || re.actinfo == null || re.actinfo.tar == null ? null : re.actinfo.tar.Find(x => x.tid == m.tid);
 			m.selfgot = got != null && got.selfgot;
 			if (got != null) m.left_cnt_str = got.leftcnt.ToString();
+			// Kill targets: killed of needed, from the kills left the server tracks (tarinfo cnt).
+			tar kill = t.ContainsKey("killmon") && re != null && re.tarinfo != null ? re.tarinfo.tar.Find(x => x.tid == m.tid) : null;
+			if (kill != null) m.mon_cnt_str = (t["killmon"][0]["cnt"]._int - (int)kill.cnt) + "/" + t["killmon"][0]["cnt"]._int;
 			rows.Add(m);
 		}
 		return rows;
@@ -103,7 +127,7 @@ public class NewActivityData
 	{
 		s2c_get_ract_res r;
 		if (!GameDataManager.activityData._rankActInfo.TryGetValue((uint)id, out r)) return null;
-		return new third_mode { tp = (uint)r.tp, ractid = r.ractid, rnkv = r.rnkv, self_idx = r.self_idx, fget = r.fget, finAwdState = r.finAwdState, encAwdState = r.encAwdState, top = new List<top>(), act_over = IsActOver(LoadConfigManager.svrGeneralConfig.GetActConfByTypeId(TYPE_RANKACT, id)) };
+		return new third_mode { tp = (uint)r.tp, ractid = r.ractid, rnkv = r.rnkv, self_idx = r.self_idx, fget = r.fget, finAwdState = r.finAwdState, encAwdState = r.encAwdState, top = r.top ?? new List<top>(), act_over = IsActOver(LoadConfigManager.svrGeneralConfig.GetActConfByTypeId(TYPE_RANKACT, id)) };
 	}
 
 	public ybract GetYbRankInfo(int id)
@@ -126,8 +150,14 @@ public class NewActivityData
 
 	public Variant getOpenKFActCliConf() { return LoadConfigManager.svrGeneralConfig.GetOpenKFActCliConf(); }
 
-	// Gift boxes of a shopping event are bought in the shop; no box is marked claimable here.
-	public int getBuyBtnState(uint idx, uint actid) { return 0; }
+	// A gift box of a shopping event (box idx + 1 in the server's list): 1 to buy, 0 bought or not yet known.
+	public int getBuyBtnState(uint idx, uint actid)
+	{
+		awdacts a;
+		if (!shopActs.TryGetValue(actid, out a)) return 0;
+		tar box = a.tar == null ? null : a.tar.Find(t => t.tid == idx + 1);
+		return box != null && box.selfgot ? 0 : 1;
+	}
 
 	public int getCurBuyTpid(int idx, uint actid)
 	{

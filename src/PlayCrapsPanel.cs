@@ -675,9 +675,9 @@ public class PlayCrapsPanel : PadBase
         {
             _richmanConfData = LoadConfigManager.svrGeneralConfig.Get_richman();
         }
-        string timeStr = UIUtility.get_time(throw_tm, false, false);
+        string timeStr = UIUtility.get_time((uint)passTimeS, false, false);
         // More than 1800 seconds left (30 minutes) shows in red; anything else shows in green.
-        if (throw_tm > 1800)
+        if (passTimeS > 1800)
             color = "[ff3838]";
         else
             color = "[5bff2f]";

@@ -52,7 +52,7 @@ public class PlayerFunData
 	public void set_is_offline_robot(bool on) { Send(5, m => m.is_offline_robot = on ? 1 : 0); }
 
 	// Investments and the chessboard event: tp picks the function, subtp 1 buys/invests (id = ingots), 2 claims (id = row).
-	public const int WEEK_INVEST = 61, UPLVL_INVEST = 62, CHESS = 63;
+	public const int WEEK_INVEST = 64, UPLVL_INVEST = 62, CHESS = 63;
 	public void SendWeekInvestMsg() { NetworkManager.ClientHandle.Send(new c2s_ply_msg { tp = WEEK_INVEST, subtp = 1 }); }
 	public void GetWeekAward() { NetworkManager.ClientHandle.Send(new c2s_ply_msg { tp = WEEK_INVEST, subtp = 2 }); }
 	public void SendUplvlInvestMsg(uint yb) { NetworkManager.ClientHandle.Send(new c2s_ply_msg { tp = UPLVL_INVEST, subtp = 1, id = yb }); }
@@ -63,8 +63,24 @@ public class PlayerFunData
 
 	public void onInvestMsg(s2c_ply_msg msg)
 	{
-		if (msg.tp == WEEK_INVEST) WeekHadInvest = msg.result;
-		if (msg.tp == UPLVL_INVEST) uplvlInvestAll = (uint)msg.num;
+		LGUINewKfActivityData kf = GameDataManager.lguiNewKfActivityData;
+		if (msg.tp == WEEK_INVEST)
+		{
+			WeekHadInvest = msg.result;
+			kf.SetBuyTzBtnState(!msg.result);
+			kf.SetDay((uint)msg.num);
+		}
+		if (msg.tp == UPLVL_INVEST)
+		{
+			// The invested ingots (num) and the levels' returns (noretbndyb); the amounts offered come from uplvl_invest.
+			uplvlInvestAll = (uint)msg.num;
+			Cross.Variant conf = LoadConfigManager.svrGeneralConfig.GetUplvlInvest();
+			int max = conf.ContainsKey("maxcostyb") ? conf["maxcostyb"]._int : 0;
+			kf.SetInvestNumber((conf["invest"]?._arr ?? new List<Cross.Variant>()).ConvertAll(v => v._int));
+			kf.SetInvestInfo(msg.num, max - msg.num);
+			kf.SetBuySjTzBtnState(msg.num < max);
+			kf.setUpLvlAwdList(msg.noretbndyb, (uint)msg.num);
+		}
 	}
 
 	public void sendChessMsg(int subtp) { NetworkManager.ClientHandle.Send(new c2s_ply_msg { tp = CHESS, subtp = (uint)subtp }); }

@@ -99,7 +99,13 @@ public class UIToolTipManager : MonoBehaviour
         return label;
     }
 
-    public void ShowRichTip(bool isShow, string text) { TextTip("RichTip", text, isShow); }
+    // The dice board's tile tip (RichManTip, made on first use from its prefab), which hides the board's dice and piece while it shows.
+    RichManTip richTip;
+    public void ShowRichTip(bool isShow, string text)
+    {
+        if (richTip == null) (richTip = NGUITools.AddChild(gameObject, Resources.Load<GameObject>("UI/RichManTip")).GetComponent<RichManTip>()).name = "RichTip";
+        if (isShow) richTip.ShowRichManTip(text); else richTip.CloseTip();
+    }
 
     // The row of skill-use tips (a usable skill's icon to tap), made on first use from its prefab.
     UISKillUseTipManager skillUseTip;

@@ -46,5 +46,7 @@ public enum open_window_type
     GetItemSuessPanel,
     PlayCrapsPanel,
     SheildPanel,
-    MarryPanel
+    MarryPanel,
+    FestivalPanel,
+    GetStrongerPanel
 }

@@ -29,6 +29,7 @@ namespace NetSocket.Request
 		public uint rnkv;
 		public uint self_idx;
 		public ybract ybract;
+		public List<top> top;	// rank leaders
 		public List<first_mode> finAwdState;
 		public List<first_mode> encAwdState;
 	}

@@ -57,5 +57,6 @@ namespace NetSocket.Request
 		public uint richman_leftcnt;
 		public uint bndyb_buy_cnt;
 		public int num;
+		public List<msg_noretbndyb> noretbndyb = new List<msg_noretbndyb>();	// the level investment's returns
 	}
 }

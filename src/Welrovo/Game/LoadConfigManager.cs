@@ -155,11 +155,11 @@ public class ClientGeneralConfig
     public Variant GetSmithyUIItms(int tp, int cvt) => cvt < 0 ? data["smithy_ui_itms"]?[tp]?["-1"] : data["smithy_ui_itms"]?[tp]?[cvt];
     public Variant getShowStnByItemId(uint tpid) => data["show_stn"]?[(int)tpid];
     public Variant Getfh_buyitem() => data["fh_buyitem"] ?? new Variant();
-    // First-charge gift items for a camp/class/sex: {"first_charge": [{"carr", "sex", "itms": [{"tpid", "cnt"}]}]}; an entry without carr or sex fits all.
+    // First-charge gift items for a camp/class/sex: {"first_charge": [{"camp", "carr", "sex", "itms": [{"tpid", "cnt"}]}]}; an entry without camp, carr or sex fits all.
     public List<Variant> GetFirstChargeAwdItems(uint camp, int carr, uint sex)
     {
         foreach (Variant e in data["first_charge"]?._arr ?? new List<Variant>())
-            if ((!e.ContainsKey("carr") || e["carr"]._int == carr) && (!e.ContainsKey("sex") || e["sex"]._uint == sex)) return e["itms"]._arr;
+            if ((!e.ContainsKey("camp") || e["camp"]._uint == camp) && (!e.ContainsKey("carr") || e["carr"]._int == carr) && (!e.ContainsKey("sex") || e["sex"]._uint == sex)) return e["itms"]._arr;
         return new List<Variant>();
     }
     // A drop package's items ({"drop_pkg": {"dpid": [{"tpid", "cnt"}]}}) that the role can get.
