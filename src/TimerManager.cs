@@ -43,8 +43,10 @@ public class TimerManager
         return (int)new DateTimeOffset(new DateTime(year, month, day, hour, minute, second, DateTimeKind.Local)).ToUnixTimeSeconds();
     }
 
+    // A time left (the events' countdowns): days, then hours, minutes and seconds.
     public static string get_time_ydms(uint seconds)
     {
-        return DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime.ToString("MM-dd HH:mm");
+        TimeSpan t = TimeSpan.FromSeconds(seconds);
+        return (t.Days > 0 ? t.Days + "d " : "") + t.ToString(@"hh\:mm\:ss");
     }
 }

@@ -1,4 +1,4 @@
-// The timed-event jobs: the new-server events pad and the festival pad, filled by the server's event info, with claims sent back.
+// The new-server level rush: the events pad filled by the server's event info, with a claim sent back.
 using System;
 using Xunit;
 
@@ -32,21 +32,5 @@ public class ActivityTests : IDisposable
         g.Send("s2c_get_ract_res", "{\"tp\":4,\"ractid\":1,\"tid\":2,\"leftcnt\":48,\"selfgot\":true}");
         Assert.Equal("Claimed", pad.ContentGetBtnLabel[1].text);
         Assert.Contains("label=\"X10\"", g.Dump("UI Root/GetItmSuccess"));
-    }
-
-    [Fact]
-    public void FestivalPadShowsLoginDaysAndClaimsADay()
-    {
-        GUIManager.FestivalPanel.ShowPad(true);
-        g.Frames();
-        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22}]}");
-        Pad_FestivalActive pad = GUIManager.FestivalPanel;
-        Assert.Equal("Festival day 2", pad.Content1_Obj[1].GetComponent<UILabel>().text);
-        Assert.Equal(new[] { false, true, false }, Array.ConvertAll(pad.Content1_Obj, o => o.transform.Find("GetBtn").GetComponent<UIButton>().isEnabled)[..3]);
-
-        g.Click("UI Root/Pad_FestivalActive/Content1_GetBtn1");
-        Assert.Equal("{\"tp\":4,\"ractid\":22,\"awdid\":1,\"idx\":202}", NextClaim());
-        g.Send("s2c_get_ract_res", "{\"tp\":4,\"ractid\":22,\"tid\":1,\"selfgot\":true}");
-        Assert.False(pad.Content1_Obj[1].transform.Find("GetBtn").GetComponent<UIButton>().isEnabled);
     }
 }

@@ -1,0 +1,85 @@
+// The events jobs: new-server and festival events, recharge-back, investments, first recharge, trial items, dice board, diagnosis and promo, driven by server messages and clicks.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class EventsJobTests : IDisposable
+{
+    readonly GameFixture g = new GameFixture();
+    const string Pad = "UI Root/Pad_NewServerActive/";
+
+    public void Dispose() { g.Dispose(); }
+
+    string Text(string path) { return EngineHost.FindPath(path).GetComponent<UILabel>().text; }
+
+    // The next request of this type whose body starts so, skipping others.
+    string Next(string type, string start)
+    {
+        for (string r = g.WaitFor(type); r != null; r = g.WaitFor(type))
+            if (r.StartsWith(start)) return r;
+        return null;
+    }
+
+    // The open date (today) and the general event info: level rush target 1 claimed, target 2 claimable; monster hunt with 10 kills left.
+    void OpenNewServer()
+    {
+        g.Send("s2c_role_info", "{\"level\":40,\"camp\":1,\"carr\":1}");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":0,\"firstracttm\":" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ",\"combracttm\":0}");
+        g.Open(open_window_type.NewServerActivePanel);
+        g.Send("s2c_get_ract_res", Info);
+    }
+    const string Info = "{\"tp\":3,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"leftcnt\":99,\"selfgot\":true},{\"tid\":2,\"leftcnt\":49}]},{\"id\":2}]," +
+        "\"target_acts\":[{\"id\":2,\"tar\":[{\"tid\":1,\"monid\":5801,\"cnt\":5}]}]}";
+
+    [Fact]
+    public void TimedEventStateKeepsRanksSpendAndKillCounts()
+    {
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":0,\"firstracttm\":1765584000,\"combracttm\":1765584000}");
+        Assert.Equal("{\"tp\":3,\"ractid\":0,\"awdid\":0,\"idx\":0}", Next("c2s_get_ract", "{\"tp\":3"));
+        Assert.NotNull(Next("c2s_get_ract", "{\"tp\":1,\"ractid\":0"));
+        Assert.NotNull(Next("c2s_get_ract", "{\"tp\":5,\"ractid\":0"));
+        g.Send("s2c_get_ract_res", "{\"tp\":1,\"ractid\":1,\"self_idx\":2,\"rnkv\":50,\"top\":[{\"name\":\"Alice\",\"val\":80}]}");
+        g.Send("s2c_get_ract_res", "{\"tp\":5,\"ractid\":1,\"ybract\":{\"self_idx\":1,\"self_ybs\":2000,\"_rnkary\":[{\"name\":\"Bob\",\"val\":3000}]}}");
+        OpenNewServer();
+        g.Click(Pad + "RightTitleBtn");
+        g.Send("s2c_ply_msg", "{\"tp\":0,\"awdact_killmon\":[{\"monid\":5801,\"cnt\":2}]}");
+        Assert.EndsWith("Swamp Lord[/url][/u][-] [ff0000]3/5", Text(Pad + "ContentTitle0"));
+
+        g.Click(Pad + "LeftButton1");
+        Assert.Equal("Rank 1\n[2c7400]Alice", Text(Pad + "ContentTitle0"));
+        g.Click(Pad + "LeftButton3");
+        Assert.Equal("Rank 1\n[2c7400]Bob", Text(Pad + "ContentTitle0"));
+        Assert.Equal("My rank: [ffff00]1", Text(Pad + "MyRank"));
+    }
+
+    [Fact]
+    public void FestivalButtonOpensThePadWhoseDaysAndSpendRowsClaim()
+    {
+        g.Open(open_window_type.MainGUIPanel);
+        g.Click("UI Root/MainGUIPanel/BtnFestival");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22}]}");
+        Assert.Equal("Festival day 2", Text("UI Root/Pad_FestivalActive/Content1_Obj1"));
+        Assert.True(EngineHost.FindPath("UI Root/MainGUIPanel/RedBack11").activeSelf);
+        g.Click("UI Root/Pad_FestivalActive/Content1_GetBtn1");
+        Assert.Equal("{\"tp\":4,\"ractid\":22,\"awdid\":1,\"idx\":202}", Next("c2s_get_ract", "{\"tp\":4"));
+
+        g.Click("UI Root/Pad_FestivalActive/LeftButton5");
+        Assert.Equal("{\"idx\":12}", Next("c2s_get_cards", "{\"idx\":12"));
+        g.Send("s2c_cards", "{\"idx\":12,\"cards\":[{\"tp\":41,\"btn_state\":1,\"funcpar\":100,\"lasttm\":\"3600\"}]}");
+        Assert.Equal("Spend ingots 100", Text("UI Root/Pad_FestivalActive/Content5_Title0"));
+        g.Click("UI Root/Pad_FestivalActive/Content5_GetBtn0");
+        Assert.Equal("{\"tp\":41}", g.WaitFor("c2s_get_card_awd"));
+    }
+
+    [Fact]
+    public void NewServerWeekCountsDownAndMarksClaimableDays()
+    {
+        OpenNewServer();
+        Assert.StartsWith("[00ff00] Time left: ", Text(Pad + "SevenTextureLabel"));
+        Assert.True(EngineHost.FindPath(Pad + "LeftButtonRed0").activeSelf);
+        Assert.False(EngineHost.FindPath(Pad + "LeftButtonRed1").activeSelf);
+        g.Click(Pad + "RightTitleBtn");
+        g.Send("s2c_get_ract_res", Info);
+        Assert.Contains("[url=autokillmon_10_40_60]Swamp Lord", Text(Pad + "ContentTitle0"));
+    }
+}
