@@ -82,4 +82,30 @@ public class EventsJobTests : IDisposable
         g.Send("s2c_get_ract_res", Info);
         Assert.Contains("[url=autokillmon_10_40_60]Swamp Lord", Text(Pad + "ContentTitle0"));
     }
+
+    [Fact]
+    public void RechargeBackBuysTheNextGiftBoxAndClaimsOnlyReachedRows()
+    {
+        g.Send("s2c_role_info", "{\"level\":40,\"camp\":1,\"gold\":5000}");
+        g.Send("s2c_get_ract_res", "{\"tp\":12,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"selfgot\":true}]}]}");
+        g.Open(open_window_type.NewServerActivePanel);
+        g.Click(Pad + "ChargeBack");
+        Assert.Equal("Buy", Text(Pad + "ChargeBackContent1_ButtonLabel"));
+        g.Click(Pad + "ChargeBackContent1_Button");
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.StartsWith("{\"tpid\":2202,", g.WaitFor("c2s_buy_itm"));
+
+        g.Click(Pad + "ChargeBackLeftButton1");
+        g.Send("s2c_cards", "{\"idx\":0,\"cards\":[{\"tp\":11,\"funcpar\":300,\"cards\":[\"1\"]},{\"tp\":12,\"funcpar\":600}]}");
+        Assert.Equal("[C7BA9C]Recharge in one go\n[2c7400]300", Text(Pad + "ChargeBackContent2_Title0"));
+        Assert.Contains("sprite=icon_revive", g.Dump(Pad + "ChargeBackContent2_Item20"));
+        g.Click(Pad + "ChargeBackContent2_GetBtn1");
+        g.Click(Pad + "ChargeBackContent2_GetBtn0");
+        g.Click(Pad + "ChargeBackLeftButton4");
+        g.Send("s2c_cards", "{\"idx\":2,\"cards\":[{\"tp\":31,\"btn_state\":1,\"funcpar\":500}]}");
+        g.Click(Pad + "ChargeBackContent5_ItemGetBtn0");
+        Assert.Equal("{\"tp\":11}", g.WaitFor("c2s_get_card_awd"));
+        Assert.Equal("{\"tp\":31}", g.WaitFor("c2s_get_card_awd"));
+        Assert.DoesNotContain("c2s_get_card_awd {\"tp\":12}", g.Requests);
+    }
 }
