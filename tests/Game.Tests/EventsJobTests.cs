@@ -108,4 +108,60 @@ public class EventsJobTests : IDisposable
         Assert.Equal("{\"tp\":31}", g.WaitFor("c2s_get_card_awd"));
         Assert.DoesNotContain("c2s_get_card_awd {\"tp\":12}", g.Requests);
     }
+
+    string Dialog() { return Text("UI Root/UIToolTipManager/SystemTip/Text"); }
+
+    [Fact]
+    public void LevelInvestmentOffersTheAmountsAndClaimsReachedLevels()
+    {
+        g.Send("s2c_role_info", "{\"level\":50,\"camp\":1,\"yb\":0}");
+        g.Open(open_window_type.NewServerActivePanel);
+        g.Click(Pad + "ChargeBack");
+        g.Click(Pad + "ChargeBackLeftButton3");
+        g.Send("s2c_ply_msg", "{\"tp\":62,\"num\":0,\"noretbndyb\":[{\"level\":45},{\"level\":55}]}");
+        g.Click(Pad + "ChargeBackContent4_ItemObj0/ChargeBackContent4_ItemGetBtn0");
+        g.Click(Pad + "ChargeBackContent4_ItemObj5/ChargeBackContent4_ItemGetBtn5");
+        g.Click(Pad + "ChargeBackContent4_GiveBtn");
+        Assert.Equal("5000", Text(Pad + "ChargeBackContent4_PopWindow_Label3"));
+        g.Click(Pad + "ChargeBackContent4_PopWindow_Item3");
+        Assert.Equal("Invest 5000 ingots?", Dialog());
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Equal("Not enough ingots. Go to the shop to top up?", Dialog());
+
+        g.Send("s2c_role_info", "{\"yb\":600}");
+        g.Click(Pad + "ChargeBackContent4_GiveBtn");
+        g.Click(Pad + "ChargeBackContent4_PopWindow_Item0");
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.StartsWith("{\"tp\":62,\"subtp\":1,", g.WaitFor("c2s_ply_msg"));
+        g.Send("s2c_ply_msg", "{\"tp\":62,\"num\":500,\"noretbndyb\":[{\"level\":45,\"bndyb\":150},{\"level\":55,\"bndyb\":250}]}");
+        g.Click(Pad + "ChargeBackContent4_ItemObj1/ChargeBackContent4_ItemGetBtn1");
+        g.Click(Pad + "ChargeBackContent4_ItemObj0/ChargeBackContent4_ItemGetBtn0");
+        Assert.Contains("\"id\":45,", g.WaitFor("c2s_ply_msg"));
+        Assert.Single(g.Requests.FindAll(r => r.Contains("\"subtp\":2,")));
+    }
+
+    [Fact]
+    public void WeeklyInvestmentBuysAndClaimsOnItsOwnMessage()
+    {
+        g.Send("s2c_role_info", "{\"level\":50,\"camp\":1,\"yb\":100}");
+        g.Open(open_window_type.NewServerActivePanel);
+        g.Click(Pad + "ChargeBack");
+        g.Click(Pad + "ChargeBackLeftButton5");
+        Assert.Equal("50", Text(Pad + "ChargeBackContent6_ItemMoney0"));
+        g.Send("s2c_ply_msg", "{\"tp\":64,\"result\":false}");
+        g.Click(Pad + "ChargeBackContent6_GiveBtn");
+        Assert.Equal("Not enough ingots. Go to the shop to top up?", Dialog());
+        g.Send("s2c_role_info", "{\"yb\":1000}");
+        g.Click(Pad + "ChargeBackContent6_GiveBtn");
+        Assert.Equal("Buy the weekly investment?", Dialog());
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.StartsWith("{\"tp\":64,\"subtp\":1,", g.WaitFor("c2s_ply_msg"));
+
+        g.Send("s2c_ply_msg", "{\"tp\":64,\"result\":true,\"num\":2}");
+        g.Send("s2c_cards", "{\"idx\":3,\"cards\":[{\"tp\":71,\"btn_state\":0},{\"tp\":72,\"btn_state\":1}]}");
+        Assert.Equal("Current day: 2/7", Text(Pad + "ChargeBackContent6_Tips"));
+        Assert.Equal("Claimed", Text(Pad + "ChargeBackContent6_ItemGetBtnLabel0"));
+        g.Click(Pad + "ChargeBackContent6_ItemGetBtn1");
+        Assert.StartsWith("{\"tp\":64,\"subtp\":2,", g.WaitFor("c2s_ply_msg"));
+    }
 }
