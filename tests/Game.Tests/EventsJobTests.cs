@@ -164,4 +164,24 @@ public class EventsJobTests : IDisposable
         g.Click(Pad + "ChargeBackContent6_ItemGetBtn1");
         Assert.StartsWith("{\"tp\":64,\"subtp\":2,", g.WaitFor("c2s_ply_msg"));
     }
+
+    [Fact]
+    public void FirstRechargeSendsTheUnpaidToTheShopAndClaimsOncePaid()
+    {
+        g.Send("s2c_role_info", "{\"level\":50,\"camp\":1,\"carr\":1}");
+        g.Open(open_window_type.FirstRechargePanel);
+        Assert.Equal("Recharge", Text("UI Root/FirstRecharge/BtnText"));
+        Assert.Contains("sprite=icon_book", g.Dump("UI Root/FirstRecharge/ShowItems"));
+        g.Click("UI Root/FirstRecharge/BtnReceive");
+        Assert.Contains("2 toggle=true", g.Dump("UI Root/ShopPanel/tabs"));
+
+        g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600}");
+        g.Open(open_window_type.FirstRechargePanel);
+        g.Click("UI Root/FirstRecharge/BtnReceive");
+        Assert.NotNull(g.WaitFor("c2s_get_fstcharge_awd"));
+        Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_get_fstcharge_awd")));
+        g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600,\"fstcharge_got\":true}");
+        g.Open(open_window_type.FirstRechargePanel);
+        Assert.Equal("You have already claimed the first-charge gift.", Text("UI Root/UIToolTipManager/QuickTip"));
+    }
 }
