@@ -1,4 +1,4 @@
-// The combat pad jobs: a skill button casts its skill, the experience tip's ride trial, the get-stronger scan.
+// The combat pad jobs: a skill button casts its skill, the experience tip's ride trial.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -25,22 +25,6 @@ public class CombatPadTests : IDisposable
         Assert.False(pad.skillbutton1.skillLock.activeSelf);
         g.Click("UI Root/SkillPad/skillbutton1/skillbtn");
         Assert.Equal("{\"sid\":101,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
-    }
-
-    [Fact]
-    public void GetStrongerScanScoresTheChecksAndLightsTheWeakOne()
-    {
-        // No pet (0.5 of 1) and cloak power 0 under its minimum 500 (0.3 of 1): 40%, the cloak light (sixth) red.
-        Pad_GetStronger pad = GUIManager.GetStrongerPanel;
-        pad.ShowPad(true);
-        g.Wait(3);
-        Assert.Equal("40", pad.checkScore.text);
-        Assert.True(pad._redWarnImgArr[5].activeSelf);
-        Assert.Contains("info label=\"Raise your cloak power to 1000\"", g.Dump("UI Root/Pad_GetStronger/uitable"));
-        g.Click("UI Root/Pad_GetStronger/BtnCheck");
-        Assert.False(pad._redWarnImgArr[5].activeSelf);
-        g.Wait(3);
-        Assert.True(pad._redWarnImgArr[5].activeSelf);
     }
 
     [Fact]

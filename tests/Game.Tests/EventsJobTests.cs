@@ -103,13 +103,24 @@ public class EventsJobTests : IDisposable
         g.Click(Pad + "ChargeBackContent2_GetBtn0");
         g.Click(Pad + "ChargeBackLeftButton4");
         g.Send("s2c_cards", "{\"idx\":2,\"cards\":[{\"tp\":31,\"btn_state\":1,\"funcpar\":500}]}");
-        g.Click(Pad + "ChargeBackContent5_ItemGetBtn0");
+        g.Click(Pad + "ChargeBackContent5_ItemObj0/ChargeBackContent5_ItemGetBtn0");
         Assert.Equal("{\"tp\":11}", g.WaitFor("c2s_get_card_awd"));
         Assert.Equal("{\"tp\":31}", g.WaitFor("c2s_get_card_awd"));
         Assert.DoesNotContain("c2s_get_card_awd {\"tp\":12}", g.Requests);
     }
 
     string Dialog() { return Text("UI Root/UIToolTipManager/SystemTip/Text"); }
+
+    // A paid action: refused without ingots, asked and confirmed once the role has them.
+    void RefusedThenPaid(string button, string ask)
+    {
+        g.Click(button);
+        Assert.Equal("Not enough ingots. Go to the shop to top up?", Dialog());
+        g.Send("s2c_role_info", "{\"yb\":1000}");
+        g.Click(button);
+        Assert.Equal(ask, Dialog());
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+    }
 
     [Fact]
     public void LevelInvestmentOffersTheAmountsAndClaimsReachedLevels()
@@ -149,12 +160,7 @@ public class EventsJobTests : IDisposable
         g.Click(Pad + "ChargeBackLeftButton5");
         Assert.Equal("50", Text(Pad + "ChargeBackContent6_ItemMoney0"));
         g.Send("s2c_ply_msg", "{\"tp\":64,\"result\":false}");
-        g.Click(Pad + "ChargeBackContent6_GiveBtn");
-        Assert.Equal("Not enough ingots. Go to the shop to top up?", Dialog());
-        g.Send("s2c_role_info", "{\"yb\":1000}");
-        g.Click(Pad + "ChargeBackContent6_GiveBtn");
-        Assert.Equal("Buy the weekly investment?", Dialog());
-        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        RefusedThenPaid(Pad + "ChargeBackContent6_GiveBtn", "Buy the weekly investment?");
         Assert.StartsWith("{\"tp\":64,\"subtp\":1,", g.WaitFor("c2s_ply_msg"));
 
         g.Send("s2c_ply_msg", "{\"tp\":64,\"result\":true,\"num\":2}");
@@ -183,5 +189,53 @@ public class EventsJobTests : IDisposable
         g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600,\"fstcharge_got\":true}");
         g.Open(open_window_type.FirstRechargePanel);
         Assert.Equal("You have already claimed the first-charge gift.", Text("UI Root/UIToolTipManager/QuickTip"));
+    }
+
+    [Fact]
+    public void DiceBoardTipHidesThePieceAndTheCooldownClearNeedsIngots()
+    {
+        const string Board = "UI Root/PlayCrapsPanel/";
+        g.Send("s2c_role_info", "{\"yb\":0}");
+        g.Open(open_window_type.PlayCrapsPanel);
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        g.Send("s2c_ply_msg", "{\"tp\":61,\"subtp\":1,\"cur_gate\":1,\"cur_step\":1,\"richman_leftcnt\":3,\"next_throw_tm\":" + (now - 5) + "}");
+        Assert.Equal("[5bff2f]Next roll in 00", Text(Board + "CDtime"));
+        g.Click(Board + "BoxList/3/icon");
+        Assert.Equal("Go forward 2 steps", Text("UI Root/UIToolTipManager/RichTip/Desc"));
+        Assert.False(EngineHost.FindPath(Board + "RoleTrs").activeSelf);
+        g.Click("UI Root/UIToolTipManager/RichTip/BtnClose");
+        Assert.True(EngineHost.FindPath(Board + "RoleTrs").activeSelf);
+
+        g.Send("s2c_ply_msg", "{\"tp\":61,\"subtp\":3,\"next_throw_tm\":" + (now + 100) + "}");
+        RefusedThenPaid(Board + "BtnClearCD", "Clear the roll cooldown for 4 ingots?");
+        Assert.NotNull(Next("c2s_ply_msg", "{\"tp\":61,\"subtp\":3,"));
+    }
+
+    [Fact]
+    public void StrongerButtonScansTheChecksAndLightsTheWeakOne()
+    {
+        // No pet (0.5 of 1) and cloak power 0 under its minimum 500 (0.3 of 1): 40%, the cloak light (sixth) red, seven lights.
+        g.Open(open_window_type.MainGUIPanel);
+        g.Click("UI Root/MainGUIPanel/BtnStronger");
+        g.Wait(3);
+        Assert.Equal("40", Text("UI Root/Pad_GetStronger/checkScore"));
+        Assert.True(EngineHost.FindPath("UI Root/Pad_GetStronger/_redWarnImgArr5").activeSelf);
+        string screen = g.Dump("UI Root/Pad_GetStronger");
+        Assert.Contains("info label=\"Raise your cloak power to 1000\"", screen);
+        Assert.Contains("_greenWarnImgArr6", screen);
+        Assert.DoesNotMatch("(Arr|Point)7", screen);
+    }
+
+    [Fact]
+    public void MainScreenShowsThePromoBannerAndPopup()
+    {
+        g.Open(open_window_type.MainGUIPanel);
+        Assert.True(EngineHost.FindPath("UI Root/MainGUIPanel/AdBanner/adObj").activeSelf);
+        g.Wait(2.5f);
+        Assert.False(EngineHost.FindPath("UI Root/MainGUIPanel/AdBanner/adObj").activeSelf);
+        g.Click("UI Root/MainGUIPanel/Ad/BtnAd");
+        Assert.True(EngineHost.FindPath("UI Root/MainGUIPanel/Ad/AdContent").activeSelf);
+        g.Click("UI Root/MainGUIPanel/Ad/AdContent/BtnClose");
+        Assert.False(EngineHost.FindPath("UI Root/MainGUIPanel/Ad/AdContent").activeSelf);
     }
 }

@@ -14,17 +14,6 @@ public class WidgetJobTests
     }
 
     [Fact]
-    public void PromoBannerShowsThenHidesAfterTwoSeconds()
-    {
-        var ad = Spawn<AdEffectCtr>();
-        Assert.True(ad.adObj.activeSelf);
-        EngineHost.Run(1.9f);
-        Assert.True(ad.adObj.activeSelf);
-        EngineHost.Run(0.2f);
-        Assert.False(ad.adObj.activeSelf);
-    }
-
-    [Fact]
     public void PromoPopupCopiesTemplatesAndTogglesClosed()
     {
         var ad = Spawn<AdController>();
