@@ -91,6 +91,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_eqp_forge_res>(forgeData.onEqpForgeRes);
 		NetworkManager.Register<s2c_role_info>(PlayerManager.Instance.onRoleInfo);
 		NetworkManager.Register<s2c_bag_list>(PlayerManager.bagPacks.onBagList);
+		NetworkManager.Register<s2c_bag_list>(m => GUIManager.ExperiencePanel.notifyExpiring(m));
 		NetworkManager.Register<s2c_buy_itm_res>(PlayerManager.bagPacks.onBuyItmRes);
 		skillData = new SkillData();
 		missionData = new MissionData();

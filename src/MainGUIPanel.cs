@@ -28,9 +28,30 @@ public class MainGUIPanel : PadBase
 	// A level's guide takes the screen: the main screen hides.
 	public void HideMainUI() { ShowPad(false); }
 
-	// The bottom reminder icons, guide arrow, mission check and ride-trial countdown are art of the missing main screen.
-	public void ShowBottomTip(int type, bool show) { }
+	// The guide arrow and mission check are art of the missing main screen.
 	public void ShowArrow(bool show, bool isMission) { }
 	public void CheckLevelOrMission() { }
-	public void setRidertimer() { }
+
+	// The bottom reminder icons by type (2 pet or guard, 5 cloak, 7 vip); a click opens what the icon reminds of.
+	public void ShowBottomTip(int type, bool show) { transform.Find("BottomTip" + type).gameObject.SetActive(show); }
+	public void OnClickBottomTip(GameObject tip)
+	{
+		tip.SetActive(false);
+		if (tip.name == "BottomTip2") GUIManager.ExperiencePanel.notifyPetTimeOutCallback();
+		else if (tip.name == "BottomTip5") GUIManager.ExperiencePanel.notifyCloakTimeOutCallback();
+	}
+
+	// The ride trial's countdown: the seconds left kept under "<cid>_320"; when they run out the ride page offers the rides to buy.
+	public UILabel rideTimer;
+	public void setRidertimer() { CancelInvoke("RideTick"); RideTick(); }
+	void RideTick()
+	{
+		string key = PlayerManager.characterInfo.cid + "_320";
+		int left = PlayerPrefs.GetInt(key, 0);
+		rideTimer.gameObject.SetActive(left > 0);
+		rideTimer.text = TimerManager.get_time_ydms((uint)System.Math.Max(left, 0));
+		if (left <= 0) return;
+		PlayerPrefs.SetInt(key, left - 1);
+		if (left == 1) GUIManager.ExperiencePanel.OpenRidePanel(); else Invoke("RideTick", 1f);
+	}
 }

@@ -13,7 +13,13 @@ public class MissionData
 	NetSocket.Request.s2c_ply_msg arenaDay;
 	List<uint> accepted = new List<uint>();
 	public void onPlyMsg(NetSocket.Request.s2c_ply_msg msg) { if (msg.tp == 30) arenaDay = msg; }
-	public void onAccepted(NetSocket.Request.s2c_accepted_mis msg) { accepted = msg.ids ?? new List<uint>(); }
+	// A newly accepted mission may start an item trial (ex_guide.json).
+	public void onAccepted(NetSocket.Request.s2c_accepted_mis msg)
+	{
+		List<uint> old = accepted;
+		accepted = msg.ids ?? new List<uint>();
+		foreach (uint id in accepted) if (!old.Contains(id)) GUIManager.ExperiencePanel.CheckEXGuildDataByID((int)id);
+	}
 	public NetSocket.Request.s2c_ply_msg GetArenaDayData() { return arenaDay; }
 	public bool is_accepted_mis(uint id) { return accepted.Contains(id); }
 	public void comit_mis(uint id, bool a, bool b) { NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_mis { id = id }); }

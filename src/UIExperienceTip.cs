@@ -158,6 +158,12 @@ public class UIExperienceTip : PadBase
 		}
 	}
 
+	// Items with an expiry in the bag the server sends: each may remind of its permanent version.
+	public void notifyExpiring(NetSocket.Request.s2c_bag_list msg)
+	{
+		foreach (BaseItemInfo info in msg.itms ?? new List<BaseItemInfo>())
+			if (info.expire > 0) notifytimeReminder(new TmPrompt { item = info });
+	}
 	public void notifyVipReminder()
 	{
 		GUIManager.MainGUIPanel.ShowBottomTip(7, true);

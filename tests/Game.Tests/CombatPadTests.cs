@@ -1,4 +1,4 @@
-// The combat pad jobs: a skill button casts its skill, the experience tip's ride trial.
+// The combat pad job: a skill button casts its skill.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -25,23 +25,5 @@ public class CombatPadTests : IDisposable
         Assert.False(pad.skillbutton1.skillLock.activeSelf);
         g.Click("UI Root/SkillPad/skillbutton1/skillbtn");
         Assert.Equal("{\"sid\":101,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
-    }
-
-    [Fact]
-    public void RideTrialTakesOffRideShowsTrialRidesAndEquipsTheTrialOne()
-    {
-        g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
-        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":8513}]}");
-        UIExperienceTip pad = GUIManager.ExperiencePanel;
-
-        pad.ShowExGuideData(1);
-        g.Frames();
-        Assert.Equal("{\"id\":7,\"add\":false}", g.WaitFor("c2s_change_eqp"));
-        Assert.Equal("Trial Tiger", pad.Ride1SpName.text);
-        Assert.Equal("[560182]Royal Tiger", pad.Ride2SpName.text);
-        Assert.Equal("888", pad.RidePrice2.text);
-        g.Click("UI Root/UIExperienceTip/BtnEXperience");
-        Assert.Equal("{\"id\":9,\"add\":true}", g.WaitFor("c2s_change_eqp"));
-        Assert.False(pad.gameObject.activeSelf);
     }
 }

@@ -238,4 +238,25 @@ public class EventsJobTests : IDisposable
         g.Click("UI Root/MainGUIPanel/Ad/AdContent/BtnClose");
         Assert.False(EngineHost.FindPath("UI Root/MainGUIPanel/Ad/AdContent").activeSelf);
     }
+
+    [Fact]
+    public void AcceptedMissionStartsTheRideTrialWithItsReminders()
+    {
+        g.Send("s2c_role_info", "{\"level\":30,\"carr\":1,\"cid\":5}");
+        g.Open(open_window_type.MainGUIPanel);
+        g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
+        g.Send("s2c_accepted_mis", "{\"ids\":[12]}");
+        Assert.Equal("{\"id\":7,\"add\":false}", g.WaitFor("c2s_change_eqp"));
+        Assert.Equal("Trial Tiger", Text("UI Root/UIExperienceTip/Ride1SpName"));
+        Assert.Equal("00:50:00", Text("UI Root/MainGUIPanel/rideTimer"));
+        long later = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600;
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":10,\"tpid\":8511,\"expire\":1},{\"id\":9,\"tpid\":8513},{\"id\":11,\"tpid\":44651,\"expire\":" + later + "}]}");
+        Assert.Equal("{\"id\":10}", g.WaitFor("c2s_del_expire_itm"));
+        g.Click("UI Root/UIExperienceTip/BtnEXperience");
+        Assert.Equal("{\"id\":9,\"add\":true}", g.WaitFor("c2s_change_eqp"));
+
+        g.Click("UI Root/MainGUIPanel/BottomTip2");
+        g.Click("UI Root/UIExperienceTip/BuffOverPage/BtnBuy");
+        Assert.Equal("Buy Panda x1 for 300 ingots?", Dialog());
+    }
 }
