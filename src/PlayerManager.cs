@@ -20,7 +20,7 @@ public class PlayerManager
     // The shown pad of type T, or null.
     public static T OpenPad<T>() where T : PadBase { return (T)PadBase.activePadBaseList.Find(p => p is T); }
 
-    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen and an open forge pad redraw the role's values.
+    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen, an open forge pad and the settings pad's name redraw the role's values.
     public void onRoleInfo(NetSocket.Request.s2c_role_info msg)
     {
         if (msg.fields != null)
@@ -32,6 +32,8 @@ public class PlayerManager
         GUIManager.MainGUIPanel.UpdateRoleValue();
         ForgePanel forge = OpenPad<ForgePanel>();
         if (forge != null) forge.UpdateSoluValue();
+        pad_system system = OpenPad<pad_system>();
+        if (system != null) system.setCharacterName();
     }
 
     // The character of iid: the local player or one of the other players.
@@ -40,6 +42,40 @@ public class PlayerManager
         if (PlayerController != null && characterInfo != null && iid == characterInfo.iid) return PlayerController;
         RemotePlayerController rpc;
         return RemotePlayerManager.Instance.RemotePlayerControllers.TryGetValue(iid, out rpc) ? rpc : null;
+    }
+
+    // The player enters the world once the role has arrived: the local character, and the main screen with its skill bar holding the learned skills.
+    public void EnterWorld()
+    {
+        if (PlayerController != null || characterInfo.iid == 0) return;
+        PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
+        PlayerController.Spawn(characterInfo);
+        GUIManager.MainGUIPanel.ShowPad(true);
+        GameDataManager.skillData.ToSkillBar();
+    }
+
+    // The local player's or a monster's hp change (other players' go to RemotePlayerManager); a death runs the character's death, killer named.
+    public void OnAttChange(NetSocket.Request.s2c_attchange msg)
+    {
+        BaseController bc = Character(msg.iid);
+        if (bc == null || msg.hpchange == null) return;
+        if (!(bc is RemotePlayerController)) bc.components.health.OnHpChange(msg.hpchange);
+        ShowHeadWord(bc, msg.hpchange.hpadd);
+        if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
+    }
+
+    // The local player comes back to life where the server says; another player through RemotePlayerManager.
+    public void OnRespawn(NetSocket.Request.s2c_respawn msg)
+    {
+        if (PlayerController != null && msg.iid == characterInfo.iid) PlayerController.WhenReSpawn(msg);
+        else RemotePlayerManager.Instance.RemotePlayerRelive(msg);
+    }
+
+    // A character in the zone by iid: the local player, another player or a monster.
+    BaseController Character(uint iid)
+    {
+        MonsterController mc;
+        return GetController(iid) ?? (MonsterManager.Instance.MonsterControllers.TryGetValue(iid, out mc) ? mc : null);
     }
 
     // An education mount look: the character rides the look's model, or gets down.
@@ -51,12 +87,35 @@ public class PlayerManager
         else bc.GetDownMount();
     }
 
-    // Pets, babies, fashion models, head texts and nobility rings are drawn by the missing model and head display code.
+    // Fashion models and nobility rings are drawn by the missing model and head display code.
     public void ChangeBaoBao(uint iid, bool add, uint tpid) { }
     public void ChangeFollowPet(uint iid, bool add, uint tpid) { }
     public void AddFashionEquip(uint iid, uint tpid, bool isFashion, int pos) { }
-    public void AddHeadHudText(uint guid) { }
-    public void InitialHudtext(BaseController bc) { }
+
+    // Head words: one HUDText per character (by GUID) under the HUD root, whose camera places the words.
+    System.Collections.Generic.Dictionary<uint, HUDText> hudTexts = new System.Collections.Generic.Dictionary<uint, HUDText>();
+
+    public void AddHeadHudText(uint guid)
+    {
+        if (hudTexts.ContainsKey(guid)) return;
+        if (HUDRoot.go == null) ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/HUDRoot"))).transform.parent = GUIManager.Instance.transform;
+        UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/HUDText"));
+        go.name = "HUDText_" + guid;
+        go.transform.parent = HUDRoot.go.transform;
+        hudTexts[guid] = go.GetComponent<HUDText>();
+    }
+
+    public void InitialHudtext(BaseController bc) { AddHeadHudText(bc.GUID); }
+
+    // A character's hp change shows as a number above it.
+    public void ShowHeadWord(BaseController bc, int hpadd)
+    {
+        HUDText hud;
+        if (!hudTexts.TryGetValue(bc.GUID, out hud)) return;
+        UnityEngine.Camera cam = HUDRoot.go.GetComponent<UnityEngine.Camera>();
+        hud.Add(bc is PlayController ? HeadWordsUsage.PlayerDropBlood : HeadWordsUsage.MosnterDropBlooad, hpadd, 0f, 1f,
+            UnityEngine.Vector3.right, UnityEngine.Vector3.up, UnityEngine.Vector3.forward, cam, cam, bc.CacheTrans.position);
+    }
     public void SetnNobName(BaseController bc, int wuxunLevel, int camp, bool show, bool isMonster) { }
     public string getPlayerName() { return string.Empty; }
 

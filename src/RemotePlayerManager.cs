@@ -59,6 +59,22 @@ public class RemotePlayerManager : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// The player goes to another map: the old map's players go, and players entering while the
+	/// new map loads wait for OnChangeMapFin.
+	/// </summary>
+	public void OnChangeMap(s2c_change_map msg){
+		SystemManager.IsChangingMap = true;
+		Dispose();
+		StartCoroutine(LoadMap(msg.map));
+	}
+
+	System.Collections.IEnumerator LoadMap(uint map){
+		yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("map" + map, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+		SystemManager.IsChangingMap = false;
+		OnChangeMapFin();
+	}
+
+	/// <summary>
 	/// Replays what was queued while the map was changing. Pending enter records are moved into
 	/// RemotePlayerEnterInfos before the show-info request, because AddRemotePlayer ignores any cid
 	/// it cannot find there.
@@ -138,11 +154,9 @@ public class RemotePlayerManager : MonoBehaviour {
 					iidList.Add(re.cid);
 				}
 			}
-			// This sits inside the loop, so each later entry sends the growing list again and
-			// earlier cids are asked for more than once.
-			if(iidList.Count>0){
-				AskRemotePlayer(iidList);
-			}
+		}
+		if(iidList.Count>0){
+			AskRemotePlayer(iidList);
 		}
 	}
 	
@@ -721,8 +735,8 @@ public class RemotePlayerManager : MonoBehaviour {
 		}
 
 		int i = 0;
-		// The indexer throws if no lookup for this name is pending.
-		List<Action<string , uint>> arys = _playerCidCBs[data.name];
+		List<Action<string , uint>> arys;
+		_playerCidCBs.TryGetValue(data.name, out arys);
 		if(arys != null) {
 			for(i = 0 ; i < arys.Count ; i++) {
 				Action<string , uint> cb = arys[i];

@@ -43,6 +43,7 @@ public class SystemManager : MonoBehaviour
         PadBase.callback = null;
         PadBase.cachePb = null;
         PlayerManager.Instance = new PlayerManager();
+        MonsterManager.Instance = new MonsterManager();
         PlayerManager.characterInfo = new RoleInfo();
         PlayerManager.bagPacks = new BagPacks();
 
@@ -64,7 +65,19 @@ public class SystemManager : MonoBehaviour
         NetworkManager.ClientHandle.ClearHandlers();
         GameDataManager.Init();
         luaEnv = new XLua.LuaEnv();
-        NetworkManager.Connect(host, port);
+        GameObject dialog = (GameObject)Instantiate(Resources.Load("UI/ConfirmDialogUpdate"));
+        dialog.name = "ConfirmDialogUpdate";
+        dialog.transform.parent = uiRoot.transform;
+        Connect(host, port);
+    }
+
+    // The connecting animation shows while connecting; a failed connect shows the network error dialog, whose retry connects again.
+    static void Connect(string host, int port)
+    {
+        ConfirmDialogUpdate.ShowConnectingAnimation();
+        try { NetworkManager.Connect(host, port); }
+        catch (System.Net.Sockets.SocketException) { ConfirmDialogUpdate.ShowNetworkError(() => Connect(host, port)); }
+        finally { ConfirmDialogUpdate.HideConnectingAnimation(); }
     }
 
     static GameObject AddChild(GameObject parent, string name)
@@ -76,12 +89,17 @@ public class SystemManager : MonoBehaviour
 
     public Coroutine StartCoroutines(IEnumerator routine) { return StartCoroutine(routine); }
 
-    // Back to role choice: the open pads close, the loading screen shows and the session with the server ends.
+    // Back to role choice: the open pads close, the loading screen shows with the role's model and the session with the server ends.
     public IEnumerator OnClickChangeRole(int level)
     {
         charCreateLevel = level;
         foreach (PadBase pad in PadBase.activePadBaseListClone) pad.ShowPad(false);
         Loading.gameObject.SetActive(true);
+        // The role choice shows the role's model.
+        CharBuilderModelBag roleModel = Loading.GetComponent<CharBuilderModelBag>() ?? Loading.gameObject.AddComponent<CharBuilderModelBag>();
+        roleModel.dragObj = Loading.gameObject;
+        RoleInfo role = PlayerManager.characterInfo;
+        roleModel.SpawnCharModel(Loading.transform, role.carr, (int)role.sex, role.clothing, role.weapon_right_);
         yield return null;
         NetworkManager.Close();
     }

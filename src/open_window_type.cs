@@ -47,6 +47,7 @@ public enum open_window_type
     PlayCrapsPanel,
     SheildPanel,
     MarryPanel,
+    CrossServiceHall,
     FestivalPanel,
     GetStrongerPanel
 }
