@@ -72,6 +72,10 @@ public class RemotePlayerManager : MonoBehaviour {
 		yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("map" + map, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 		SystemManager.IsChangingMap = false;
 		OnChangeMapFin();
+		// The loading is over: what waited for it runs once (an event's travel then kills the monsters there).
+		System.Action over = SystemManager.Loading.LoadOverAct;
+		SystemManager.Loading.LoadOverAct = null;
+		if (over != null) over();
 	}
 
 	/// <summary>

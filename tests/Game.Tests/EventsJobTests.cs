@@ -81,6 +81,14 @@ public class EventsJobTests : IDisposable
         g.Click(Pad + "RightTitleBtn");
         g.Send("s2c_get_ract_res", Info);
         Assert.Contains("[url=autokillmon_10_40_60]Swamp Lord", Text(Pad + "ContentTitle0"));
+
+        // Go-kill: the player (in the world once the role has an iid) walks to the monster and, once the map has loaded, hunts there.
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Click(Pad + "GotoPos0");
+        Assert.Equal(new Vector3(40, 0, 60), PlayController.Instance.transform.position);
+        Assert.NotNull(SystemManager.Loading.LoadOverAct);
+        g.Send("s2c_change_map", "{\"map\":10}");
+        Assert.Null(SystemManager.Loading.LoadOverAct);
     }
 
     [Fact]
