@@ -744,7 +744,7 @@ public class CopyEndPanel : PadBase
         if (_curr_lvl_conf == null)
             return;
         uint _d = GameDataManager.levelData.current_diff;
-        Variant _difflvl = _curr_lvl_conf["diff_lvl"][(Variant)_d];
+        Variant _difflvl = _curr_lvl_conf["diff_lvl"]?[(Variant)_d] ?? new Variant();
 
         if (bagitems == null)
         {

@@ -20,8 +20,12 @@ public class CopyGuidePanel : PadBase
 	public BattleGuide _battleGuide { get { return Battle.GetComponent<BattleGuide>(); } }
 	public ClanWarGuide _clanWarGuide { get { return ClanWar.GetComponent<ClanWarGuide>(); } }
 
-	// A guide's event when the level is lost or left ("onNextLvl"); no guide listens here.
-	public void loseCallback(string evt, Variant data) { }
+	// A guide's event when the level is lost or left: "onNextLvl" enters the tower's next floor (its "levelmis" "next") once the level is left.
+	public void loseCallback(string evt, Variant data)
+	{
+		Variant next = evt == "onNextLvl" ? LoadConfigManager.svrLevelConfig.get_levelmis_data(GUIManager.pad_CopyMap.Get_towerLvlData()["tpid"]._uint)?["next"] : null;
+		if (next != null) GameDataManager.levelData.SetOutLevelAction(() => GameDataManager.levelData.enter_scritp(next._uint, 0, (uint)LevelManager.Difficulty.NORMAL));
+	}
 
 	public uint _getCurMap() { return _curClientConf == null ? 0 : (uint)_curClientConf["map"]; }
 

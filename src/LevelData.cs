@@ -64,7 +64,7 @@ public class LevelData
 	}
 
 	s2c_get_lvlmis_res lvlmis;
-	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; }
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; if (GUIManager.pad_CopyMap.IsShow()) GUIManager.pad_CopyMap.reflushPageData(0); }
 	public s2c_get_lvlmis_res get_lvlmis_data() { return lvlmis; }
 
 	public Variant get_curr_lvl_conf() { return _cur_level == null ? null : LoadConfigManager.svrLevelConfig.get_level_data(_cur_level.ltpid); }
@@ -158,11 +158,13 @@ public class LevelData
 
 	public void SetOutLevelAction(Action act) { outLevelAction = act; }
 
-	// Leaves the level: asks the server, forgets the level and runs the action set for leaving it.
+	// Leaves the level: asks the server, forgets the level, closes its guide and result pads and runs the action set for leaving it.
 	public void OutLevel()
 	{
 		NetworkManager.ClientHandle.Send(new c2s_leave_lvl());
 		_cur_level = null;
+		GUIManager.CopyGuidePanel.ShowPad(false);
+		GUIManager.CopyEndPanel.ShowPad(false);
 		Action act = outLevelAction;
 		outLevelAction = null;
 		if (act != null) act();

@@ -20,4 +20,5 @@ public class SvrLevelConfig
 	// The level a challenge (ladder) entry enters: its "tpid".
 	public Variant GetChallengelvl(uint ltpid) => levels[(int)ltpid]?["tpid"];
 	public Variant get_levelmis_data(uint tpid) => levels["levelmis"]?[(int)tpid];
+	public Variant get_levelmis_list() => levels["levelmis"];
 }

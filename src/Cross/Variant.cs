@@ -143,6 +143,7 @@ namespace Cross
             {
                 if (key == null) return null;
                 if (map != null) return map.TryGetValue(key, out Variant v) ? v : null;
+                if (arr != null && key == "length") return arr.Count;
                 return arr != null && int.TryParse(key, out int i) ? this[i] : null;
             }
             set
