@@ -1,4 +1,4 @@
-// Stands in for the game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
+// The game's in-level guide pad (GUIManager.CopyGuidePanel): the level the player entered, its config and mode, and the guide section that mode shows.
 using Cross;
 using NetSocket.Request;
 using UnityEngine;
@@ -58,8 +58,10 @@ public class CopyGuidePanel : PadBase
 			case "Marry": Marry.GetComponent<MarryGuide>()._setModeD(); break;
 			case "GetTreasure": getTreasureGuide._setModeD(); break;
 			case "CrossBoss": crossBossGuide._setModeD(); break;
-			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); break;
+			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); Fight.GetComponent<FightGuide>().OpenCampPt(); break;
+			case "Pvp": Pvp.SetActive(true); break;
 		}
+		bossHurtRank.gameObject.SetActive(_curClientConf.ContainsKey("boss_awd"));
 		if (_curClientConf.ContainsKey("boss_awd"))
 			bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true);
 	}

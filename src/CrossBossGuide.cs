@@ -117,6 +117,7 @@ public class CrossBossGuide : MonoBehaviour
     {
         if (gameObject.activeInHierarchy)
         {
+            onPointProcess();
             // Boss timers are rebuilt at most once every 5 real seconds, not on every frame.
             if(Time.realtimeSinceStartup - gap > 5f)
             {

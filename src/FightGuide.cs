@@ -153,7 +153,6 @@ public class FightGuide : MonoBehaviour
                 scoreRank[i].gameObject.SetActive(false);
             }
             openCallback();
-            GameDataManager.levelData.get_lvl_pvpinfo_pt();
             OnPlayerIn();
         }
     }
@@ -163,9 +162,8 @@ public class FightGuide : MonoBehaviour
         if (!_isRegProcess)
         {
             _isRegProcess = true;
-            // Seconds since 1970 from local time. onScriptWarProcess compares _startTm with server
-            // milliseconds, so the first check fires a board request right away.
-            _startTm = (System.DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / 10000000;
+            // Server milliseconds, as onScriptWarProcess compares: the next board request is 30 s away.
+            _startTm = NetSocket.Connection.cur_server_tm;
             onScriptWarProcess();
         }
         _setSelfRank();

@@ -77,6 +77,8 @@ public class LevelData
 		int n;
 		killedMonsters.TryGetValue(mid, out n);
 		killedMonsters[mid] = n + 1;
+		GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>().SetKillCnt(get_level_kilmon_count((uint)current_lvl).ToString());
+		GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>().levelKill();
 	}
 
 	// The in-level guides' server data: the faction battle's score board, the clan war's defending side, each level's collected count.
@@ -124,6 +126,7 @@ public class LevelData
 	{
 		pvpBoard = res.infos;
 		GUIManager.CopyGuidePanel.Fight.GetComponent<FightGuide>().UpdateWarPtRank(res);
+		GUIManager.CopyGuidePanel.Fight.GetComponent<FightGuide>().UpdateCampPt();
 	}
 
 	// A level refresh: its stages start the battle (or clan war) guide; its monsters update the clan war's bosses or the chests' respawns.

@@ -36,5 +36,5 @@ public enum ClanWarProgressTips { BATTLESTEP = 1, WAITSTEP = 2 }
 
 public static class MessageCollection
 {
-	public enum C2S_LIST { c2s_user_req_add_level_time = 40 }
+	public enum C2S_LIST { c2s_user_req_add_level_time = 44 }
 }

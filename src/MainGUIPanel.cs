@@ -14,11 +14,15 @@ public class MainGUIPanel : PadBase
 	public void RedBack(bool show, int index) { transform.Find("RedBack" + index).gameObject.SetActive(show); }
 	public void ShowUIRemind() { int n = 0; foreach (int t in GameDataManager.lguiNewKfActivityData.ChargeBackRedTips) n += t; RedBack(n > 0, 12); }
 
-	// The selected player's head, the role's hp/shield bars and the PK mode icon are art of the missing main screen.
+	// The selected player's head and the role's hp/shield bars are art of the missing main screen.
 	public void ShowOtherPlayerHead(bool show) { }
-	public void ChangePk(int pkState) { }
 	public void UpdateRoleValue() { }
-	public void ShowFbExpInfo(bool show) { }
+
+	// The PK mode the server set ("pkstate" texts); the exp the experience level gave.
+	public UILabel pkState;
+	public UILabel fbExp;
+	public void ChangePk(int state) { pkState.text = SystemManager.database.GetLanguagePark("pkstate", state.ToString()); }
+	public void ShowFbExpInfo(bool show) { fbExp.gameObject.SetActive(show); fbExp.text = GUIManager.CopyEndPanel.expLevelExp.ToString(); }
 	public void OnClickAutoGame() { }
 
 	// A level's guide takes the screen: the main screen hides.

@@ -1074,7 +1074,7 @@ public class Pad_cutscene : PadBase
         ShowPad(true);
         // cur_server_tm is in milliseconds, and the end time is kept in whole seconds. Example: a
         // server time of 1000000 ms and a length of 90 give _endTm = 1090.
-        _endTm = NetSocket.Connection.cur_server_tm / 1000 + length;
+        _endTm = NetSocket.Connection.cur_server_tm / 1000 + (double)length;
         clockEnable = true;
         // The remaining time is shown right away so the label does not show stale text until the
         // next Update.

@@ -60,7 +60,7 @@ public class PlayerManager
     public void SaveQuickbar()
     {
         if (PlayerSkillUseController.Instance != null)
-            NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_conf { quickbar = PlayerSkillUseController.Instance.GetQuickBarArr() });
+            GameDataManager.generalData.SendSaveQuickbar(PlayerSkillUseController.Instance.GetQuickBarArr());
     }
 
     // A skill slot's swipe: "showUI" opens the pad that manages that skill type (the wings' and cloak's pads are the missing main UI's).

@@ -65,6 +65,7 @@ public class SystemManager : MonoBehaviour
         GameDataManager.Init();
         luaEnv = new XLua.LuaEnv();
         NetworkManager.Connect(host, port);
+        GameDataManager.generalData.getClientConf();
     }
 
     static GameObject AddChild(GameObject parent, string name)

@@ -40,7 +40,7 @@ public static class UIUtility
     public static string strGetFormatTime(System.DateTime t) { return t.ToString("yyyy-MM-dd HH:mm"); }
 
     // A language text of a part (the in-level guides' tips and tower texts).
-    public static string tansformTxt(string part, string key) { return SystemManager.database.GetLanguagePark(part, key); }
+    public static string tansformTxt(string part, string key) { string t = SystemManager.database.GetLanguagePark(part, key); return t == key ? string.Empty : t; }
     public static string GetHtmlText(string part, string key) { return SystemManager.database.GetLanguagePark(part, key); }
 
     // Seconds as mm:ss, or hh:mm:ss with withHour.
