@@ -62,6 +62,7 @@ public class CopyGuidePanel : PadBase
 			case "Pvp": Pvp.SetActive(true); break;
 		}
 		bossHurtRank.gameObject.SetActive(_curClientConf.ContainsKey("boss_awd"));
+		if (_curClientConf.ContainsKey("cutscene")) GameManager.Cutscenemgr.Play(_curClientConf["cutscene"]);
 		if (_curClientConf.ContainsKey("boss_awd"))
 			bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true);
 	}

@@ -168,6 +168,9 @@ public class LevelData
 		_cur_level = null;
 		GUIManager.CopyGuidePanel.ShowPad(false);
 		GUIManager.CopyEndPanel.ShowPad(false);
+		GameManager.Cutscenemgr.Stop();
+		GUIManager.TutorialPanel.EndClock();
+		GUIManager.TutorialPanel.ResetCutScenePad();
 		Action act = outLevelAction;
 		outLevelAction = null;
 		if (act != null) act();

@@ -1,4 +1,4 @@
-// Stands in for the game's scene effect managers: skill particles, cutscenes, boss cameras, head texts and the boss-death slow motion; none draws anything in this host.
+// Stands in for the game's scene effect managers: skill particles, boss cameras, head texts and the boss-death slow motion; none draws anything in this host.
 using UnityEngine;
 
 public class ParticleManager
@@ -12,13 +12,6 @@ public class ParticleManager
 		go.transform.SetParent(parent, false);
 		if (done != null) done(go);
 	}
-}
-
-public class CutsceneManager
-{
-	// No cutscene plays here, so no monster is hidden by one.
-	public bool CheckMonsterHide(int modelId) { return false; }
-	public bool CutscenePlaying() { return false; }
 }
 
 public class CameraEffectManager
