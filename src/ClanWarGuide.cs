@@ -205,6 +205,9 @@ public class ClanWarGuide : MonoBehaviour
 	protected Variant _getCurProInfo()
 	{
 		Variant rst = null;
+		// Before the server's first health data the war is at its first stage, its boss unhurt.
+		if (_monsHp.Count == 0)
+			return APP.createGroup("hp_per", 100, "idx", 1);
 		// _monsHp is kept sorted by mon_id, so the first boss with health left is the current
 		// stage and its position plus 1 is the stage number.
 		for (int i = 0; i < _monsHp.Count; i++)

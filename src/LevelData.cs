@@ -88,6 +88,12 @@ public class LevelData
 
 	public Variant GetCitywarInfo() { return citywarInfo; }
 
+	public void onCollect(s2c_collect_itm_res res)
+	{
+		collectCnt[res.ltpid] = res.collect_cnt;
+		GUIManager.CopyGuidePanel.Treasure.GetComponent<TreasureGuide>().OnCollectInlvl(APP.createGroup("ltpid", res.ltpid, "collect_cnt", res.collect_cnt));
+	}
+
 	public int get_level_kilmon_count(uint ltpid)
 	{
 		int n = 0;

@@ -23,7 +23,12 @@ public class MainGUIPanel : PadBase
 	public UILabel fbExp;
 	public void ChangePk(int state) { pkState.text = SystemManager.database.GetLanguagePark("pkstate", state.ToString()); }
 	public void ShowFbExpInfo(bool show) { fbExp.gameObject.SetActive(show); fbExp.text = GUIManager.CopyEndPanel.expLevelExp.ToString(); }
-	public void OnClickAutoGame() { }
+	// Auto-fight: the player heads for the level's fighting ground (its config's "x", "y").
+	public void OnClickAutoGame()
+	{
+		Cross.Variant conf = GUIManager.CopyGuidePanel._curClientConf;
+		if (conf != null && conf.ContainsKey("x")) GUIManager.CopyGuidePanel.autokillmon(GUIManager.CopyGuidePanel._getCurMap(), conf["x"], conf["y"]);
+	}
 
 	// A level's guide takes the screen: the main screen hides.
 	public void HideMainUI() { ShowPad(false); }

@@ -28,6 +28,13 @@ namespace NetSocket.Request
 		public uint to_iid;
 	}
 
+	// A level's collected count after a collection.
+	public class s2c_collect_itm_res
+	{
+		public uint ltpid;
+		public int collect_cnt;
+	}
+
 	public class c2s_get_wrdboss_respawntm
 	{
 		public bool all;

@@ -1,0 +1,179 @@
+// The levels jobs as a user drives them: entering a level, its guide, its end, the instance clock and cutscenes, PK and quickbar.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelsJobTests : IDisposable
+{
+    readonly GameFixture g = new GameFixture();
+
+    public void Dispose() { g.Dispose(); }
+
+    static long Now { get { return NetSocket.Connection.cur_server_tm / 1000; } }
+
+    void Enter(int ltpid, string more = "") { g.Send("s2c_enter_lvl_res", "{\"ltpid\":" + ltpid + ",\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 600) + more + "}"); }
+
+    static string Text(string path) { return EngineHost.FindPath("UI Root/" + path).GetComponent<UILabel>().text; }
+
+    string Tip { get { return Text("UIToolTipManager/SystemTip/Text"); } }
+
+    void Ok() { g.Click("UI Root/UIToolTipManager/SystemTip/OK"); }
+
+    [Fact]
+    public void CopyMapLevelAsksForTheEntryCostThenEnters()
+    {
+        g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
+        g.Open(open_window_type.CopyMapPanel);
+        g.Click("UI Root/pad_CopyMap/Levels/9001");
+        Assert.Equal("No free entries left. Spend 10 ingots to enter Arena? (1 left)", Tip);
+        Ok();
+        Assert.Contains("\"ltpid\":9001", g.WaitFor("c2s_enter_lvl"));
+    }
+
+    [Fact]
+    public void TowerEndLeavesForTheNextFloorAndFactionEndShowsCampPoints()
+    {
+        g.Send("s2c_role_info", "{\"level\":10}");
+        g.Send("s2c_get_lvlmis_res", "{\"chapter\":1,\"idx\":3}");
+        Enter(103);
+        g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
+        Assert.Matches("^Leaving in (29|30) s$", Text("CopyEndPanel/TowerRemainTime"));
+        g.Click("UI Root/CopyEndPanel/TowerToNextBtn");
+        Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
+        Assert.Contains("\"ltpid\":113", g.WaitFor("c2s_enter_lvl"));
+        Assert.False(GUIManager.CopyEndPanel.IsShow());
+        Enter(501, ",\"sidept\":[{\"sideid\":1,\"pt\":1200}]");
+        g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
+        Assert.Equal("Camp 1 points: 1200", Text("CopyEndPanel/camp1Pt"));
+    }
+
+    [Fact]
+    public void ClanWarStartsAtTheFirstGateAndAsksBeforeLeaving()
+    {
+        Enter(102);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":5,\"tm\":" + (Now + 300) + "}]}");
+        Assert.Equal("1/4", Text("CopyGuidePanel/ClanWar/processLabel"));
+        g.Click("UI Root/CopyGuidePanel/ClanWar/btn_exit");
+        Assert.Equal("Leave the guild war?", Tip);
+    }
+
+    [Fact]
+    public void CrossBossTimerRunsAndBuyingTimeAsksForIngots()
+    {
+        Enter(118);
+        g.Wait(1);
+        Assert.StartsWith("00:09:5", Text("CopyGuidePanel/CrossBoss/timeText"));
+        g.Click("UI Root/CopyGuidePanel/CrossBoss/BuyDelayTimeBtn");
+        Assert.Equal("Spend 30 ingots to extend the time?", Tip);
+    }
+
+    [Fact]
+    public void FactionGuideAsksForTheBoardOnceAndShowsSideTotals()
+    {
+        Enter(108, ",\"sidept\":[{\"sideid\":1,\"pt\":1200},{\"sideid\":2,\"pt\":900}]");
+        Assert.Equal("1200", Text("CopyGuidePanel/Fight/GoodSide"));
+        Assert.Equal("900", Text("CopyGuidePanel/Fight/BadSide"));
+        g.Frames();
+        Assert.Single(g.Requests.Where(r => r.StartsWith("c2s_lvl_pvpinfo_board ")));
+        g.Click("UI Root/CopyGuidePanel/Fight/btn_exit");
+        Assert.Equal("Leave the battle?", Tip);
+    }
+
+    [Fact]
+    public void TreasureHudBuysTimeAndAutoBuysAtThirtySeconds()
+    {
+        Enter(109);
+        g.Click("UI Root/CopyGuidePanel/GetTreasure/BuyDelayTimeBtn");
+        Assert.Equal("Spend 20 ingots to extend the time?", Tip);
+        Ok();
+        Assert.Equal("Not enough ingots. Go to the shop to top up?", Tip);
+        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Send("s2c_enter_lvl_res", "{\"ltpid\":109,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 32) + "}");
+        g.Click("UI Root/CopyGuidePanel/GetTreasure/autoBuy");
+        g.Wait(3);
+        Assert.Contains("\"tp\":44", g.WaitFor("c2s_ply_msg"));
+    }
+
+    [Fact]
+    public void BossPointAndPracticeExitAskFirst()
+    {
+        Enter(106);
+        g.Click("UI Root/CopyGuidePanel/Point/btn_exit");
+        Assert.Equal("Leave this level?", Tip);
+        Enter(105);
+        g.Click("UI Root/CopyGuidePanel/Practice/btn_exit");
+        Assert.Equal("Leave the training?", Tip);
+    }
+
+    [Fact]
+    public void TowerFloorPageFollowsTheServersProgress()
+    {
+        g.Send("s2c_get_lvlmis_res", "{\"chapter\":1,\"idx\":3}");
+        g.Open(open_window_type.CopyMapPanel);
+        Assert.Equal("Floor 4", Text("pad_CopyMap/_NineContent/FatherPos/4/child3"));
+        Assert.Equal("3/2层", Text("pad_CopyMap/_NineContent/CarAnnMax"));
+        Assert.Equal("1", Text("pad_CopyMap/_NineContent/ResetCnt"));
+    }
+
+    [Fact]
+    public void CollectedCountFollowsTheServer()
+    {
+        Enter(104);
+        Assert.Equal("0/10", Text("CopyGuidePanel/Treasure/countLabel"));
+        g.Send("s2c_collect_itm_res", "{\"ltpid\":104,\"collect_cnt\":3}");
+        Assert.Equal("3/10", Text("CopyGuidePanel/Treasure/countLabel"));
+        g.Click("UI Root/CopyGuidePanel/Treasure/btn_exit");
+        Assert.Equal("Leave the treasure vault?", Tip);
+    }
+
+    [Fact]
+    public void ArenaCountsDownWithTheJoystickLocked()
+    {
+        Enter(9001);
+        Assert.Equal("[timer3]", Text("CopyGuidePanel/Pvp/time321"));
+        Assert.True(PvpGuide.InPvpReadyTime);
+        Assert.False(EngineHost.FindPath("UI Root/CopyGuidePanel/bossHurtRank").activeInHierarchy);
+    }
+
+    [Fact]
+    public void InstanceClockCountsDownAndLeaveAsksFirst()
+    {
+        Enter(115);
+        g.Wait(2);
+        Assert.StartsWith("00:00:5", Text("Pad_cutscene/timeRemain"));
+        g.Click("UI Root/Pad_cutscene/LevaBtn");
+        Assert.Equal("Leave the level?", Tip);
+        Ok();
+        Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
+        Assert.False(GUIManager.CopyGuidePanel.IsShow());
+    }
+
+    [Fact]
+    public void LevelCutsceneTalksTeachesAndEnds()
+    {
+        Enter(115);
+        g.Wait(4);
+        Assert.StartsWith("The ", Text("Pad_cutscene/LeftWord"));
+        g.Wait(6);
+        Assert.Equal("Drag the joystick to move.", Text("Pad_cutscene/showwords"));
+        g.Wait(7);
+        Assert.Equal("Tap the titan icon to awaken its power.", Text("Pad_cutscene/guidStr"));
+        g.Wait(4);
+        Assert.True(EngineHost.FindPath("UI Root/Pad_cutscene/endtexture").activeInHierarchy);
+    }
+
+    [Fact]
+    public void PkStateFollowsTheStageUnlessTheLevelLocksIt()
+    {
+        Assert.NotNull(g.WaitFor("c2s_get_conf"));
+        Enter(119);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":3,\"tm\":" + (Now + 60) + "}]}");
+        Enter(101);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":3,\"tm\":" + (Now + 60) + "}]}");
+        Assert.Equal("{\"tp\":1,\"pk_state\":1}", g.WaitFor("c2s_set_pk_state"));
+        Assert.Single(g.Requests.Where(r => r.StartsWith("c2s_set_pk_state ")));
+        g.Send("s2c_set_pk_state_res", "{\"pk_state\":1}");
+        Assert.Equal("PK", Text("MainGUIPanel/pkState"));
+    }
+}
