@@ -43,12 +43,14 @@ public class LevelGuideTests : IDisposable
     {
         Enter(102);
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":5,\"tm\":" + (Now + 300) + "}]}");
-        Assert.Equal("4/4", Text("ClanWar/processLabel"));
+        Assert.Equal("1/4", Text("ClanWar/processLabel"));
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":3,\"mons\":[{\"mon_id\":1,\"hp_per\":0},{\"mon_id\":2,\"hp_per\":40},{\"mon_id\":3,\"hp_per\":100}]}");
         Assert.Equal("2/4", Text("ClanWar/processLabel"));
         Assert.Equal("40%", Text("ClanWar/bloodLabel"));
         Assert.Equal("Defend the inner gate", Text("ClanWar/tragetLabel"));
         Assert.Equal("The outer gate fell: fall back!", Text("ClanWar/stepTipLable"));
+        g.Click("UI Root/CopyGuidePanel/ClanWar/btn_exit");
+        Assert.Equal("Leave the guild war?", EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip/Text").GetComponent<UILabel>().text);
     }
 
     [Fact]

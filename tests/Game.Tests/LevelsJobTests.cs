@@ -1,6 +1,5 @@
 // The levels jobs as a user drives them: entering a level, its guide, its end, the instance clock and cutscenes, PK and quickbar.
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -49,16 +48,6 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void ClanWarStartsAtTheFirstGateAndAsksBeforeLeaving()
-    {
-        Enter(102);
-        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":5,\"tm\":" + (Now + 300) + "}]}");
-        Assert.Equal("1/4", Text("CopyGuidePanel/ClanWar/processLabel"));
-        g.Click("UI Root/CopyGuidePanel/ClanWar/btn_exit");
-        Assert.Equal("Leave the guild war?", Tip);
-    }
-
-    [Fact]
     public void CrossBossTimerRunsAndBuyingTimeAsksForIngots()
     {
         Enter(118);
@@ -75,7 +64,7 @@ public class LevelsJobTests : IDisposable
         Assert.Equal("1200", Text("CopyGuidePanel/Fight/GoodSide"));
         Assert.Equal("900", Text("CopyGuidePanel/Fight/BadSide"));
         g.Frames();
-        Assert.Single(g.Requests.Where(r => r.StartsWith("c2s_lvl_pvpinfo_board ")));
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_lvl_pvpinfo_board "));
         g.Click("UI Root/CopyGuidePanel/Fight/btn_exit");
         Assert.Equal("Leave the battle?", Tip);
     }
@@ -172,7 +161,7 @@ public class LevelsJobTests : IDisposable
         Enter(101);
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":3,\"tm\":" + (Now + 60) + "}]}");
         Assert.Equal("{\"tp\":1,\"pk_state\":1}", g.WaitFor("c2s_set_pk_state"));
-        Assert.Single(g.Requests.Where(r => r.StartsWith("c2s_set_pk_state ")));
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_set_pk_state "));
         g.Send("s2c_set_pk_state_res", "{\"pk_state\":1}");
         Assert.Equal("PK", Text("MainGUIPanel/pkState"));
     }
