@@ -1,4 +1,4 @@
-// The game's link handler: "openui_<window>[_<tab>]" opens that window.
+// The game's link handler: "openui_<window>[_<tab>]" opens that window; "autokillmon_<map>_<x>_<y>" walks there to fight.
 using System;
 
 public static class UrlTrigger
@@ -9,5 +9,6 @@ public static class UrlTrigger
 		open_window_type type;
 		if (p.Length > 1 && p[0] == "openui" && (Enum.TryParse(p[1] + "Panel", true, out type) || Enum.TryParse(p[1], true, out type)))
 			GUIManager.OpenWindow(type);
+		if (p.Length > 3 && p[0] == "autokillmon") GUIManager.CopyGuidePanel.autokillmon(uint.Parse(p[1]), uint.Parse(p[2]), uint.Parse(p[3]));
 	}
 }

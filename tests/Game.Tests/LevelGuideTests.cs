@@ -47,7 +47,7 @@ public class LevelGuideTests : IDisposable
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":3,\"mons\":[{\"mon_id\":1,\"hp_per\":0},{\"mon_id\":2,\"hp_per\":40},{\"mon_id\":3,\"hp_per\":100}]}");
         Assert.Equal("2/4", Text("ClanWar/processLabel"));
         Assert.Equal("40%", Text("ClanWar/bloodLabel"));
-        Assert.Equal("Defend the inner gate", Text("ClanWar/tragetLabel"));
+        Assert.Equal("[url=autokillmon_11_40_50]Defend the inner gate[/url]", Text("ClanWar/tragetLabel"));
         Assert.Equal("The outer gate fell: fall back!", Text("ClanWar/stepTipLable"));
         g.Click("UI Root/CopyGuidePanel/ClanWar/btn_exit");
         Assert.Equal("Leave the guild war?", EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip/Text").GetComponent<UILabel>().text);
