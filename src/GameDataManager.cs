@@ -125,6 +125,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
 		NetworkManager.Register<s2c_collect_itm_res>(levelData.onCollect);
+		NetworkManager.Register<s2c_role_info>(levelData.onRoleExp);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
 		NetworkManager.Register<s2c_get_dbmkt_itm_res>(itemData.onDbmktItm);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;

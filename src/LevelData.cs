@@ -165,6 +165,21 @@ public class LevelData
 		GUIManager.CopyEndPanel.OnLevelFinish(conf, msg);
 	}
 
+	// Exp the role gains in a level (s2c_role_info "exp") reaches the guides that count it and the result pad's experience-level total.
+	long roleExp = -1;
+	public void onRoleExp(s2c_role_info msg)
+	{
+		long exp = PlayerManager.characterInfo.exp;
+		if (in_level && roleExp >= 0 && exp > roleExp)
+		{
+			int got = (int)(exp - roleExp);
+			GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>()._updateGetEXP(got);
+			GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>()._updateGetEXP(got);
+			GUIManager.CopyEndPanel._updateGetEXP(got);
+		}
+		roleExp = exp;
+	}
+
 	public void SetOutLevelAction(Action act) { outLevelAction = act; }
 
 	// Leaves the level: asks the server, forgets the level, closes its guide and result pads and runs the action set for leaving it.

@@ -85,14 +85,25 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void BossPointAndPracticeExitAskFirst()
+    public void BossPointCountsExpAndAsksBeforeLeaving()
     {
+        g.Send("s2c_role_info", "{\"exp\":100}");
         Enter(106);
+        g.Send("s2c_role_info", "{\"exp\":350}");
+        Assert.Equal("250", Text("CopyGuidePanel/Point/ExpLabel"));
         g.Click("UI Root/CopyGuidePanel/Point/btn_exit");
         Assert.Equal("Leave this level?", Tip);
+    }
+
+    [Fact]
+    public void PracticeBuysItsExpItem()
+    {
+        g.Send("s2c_role_info", "{\"yb\":100}");
         Enter(105);
-        g.Click("UI Root/CopyGuidePanel/Practice/btn_exit");
-        Assert.Equal("Leave the training?", Tip);
+        g.Click("UI Root/CopyGuidePanel/Practice/BuyItem");
+        Assert.Equal("Buy Training Pill x1 for 10 ingots?", Tip);
+        Ok();
+        Assert.Contains("\"tpid\":2011", g.WaitFor("c2s_buy_itm"));
     }
 
     [Fact]
