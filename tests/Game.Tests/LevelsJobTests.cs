@@ -37,14 +37,14 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_get_lvlmis_res", "{\"chapter\":1,\"idx\":3}");
         Enter(103);
         g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
-        Assert.Matches("^Leaving in (29|30) s$", Text("CopyEndPanel/TowerRemainTime"));
-        g.Click("UI Root/CopyEndPanel/TowerToNextBtn");
+        Assert.Matches("^Leaving in (29|30) s$", Text("CopyEndPanel/TowerPage/TowerRemainTime"));
+        g.Click("UI Root/CopyEndPanel/TowerPage/TowerToNextBtn");
         Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
         Assert.Contains("\"ltpid\":113", g.WaitFor("c2s_enter_lvl"));
         Assert.False(GUIManager.CopyEndPanel.IsShow());
         Enter(501, ",\"sidept\":[{\"sideid\":1,\"pt\":1200}]");
         g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
-        Assert.Equal("Camp 1 points: 1200", Text("CopyEndPanel/camp1Pt"));
+        Assert.Equal("Camp 1 points: 1200", Text("CopyEndPanel/CampPage/camp1Pt"));
     }
 
     [Fact]

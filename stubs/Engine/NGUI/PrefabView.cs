@@ -10,7 +10,7 @@ using UnityEngine;
 internal static class PrefabView
 {
     // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click),
-    // "name": "NewName", "add": "ScriptType", "active": false, "exact": true, "arrays": { "field": 15, "other": ["a", "b"] } } }; exact: the child is laid out as it is,
+    // "name": "NewName", "add": "ScriptType", "active": false, "exact": true, "parent": "other/child" (moved under it), "arrays": { "field": 15, "other": ["a", "b"] } } }; exact: the child is laid out as it is,
     // nothing is added to it on demand; arrays: an array or list field of a script on the child gets that many children (field0…) or the named ones
     internal static void Apply(GameObject root, string path)
     {
@@ -35,6 +35,7 @@ internal static class PrefabView
                     case "name": go.name = p.Value.GetString(); break;
                     case "active": go.SetActive(p.Value.GetBoolean()); break;
                     case "exact": go.placeholder = !p.Value.GetBoolean(); break;
+                    case "parent": go.transform.SetParent(root.transform.Find(p.Value.GetString()), false); break;
                     case "add": go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p.Value.GetString())).First(t => t != null)); break;
                 }
         }
