@@ -20,6 +20,6 @@ public class PlayerEnterData
 		msg_lvl_cnt c;
 		if (cnts.TryGetValue(ltpid + "_" + diff, out c)) return APP.createGroup("free_cnt", c.free_cnt, "buy_cnt", c.buy_cnt);
 		Variant conf = LoadConfigManager.svrLevelConfig.get_level_data(ltpid);
-		return APP.createGroup("free_cnt", conf == null ? 0 : conf["dailyrep"]._int, "buy_cnt", 0);
+		return APP.createGroup("free_cnt", conf == null ? 0 : (int)conf["dailyrep"], "buy_cnt", 0);
 	}
 }

@@ -31,6 +31,24 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
+    public void EntryChecksAskForItemsAndBoughtEntriesAndRefuseATeamLevelNotOpened()
+    {
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":5,\"tpid\":2001,\"cnt\":3}]}");
+        g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":112,\"diff\":1,\"free_cnt\":0,\"buy_cnt\":2}]}");
+        g.Open(open_window_type.CopyMapPanel);
+        g.Click("UI Root/pad_CopyMap/Levels/120");
+        Assert.Equal("Your team leader has not opened this level yet.", Text("UIToolTipManager/PopTip"));
+        g.Click("UI Root/pad_CopyMap/Levels/111");
+        Assert.Equal("Spend Health Potion*1 to enter Potion Cellar?", Tip);
+        Ok();
+        Assert.Contains("\"ltpid\":111", g.WaitFor("c2s_enter_lvl"));
+        g.Click("UI Root/pad_CopyMap/Levels/112");
+        Assert.Equal("Spend 20 ingots for one more entry? (2 left to buy)", Tip);
+        Ok();
+        Assert.Contains("\"buy_enter_lvl\":1", g.WaitFor("c2s_enter_lvl"));
+    }
+
+    [Fact]
     public void TowerEndLeavesForTheNextFloorAndFactionEndShowsCampPoints()
     {
         g.Send("s2c_role_info", "{\"level\":10}");
@@ -45,6 +63,15 @@ public class LevelsJobTests : IDisposable
         Enter(501, ",\"sidept\":[{\"sideid\":1,\"pt\":1200}]");
         g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
         Assert.Equal("Camp 1 points: 1200", Text("CopyEndPanel/CampPage/camp1Pt"));
+    }
+
+    [Fact]
+    public void ResultOfALevelWithoutDifficultiesShowsWithoutRewards()
+    {
+        Enter(105);
+        g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (Now + 30) + "}");
+        Assert.Matches("^Leaving in (29|30) s$", Text("CopyEndPanel/SimplePage/RemainTime"));
+        Assert.False(EngineHost.FindPath("UI Root/CopyEndPanel/SimplePage/bagitems0").activeInHierarchy);
     }
 
     [Fact]
