@@ -61,9 +61,10 @@ public class CopyGuidePanel : PadBase
 			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); Fight.GetComponent<FightGuide>().OpenCampPt(); break;
 			case "Pvp": Pvp.SetActive(true); break;
 		}
-		bossHurtRank.gameObject.SetActive(_curClientConf.ContainsKey("boss_awd"));
 		if (_curClientConf.ContainsKey("cutscene")) GameManager.Cutscenemgr.Play(_curClientConf["cutscene"]);
+		// The damage ranking shows only in a level with a boss, set a frame on, after its Start (which collapses it) has run.
 		if (_curClientConf.ContainsKey("boss_awd"))
-			bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true);
+			DelayAction(1, () => bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true));
+		else bossHurtRank.CloseBossHurtRank();
 	}
 }

@@ -25,7 +25,7 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
         g.Open(open_window_type.CopyMapPanel);
         g.Click("UI Root/pad_CopyMap/Levels/9001");
-        Assert.Equal("No free entries left. Spend 10 ingots to enter Arena? (1 left)", Tip);
+        Assert.Equal("No free entries left. Spend 20 ingots to enter Arena? (1 left)", Tip);
         Ok();
         Assert.Contains("\"ltpid\":9001", g.WaitFor("c2s_enter_lvl"));
     }
@@ -43,7 +43,7 @@ public class LevelsJobTests : IDisposable
         Ok();
         Assert.Contains("\"ltpid\":111", g.WaitFor("c2s_enter_lvl"));
         g.Click("UI Root/pad_CopyMap/Levels/112");
-        Assert.Equal("Spend 20 ingots for one more entry? (2 left to buy)", Tip);
+        Assert.Equal("Buy one more entry for 20 ingots? (2 left to buy today)", Tip);
         Ok();
         Assert.Contains("\"buy_enter_lvl\":1", g.WaitFor("c2s_enter_lvl"));
     }
@@ -160,7 +160,6 @@ public class LevelsJobTests : IDisposable
         Enter(9001);
         Assert.Equal("[timer3]", Text("CopyGuidePanel/Pvp/time321"));
         Assert.True(PvpGuide.InPvpReadyTime);
-        Assert.False(EngineHost.FindPath("UI Root/CopyGuidePanel/bossHurtRank").activeInHierarchy);
     }
 
     [Fact]

@@ -22,6 +22,9 @@ namespace NetSocket.Request
 		public int tp;
 		public List<msg_olarena_logs> logs;
 		public msg_olarena_self self;
+		public List<msg_olarena_challenge> infos;
+		// The challenges left after charging (tp 3).
+		public uint count;
 	}
 }
 
