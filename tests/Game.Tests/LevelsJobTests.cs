@@ -75,13 +75,18 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void CrossBossTimerRunsAndBuyingTimeAsksForIngots()
+    public void CrossBossTimerRunsAndBuyingTimeSendsTheAddTimeRequest()
     {
-        Enter(118);
+        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Open(open_window_type.CrossServiceHall);
+        Enter(9002);
         g.Wait(1);
         Assert.StartsWith("00:09:5", Text("CopyGuidePanel/CrossBoss/timeText"));
+        Assert.EndsWith("Swamp Lord[-][/url][/u]  Alive", Text("CopyGuidePanel/CrossBoss/BossBlood0"));
         g.Click("UI Root/CopyGuidePanel/CrossBoss/BuyDelayTimeBtn");
         Assert.Equal("Spend 30 ingots to extend the time?", Tip);
+        Ok();
+        Assert.Matches("^{\"tp\":44,\"subtp\":1,.*\"add_time_id\":2", g.WaitFor("c2s_ply_msg"));
     }
 
     [Fact]
