@@ -82,7 +82,13 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_trade_req>(tradeData.onTradeReq);
 		NetworkManager.Register<s2c_trade_add_itm>(tradeData.onTradeAddItm);
 		NetworkManager.Register<s2c_trade_rmv_itm>(tradeData.onTradeRmvItm);
+		NetworkManager.Register<s2c_trade_start>(tradeData.onTradeStart);
+		NetworkManager.Register<s2c_trade_lock>(tradeData.onTradeLock);
+		NetworkManager.Register<s2c_trade_done>(tradeData.onTradeDone);
+		NetworkManager.Register<s2c_cancel_trade>(tradeData.onCancelTrade);
 		clanData = new ClanData();
+		NetworkManager.Register<s2c_clan_members>(clanData.onClanMembers);
+		NetworkManager.Register<s2c_ply_msg>(clanData.onPlyMsg);
 		itemData = new ItemData();
 		marryData = new MarryData();
 		NetworkManager.Register<s2c_marry_res>(marryData.onMarryRes);
@@ -90,6 +96,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_eqp_list>(forgeData.onEqpList);
 		NetworkManager.Register<s2c_eqp_forge_res>(forgeData.onEqpForgeRes);
 		NetworkManager.Register<s2c_role_info>(PlayerManager.Instance.onRoleInfo);
+		NetworkManager.Register<s2c_role_info>(d => PlayerManager.Instance.EnterWorld());
 		NetworkManager.Register<s2c_bag_list>(PlayerManager.bagPacks.onBagList);
 		NetworkManager.Register<s2c_buy_itm_res>(PlayerManager.bagPacks.onBuyItmRes);
 		skillData = new SkillData();
@@ -118,11 +125,15 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_recommend_buddy>(buddyData.onRecommendBuddy);
 		NetworkManager.Register<s2c_online_buddy>(buddyData.onOnlineBuddy);
 		NetworkManager.Register<s2c_team_info>(teamData.onTeamInfo);
+		NetworkManager.Register<s2c_team_join_reqs>(teamData.onTeamJoinReqs);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onEnterLvl);
 		NetworkManager.Register<s2c_enter_lvl_res>(levelData.onShowGuide);
 		NetworkManager.Register<s2c_ply_msg>(levelData.onPlyMsg);
 		NetworkManager.Register<s2c_ply_msg>(playerFunData.onBossHurt);
 		NetworkManager.Register<s2c_monster_enter_zone>(levelData.onMonsterEnterZone);
+		NetworkManager.Register<s2c_monster_enter_zone>(MonsterManager.Instance.OnMonsterEnter);
+		NetworkManager.Register<s2c_monster_leave_zone>(MonsterManager.Instance.OnMonsterLeave);
+		NetworkManager.Register<s2c_monster_respawn>(MonsterManager.Instance.OnMonsterRespawn);
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
 		NetworkManager.Register<s2c_collect_itm_res>(levelData.onCollect);
@@ -136,8 +147,14 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_stop>(rpm.HandleRemoteStopMove);
 		NetworkManager.Register<s2c_other_eqp_change>(rpm.OnOtherEquipChange);
 		NetworkManager.Register<s2c_attchange>(rpm.UpdateHpValues);
+		NetworkManager.Register<s2c_attchange>(PlayerManager.Instance.OnAttChange);
+		NetworkManager.Register<s2c_respawn>(PlayerManager.Instance.OnRespawn);
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
+		NetworkManager.Register<s2c_player_leave_zone>(d => d.iidary.ForEach(rpm.OnRemotePlayerLeave));
+		NetworkManager.Register<s2c_player_respawn>(rpm.RemotePlayerRelive);
+		NetworkManager.Register<s2c_change_map>(rpm.OnChangeMap);
+		NetworkManager.Register<s2c_cast_skill>(d => rpm.HandleCastSkill(d.frm_iid, d.to_iid, d.skid, d.hp, d.jump, d.fly, d.telep, d.x, d.y));
 	}
 }

@@ -64,8 +64,14 @@ public class LevelData
 	}
 
 	s2c_get_lvlmis_res lvlmis;
-	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; if (GUIManager.pad_CopyMap.IsShow()) GUIManager.pad_CopyMap.reflushPageData(0); }
-	public s2c_get_lvlmis_res get_lvlmis_data() { return lvlmis; }
+	// The story chapter reached; an open cloak shop rereads it. Until the server has sent it, the first reader asks the server.
+	bool lvlmisAsked;
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>(); if (cloak != null) cloak.RefreshPanel(); if (GUIManager.pad_CopyMap.IsShow()) GUIManager.pad_CopyMap.reflushPageData(0); }
+	public s2c_get_lvlmis_res get_lvlmis_data()
+	{
+		if (lvlmis == null && !lvlmisAsked) { lvlmisAsked = true; NetworkManager.ClientHandle.Send(new c2s_get_lvlmis()); }
+		return lvlmis;
+	}
 
 	public Variant get_curr_lvl_conf() { return _cur_level == null ? null : LoadConfigManager.svrLevelConfig.get_level_data(_cur_level.ltpid); }
 
@@ -151,7 +157,7 @@ public class LevelData
 	public void onMonsterEnterZone(s2c_monster_enter_zone msg)
 	{
 		CopyGuidePanel pad = GUIManager.CopyGuidePanel;
-		foreach (msg_monster_enter m in msg.monsters) pad.Marry.GetComponent<MarryGuide>().flushBossSpawn(m.mid);
+		foreach (MonsterInfo m in msg.monsters) pad.Marry.GetComponent<MarryGuide>().flushBossSpawn(m.mid);
 		pad.Point.GetComponent<PointGuide>()._onAddMon(msg);
 		pad.Marry.GetComponent<MarryGuide>()._onAddMon(msg);
 	}

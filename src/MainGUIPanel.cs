@@ -1,10 +1,12 @@
-// The missing main screen pad: the red dots on its friends and system-settings buttons.
+// The missing main screen pad: the skill bar and the red dots on its friends and system-settings buttons.
 using UnityEngine;
 
 public class MainGUIPanel : PadBase
 {
 	public GameObject buddyRed;
 	public GameObject systemRed;
+	// The skill bar of the player in the world.
+	public PlayerSkillUseController skillPad;
 
 	public void setBuddyRedPoint() { buddyRed.SetActive(GUIManager.FriendPanel.IsNeedShowRed()); }
 
@@ -14,8 +16,14 @@ public class MainGUIPanel : PadBase
 	public void RedBack(bool show, int index) { transform.Find("RedBack" + index).gameObject.SetActive(show); }
 	public void ShowUIRemind() { int n = 0; foreach (int t in GameDataManager.lguiNewKfActivityData.ChargeBackRedTips) n += t; RedBack(n > 0, 12); }
 
-	// The selected player's head and the role's hp/shield bars are art of the missing main screen.
-	public void ShowOtherPlayerHead(bool show) { }
+	// The selected player's head: his name; a tap on it opens what can be done with him.
+	public GameObject otherHead;
+	public UILabel otherName;
+	public void ShowOtherPlayerHead(bool show) { otherHead.SetActive(show); otherName.text = GUIManager.TradPanel.Name; }
+	public void OnClickOtherHead() { GUIManager.TradPanel.ShowPanel(true, trade_panel_type.SeeTip); }
+	public void OnClickFollow() { RemotePlayerManager.Instance.SetFollowTarget(RemotePlayerManager.Instance.get_iid_by_cid(GUIManager.TradPanel.TradePid)); }
+
+	// The role's hp/shield bars are art of the missing main screen.
 	public void UpdateRoleValue() { }
 
 	// The PK mode the server set ("pkstate" texts); the exp the experience level gave.
