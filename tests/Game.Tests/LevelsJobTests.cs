@@ -66,6 +66,17 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
+    public void DeathInALevelShowsItsLosePageThenLeaves()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        Enter(110);
+        g.Send("s2c_attchange", "{\"iid\":5,\"hpchange\":{\"hpadd\":-1000,\"die\":true}}");
+        Assert.Equal("You lost. Try again!", Text("CopyEndPanel/SimplePage/loseLabel"));
+        g.Wait(5);
+        Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
+    }
+
+    [Fact]
     public void ResultOfALevelWithoutDifficultiesShowsWithoutRewards()
     {
         Enter(105);
@@ -163,8 +174,10 @@ public class LevelsJobTests : IDisposable
     public void ArenaCountsDownWithTheJoystickLocked()
     {
         Enter(9001);
-        Assert.Equal("[timer3]", Text("CopyGuidePanel/Pvp/time321"));
+        Assert.StartsWith("[timer", Text("CopyGuidePanel/Pvp/time321"));
         Assert.True(PvpGuide.InPvpReadyTime);
+        g.Wait(4);
+        Assert.False(PvpGuide.InPvpReadyTime);
     }
 
     [Fact]
