@@ -6,7 +6,15 @@ public class SkillData
 {
 	public List<skillsInfo> skills = new List<skillsInfo>();
 
-	public void onSkillList(s2c_skill_list msg) { skills = msg.skills ?? new List<skillsInfo>(); ToSkillBar(); }
+	// A skill learned since the last list flies to its slot on the bar, which then saves the quickbar.
+	public void onSkillList(s2c_skill_list msg)
+	{
+		List<skillsInfo> old = skills;
+		skills = msg.skills ?? new List<skillsInfo>();
+		if (old.Count > 0 && PlayerSkillUseController.Instance != null)
+			foreach (skillsInfo s in skills) if (!old.Exists(o => o.skid == s.skid)) PlayerSkillUseController.Instance.FlyNewSkill(s.skid);
+		ToSkillBar();
+	}
 
 	// The learned skills take their slots on the skill bar, once the player is in the world.
 	public void ToSkillBar()

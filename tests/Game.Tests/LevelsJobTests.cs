@@ -208,6 +208,19 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
+    public void CombatTutorialPointsAtTheSkillButtonThenShowsTheBooks()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1}]}");
+        Enter(117);
+        Assert.Equal("Tap the skill button to strike.", Text("Pad_cutscene/showwords"));
+        Assert.True(EngineHost.FindPath("UI Root/Pad_cutscene/guidgo").activeInHierarchy);
+        g.Wait(6);
+        Assert.False(EngineHost.FindPath("UI Root/Pad_cutscene/guidgo").activeInHierarchy);
+        Assert.True(GUIManager.TutorialPanel.ExpSkillBtnClicked);
+    }
+
+    [Fact]
     public void PkStateFollowsTheStageUnlessTheLevelLocksIt()
     {
         g.Send("s2c_role_info", "{\"iid\":5,\"cid\":1}");
@@ -220,5 +233,9 @@ public class LevelsJobTests : IDisposable
         Assert.Single(g.Requests, r => r.StartsWith("c2s_set_pk_state "));
         g.Send("s2c_set_pk_state_res", "{\"pk_state\":1}");
         Assert.Equal("PK", Text("MainGUIPanel/pkState"));
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1}]}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1},{\"skid\":102,\"sklvl\":1}]}");
+        g.Wait(3);
+        Assert.Contains("{\"id\":102,\"pos\":51,\"linktp\":1}", g.WaitFor("c2s_commit_conf"));
     }
 }
