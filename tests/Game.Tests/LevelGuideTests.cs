@@ -41,6 +41,7 @@ public class LevelGuideTests : IDisposable
     [Fact]
     public void ClanWarProgressFollowsTheBossesHealth()
     {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
         Enter(102);
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":5,\"tm\":" + (Now + 300) + "}]}");
         Assert.Equal("1/4", Text("ClanWar/processLabel"));
@@ -49,6 +50,9 @@ public class LevelGuideTests : IDisposable
         Assert.Equal("40%", Text("ClanWar/bloodLabel"));
         Assert.Equal("[url=autokillmon_11_40_50]Defend the inner gate[/url]", Text("ClanWar/tragetLabel"));
         Assert.Equal("The outer gate fell: fall back!", Text("ClanWar/stepTipLable"));
+        g.Click("UI Root/CopyGuidePanel/ClanWar/btn_door");
+        g.Wait(30);
+        Assert.Equal(new Vector2(40, 50), new Vector2(PlayController.Instance.transform.position.x, PlayController.Instance.transform.position.z));
         g.Click("UI Root/CopyGuidePanel/ClanWar/btn_exit");
         Assert.Equal("Leave the guild war?", EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip/Text").GetComponent<UILabel>().text);
     }

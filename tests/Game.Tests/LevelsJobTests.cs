@@ -128,12 +128,15 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void BossPointCountsExpAndAsksBeforeLeaving()
+    public void BossPointCountsExpAndKillsAndAsksBeforeLeaving()
     {
         g.Send("s2c_role_info", "{\"exp\":100}");
         Enter(106);
         g.Send("s2c_role_info", "{\"exp\":350}");
         Assert.Equal("250", Text("CopyGuidePanel/Point/ExpLabel"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100,\"max_hp\":100}]}");
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-100,\"die\":true}}");
+        Assert.Equal("1", Text("CopyGuidePanel/Point/num"));
         g.Click("UI Root/CopyGuidePanel/Point/btn_exit");
         Assert.Equal("Leave this level?", Tip);
     }
