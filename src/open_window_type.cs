@@ -47,5 +47,7 @@ public enum open_window_type
     PlayCrapsPanel,
     SheildPanel,
     MarryPanel,
-    CrossServiceHall
+    CrossServiceHall,
+    FestivalPanel,
+    GetStrongerPanel
 }
