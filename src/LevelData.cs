@@ -64,7 +64,7 @@ public class LevelData
 	}
 
 	s2c_get_lvlmis_res lvlmis;
-	// The story chapter reached; an open cloak shop rereads it. Until the server has sent it, the first reader asks the server.
+	// The story chapter and tower floor reached; an open cloak shop or copy map rereads it. Until the server has sent it, the first reader asks the server.
 	bool lvlmisAsked;
 	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>(); if (cloak != null) cloak.RefreshPanel(); if (GUIManager.pad_CopyMap.IsShow()) GUIManager.pad_CopyMap.reflushPageData(0); }
 	public s2c_get_lvlmis_res get_lvlmis_data()
