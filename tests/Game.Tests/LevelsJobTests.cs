@@ -163,9 +163,15 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void CollectedCountFollowsTheServer()
+    public void ChestClickWalksThereAndTheCollectedCountFollowsTheServer()
     {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
         Enter(104);
+        g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"mons\":[{\"mon_id\":5703,\"respawn_tm\":0}]}");
+        g.Wait(2);
+        g.Click("UI Root/CopyGuidePanel/Treasure/Items0/5703");
+        g.Wait(60);
+        Assert.InRange(PlayController.Instance.transform.position.x, 38f, 170f);
         Assert.Equal("0/10", Text("CopyGuidePanel/Treasure/countLabel"));
         g.Send("s2c_collect_itm_res", "{\"ltpid\":104,\"collect_cnt\":3}");
         Assert.Equal("3/10", Text("CopyGuidePanel/Treasure/countLabel"));
