@@ -200,6 +200,10 @@ public class LevelsJobTests : IDisposable
         Ok();
         Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
         Assert.False(GUIManager.CopyGuidePanel.IsShow());
+        Enter(116);
+        Assert.False(EngineHost.FindPath("UI Root/Pad_cutscene/clock").activeInHierarchy);
+        g.Click("UI Root/Pad_cutscene/exitBtn");
+        Assert.Equal("Leave the level?", Tip);
     }
 
     [Fact]
