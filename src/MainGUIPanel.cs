@@ -8,6 +8,9 @@ public class MainGUIPanel : PadBase
 	// The skill bar of the player in the world.
 	public PlayerSkillUseController skillPad;
 
+	// The skill bar's slots 1 to 5 sit at their positions (the missing prefab's values).
+	protected override void Awake() { for (int i = 1; i <= 5; i++) skillPad.GetSkillBtnByIndex(i).skillPos = i; }
+
 	public void setBuddyRedPoint() { buddyRed.SetActive(GUIManager.FriendPanel.IsNeedShowRed()); }
 
 	public void SetSystemSettingRed(bool show) { systemRed.SetActive(show); }

@@ -32,6 +32,14 @@ public class SkillUIButton : UnityEngine.MonoBehaviour
     public UnityEngine.Events.UnityEvent OnBtnUp = new UnityEngine.Events.UnityEvent();
     public UnityEngine.Events.UnityEvent<int> OnSwipeOut = new UnityEngine.Events.UnityEvent<int>();
 
-    void OnPress(bool isPressed) { if (isPressed) OnBtnPressed.Invoke(); else OnBtnUp.Invoke(); }
+    // A drag over 30 pixels is a swipe out: up 1, down 2; its release is the swipe, not a button up.
+    UnityEngine.Vector2 drag;
+    void OnDrag(UnityEngine.Vector2 delta) { drag += delta; }
+    void OnPress(bool isPressed)
+    {
+        if (isPressed) { drag = UnityEngine.Vector2.zero; OnBtnPressed.Invoke(); }
+        else if (System.Math.Abs(drag.y) > 30) OnSwipeOut.Invoke(drag.y > 0 ? 1 : 2);
+        else OnBtnUp.Invoke();
+    }
     void OnClick() { OnBtnClick.Invoke(); }
 }

@@ -49,6 +49,7 @@ public class PlayerManager
         PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
         PlayerController.Spawn(characterInfo);
         GUIManager.MainGUIPanel.ShowPad(true);
+        GUIManager.MainGUIPanel.skillPad.ChangeSkillPadMode(false);
         GameDataManager.skillData.ToSkillBar();
     }
 

@@ -12,7 +12,10 @@ public class SkillData
 	public void ToSkillBar()
 	{
 		if (PlayController.Instance == null || PlayerSkillUseController.Instance == null) return;
-		foreach (skillsInfo s in skills) PlayerSkillUseController.Instance.AddSkill((int)s.skid);
+		// A skill with no slot on the bar is the normal attack (button 0).
+		foreach (skillsInfo s in skills)
+			if (SystemManager.database.GetSkill((int)s.skid)?.skillPos == 0) PlayerSkillUseController.Instance.SetNormalSkil((int)s.skid, (int)s.sklvl);
+			else PlayerSkillUseController.Instance.AddSkill((int)s.skid);
 	}
 
 	public bool isLearnSkill(int skid) { return skills.Exists(s => s.skid == skid); }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 static class Program
 {
-    const string Help = "commands: open <window> | click <path> | show [path] | send <s2c type> <json> | wait <seconds> | type <path> <text> | drag <path> <dx> <dy> | slide <path> <value> | key <KeyCode> | lua <chunk> | quit  (path: name#2 is the second child of that name)";
+    const string Help = "commands: open <window> | click <path> | show [path] | send <s2c type> <json> | wait <seconds> | type <path> <text> | drag <path> <dx> <dy> | hold <path> <seconds> | slide <path> <value> | key <KeyCode> | lua <chunk> | quit  (path: name#2 is the second child of that name)";
 
     static void Main(string[] args)
     {
@@ -45,6 +45,10 @@ static class Program
                         string[] d = PathAnd(rest);
                         string[] xy = d[1].Split(' ');
                         NGUIHost.Drag(Find(d[0]), new Vector2(Number(xy[0]), Number(xy[1])));
+                        break;
+                    case "hold":
+                        string[] h = PathAnd(rest);
+                        NGUIHost.Hold(Find(h[0]), Number(h[1]));
                         break;
                     case "slide":
                         string[] v = PathAnd(rest);

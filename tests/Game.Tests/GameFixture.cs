@@ -45,6 +45,7 @@ public class GameFixture : IDisposable
     public void Wait(float seconds) { EngineHost.Run(seconds); Frames(); }
     public void Type(string path, string text) { NGUIHost.Type(Find(path), text); Frames(); }
     public void Drag(string path, float dx, float dy) { NGUIHost.Drag(Find(path), new Vector2(dx, dy)); Frames(); }
+    public void Hold(string path, float seconds) { NGUIHost.Hold(Find(path), seconds); Frames(); }
     public void Slide(string path, float value) { NGUIHost.Slide(Find(path), value); Frames(); }
     public void Key(KeyCode key) { Input.Press(key); Frames(); }
     // What `lua <chunk>` prints: the chunk's results, tab-separated.

@@ -107,6 +107,15 @@ public static class NGUIHost
         if (view != null) view.transform.localPosition = start;
     }
 
+    // A press held for game seconds, then released (a held button).
+    public static void Hold(GameObject go, float seconds)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        EngineHost.Run(seconds);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+    }
+
     public static void Type(GameObject go, string text) { go.GetComponent<UIInput>().value = text; }
 
     public static void Slide(GameObject go, float value) { go.GetComponent<UISlider>().value = value; }
