@@ -41,15 +41,15 @@ public class MonsterManager
 		if (MonsterControllers.TryGetValue(mr.iid, out mc)) mc.WhenMonsterReSpawn(mr);
 	}
 
-	// Name plates on birth, boss camera locks and boss show cameras are display options of the missing level art: none here.
 	public MonsterController GetMonsterByMid(uint mid)
 	{
 		foreach (MonsterController mc in MonsterControllers.Values) if (mc.mid == mid) return mc;
 		return null;
 	}
 
-	public bool CanShowNameOnBorn(uint mid) { return false; }
-	public int GetLockBossAction(uint mid) { return -1; }
+	// Name plates on birth and boss camera locks come from the monster config; boss show cameras are display options of the missing level art: none here.
+	public bool CanShowNameOnBorn(uint mid) { Monster m = SystemManager.database.GetMonster((int)mid); return m != null && m.showNameOnBorn; }
+	public int GetLockBossAction(uint mid) { Monster m = SystemManager.database.GetMonster((int)mid); return m != null ? m.lockBossAction : -1; }
 	public float GetBossShowCamAction(uint mid) { return 0; }
 	public bool OwnCameraMon(int modelId) { return false; }
 }

@@ -44,4 +44,7 @@ public class Monster
 	public int ChangeScale;
 	public float scaleSize;
 	public int wuxunLevel;
+	// The name plate shows from birth; the boss camera's lock action (-1 none).
+	public bool showNameOnBorn;
+	public int lockBossAction = -1;
 }

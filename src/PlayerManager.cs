@@ -116,7 +116,13 @@ public class PlayerManager
             UnityEngine.Vector3.right, UnityEngine.Vector3.up, UnityEngine.Vector3.forward, cam, cam, bc.CacheTrans.position);
     }
     public void SetnNobName(BaseController bc, int wuxunLevel, int camp, bool show, bool isMonster) { }
-    public string getPlayerName() { return string.Empty; }
+    // A player's name for a monster named after one ("randpname"): a player in the zone, else the local player.
+    public string getPlayerName()
+    {
+        foreach (RemotePlayerController rpc in RemotePlayerManager.Instance.RemotePlayerControllers.Values)
+            if (!string.IsNullOrEmpty(rpc.components.attr.RemotePlayerInfo?.name)) return rpc.components.attr.RemotePlayerInfo.name;
+        return characterInfo.name;
+    }
 
     // The learned skills of one skill_type (svr_skill entry "skill_type"), for refilling a special skill slot.
     public System.Collections.Generic.List<skillsInfo> GetCurrentTypeSkil(uint skillType)

@@ -66,7 +66,7 @@ public class PreLoadUIManager : MonoBehaviour
             }
         }
 
-        Debug.LogWarning("not this preloaded atlas" + name);
+        Debug.LogWarning("not this preloaded atlas " + name);
         return null;
     }
 

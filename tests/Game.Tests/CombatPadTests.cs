@@ -61,6 +61,26 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void ARideOnAnotherPlayerPutsItsMountUnderHimUntilTakenOff()
+    {
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":501,\"cid\":51}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"iid\":501,\"cid\":51,\"name\":\"Bob\",\"carr\":1,\"sex\":1}]}");
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":9,\"tpid\":8501}}");
+        Assert.NotNull(EngineHost.FindPath("RemotePlayerManager/RemotePlayer_501/mount/mount"));
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"rmv\":{\"id\":9,\"tpid\":8501}}");
+        Assert.Null(EngineHost.FindPath("RemotePlayerManager/RemotePlayer_501/mount"));
+    }
+
+    [Fact]
+    public void LuaReachesTheForgeAndComposePads()
+    {
+        g.Open(open_window_type.ForgePanel);
+        g.Open(open_window_type.ComposePanel);
+        Assert.Equal("ForgePanel (ForgePanel)\tComposePanel (ComposePanel)", g.Lua("local F = CS.UnityEngine.GameObject.Find; return F('UI Root/ForgePanel'):GetComponent('ForgePanel'), F('UI Root/ComposePanel'):GetComponent('ComposePanel')"));
+        Assert.Equal("True", g.Lua("return CS.ForgePanel ~= nil and CS.ComposePanel ~= nil"));
+    }
+
+    [Fact]
     public void GetStrongerScanScoresTheChecksAndLightsTheWeakOne()
     {
         // No pet (0.5 of 1) and cloak power 0 under its minimum 500 (0.3 of 1): 40%, the cloak light (sixth) red.
