@@ -95,7 +95,7 @@ public class Mount
 	public void ShowMount() { if (mountInst != null && mountInst.MainObject != null) mountInst.MainObject.SetActive(true); }
 }
 
-// The character's elf and baby: their follow models are the missing model code's, so only the model ids are kept.
+// The character's elf and baby: each a FollowCharController with its model, following the master.
 public class PetsManager
 {
 	public BaseController master;
@@ -106,16 +106,27 @@ public class PetsManager
 
 	public PetsManager(BaseController master) { this.master = master; }
 
-	public void SpawnElf(BaseController owner, int modelId) { currentElfModelId = modelId; }
-	public void SpawnBB(BaseController owner, int modelId) { currentBaobaoModelId = modelId; }
+	public void SpawnElf(BaseController owner, int modelId) { ForceRemovePets(true); currentElfModelId = modelId; elfcontroller = Follower(owner, modelId, ObjectType.Elf); }
+	public void SpawnBB(BaseController owner, int modelId) { ForceRemovePets(false, true); currentBaobaoModelId = modelId; baobaocontroller = Follower(owner, modelId, ObjectType.Baobao); }
+
+	static FollowCharController Follower(BaseController owner, int modelId, ObjectType type)
+	{
+		FollowCharController fc = new GameObject(type + "_" + owner.IID).AddComponent<FollowCharController>();
+		fc.Spawn(owner, modelId, type);
+		return fc;
+	}
 
 	public void ForceRemovePets(bool elf, bool baobao = false)
 	{
-		if (elf) currentElfModelId = 0;
-		if (baobao) currentBaobaoModelId = 0;
+		if (elf) { currentElfModelId = 0; if (elfcontroller != null) Object.Destroy(elfcontroller.gameObject); elfcontroller = null; }
+		if (baobao) { currentBaobaoModelId = 0; if (baobaocontroller != null) Object.Destroy(baobaocontroller.gameObject); baobaocontroller = null; }
 	}
 
-	public void HideShowPets(bool isshow) { }
+	public void HideShowPets(bool isshow)
+	{
+		if (elfcontroller != null) elfcontroller.gameObject.SetActive(isshow);
+		if (baobaocontroller != null) baobaocontroller.gameObject.SetActive(isshow);
+	}
 	public void Destroy() { ForceRemovePets(true, true); }
 }
 

@@ -44,6 +44,24 @@ public class FollowCharController : BaseController
     private float _thisSpeakTm;
     private float _destroySpeakTm = 8;
     private bool needdestroy;
+    // Made by the master's PetsManager: the pet's or baby's model beside the master, following it.
+    public void Spawn(BaseController master, int modelID, ObjectType type)
+    {
+        ObType = type;
+        MainObject = gameObject;
+        CacheTrans = transform;
+        modelId = modelID;
+        CoreModel = GameManager.assetBundleNew.CreateModelAB(modelID, false, true).objInst as GameObject;
+        CoreModel.transform.parent = transform;
+        CoreModel.transform.localPosition = Vector3.zero;
+        transform.position = master.CacheTrans.position + Vector3.right * _followDistance;
+        isModelSpawnedOver = true;
+        components.attr = new AttributeInfo(this);
+        IsInitial = true;
+        ModelReadyInit();
+        SetMaster(master);
+    }
+
     public void SetMaster(BaseController bc)
     {
         _followChar = bc;

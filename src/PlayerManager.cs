@@ -86,9 +86,22 @@ public class PlayerManager
         else bc.GetDownMount();
     }
 
+    // A worn pet or baby item follows its wearer as the item's model (its "avatar").
+    public void ChangeBaoBao(uint iid, bool add, uint tpid)
+    {
+        BaseController bc = GetController(iid);
+        if (bc == null) return;
+        if (add) bc.SpawnBaobao(LoadConfigManager.svrItemConfig.getEqpAvatarByTpid(tpid)); else bc.RemoveBaobao();
+    }
+
+    public void ChangeFollowPet(uint iid, bool add, uint tpid)
+    {
+        BaseController bc = GetController(iid);
+        if (bc == null) return;
+        if (add) bc.SpawnElf(LoadConfigManager.svrItemConfig.getEqpAvatarByTpid(tpid)); else bc.RemoveElf();
+    }
+
     // Fashion models and nobility rings are drawn by the missing model and head display code.
-    public void ChangeBaoBao(uint iid, bool add, uint tpid) { }
-    public void ChangeFollowPet(uint iid, bool add, uint tpid) { }
     public void AddFashionEquip(uint iid, uint tpid, bool isFashion, int pos) { }
 
     // Head words: one HUDText per character (by GUID) under the HUD root, whose camera places the words.

@@ -72,6 +72,21 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void APetAndABabyFollowTheirMaster()
+    {
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":501,\"cid\":51}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"iid\":501,\"cid\":51,\"name\":\"Bob\",\"carr\":1,\"sex\":1}]}");
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":10,\"tpid\":9001}}");
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":11,\"tpid\":9101}}");
+        Assert.Contains("model_4001(Clone)", g.Dump("Elf_501"));
+        FollowCharController baby = EngineHost.FindPath("Baobao_501").GetComponent<FollowCharController>();
+        Assert.Same(RemotePlayerManager.Instance.RemotePlayerControllers[501], baby._followChar);
+        Assert.Contains("model_4101(Clone)", g.Dump("Baobao_501"));
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"rmv\":{\"id\":10,\"tpid\":9001}}");
+        Assert.Null(EngineHost.FindPath("Elf_501"));
+    }
+
+    [Fact]
     public void LuaReachesTheForgeAndComposePads()
     {
         g.Open(open_window_type.ForgePanel);
