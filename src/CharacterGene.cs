@@ -20,6 +20,8 @@ public class CharacterGene
 	{
 		normalRoot = (GameObject)Object.Instantiate(Resources.Load("Character/role_" + job + "_" + sex));
 		partBindTransform = new PartBindTransform(normalRoot.transform);
+		// The body mesh, which the hit rim and material swaps draw on.
+		baseMesh = normalRoot.GetComponent<CacheModelInfo>().skinnedMeshRenders[0];
 		isDone = true;
 		return GetModelByJobAndSex(job, sex);
 	}

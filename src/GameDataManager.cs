@@ -140,6 +140,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_attchange>(PlayerManager.Instance.OnAttChange);
 		NetworkManager.Register<s2c_respawn>(PlayerManager.Instance.OnRespawn);
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
+		NetworkManager.Register<s2c_single_skill_res>(PlayerManager.Instance.OnSkillHit);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
 	}

@@ -63,6 +63,12 @@ public class PlayerManager
         if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
     }
 
+    // A skill lands on the local player (another's hit: the hit reaction and rim); other players' through RemotePlayerManager.
+    public void OnSkillHit(NetSocket.Request.s2c_single_skill_res msg)
+    {
+        if (PlayerController != null && msg.to_iid == characterInfo.iid && msg.frm_iid != msg.to_iid) PlayerController.HandleUnderAttack();
+    }
+
     // The local player comes back to life where the server says; another player through RemotePlayerManager.
     public void OnRespawn(NetSocket.Request.s2c_respawn msg)
     {

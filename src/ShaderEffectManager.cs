@@ -19,7 +19,7 @@ public class ShaderEffectManager : MonoBehaviour
     public List<Shader> ListShader;
 
     [SerializeField]
-    private AnimationCurve hitAnimCurve;
+    private AnimationCurve hitAnimCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
 
     [SerializeField]
     private AnimationCurve glowAnimCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);

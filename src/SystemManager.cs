@@ -59,7 +59,8 @@ public class SystemManager : MonoBehaviour
         GameObject remotePlayers = new GameObject("RemotePlayerManager");
         remotePlayers.AddComponent<RemotePlayerManager>().remotePlayerParent = remotePlayers;
         GameObject shaderEffects = new GameObject("ShaderEffectManager");
-        shaderEffects.AddComponent<ShaderEffectManager>();
+        // The hit rim and the dissolve, by eEffectShaderType.
+        shaderEffects.AddComponent<ShaderEffectManager>().ListShader = new System.Collections.Generic.List<Shader> { Shader.Find("RimLight"), Shader.Find("Dissolve") };
         shaderEffects.AddComponent<ShaderEfectManagerN>();
 
         NetworkManager.ClientHandle.ClearHandlers();

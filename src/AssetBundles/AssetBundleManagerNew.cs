@@ -25,6 +25,9 @@ namespace AssetBundles
 			ABLoadInfo info = new ABLoadInfo { AssetbundleName = "model_" + modelId, DisableInstantiate = disableInstantiate, IsPublic = isPublic };
 			Object asset = Resources.Load("Model/" + info.AssetbundleName);
 			info.objInst = disableInstantiate ? asset : Object.Instantiate(asset);
+			// The model's meshes draw with the game's monster shader, which the hit outline and the dissolve act on.
+			if (!disableInstantiate)
+				foreach (SkinnedMeshRenderer r in ((GameObject)info.objInst).GetComponent<CacheModelInfo>().skinnedMeshRenders) r.sharedMaterial = new Material(Shader.Find("Unlit/Monster"));
 			info.SetDone();
 			return info;
 		}

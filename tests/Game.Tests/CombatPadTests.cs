@@ -87,6 +87,25 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void AHitPutsTheRimOnThePlayerAndADeadMonsterDissolves()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        // One hit in five plays the hit reaction.
+        for (int i = 0; i < 40 && !g.Dump("Player").Contains("RimLight"); i++) g.Send("s2c_single_skill_res", "{\"frm_iid\":801,\"to_iid\":5}");
+        Assert.Contains("skinnedMeshRenders0 shaders=Standard,RimLight", g.Dump("Player"));
+        g.Wait(1.2f);
+        Assert.DoesNotContain("RimLight", g.Dump("Player"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-100,\"frm_iid\":5,\"die\":true}}");
+        g.Wait(1.5f);
+        GameObject monster = EngineHost.FindPath("Monster_801");
+        Assert.True(monster.activeSelf);
+        Assert.InRange(EngineHost.FindPath("Monster_801/model_3001(Clone)/skinnedMeshRenders7").GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetFloat("_DissloveAmount"), 0.1f, 0.9f);
+        g.Wait(1.5f);
+        Assert.False(monster.activeSelf);
+    }
+
+    [Fact]
     public void LuaReachesTheForgeAndComposePads()
     {
         g.Open(open_window_type.ForgePanel);

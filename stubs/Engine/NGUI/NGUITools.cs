@@ -137,6 +137,10 @@ public static class NGUIHost
             if (s.enabled) Note(notes, s.gameObject, "sprite=" + s.spriteName);
         foreach (UIToggle t in root.transform.GetComponentsInChildren<UIToggle>(true))
             Note(notes, t.gameObject, "toggle=" + (t.value ? "true" : "false"));
+        // A renderer drawing with a game shader (a material effect) shows its shaders.
+        foreach (Renderer r in root.transform.GetComponentsInChildren<Renderer>(true))
+            if (System.Array.Exists(r.sharedMaterials, m => m != null && m.shader != null && m.shader.name != "Standard"))
+                Note(notes, r.gameObject, "shaders=" + string.Join(",", System.Array.ConvertAll(r.sharedMaterials, m => m?.shader?.name)));
         Walk(root.transform, 0, notes, sb);
     }
 
