@@ -126,6 +126,17 @@ public class UIToolTipManager : MonoBehaviour
         }
     }
 
+    // The quest travel prompt (UIToolmissonTip), made on first use from its prefab.
+    UIToolmissonTip missonTip;
+    public UIToolmissonTip ToolMissonTip
+    {
+        get
+        {
+            if (missonTip == null) missonTip = NGUITools.AddChild(gameObject, Resources.Load<GameObject>("UI/UIToolmissonTip")).GetComponent<UIToolmissonTip>();
+            return missonTip;
+        }
+    }
+
     // A skill's tip: its name.
     public void ShowPad(bool isShow, skillsInfo skill) { TextTip("SkillTip", SystemManager.database.GetLanguagePark("skillName", skill.skid.ToString()), isShow); }
 
@@ -137,8 +148,13 @@ public class UIToolTipManager : MonoBehaviour
     public class ShopTip { public void Show(TempShop shop) { Instance.ShowShopSecondPad(true, shop); } }
     public ShopTip ToolTipShop = new ShopTip();
 
-    // The arena's buy-challenges tip keeps the ladder answer it shows.
-    public class PvpBuyCountTip { public NetSocket.Request.s2c_olarena_ladder data; public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; } }
+    // The arena's buy-challenges tip: confirms buying one challenge, then shows the challenges the server's answer leaves.
+    public class PvpBuyCountTip
+    {
+        public NetSocket.Request.s2c_olarena_ladder data;
+        public void Show() { Instance.ShowDialogTip(SystemManager.database.GetLanguagePark("activity_colosseum", "buycnt"), () => GameDataManager.activityData.SendChargeTimes(1)); }
+        public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; Instance.ShowPopTipMessage(DebugTrace.Printf(SystemManager.database.GetLanguagePark("activity_colosseum", "leftcnt"), d.count), PopTipMsgType.SYSMSG_TYPE_MIDMSG); }
+    }
     public PvpBuyCountTip ToolPvpBuyCountTip = new PvpBuyCountTip();
 
     public void ShowHelpTip(string text) { TextTip("HelpTip", text, true); }

@@ -11,6 +11,14 @@ namespace NetSocket.Request
 		public int end_idx;
 	}
 
+	/// <summary>A page of the weekly arena rank list from begin_idx on; self_idx is the player's place (0 = unranked).</summary>
+	public class s2c_week_arena_list
+	{
+		public int begin_idx;
+		public int self_idx;
+		public List<msg_rank_info> infos = new List<msg_rank_info>();
+	}
+
 	public class c2s_get_arena_info
 	{
 		public uint id;
@@ -41,6 +49,7 @@ namespace NetSocket.Request
 	/// <summary>Arena awards: the weekly honour points and place (self_idx, -1 = none), the win streak and the streak targets claimed.</summary>
 	public class s2c_award_res
 	{
+		public int tp;
 		public uint cw_hexpt;
 		public int self_idx = -1;
 		public int win;
