@@ -6,7 +6,22 @@ public class SkillData
 {
 	public List<skillsInfo> skills = new List<skillsInfo>();
 
-	public void onSkillList(s2c_skill_list msg) { skills = msg.skills ?? new List<skillsInfo>(); ToSkillBar(); }
+	public void onSkillList(s2c_skill_list msg)
+	{
+		List<skillsInfo> known = skills;
+		skills = msg.skills ?? new List<skillsInfo>();
+		if (known.Count > 0) foreach (skillsInfo s in skills) if (!known.Exists(k => k.skid == s.skid)) NewSkill((int)s.skid);
+		ToSkillBar();
+	}
+
+	// A skill learned in the world flies to its slot and offers itself in a skill-use tip; a tap on the tip casts it.
+	void NewSkill(int skid)
+	{
+		if (PlayController.Instance == null || PlayerSkillUseController.Instance == null) return;
+		PlayerSkillUseController.Instance.FlyNewSkill((uint)skid);
+		UIToolTipManager.Instance.ToolSkillUseTip.AddSkillUseTip(LoadConfigManager.svrSkillConfig.GetSkillIconName(skid), SystemManager.database.GetLanguagePark("skillName", skid.ToString()),
+			() => PlayController.Instance.components.skillmgr.UseSkill(skid, false));
+	}
 
 	// The learned skills take their slots on the skill bar, once the player is in the world.
 	public void ToSkillBar()

@@ -35,6 +35,22 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void NewSkillsFlyToTheBarAndOfferSkillUseTips()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101}]}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101},{\"skid\":102},{\"skid\":105}]}");
+        string tips = "UI Root/UIToolTipManager/UISKillUseTipManager(Clone)/";
+        Assert.Contains("label=\"Ice Bolt\"", g.Dump(tips + "skillusetipGameobjectPrefab"));
+        Assert.Contains("label=\"Light Burst\"", g.Dump(tips + "skillusetipGameobjectPrefab(Clone)"));
+        g.Wait(3);
+        Assert.Contains("skillicon sprite=skill_icebolt", g.Dump("UI Root/MainGUIPanel/skillPad/skillbutton2"));
+        g.Click(tips + "skillusetipGameobjectPrefab/listener");
+        Assert.Equal("{\"sid\":102,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
+        Assert.False(EngineHost.FindPath(tips + "skillusetipGameobjectPrefab").activeSelf);
+    }
+
+    [Fact]
     public void ThePlayersDeathOffersRespawnAndAMonsterHitShowsItsDamage()
     {
         g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
