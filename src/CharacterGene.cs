@@ -35,16 +35,24 @@ public class CharacterGene
 	// The body is the part without a bind point.
 	public void ChangeBodyCloth(int modelId, bool isUI) { ChangePartSimple(modelId, isUI); }
 
-	// Puts the model's part (its bundle's placeholder) on its bind point, replacing the part there.
+	// Puts the model's part on its bind point, replacing the part there, once the game's bundle loader has it (a blank placeholder bundle here).
 	public void ChangePartSimple(int modelId, bool isUI)
 	{
 		PlayerAndEquipModel m = SystemManager.database.GetPlayerModel(modelId);
 		if (m == null || normalRoot == null) return;
+		GameManager.assetBundle.StartCoroutine(PutPart(m, GameManager.assetBundle.CreateAB(modelId)));
+	}
+
+	System.Collections.IEnumerator PutPart(PlayerAndEquipModel m, ABInfo ab)
+	{
+		while (!ab.IsDone) yield return null;
+		GameObject part = ab.objInst as GameObject;
+		if (part == null) yield break;
+		if (normalRoot == null) { Object.Destroy(part); yield break; }
 		string point = m.bindPoint ?? string.Empty;
 		GameObject old;
 		if (parts.TryGetValue(point, out old) && old != null) Object.Destroy(old);
 		Transform parent = point.Length == 0 ? normalRoot.transform : partBindTransform.GetBindParent(point);
-		GameObject part = (GameObject)Object.Instantiate(Resources.Load("Model/" + m.bundlelName));
 		part.name = m.bundlelName;
 		part.transform.SetParent(parent, false);
 		parts[point] = part;

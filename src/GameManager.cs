@@ -5,6 +5,8 @@ public class GameManager
 	public static ObjectCacheMgr objectCacheMgr = new ObjectCacheMgr();
 	public static ParticleManager particle = new ParticleManager();
 	public static CutsceneManager Cutscenemgr = new CutsceneManager();
+	// The bundle loader of models' parts, made at start.
+	public static AssetBundleManager assetBundle;
 	public static AssetBundles.AssetBundleManagerNew assetBundleNew { get { return AssetBundles.AssetBundleManagerNew.Instance; } }
 	public static GameManager Instance = new GameManager();
 	// The settings pad's display choices: the scene detail level and how many other players are shown.

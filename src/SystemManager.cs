@@ -58,6 +58,7 @@ public class SystemManager : MonoBehaviour
         loading.SetActive(false);
         GameObject remotePlayers = new GameObject("RemotePlayerManager");
         remotePlayers.AddComponent<RemotePlayerManager>().remotePlayerParent = remotePlayers;
+        GameManager.assetBundle = new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
         GameObject shaderEffects = new GameObject("ShaderEffectManager");
         // The hit rim and the dissolve, by eEffectShaderType.
         shaderEffects.AddComponent<ShaderEffectManager>().ListShader = new System.Collections.Generic.List<Shader> { Shader.Find("RimLight"), Shader.Find("Dissolve") };

@@ -19,11 +19,13 @@ namespace AssetBundles
 			}
 		}
 
-		// A model instance from its bundle; the info is done at once.
+		// A model instance from its bundle, through the bundle's load operation; the info is done at once.
 		public ABLoadInfo CreateModelAB(int modelId, bool disableInstantiate, bool isPublic, bool isUI = false, bool keepAsset = false)
 		{
 			ABLoadInfo info = new ABLoadInfo { AssetbundleName = "model_" + modelId, DisableInstantiate = disableInstantiate, IsPublic = isPublic };
-			Object asset = Resources.Load("Model/" + info.AssetbundleName);
+			info.opration = new AssetBundleLoadAssetOperationFull(info.AssetbundleName, info.AssetbundleName, typeof(GameObject));
+			while (info.opration.Update()) { }
+			Object asset = ((AssetBundleLoadAssetOperation)info.opration).GetAsset<GameObject>();
 			info.objInst = disableInstantiate ? asset : Object.Instantiate(asset);
 			// The model's meshes draw with the game's monster shader, which the hit outline and the dissolve act on.
 			if (!disableInstantiate)
@@ -59,14 +61,14 @@ namespace AssetBundles
 	}
 
 	// Loads one asset of a bundle; done when the bundle's request is.
-	public abstract class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
+	public class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
 	{
 		protected string m_AssetBundleName;
 		protected string m_AssetName;
 		protected System.Type m_Type;
 		protected AssetBundleRequest m_Request;
 
-		protected AssetBundleLoadAssetOperationFull(string bundleName, string assetName, System.Type type)
+		public AssetBundleLoadAssetOperationFull(string bundleName, string assetName, System.Type type)
 		{
 			m_AssetBundleName = bundleName;
 			m_AssetName = assetName;

@@ -122,6 +122,23 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
+    public void ModelPartsLoadFromTheirBundlesBlankWhereTheFileIsMissing()
+    {
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
+            g.Open(open_window_type.ForgePanel);
+            g.Click("UI Root/ForgePanel/BtnEffShow");
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.Contains("create abqueue obj succ character/weapon_2201", log.ToString());
+        Assert.NotNull(EngineHost.FindPath("UI Root/ForgePanel/forgTemps/modelParent/role_1_1(Clone)/Bip001 Prop1/weapon_2201"));
+    }
+
+    [Fact]
     public void LuaReachesTheForgeAndComposePads()
     {
         g.Open(open_window_type.ForgePanel);

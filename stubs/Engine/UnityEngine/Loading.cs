@@ -21,8 +21,8 @@ namespace UnityEngine
             startFrame = Time.frameCount;
             var path = url.StartsWith("file://") ? url.Substring(7) : url.Contains("://") ? null : url;
             if (path == null) error = "Cannot connect to destination host";
-            else if (!File.Exists(path)) error = "Couldn't open file " + path;
-            else bytes = File.ReadAllBytes(path);
+            else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+            // A missing local file is missing art: its bundle is a blank placeholder.
         }
 
         public string url { get; }
