@@ -63,6 +63,14 @@ public class CombatPadTests : IDisposable
         Assert.Equal("{\"tp\":1,\"useitm\":1}", g.WaitFor("c2s_respawn"));
         g.Send("s2c_respawn", "{\"iid\":5,\"hp\":1000}");
         Assert.False(PlayController.Instance.isDead());
+        // With auto-respawn set and a revival stone in the bag, the next death respawns without asking.
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":2003,\"cnt\":1}]}");
+        g.Open(open_window_type.SystemPanel);
+        g.Click("UI Root/pad_system/autoRespawn");
+        g.Send("s2c_attchange", "{\"iid\":5,\"hpchange\":{\"hpadd\":-1000,\"frm_iid\":801,\"die\":true}}");
+        Assert.False(EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip").activeSelf);
+        g.Wait(2);
+        Assert.Equal("{\"tp\":1,\"useitm\":1}", g.WaitFor("c2s_respawn"));
     }
 
     [Fact]
