@@ -38,6 +38,7 @@ public static class GameDataManager
 		lguiNewKfActivityData = new LGUINewKfActivityData();
 		NetworkManager.Register<s2c_get_ract_res>(activityData.GetActivityRes);
 		NetworkManager.Register<s2c_ply_msg>(activityData.RecKillMonData);
+		NetworkManager.Register<s2c_ply_msg>(newActivityData.RecKillMon);
 		NetworkManager.Register<s2c_olarena_ladder>(m =>
 		{
 			switch ((olarenasub_op)m.tp)
@@ -98,6 +99,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_role_info>(PlayerManager.Instance.onRoleInfo);
 		NetworkManager.Register<s2c_role_info>(d => PlayerManager.Instance.EnterWorld());
 		NetworkManager.Register<s2c_bag_list>(PlayerManager.bagPacks.onBagList);
+		NetworkManager.Register<s2c_bag_list>(m => GUIManager.ExperiencePanel.notifyExpiring(m));
 		NetworkManager.Register<s2c_buy_itm_res>(PlayerManager.bagPacks.onBuyItmRes);
 		skillData = new SkillData();
 		missionData = new MissionData();
