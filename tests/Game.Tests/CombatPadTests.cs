@@ -1,6 +1,5 @@
 // The world and combat jobs: the skill bar, new skills' tips, death and respawn, monsters, mounts, pets, shader effects, asset loading, Lua.
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
