@@ -13,7 +13,7 @@ public class CombatPadTests : IDisposable
     public void EnteringTheWorldBuildsThePlayerAndItsSkillBar()
     {
         g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"name\":\"Hero\",\"carr\":1,\"sex\":1,\"hp\":1000,\"level\":30,\"noblv\":1,\"agry\":1000}");
-        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100},{\"skid\":101},{\"skid\":102},{\"skid\":104},{\"skid\":105}]}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100},{\"skid\":101},{\"skid\":104},{\"skid\":105}]}");
         Assert.Contains("role_1_1(Clone)", g.Dump("Player"));
         string bar = "UI Root/MainGUIPanel/skillPad/";
         Assert.Contains("skillicon sprite=skill_fireball", g.Dump(bar + "skillbutton1"));
@@ -22,7 +22,7 @@ public class CombatPadTests : IDisposable
         Assert.Equal("{\"sid\":100,\"to_iid\":0}", g.WaitFor("c2s_cast_skill"));
         g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
         g.Drag(bar + "skillbutton0/skillbtn", 0, -50);
-        foreach (int i in new[] { 1, 2, 4, 5 })
+        foreach (int i in new[] { 1, 4, 5 })
         {
             g.Click(bar + "skillbutton" + i + "/skillbtn");
             Assert.Equal("{\"sid\":10" + i + ",\"to_iid\":801}", g.WaitFor("c2s_cast_skill"));
@@ -31,6 +31,8 @@ public class CombatPadTests : IDisposable
         Assert.Equal("{\"sid\":601,\"to_iid\":801}", g.WaitFor("c2s_cast_skill"));
         g.Click(bar + "skillbutton3/skillLock");
         Assert.True(GUIManager.SkillPanel.gameObject.activeSelf && GUIManager.SkillPanel.tab == 2);
+        g.Click(bar + "skillbutton2/skillLock");
+        Assert.Equal("Ice Bolt", EngineHost.FindPath("UI Root/UIToolTipManager/SkillTip").GetComponent<UILabel>().text);
     }
 
     [Fact]
