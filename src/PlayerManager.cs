@@ -71,11 +71,10 @@ public class PlayerManager
         if (PlayerController != null && msg.to_iid == characterInfo.iid && msg.frm_iid != msg.to_iid) PlayerController.HandleUnderAttack();
     }
 
-    // The local player comes back to life where the server says; another player through RemotePlayerManager.
+    // The local player comes back to life where the server says (other players' respawns are s2c_player_respawn).
     public void OnRespawn(NetSocket.Request.s2c_respawn msg)
     {
         if (PlayerController != null && msg.iid == characterInfo.iid) PlayerController.WhenReSpawn(msg);
-        else RemotePlayerManager.Instance.RemotePlayerRelive(msg);
     }
 
     // A character in the zone by iid: the local player, another player or a monster.

@@ -232,7 +232,7 @@ namespace NetSocket.Request
 		public uint tm;
 	}
 
-	/// <summary>A player comes back to life: the local player or another one.</summary>
+	/// <summary>The local player comes back to life.</summary>
 	public class s2c_respawn : PlayerRespawnInfo { }
 
 	public class c2s_respawn
