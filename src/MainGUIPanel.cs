@@ -8,6 +8,9 @@ public class MainGUIPanel : PadBase
 	// The skill bar of the player in the world.
 	public PlayerSkillUseController skillPad;
 
+	// The skill bar's slots 1 to 5 sit at their positions (the missing prefab's values).
+	protected override void Awake() { for (int i = 1; i <= 5; i++) skillPad.GetSkillBtnByIndex(i).skillPos = i; }
+
 	// The festival events and combat-power diagnosis buttons.
 	public void OnClickFestival() { GUIManager.OpenWindow(open_window_type.FestivalPanel); }
 	public void OnClickStronger() { GUIManager.OpenWindow(open_window_type.GetStrongerPanel); }

@@ -236,7 +236,7 @@ public class LevelsJobTests : IDisposable
     [Fact]
     public void PkStateFollowsTheStageUnlessTheLevelLocksIt()
     {
-        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":1}");
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":1,\"carr\":1,\"sex\":1,\"hp\":1000}");
         Assert.NotNull(g.WaitFor("c2s_get_conf"));
         Enter(119);
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"tmtrigs\":[{\"showid\":3,\"tm\":" + (Now + 60) + "}]}");
