@@ -67,6 +67,20 @@ public class ItemsJobTests : IDisposable
     }
 
     [Fact]
+    public void AGroupTitleOpensItsGroupAndCollapsesTheOpenOne()
+    {
+        g.Send("s2c_role_info", "{\"carr\":1}");
+        g.Open(open_window_type.ComposePanel);
+        g.Click(Pad + "BtnEquipmentUp");
+        g.Wait(1.5f);
+        Assert.True(EngineHost.FindPath(Pad + "tfListFather/0/Title/child0").activeSelf);
+        g.Click(Pad + "tfListFather/1/Title");
+        g.Wait(1.5f);
+        Assert.Contains("103 toggle=true", g.Dump(Pad + "tfListFather/1"));
+        Assert.False(EngineHost.FindPath(Pad + "tfListFather/0/Title/child0").activeSelf);
+    }
+
+    [Fact]
     public void CloakShopConvertsOnePerAnswerAndBuysWithRebatePoints()
     {
         g.Open(open_window_type.CloakConvertPanel);

@@ -80,6 +80,10 @@ public class SystemJobTests : IDisposable
         Assert.Contains("Bob", g.Dump(Pad + "characterName"));
         g.Click(Pad + "BtnAnimal");
         Assert.False(pad_system.animal);
+        g.Click(Pad + "BtnAfk");
+        g.Click(Pad + "PanelAfk/BtnBuy");
+        Assert.Contains("Buy Revival Stone x1 for 10 ingots?", g.Dump("UI Root/UIToolTipManager/SystemTip"));
+        g.Click(Pad + "BtnSystem");
         g.Click(Pad + "PanelSystem/BtnChangeRole");
         Assert.Contains("role_2_1", g.Dump("UI Root/Loading"));
         Assert.False(GUIManager.SystemPanel.IsShow());

@@ -9,7 +9,7 @@ using UnityEngine;
 
 internal static class PrefabView
 {
-    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click),
+    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click), "target": "child/path" (a play tween's target), "from": [x, y, z] (a scale tween, still until played, and its start), "finished": "Type.Method" (a tween's end),
     // "name": "NewName", "add": "ScriptType", "active": false, "exact": true, "arrays": { "field": 15, "other": ["a", "b"] } } }; exact: the child is laid out as it is,
     // nothing is added to it on demand; arrays: an array or list field of a script on the child gets that many children (field0…) or the named ones
     internal static void Apply(GameObject root, string path)
@@ -37,6 +37,13 @@ internal static class PrefabView
                     case "name": go.name = p.Value.GetString(); break;
                     case "active": go.SetActive(p.Value.GetBoolean()); break;
                     case "exact": go.placeholder = !p.Value.GetBoolean(); break;
+                    case "target": go.GetComponent<UIPlayTween>().tweenTarget = root.transform.Find(p.Value.GetString()).gameObject; break;
+                    case "from":
+                        TweenScale tween = go.GetComponent<TweenScale>() ?? go.AddComponent<TweenScale>();
+                        tween.from = new Vector3(p.Value[0].GetSingle(), p.Value[1].GetSingle(), p.Value[2].GetSingle());
+                        tween.enabled = false;
+                        break;
+                    case "finished": EventDelegate.Add(go.GetComponent<UITweener>().onFinished, Target(go, p.Value.GetString(), arg)); break;
                     case "add": go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p.Value.GetString())).First(t => t != null)); break;
                 }
         }

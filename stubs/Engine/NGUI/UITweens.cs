@@ -126,9 +126,14 @@ public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
     public bool includeChildren;
+    bool mForward;
+
+    // Trigger OnClick, direction Toggle: a tap plays the other way from the last play.
+    void OnClick() { Play(!mForward); }
 
     public void Play(bool forward)
     {
+        mForward = forward;
         GameObject go = tweenTarget != null ? tweenTarget : gameObject;
         foreach (UITweener tw in go.transform.GetComponentsInChildren<UITweener>(true))
             if (includeChildren || tw.gameObject == go) tw.Play(forward);
