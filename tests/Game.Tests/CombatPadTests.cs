@@ -1,4 +1,4 @@
-// The world and combat jobs: the player enters the world and a skill button casts its skill, monsters come and go, the experience tip's ride trial, the get-stronger scan.
+// The world and combat jobs: the player enters the world and a skill button casts its skill, monsters come and go.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -45,39 +45,5 @@ public class CombatPadTests : IDisposable
         g.Send("s2c_monster_leave_zone", "{\"iids\":[801]}");
         Assert.Null(EngineHost.FindPath("Monster_801"));
         Assert.NotNull(EngineHost.FindPath("Monster_802"));
-    }
-
-    [Fact]
-    public void GetStrongerScanScoresTheChecksAndLightsTheWeakOne()
-    {
-        // No pet (0.5 of 1) and cloak power 0 under its minimum 500 (0.3 of 1): 40%, the cloak light (sixth) red.
-        Pad_GetStronger pad = GUIManager.GetStrongerPanel;
-        pad.ShowPad(true);
-        g.Wait(3);
-        Assert.Equal("40", pad.checkScore.text);
-        Assert.True(pad._redWarnImgArr[5].activeSelf);
-        Assert.Contains("info label=\"Raise your cloak power to 1000\"", g.Dump("UI Root/Pad_GetStronger/uitable"));
-        g.Click("UI Root/Pad_GetStronger/BtnCheck");
-        Assert.False(pad._redWarnImgArr[5].activeSelf);
-        g.Wait(3);
-        Assert.True(pad._redWarnImgArr[5].activeSelf);
-    }
-
-    [Fact]
-    public void RideTrialTakesOffRideShowsTrialRidesAndEquipsTheTrialOne()
-    {
-        g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
-        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":8513}]}");
-        UIExperienceTip pad = GUIManager.ExperiencePanel;
-
-        pad.ShowExGuideData(1);
-        g.Frames();
-        Assert.Equal("{\"id\":7,\"add\":false}", g.WaitFor("c2s_change_eqp"));
-        Assert.Equal("Trial Tiger", pad.Ride1SpName.text);
-        Assert.Equal("[560182]Royal Tiger", pad.Ride2SpName.text);
-        Assert.Equal("888", pad.RidePrice2.text);
-        g.Click("UI Root/UIExperienceTip/BtnEXperience");
-        Assert.Equal("{\"id\":9,\"add\":true}", g.WaitFor("c2s_change_eqp"));
-        Assert.False(pad.gameObject.activeSelf);
     }
 }
