@@ -79,6 +79,7 @@ public class ActivityHallPanel : PadBase
 	public void OnBuyTimes() { UIToolTipManager.Instance.ToolPvpBuyCountTip.Show(); }
 	public void OnClearCd() { GameDataManager.activityData.sendClearCdTimeMsg(); }
 	public void OpenCrossHall() { GUIManager.crossServiceHall.ShowPad(true); }
+	public void OnClickClose() { ShowPad(false); }
 
 	// The selected activity's description.
 	public void ShowItems()

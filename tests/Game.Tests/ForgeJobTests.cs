@@ -173,6 +173,8 @@ public class ForgeJobTests : IDisposable
         Click("PanelInlay/BtnPlus");
         Click("goToTips/BtnDbBoss");
         Assert.True(GUIManager.ActivityHallPanel.gameObject.activeSelf);
+        Click("UI Root/ActivityHallPanel/BtnClose");
+        Assert.Contains("BtnInlay toggle=true", g.Dump("UI Root/ForgePanel"));
     }
 
     [Fact]
