@@ -78,6 +78,7 @@ public class RanksJobTests : IDisposable
 	public void OpponentCardQueriesThePlayerAndChallengeEntersTheLadderLevel()
 	{
 		g.Open(open_window_type.ActivityHallPanel);
+		Assert.DoesNotContain("btnAtk", D("ActivityHallPanel"));
 		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
 		Assert.StartsWith("{\"cid\":7,\"tp\":1,", g.WaitFor("c2s_query_ply_info"));
 		Assert.Contains("lableRank label=\"3\"", D("ActivityHallPanel/modes0"));
