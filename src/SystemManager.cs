@@ -58,8 +58,10 @@ public class SystemManager : MonoBehaviour
         loading.SetActive(false);
         GameObject remotePlayers = new GameObject("RemotePlayerManager");
         remotePlayers.AddComponent<RemotePlayerManager>().remotePlayerParent = remotePlayers;
+        GameManager.assetBundle = new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
         GameObject shaderEffects = new GameObject("ShaderEffectManager");
-        shaderEffects.AddComponent<ShaderEffectManager>();
+        // The hit rim and the dissolve, by eEffectShaderType.
+        shaderEffects.AddComponent<ShaderEffectManager>().ListShader = new System.Collections.Generic.List<Shader> { Shader.Find("RimLight"), Shader.Find("Dissolve") };
         shaderEffects.AddComponent<ShaderEfectManagerN>();
 
         NetworkManager.ClientHandle.ClearHandlers();
