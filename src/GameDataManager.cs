@@ -138,6 +138,8 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_monster_respawn>(MonsterManager.Instance.OnMonsterRespawn);
 		NetworkManager.Register<s2c_lvl_pvpinfo_board_res>(levelData.onLvlPvpinfoBoard);
 		NetworkManager.Register<s2c_lvl_fin>(levelData.onLvlFin);
+		NetworkManager.Register<s2c_collect_itm_res>(levelData.onCollect);
+		NetworkManager.Register<s2c_role_info>(levelData.onRoleExp);
 		NetworkManager.Register<s2c_wrdboss_respawntm_res>(worldboss.onWrdbossRespawntm);
 		NetworkManager.Register<s2c_get_dbmkt_itm_res>(itemData.onDbmktItm);
 		RemotePlayerManager rpm = RemotePlayerManager.Instance;
@@ -150,6 +152,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_attchange>(PlayerManager.Instance.OnAttChange);
 		NetworkManager.Register<s2c_respawn>(PlayerManager.Instance.OnRespawn);
 		NetworkManager.Register<s2c_single_skill_res>(rpm.HandleSkillUnderAttck);
+		NetworkManager.Register<s2c_single_skill_res>(PlayerManager.Instance.OnSkillHit);
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
 		NetworkManager.Register<s2c_player_leave_zone>(d => d.iidary.ForEach(rpm.OnRemotePlayerLeave));

@@ -64,9 +64,9 @@ public class LevelData
 	}
 
 	s2c_get_lvlmis_res lvlmis;
-	// The story chapter reached; an open cloak shop rereads it. Until the server has sent it, the first reader asks the server.
+	// The story chapter and tower floor reached; an open cloak shop or copy map rereads it. Until the server has sent it, the first reader asks the server.
 	bool lvlmisAsked;
-	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>(); if (cloak != null) cloak.RefreshPanel(); }
+	public void onLvlmis(s2c_get_lvlmis_res res) { lvlmis = res; CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>(); if (cloak != null) cloak.RefreshPanel(); if (GUIManager.pad_CopyMap.IsShow()) GUIManager.pad_CopyMap.reflushPageData(0); }
 	public s2c_get_lvlmis_res get_lvlmis_data()
 	{
 		if (lvlmis == null && !lvlmisAsked) { lvlmisAsked = true; NetworkManager.ClientHandle.Send(new c2s_get_lvlmis()); }
@@ -83,6 +83,8 @@ public class LevelData
 		int n;
 		killedMonsters.TryGetValue(mid, out n);
 		killedMonsters[mid] = n + 1;
+		GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>().SetKillCnt(get_level_kilmon_count((uint)current_lvl).ToString());
+		GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>().levelKill();
 	}
 
 	// The in-level guides' server data: the faction battle's score board, the clan war's defending side, each level's collected count.
@@ -91,6 +93,12 @@ public class LevelData
 	public Dictionary<uint, int> collectCnt = new Dictionary<uint, int>();
 
 	public Variant GetCitywarInfo() { return citywarInfo; }
+
+	public void onCollect(s2c_collect_itm_res res)
+	{
+		collectCnt[res.ltpid] = res.collect_cnt;
+		GUIManager.CopyGuidePanel.Treasure.GetComponent<TreasureGuide>().OnCollectInlvl(APP.createGroup("ltpid", res.ltpid, "collect_cnt", res.collect_cnt));
+	}
 
 	public int get_level_kilmon_count(uint ltpid)
 	{
@@ -130,6 +138,7 @@ public class LevelData
 	{
 		pvpBoard = res.infos;
 		GUIManager.CopyGuidePanel.Fight.GetComponent<FightGuide>().UpdateWarPtRank(res);
+		GUIManager.CopyGuidePanel.Fight.GetComponent<FightGuide>().UpdateCampPt();
 	}
 
 	// A level refresh: its stages start the battle (or clan war) guide; its monsters update the clan war's bosses or the chests' respawns.
@@ -162,13 +171,33 @@ public class LevelData
 		GUIManager.CopyEndPanel.OnLevelFinish(conf, msg);
 	}
 
+	// Exp the role gains in a level (s2c_role_info "exp") reaches the guides that count it and the result pad's experience-level total.
+	long roleExp = -1;
+	public void onRoleExp(s2c_role_info msg)
+	{
+		long exp = PlayerManager.characterInfo.exp;
+		if (in_level && roleExp >= 0 && exp > roleExp)
+		{
+			int got = (int)(exp - roleExp);
+			GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>()._updateGetEXP(got);
+			GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>()._updateGetEXP(got);
+			GUIManager.CopyEndPanel._updateGetEXP(got);
+		}
+		roleExp = exp;
+	}
+
 	public void SetOutLevelAction(Action act) { outLevelAction = act; }
 
-	// Leaves the level: asks the server, forgets the level and runs the action set for leaving it.
+	// Leaves the level: asks the server, forgets the level, closes its guide and result pads and runs the action set for leaving it.
 	public void OutLevel()
 	{
 		NetworkManager.ClientHandle.Send(new c2s_leave_lvl());
 		_cur_level = null;
+		GUIManager.CopyGuidePanel.ShowPad(false);
+		GUIManager.CopyEndPanel.ShowPad(false);
+		GameManager.Cutscenemgr.Stop();
+		GUIManager.TutorialPanel.EndClock();
+		GUIManager.TutorialPanel.ResetCutScenePad();
 		Action act = outLevelAction;
 		outLevelAction = null;
 		if (act != null) act();

@@ -8,6 +8,9 @@ public class MainGUIPanel : PadBase
 	// The skill bar of the player in the world.
 	public PlayerSkillUseController skillPad;
 
+	// The skill bar's slots 1 to 5 sit at their positions (the missing prefab's values).
+	protected override void Awake() { for (int i = 1; i <= 5; i++) skillPad.GetSkillBtnByIndex(i).skillPos = i; }
+
 	// The festival events and combat-power diagnosis buttons.
 	public void OnClickFestival() { GUIManager.OpenWindow(open_window_type.FestivalPanel); }
 	public void OnClickStronger() { GUIManager.OpenWindow(open_window_type.GetStrongerPanel); }
@@ -27,11 +30,20 @@ public class MainGUIPanel : PadBase
 	public void OnClickOtherHead() { GUIManager.TradPanel.ShowPanel(true, trade_panel_type.SeeTip); }
 	public void OnClickFollow() { RemotePlayerManager.Instance.SetFollowTarget(RemotePlayerManager.Instance.get_iid_by_cid(GUIManager.TradPanel.TradePid)); }
 
-	// The role's hp/shield bars and the PK mode icon are art of the missing main screen.
-	public void ChangePk(int pkState) { }
+	// The role's hp/shield bars are art of the missing main screen.
 	public void UpdateRoleValue() { }
-	public void ShowFbExpInfo(bool show) { }
-	public void OnClickAutoGame() { }
+
+	// The PK mode the server set ("pkstate" texts); the exp the experience level gave.
+	public UILabel pkState;
+	public UILabel fbExp;
+	public void ChangePk(int state) { pkState.text = SystemManager.database.GetLanguagePark("pkstate", state.ToString()); }
+	public void ShowFbExpInfo(bool show) { fbExp.gameObject.SetActive(show); fbExp.text = GUIManager.CopyEndPanel.expLevelExp.ToString(); }
+	// Auto-fight: the player heads for the level's fighting ground (its config's "x", "y").
+	public void OnClickAutoGame()
+	{
+		Cross.Variant conf = GUIManager.CopyGuidePanel._curClientConf;
+		if (conf != null && conf.ContainsKey("x")) GUIManager.CopyGuidePanel.autokillmon(GUIManager.CopyGuidePanel._getCurMap(), conf["x"], conf["y"]);
+	}
 
 	// A level's guide takes the screen: the main screen hides.
 	public void HideMainUI() { ShowPad(false); }

@@ -44,13 +44,15 @@ public class PlayerManager
         return RemotePlayerManager.Instance.RemotePlayerControllers.TryGetValue(iid, out rpc) ? rpc : null;
     }
 
-    // The player enters the world once the role has arrived: the local character, and the main screen with its skill bar holding the learned skills.
+    // The player enters the world once the role has arrived: the saved client config asked, the local character, and the main screen with its skill bar holding the learned skills.
     public void EnterWorld()
     {
         if (PlayerController != null || characterInfo.iid == 0) return;
+        GameDataManager.generalData.getClientConf();
         PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
         PlayerController.Spawn(characterInfo);
         GUIManager.MainGUIPanel.ShowPad(true);
+        GUIManager.MainGUIPanel.skillPad.ChangeSkillPadMode(false);
         GameDataManager.skillData.ToSkillBar();
     }
 
@@ -64,11 +66,16 @@ public class PlayerManager
         if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
     }
 
-    // The local player comes back to life where the server says; another player through RemotePlayerManager.
+    // A skill lands on the local player (another's hit: the hit reaction and rim); other players' through RemotePlayerManager.
+    public void OnSkillHit(NetSocket.Request.s2c_single_skill_res msg)
+    {
+        if (PlayerController != null && msg.to_iid == characterInfo.iid && msg.frm_iid != msg.to_iid) PlayerController.HandleUnderAttack();
+    }
+
+    // The local player comes back to life where the server says (other players' respawns are s2c_player_respawn).
     public void OnRespawn(NetSocket.Request.s2c_respawn msg)
     {
         if (PlayerController != null && msg.iid == characterInfo.iid) PlayerController.WhenReSpawn(msg);
-        else RemotePlayerManager.Instance.RemotePlayerRelive(msg);
     }
 
     // A character in the zone by iid: the local player, another player or a monster.
@@ -87,9 +94,22 @@ public class PlayerManager
         else bc.GetDownMount();
     }
 
+    // A worn pet or baby item follows its wearer as the item's model (its "avatar").
+    public void ChangeBaoBao(uint iid, bool add, uint tpid)
+    {
+        BaseController bc = GetController(iid);
+        if (bc == null) return;
+        if (add) bc.SpawnBaobao(LoadConfigManager.svrItemConfig.getEqpAvatarByTpid(tpid)); else bc.RemoveBaobao();
+    }
+
+    public void ChangeFollowPet(uint iid, bool add, uint tpid)
+    {
+        BaseController bc = GetController(iid);
+        if (bc == null) return;
+        if (add) bc.SpawnElf(LoadConfigManager.svrItemConfig.getEqpAvatarByTpid(tpid)); else bc.RemoveElf();
+    }
+
     // Fashion models and nobility rings are drawn by the missing model and head display code.
-    public void ChangeBaoBao(uint iid, bool add, uint tpid) { }
-    public void ChangeFollowPet(uint iid, bool add, uint tpid) { }
     public void AddFashionEquip(uint iid, uint tpid, bool isFashion, int pos) { }
 
     // Head words: one HUDText per character (by GUID) under the HUD root, whose camera places the words.
@@ -117,7 +137,13 @@ public class PlayerManager
             UnityEngine.Vector3.right, UnityEngine.Vector3.up, UnityEngine.Vector3.forward, cam, cam, bc.CacheTrans.position);
     }
     public void SetnNobName(BaseController bc, int wuxunLevel, int camp, bool show, bool isMonster) { }
-    public string getPlayerName() { return string.Empty; }
+    // A player's name for a monster named after one ("randpname"): a player in the zone, else the local player.
+    public string getPlayerName()
+    {
+        foreach (RemotePlayerController rpc in RemotePlayerManager.Instance.RemotePlayerControllers.Values)
+            if (!string.IsNullOrEmpty(rpc.components.attr.RemotePlayerInfo?.name)) return rpc.components.attr.RemotePlayerInfo.name;
+        return characterInfo.name;
+    }
 
     // The learned skills of one skill_type (svr_skill entry "skill_type"), for refilling a special skill slot.
     public System.Collections.Generic.List<skillsInfo> GetCurrentTypeSkil(uint skillType)
@@ -136,7 +162,7 @@ public class PlayerManager
     public void SaveQuickbar()
     {
         if (PlayerSkillUseController.Instance != null)
-            NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_conf { quickbar = PlayerSkillUseController.Instance.GetQuickBarArr() });
+            GameDataManager.generalData.SendSaveQuickbar(PlayerSkillUseController.Instance.GetQuickBarArr());
     }
 
     // A skill slot's swipe: "showUI" opens the pad that manages that skill type (the wings' and cloak's pads are the missing main UI's).

@@ -107,6 +107,15 @@ public static class NGUIHost
         if (view != null) view.transform.localPosition = start;
     }
 
+    // A press held for game seconds, then released (a held button).
+    public static void Hold(GameObject go, float seconds)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        EngineHost.Run(seconds);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+    }
+
     public static void Type(GameObject go, string text) { go.GetComponent<UIInput>().value = text; }
 
     public static void Slide(GameObject go, float value) { go.GetComponent<UISlider>().value = value; }
@@ -128,6 +137,10 @@ public static class NGUIHost
             if (s.enabled) Note(notes, s.gameObject, "sprite=" + s.spriteName);
         foreach (UIToggle t in root.transform.GetComponentsInChildren<UIToggle>(true))
             Note(notes, t.gameObject, "toggle=" + (t.value ? "true" : "false"));
+        // A renderer drawing with a game shader (a material effect) shows its shaders.
+        foreach (Renderer r in root.transform.GetComponentsInChildren<Renderer>(true))
+            if (System.Array.Exists(r.sharedMaterials, m => m != null && m.shader != null && m.shader.name != "Standard"))
+                Note(notes, r.gameObject, "shaders=" + string.Join(",", System.Array.ConvertAll(r.sharedMaterials, m => m?.shader?.name)));
         Walk(root.transform, 0, notes, sb);
     }
 
