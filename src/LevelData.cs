@@ -171,7 +171,7 @@ public class LevelData
 		GUIManager.CopyEndPanel.OnLevelFinish(conf, msg);
 	}
 
-	// Exp the role gains in a level (s2c_role_info "exp") reaches the guides that count it and the result pad's experience-level total.
+	// Exp the role gains in a level (s2c_role_info "exp") reaches the guides that count it (boss point, practice, couple dungeon) and the result pad's experience-level total.
 	long roleExp = -1;
 	public void onRoleExp(s2c_role_info msg)
 	{
@@ -181,6 +181,7 @@ public class LevelData
 			int got = (int)(exp - roleExp);
 			GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>()._updateGetEXP(got);
 			GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>()._updateGetEXP(got);
+			GUIManager.CopyGuidePanel.Marry.GetComponent<MarryGuide>()._updateGetEXP(got);
 			GUIManager.CopyEndPanel._updateGetEXP(got);
 		}
 		roleExp = exp;

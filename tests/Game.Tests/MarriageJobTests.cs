@@ -21,7 +21,7 @@ public class MarriageJobTests : IDisposable
     // A married role (mate Alice, cid 7) with two bond stones and a silver ring, the couple's data and the open pad.
     void Married(string bag = "{\"id\":20,\"tpid\":325,\"cnt\":2},{\"id\":21,\"tpid\":1501,\"cnt\":1}")
     {
-        g.Send("s2c_role_info", "{\"cid\":1,\"iid\":100,\"name\":\"Me\",\"level\":60,\"yb\":15,\"marryid\":3,\"mate_cid\":7}");
+        g.Send("s2c_role_info", "{\"cid\":1,\"iid\":100,\"name\":\"Me\",\"level\":60,\"carr\":1,\"yb\":15,\"marryid\":3,\"mate_cid\":7}");
         g.Send("s2c_bag_list", "{\"itms\":[" + bag + "]}");
         g.Send("s2c_marry_res", "{\"tp\":1,\"lvl\":3,\"pt\":400,\"swlvl\":1,\"swpt\":150,\"mate\":{\"cid\":7,\"name\":\"Alice\",\"iswife\":true}," +
             "\"marryeqp\":[{\"tpid\":1501}],\"dlglog\":[{\"dlgid\":1,\"tm\":100}],\"dlg_cnts\":[{\"dlgid\":1,\"cnt\":1}]}");
@@ -32,7 +32,7 @@ public class MarriageJobTests : IDisposable
     [Fact]
     public void ProposingTakesTheRingFromTheBagAndWaitsOutTheCooldown()
     {
-        g.Send("s2c_role_info", "{\"cid\":1,\"name\":\"Me\",\"level\":60}");
+        g.Send("s2c_role_info", "{\"cid\":1,\"name\":\"Me\",\"level\":60,\"carr\":1}");
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
         g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
             "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1},{\"fcid\":9,\"name\":\"Cara\",\"lvl\":70,\"online\":1}]}");
@@ -197,13 +197,16 @@ public class MarriageJobTests : IDisposable
     [Fact]
     public void TheCoupleDungeonHudFollowsTheBossAndLeaves()
     {
-        g.Send("s2c_role_info", "{\"cid\":1,\"iid\":100,\"name\":\"Me\",\"level\":60}");
+        g.Send("s2c_role_info", "{\"cid\":1,\"iid\":100,\"name\":\"Me\",\"level\":60,\"carr\":1}");
         g.Send("s2c_enter_lvl_res", "{\"ltpid\":107,\"llid\":7,\"diff_lvl\":2,\"end_tm\":" + (long.Parse(Now) + 600) + "}");
         g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":9,\"mid\":5902,\"hp\":1000,\"max_hp\":1000}]}");
         Assert.Equal("1/2", Text("UI Root/CopyGuidePanel/Marry/CurProgress"));
         Assert.Equal("Heart Guardian", Text("UI Root/CopyGuidePanel/Marry/BossName"));
         g.Send("s2c_attchange", "{\"iid\":9,\"hpchange\":{\"hpadd\":-600,\"frm_iid\":100}}");
         Assert.Equal("Heart Guardian Health 40%", Text("UI Root/CopyGuidePanel/Marry/BossBlood"));
+        g.Send("s2c_role_info", "{\"exp\":50}");
+        g.Send("s2c_role_info", "{\"exp\":80}");
+        Assert.Equal("80", Text("UI Root/CopyGuidePanel/Marry/ExpLabel"));
         float far = UnityEngine.Vector3.Distance(PlayController.Instance.transform.position, new UnityEngine.Vector3(30, 0, 40));
         g.Click("UI Root/CopyGuidePanel/Marry/GotoKill");
         g.Wait(2);
