@@ -56,8 +56,8 @@ public class GameDatabase
 
     public Monster GetMonster(int mid) { return monsterIndexs.TryGetValue(mid, out Monster m) ? m : null; }
 
-    // Skill effects (particles and sounds) are art: there are none in this host.
-    public Skill GetSkillEff(int id) { return null; }
+    // Skill effects (particles and sounds) are art: a blank one, as for missing art.
+    public Skill GetSkillEff(int id) { return new Skill(); }
     // A state's particles (rank auras): state_config.json {"effectId_soundId": {"ParticleInfos": [{"effectName", "effectParentName"}]}}.
     public StateConfig GetStateConfig(int effectId, int soundId)
     {

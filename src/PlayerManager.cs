@@ -55,13 +55,14 @@ public class PlayerManager
         GameDataManager.skillData.ToSkillBar();
     }
 
-    // The local player's or a monster's hp change (other players' go to RemotePlayerManager); a death runs the character's death, killer named.
+    // The local player's or a monster's hp change (other players' go to RemotePlayerManager); the local player's hit outlines a monster; a death runs the character's death, killer named.
     public void OnAttChange(NetSocket.Request.s2c_attchange msg)
     {
         BaseController bc = Character(msg.iid);
         if (bc == null || msg.hpchange == null) return;
         if (!(bc is RemotePlayerController)) bc.components.health.OnHpChange(msg.hpchange);
         ShowHeadWord(bc, msg.hpchange.hpadd);
+        if (bc is MonsterController && msg.hpchange.hpadd < 0 && msg.hpchange.frm_iid == characterInfo.iid) bc.PlayHitSkillEffect((int)msg.hpchange.sid);
         if (msg.hpchange.die && !bc.isDead()) bc.OnDeath(1, 1f, Character(msg.hpchange.frm_iid));
     }
 

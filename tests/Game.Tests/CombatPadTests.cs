@@ -118,10 +118,12 @@ public class CombatPadTests : IDisposable
         // One hit in five plays the hit reaction.
         for (int i = 0; i < 40 && !g.Dump("Player").Contains("RimLight"); i++) g.Send("s2c_single_skill_res", "{\"frm_iid\":801,\"to_iid\":5}");
         Assert.Contains("skinnedMeshRenders0 shaders=Standard,RimLight", g.Dump("Player"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
         g.Wait(1.2f);
         Assert.DoesNotContain("RimLight", g.Dump("Player"));
-        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
-        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-100,\"frm_iid\":5,\"die\":true}}");
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-10,\"frm_iid\":5,\"sid\":101}}");
+        Assert.Equal(eShaderEffectType.MonsterHit, MonsterManager.Instance.MonsterControllers[801].lastShaderEffType);
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-90,\"frm_iid\":5,\"die\":true}}");
         g.Wait(1.5f);
         GameObject monster = EngineHost.FindPath("Monster_801");
         Assert.True(monster.activeSelf);
