@@ -250,7 +250,7 @@ public class EventsJobTests : IDisposable
     [Fact]
     public void AcceptedMissionStartsTheRideTrialWithItsReminders()
     {
-        g.Send("s2c_role_info", "{\"level\":30,\"carr\":1,\"cid\":5}");
+        g.Send("s2c_role_info", "{\"level\":30,\"carr\":1,\"cid\":5,\"iid\":5}");
         g.Open(open_window_type.MainGUIPanel);
         g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
         g.Send("s2c_accepted_mis", "{\"ids\":[12]}");
