@@ -64,6 +64,12 @@ public class CombatPadTests : IDisposable
         Assert.Equal("{\"tp\":1,\"useitm\":1}", g.WaitFor("c2s_respawn"));
         g.Send("s2c_respawn", "{\"iid\":5,\"hp\":1000}");
         Assert.False(PlayController.Instance.isDead());
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":502,\"cid\":52}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"iid\":502,\"cid\":52,\"name\":\"Eve\",\"carr\":1,\"sex\":1}]}");
+        g.Send("s2c_attchange", "{\"iid\":502,\"hpchange\":{\"hpadd\":-1000,\"frm_iid\":5,\"die\":true}}");
+        Assert.True(RemotePlayerManager.Instance.RemotePlayerControllers[502].isDead());
+        g.Send("s2c_player_respawn", "{\"iid\":502,\"hp\":1000}");
+        Assert.False(RemotePlayerManager.Instance.RemotePlayerControllers[502].isDead());
         // With auto-respawn set and a revival stone in the bag, the next death respawns without asking.
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":2003,\"cnt\":1}]}");
         g.Open(open_window_type.SystemPanel);
