@@ -20,8 +20,12 @@ public class CopyGuidePanel : PadBase
 	public BattleGuide _battleGuide { get { return Battle.GetComponent<BattleGuide>(); } }
 	public ClanWarGuide _clanWarGuide { get { return ClanWar.GetComponent<ClanWarGuide>(); } }
 
-	// A guide's event when the level is lost or left ("onNextLvl"); no guide listens here.
-	public void loseCallback(string evt, Variant data) { }
+	// A guide's event when the level is lost or left: "onNextLvl" enters the tower's next floor (its "levelmis" "next") once the level is left.
+	public void loseCallback(string evt, Variant data)
+	{
+		Variant next = evt == "onNextLvl" ? LoadConfigManager.svrLevelConfig.get_levelmis_data(GUIManager.pad_CopyMap.Get_towerLvlData()["tpid"]._uint)?["next"] : null;
+		if (next != null) GameDataManager.levelData.SetOutLevelAction(() => GameDataManager.levelData.enter_scritp(next._uint, 0, (uint)LevelManager.Difficulty.NORMAL));
+	}
 
 	public uint _getCurMap() { return _curClientConf == null ? 0 : (uint)_curClientConf["map"]; }
 
@@ -54,8 +58,10 @@ public class CopyGuidePanel : PadBase
 			case "Marry": Marry.GetComponent<MarryGuide>()._setModeD(); break;
 			case "GetTreasure": getTreasureGuide._setModeD(); break;
 			case "CrossBoss": crossBossGuide._setModeD(); break;
-			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); break;
+			case "Fight": Fight.GetComponent<FightGuide>().OnOpenCampWarInfo(); Fight.GetComponent<FightGuide>().OpenCampPt(); break;
+			case "Pvp": Pvp.SetActive(true); break;
 		}
+		if (_curClientConf.ContainsKey("cutscene")) GameManager.Cutscenemgr.Play(_curClientConf["cutscene"]);
 		// The damage ranking shows only in a level with a boss, set a frame on, after its Start (which collapses it) has run.
 		if (_curClientConf.ContainsKey("boss_awd"))
 			DelayAction(1, () => bossHurtRank.InitBossHurtRank(_curClientConf["boss_awd"], (uint)_curClientConf["boss"], true));

@@ -44,10 +44,11 @@ public class PlayerManager
         return RemotePlayerManager.Instance.RemotePlayerControllers.TryGetValue(iid, out rpc) ? rpc : null;
     }
 
-    // The player enters the world once the role has arrived: the local character, and the main screen with its skill bar holding the learned skills.
+    // The player enters the world once the role has arrived: the saved client config asked, the local character, and the main screen with its skill bar holding the learned skills.
     public void EnterWorld()
     {
         if (PlayerController != null || characterInfo.iid == 0) return;
+        GameDataManager.generalData.getClientConf();
         PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
         PlayerController.Spawn(characterInfo);
         GUIManager.MainGUIPanel.ShowPad(true);
@@ -162,7 +163,7 @@ public class PlayerManager
     public void SaveQuickbar()
     {
         if (PlayerSkillUseController.Instance != null)
-            NetworkManager.ClientHandle.Send(new NetSocket.Request.c2s_commit_conf { quickbar = PlayerSkillUseController.Instance.GetQuickBarArr() });
+            GameDataManager.generalData.SendSaveQuickbar(PlayerSkillUseController.Instance.GetQuickBarArr());
     }
 
     // A skill slot's swipe: "showUI" opens the pad that manages that skill type (the wings' and cloak's pads are the missing main UI's).

@@ -281,7 +281,7 @@ public class SocialJobTests : IDisposable
     [Fact]
     public void LevelEndTeamPageAddsFriendsInvitesToTheClanAndAcceptsAnInvite()
     {
-        const string P = "UI Root/CopyEndPanel/TeamPlayerItems1/";
+        const string P = "UI Root/CopyEndPanel/ZuDuiPage/TeamPlayerItems1/";
         g.Send("s2c_role_info", "{\"cid\":2,\"camp\":1,\"clanid\":9,\"clanname\":\"Wolves\"}");
         g.Send("s2c_clan_members", "{\"cids\":[1,3]}");
         g.Send("s2c_team_info", "{\"leader\":1,\"members\":[{\"cid\":1,\"name\":\"Lead\",\"camp\":1},{\"cid\":2,\"name\":\"Me\"},{\"cid\":3,\"name\":\"Cara\",\"camp\":1}]}");
