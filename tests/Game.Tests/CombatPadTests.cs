@@ -64,6 +64,12 @@ public class CombatPadTests : IDisposable
         Assert.Equal("{\"tp\":1,\"useitm\":1}", g.WaitFor("c2s_respawn"));
         g.Send("s2c_respawn", "{\"iid\":5,\"hp\":1000}");
         Assert.False(PlayController.Instance.isDead());
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":502,\"cid\":52}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"iid\":502,\"cid\":52,\"name\":\"Eve\",\"carr\":1,\"sex\":1}]}");
+        g.Send("s2c_attchange", "{\"iid\":502,\"hpchange\":{\"hpadd\":-1000,\"frm_iid\":5,\"die\":true}}");
+        Assert.True(RemotePlayerManager.Instance.RemotePlayerControllers[502].isDead());
+        g.Send("s2c_player_respawn", "{\"iid\":502,\"hp\":1000}");
+        Assert.False(RemotePlayerManager.Instance.RemotePlayerControllers[502].isDead());
         // With auto-respawn set and a revival stone in the bag, the next death respawns without asking.
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":2003,\"cnt\":1}]}");
         g.Open(open_window_type.SystemPanel);
@@ -118,10 +124,12 @@ public class CombatPadTests : IDisposable
         // One hit in five plays the hit reaction.
         for (int i = 0; i < 40 && !g.Dump("Player").Contains("RimLight"); i++) g.Send("s2c_single_skill_res", "{\"frm_iid\":801,\"to_iid\":5}");
         Assert.Contains("skinnedMeshRenders0 shaders=Standard,RimLight", g.Dump("Player"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
         g.Wait(1.2f);
         Assert.DoesNotContain("RimLight", g.Dump("Player"));
-        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100}]}");
-        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-100,\"frm_iid\":5,\"die\":true}}");
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-10,\"frm_iid\":5,\"sid\":101}}");
+        Assert.Equal(eShaderEffectType.MonsterHit, MonsterManager.Instance.MonsterControllers[801].lastShaderEffType);
+        g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-90,\"frm_iid\":5,\"die\":true}}");
         g.Wait(1.5f);
         GameObject monster = EngineHost.FindPath("Monster_801");
         Assert.True(monster.activeSelf);
