@@ -47,7 +47,7 @@ public class PlayerManager
     // The player enters the world once the role has arrived: the saved client config asked, the local character, and the main screen with its skill bar holding the learned skills.
     public void EnterWorld()
     {
-        if (PlayerController != null || characterInfo.iid == 0) return;
+        if (PlayerController != null || characterInfo.iid == 0 || characterInfo.carr == 0) return;
         GameDataManager.generalData.getClientConf();
         PlayerController = new UnityEngine.GameObject("Player").AddComponent<PlayController>();
         PlayerController.Spawn(characterInfo);
