@@ -34,7 +34,7 @@ public class pad_CopyMap : PadBase
 		Cross.Variant cnt = GameDataManager.playerEnterData.GetLevelCntInfo(towerLvlData["tpid"]._uint, (int)LevelManager.Difficulty.NORMAL);
 		_NineContent.SetResetCnt(cnt["free_cnt"]._str);
 		_NineContent.SetRestBuyCnt(cnt["buy_cnt"]._str);
-		_NineContent.SetCurFloor(mis.idx.ToString(), floors.Count.ToString());
+		_NineContent.SetCurFloor(mis.idx.ToString(), floors[floors.Count - 1]["index"]._str);
 		_NineContent.SetChapter((int)mis.chapter);
 		_NineContent.SetDropAwd(GameDataManager.levelData.GetItems(towerLvlData["tpid"]._int, (int)LevelManager.Difficulty.NORMAL)._arr);
 	}

@@ -89,8 +89,8 @@ public class LevelGuideTests : IDisposable
         Assert.Contains("\"tp\":45,\"subtp\":1", g.WaitFor("c2s_ply_msg"));
         Assert.Equal("[C7BA9C]Swamp Lord[-] Health 100%", Text("Point/BossBlood"));
         g.Send("s2c_ply_msg", "{\"tp\":45,\"result\":true,\"ply_fun_list\":[{\"name\":\"Bo\",\"dmg\":120000},{\"name\":\"Aria\",\"dmg\":250000}]}");
-        Assert.Equal("[fff004]Aria[-]\n[fe9b00]Bo[-]\n", Text("bossHurtRank/Names"));
-        Assert.Equal("25w \n12w \n", Text("bossHurtRank/Damages"));
+        Assert.Equal("[fff004]Aria[-]\n[fe9b00]Bo[-]\n", Text("bossHurtRank/bg/Names"));
+        Assert.Equal("25w \n12w \n", Text("bossHurtRank/bg/Damages"));
     }
 
     [Fact]

@@ -158,7 +158,7 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_get_lvlmis_res", "{\"chapter\":1,\"idx\":3}");
         g.Open(open_window_type.CopyMapPanel);
         Assert.Equal("Floor 4", Text("pad_CopyMap/_NineContent/FatherPos/4/child3"));
-        Assert.Equal("3/2层", Text("pad_CopyMap/_NineContent/CarAnnMax"));
+        Assert.Equal("3/4层", Text("pad_CopyMap/_NineContent/CarAnnMax"));
         Assert.Equal("1", Text("pad_CopyMap/_NineContent/ResetCnt"));
     }
 

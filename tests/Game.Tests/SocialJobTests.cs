@@ -281,7 +281,7 @@ public class SocialJobTests : IDisposable
     [Fact]
     public void LevelEndTeamPageAddsFriendsInvitesToTheClanAndAcceptsAnInvite()
     {
-        const string P = "UI Root/CopyEndPanel/ZuDuiPage/TeamPlayerItems1/";
+        const string P = "UI Root/CopyEndPanel/ZuDuiPage/TeamPlayerItems1/ShowMsg/";
         g.Send("s2c_role_info", "{\"cid\":2,\"camp\":1,\"clanid\":9,\"clanname\":\"Wolves\"}");
         g.Send("s2c_clan_members", "{\"cids\":[1,3]}");
         g.Send("s2c_team_info", "{\"leader\":1,\"members\":[{\"cid\":1,\"name\":\"Lead\",\"camp\":1},{\"cid\":2,\"name\":\"Me\"},{\"cid\":3,\"name\":\"Cara\",\"camp\":1}]}");
@@ -289,6 +289,7 @@ public class SocialJobTests : IDisposable
         g.Send("s2c_enter_lvl_res", "{\"ltpid\":120,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (now + 600) + "}");
         g.Send("s2c_lvl_fin", "{\"real_win\":true,\"close_tm\":" + (now + 30) + "}");
         Assert.Equal("Cara", Label(P + "PlayerName"));
+        Assert.False(EngineHost.FindPath("UI Root/CopyEndPanel/ZuDuiPage/TeamPlayerItems2/ShowMsg/PlayerName").activeInHierarchy);
         Assert.Contains("+[00FF00]220", GUIManager.CopyEndPanel.addExpLable.text);
         g.Wait(3);
         Assert.Equal(1, Count("c2s_query_ply_info {\"cid\":3"));
