@@ -131,6 +131,12 @@ public class MarriageJobTests : IDisposable
         Assert.False(UnityEngine.EngineHost.FindPath(P + "ToMarryPage").activeSelf);
         g.Click(P + "ToLVLPage/_toLVL/BtnEnter");
         Assert.Contains("\"ltpid\":107,\"sid\":0,\"diff_lvl\":2,", g.WaitFor("c2s_enter_lvl"));
+        g.Click(P + "ToLVLPage/_toLVL/BtnBuy");
+        Assert.Equal("You still have free entries.", Text(Tip + "PopTip"));
+        g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":107,\"diff\":2,\"free_cnt\":0,\"buy_cnt\":1}]}");
+        g.Click(P + "ToLVLPage/_toLVL/BtnBuy");
+        g.Click(Tip + "SystemTip/OK");
+        Assert.Contains("\"buy_enter_lvl\":1,", g.WaitFor("c2s_enter_lvl"));
     }
 
     [Fact]
