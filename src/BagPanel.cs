@@ -1,8 +1,14 @@
-// Stands in for the game's bag pad (GUIManager.BagPanel): its baby model view is drawn by the missing model code.
+// The game's bag pad (GUIManager.BagPanel): shown, it lays out the forge chain buttons; its baby model view and see-through look are drawing only.
 public class BagPanel : PadBase
 {
 	public void AddModeToPanelBaobao() { }
 	public BagLinkTips BagLinkTips;
+
+	public override void ShowPad(bool isShow)
+	{
+		base.ShowPad(isShow);
+		if (isShow) SetChainSystem();
+	}
 
 	// The forge chain buttons (strengthen, inlay, soul) for the local character: {"common": {"chain_tiles": [{"id", "name", "needlvl", "tipswidth", "icon"}]}}.
 	public void SetChainSystem()

@@ -1,4 +1,4 @@
-// Stands in for the missing cloak pad (GUIManager.PadCloak): a pad with nothing of its own yet.
+// The game's cloak pad (GUIManager.PadCloak): its callers only show it.
 public class CloakPanel : PadBase
 {
 }

@@ -99,6 +99,7 @@ public class GUIManager : MonoBehaviour
         {
             case open_window_type.MailPanel: MailPanel.ShowPad(true); break;
             case open_window_type.CloakPanel: PadCloak.ShowPad(true); break;
+            case open_window_type.BagPanel: BagPanel.ShowPad(true); break;
             case open_window_type.CopyMapPanel: pad_CopyMap.ShowPad(true); break;
             case open_window_type.TutorialPanel: TutorialPanel.ShowPad(true); break;
             case open_window_type.ExperiencePanel: ExperiencePanel.ShowPad(true); break;

@@ -1,4 +1,4 @@
-// Stands in for the cloak info tip that the rank pad holds (its Lua-side panel is not part of this client).
+// The cloak info tip that the rank pad holds: the rank pad only keeps a reference to it.
 using UnityEngine;
 
 namespace LuaInterface

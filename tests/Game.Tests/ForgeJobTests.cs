@@ -204,6 +204,9 @@ public class ForgeJobTests : IDisposable
         Assert.Equal("强化连锁\n7\nAttack +100\n10\nAttack +300\nDefense +100\n", Text("UI Root/UIToolTipManager/BagLinkTip"));
         Click("BtnChainInlay");
         Assert.Equal("镶嵌连锁\n0\n4\nDefense +80\n", Text("UI Root/UIToolTipManager/BagLinkTip"));
+        g.Open(open_window_type.BagPanel);
+        g.Click("UI Root/BagPanel/BagLinkTips/StrengthenTip");
+        Assert.StartsWith("强化连锁\n7\n", Text("UI Root/UIToolTipManager/BagLinkTip"));
     }
 
     [Fact]
