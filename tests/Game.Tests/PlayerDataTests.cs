@@ -68,9 +68,11 @@ public class PlayerDataTests : IDisposable
     [Fact]
     public void ABoughtRideClosesTheTrialOnTheAnswerAndTheNextBagDropsTheExpiredTrial()
     {
+        g.Send("s2c_role_info", "{\"level\":30,\"carr\":1,\"iid\":5}");
         g.Send("s2c_eqp_list", "{\"eqps\":[{\"id\":7,\"tpid\":8501}]}");
-        // The ride trial (the game starts it from a mission) takes the ride off and waits for the bag.
-        GUIManager.ExperiencePanel.ShowExGuideData(1);
+        // The ride trial's mission takes the ride off and waits for the bag.
+        g.Send("s2c_accepted_mis", "{\"ids\":[12]}");
+        Assert.Equal("{\"id\":7,\"add\":false}", g.WaitFor("c2s_change_eqp"));
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":10,\"tpid\":8511,\"expire\":1},{\"id\":7,\"tpid\":8501}]}");
         Assert.Equal("{\"id\":10}", g.WaitFor("c2s_del_expire_itm"));
 
