@@ -279,6 +279,21 @@ public class SocialJobTests : IDisposable
     }
 
     [Fact]
+    public void FollowingAPlayerWalksAfterHisMoves()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1}");
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501}]}");
+        g.Send("s2c_player_show_info", "{\"pary\":[{\"cid\":501,\"name\":\"Aria\"}]}");
+        g.Click("RemotePlayerManager/RemotePlayer_101");
+        g.Click("UI Root/MainGUIPanel/otherHead");
+        g.Click("UI Root/MainGUIPanel/otherHead/BtnFollow");
+        g.Send("s2c_move", "{\"iid\":101,\"is_rocker\":true,\"to_x\":3000,\"to_y\":4000}");
+        g.Wait(30);
+        Vector3 p = PlayController.Instance.transform.position;
+        Assert.True(Mathf.Abs(p.x - 30) < 1 && Mathf.Abs(p.z - 40) < 1, p.ToString());
+    }
+
+    [Fact]
     public void LevelEndTeamPageAddsFriendsInvitesToTheClanAndAcceptsAnInvite()
     {
         const string P = "UI Root/CopyEndPanel/ZuDuiPage/TeamPlayerItems1/ShowMsg/";
