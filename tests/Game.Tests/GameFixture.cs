@@ -12,8 +12,12 @@ public class GameFixture : IDisposable
 {
     public readonly GameServer Server = new GameServer(0, TextWriter.Null);
 
+    // The first exception the engine caught and logged while the test ran (the test fails on it).
+    string exception;
+
     public GameFixture()
     {
+        Application.logMessageReceived += OnLog;
         SystemManager.serverPort = Server.Port;
         EngineHost.Reset();
         new GameObject("SystemManager").AddComponent<SystemManager>();
@@ -62,10 +66,17 @@ public class GameFixture : IDisposable
         }
     }
 
+    void OnLog(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception && exception == null) exception = condition + "\n" + stackTrace;
+    }
+
     public void Dispose()
     {
+        Application.logMessageReceived -= OnLog;
         NetworkManager.Close();
         Server.Dispose();
         EngineHost.Reset();
+        Assert.True(exception == null, "the game logged an exception: " + exception);
     }
 }

@@ -102,7 +102,7 @@ namespace UnityEngine
             var mi = Method(m.GetType(), name);
             if (mi == null) return null;
             try { return mi.Invoke(m, mi.GetParameters().Length == 0 ? null : new[] { arg }); }
-            catch (Exception e) { Debug.LogError((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).ToString()); return null; }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); return null; }
         }
 
         internal static bool CanStart(MonoBehaviour m)
@@ -129,7 +129,7 @@ namespace UnityEngine
                 var e = c.stack.Peek();
                 bool more;
                 try { more = e.MoveNext(); }
-                catch (Exception x) { Debug.LogError(x.ToString()); c.done = true; break; }
+                catch (Exception x) { Debug.LogException(x); c.done = true; break; }
                 if (c.done) break;
                 if (!more) { c.stack.Pop(); c.done = c.stack.Count == 0; continue; }
                 if (e.Current is IEnumerator nested) { c.stack.Push(nested); continue; }

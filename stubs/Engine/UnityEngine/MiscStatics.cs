@@ -9,7 +9,14 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+        public static void LogException(Exception e)
+        {
+            Console.Error.WriteLine("Exception: " + e);
+            Application.Logged(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
+        }
     }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application
     {
@@ -17,7 +24,9 @@ namespace UnityEngine
         public static string persistentDataPath => Path.Combine(AppContext.BaseDirectory, "PersistentData");
         // The player host subscribes and stops its loop.
         public static event Action quitting;
+        public static event Action<string, string, LogType> logMessageReceived;
         public static void Quit() => quitting?.Invoke();
+        internal static void Logged(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
     }
 
     public static class Input
