@@ -127,7 +127,7 @@ public class SystemJobTests : IDisposable
     }
 
     [Fact]
-    public void AFailedConnectShowsTheNetworkErrorAndItsRetryConnects()
+    public void AFailedConnectShowsTheNetworkErrorAgainUntilItsRetryConnects()
     {
         int port = g.Server.Port;
         g.Server.Dispose();
@@ -138,6 +138,8 @@ public class SystemJobTests : IDisposable
         g.Frames();
         Assert.Contains("go_root", g.Dump("UI Root/ConfirmDialogUpdate"));
         Assert.Contains("重试", g.Dump("UI Root/ConfirmDialogUpdate/lbl_confirmButton"));
+        g.Click("UI Root/ConfirmDialogUpdate/btn_confirm");
+        Assert.Contains("go_root", g.Dump("UI Root/ConfirmDialogUpdate"));
         using var server = new GameServer(port, TextWriter.Null);
         g.Click("UI Root/ConfirmDialogUpdate/btn_confirm");
         Assert.DoesNotContain("go_root", g.Dump("UI Root/ConfirmDialogUpdate"));
