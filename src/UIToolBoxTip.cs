@@ -1,4 +1,4 @@
-// The game's small confirm box (exit_control's quit prompt): a title, a text and an OK action.
+// The game's small confirm box (exit_control's quit prompt): a title, a text, an OK action and Cancel, which only hides it.
 using System;
 using UnityEngine;
 
@@ -21,4 +21,6 @@ public class UIToolBoxTip : MonoBehaviour
 		gameObject.SetActive(false);
 		if (onOK != null) onOK();
 	}
+
+	public void OnClickCancel() { gameObject.SetActive(false); }
 }

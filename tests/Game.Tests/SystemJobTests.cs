@@ -118,6 +118,10 @@ public class SystemJobTests : IDisposable
         Assert.Empty(PadBase.activePadBaseList);
         g.Key(KeyCode.Escape);
         Assert.Contains("Leave the game?", g.Dump("UI Root/exit_control(Clone)/toolbox"));
+        g.Click("UI Root/exit_control(Clone)/toolbox/BtnCancel");
+        Assert.Equal("", g.Dump("UI Root/exit_control(Clone)/toolbox"));
+        g.Key(KeyCode.Escape);
+        Assert.Contains("Leave the game?", g.Dump("UI Root/exit_control(Clone)/toolbox"));
         bool quit = false;
         Action onQuit = () => quit = true;
         Application.quitting += onQuit;
