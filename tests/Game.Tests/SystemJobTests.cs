@@ -71,6 +71,8 @@ public class SystemJobTests : IDisposable
         g.Click(Pad + "BtnSystem");
         g.Click(Pad + "PanelSystem/BtnChangeName");
         Assert.Contains("Only VIP players", g.Dump("UI Root/UIToolTipManager"));
+        g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+        Assert.Contains("3 toggle=true", g.Dump("UI Root/ShopPanel/tabs"));
         g.Send("s2c_role_info", "{\"isVip\":true}");
         g.Click(Pad + "PanelSystem/BtnChangeName");
         g.Type("UI Root/ChangeNamePanel/nameInput", "Bob");
