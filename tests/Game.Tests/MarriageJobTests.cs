@@ -155,12 +155,27 @@ public class MarriageJobTests : IDisposable
     [Fact]
     public void FlowersGoToTheMate()
     {
-        Married();
+        Married("{\"id\":30,\"tpid\":2851,\"cnt\":5},{\"id\":31,\"tpid\":2852,\"cnt\":2}");
         g.Click(P + "MarriedBg/eyeToeye");
         g.Click(P + "ToEyetoEyePage/_toHeart/BtnFlower");
-        Assert.Equal("Alice", Text(P + "ToEyetoEyePage/_sendFlowers/LoverName"));
-        g.Click(P + "ToEyetoEyePage/_sendFlowers/BtnSend");
-        Assert.Equal("{\"tp\":11,\"cid\":7,\"id\":0,\"tpid\":2851,\"cnt\":1,\"agree\":0,\"autobuy\":1}", Marry(11));
+        string f = P + "ToEyetoEyePage/_sendFlowers/";
+        Assert.Equal("Alice", Text(f + "LoverName"));
+        g.Click(f + "BtnAdd");
+        g.Click(f + "BtnAdd");
+        g.Click(f + "BtnMinus");
+        Assert.Equal("6", Text(f + "Number"));
+        g.Click(f + "Autobuy");
+        g.Click(f + "BtnMax");
+        Assert.Equal("5", Text(f + "Number"));
+        g.Click(f + "PopupList");
+        g.Click(f + "PopupList/Drop-down List/item#2");
+        Assert.Equal("Cost: 40", Text(f + "Yb"));
+        g.Click(f + "BtnSend");
+        Assert.Equal("{\"tp\":11,\"cid\":7,\"id\":0,\"tpid\":2852,\"cnt\":2,\"agree\":0,\"autobuy\":0}", Marry(11));
+        g.Click(f + "BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(P + "ToEyetoEyePage/_sendFlowers").activeSelf);
+        g.Click(P + "BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath("UI Root/Pad_Marry").activeSelf);
     }
 
     [Fact]
@@ -196,6 +211,10 @@ public class MarriageJobTests : IDisposable
         Assert.Equal("You and your spouse have formed a team.", Text(Tip + "PopTip"));
         Partner("BtnLog");
         Assert.Equal("Alice held your hand.", Text(P + "_logPage/logGrid/logItem(Clone)"));
+        g.Click(P + "_logPage/BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(P + "_logPage").activeSelf);
+        Partner("BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(M + "SerectPanel").activeSelf);
         Partner("BtnWhisper");
         Assert.Equal("/Alice", GUIManager.chattingroomPanel.UIInputText.value);
     }

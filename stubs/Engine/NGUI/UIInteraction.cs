@@ -1,4 +1,4 @@
-// Stands in for NGUI's input widgets and events (EventDelegate, UIButton, UIToggle, UIEventListener, sliders, inputs, scroll views).
+// Stands in for NGUI's input widgets and events (EventDelegate, UIButton, UIToggle, UIEventListener, sliders, inputs, popup lists, scroll views).
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -253,8 +253,37 @@ public class UIInput : UIWidgetContainer
 
 public class UIPopupList : UIWidgetContainer
 {
+    public static UIPopupList current;
     public List<string> items = new List<string>();
-    public string value;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    string mValue;
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            if (mValue == value) return;
+            mValue = value;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = null; }
+        }
+    }
+
+    // As NGUI does: a tap opens the drop-down list, one label per item (item, item#2, …); a tap on one picks it and closes the list.
+    void OnClick()
+    {
+        GameObject list = new GameObject("Drop-down List");
+        list.transform.SetParent(transform, false);
+        foreach (string item in items)
+        {
+            GameObject row = new GameObject("item");
+            row.transform.SetParent(list.transform, false);
+            row.AddComponent<UILabel>().text = item;
+            UIEventListener.Get(row).onClick = go => { value = go.GetComponent<UILabel>().text; Destroy(list); };
+        }
+    }
 }
 
 // Content is not clipped or dragged here: there is no scroll offset to compute.
