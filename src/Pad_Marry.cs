@@ -655,8 +655,8 @@ public class Pad_Marry : PadBase
     }
 
     /// <summary>
-    /// Order of checks: a ring must be owned, then _marryid must not be set. _marryid is filled
-    /// only by Showinfo from a remote player query.
+    /// Order of checks: a ring must be owned, then _marryid must not be set. _marryid is the
+    /// chosen friend's, filled by Showinfo from a remote player query (0 until it answers).
     /// </summary>
     private void openRecharge(uint cid)
     {
@@ -694,6 +694,7 @@ public class Pad_Marry : PadBase
 
     private void _setdata(uint fcid)
     {
+        _marryid = 0;
         RemotePlayerManager.Instance.GetPlayerInfoByCid(fcid, Showinfo);
     }
     public void Showinfo(uint cid, NetSocket.Request.s2c_query_ply_info_res data)
