@@ -35,7 +35,7 @@ public class MarriageJobTests : IDisposable
         g.Send("s2c_role_info", "{\"cid\":1,\"name\":\"Me\",\"level\":60,\"carr\":1}");
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
         g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
-            "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1},{\"fcid\":9,\"name\":\"Cara\",\"lvl\":70,\"online\":1}]}");
+            "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1},{\"fcid\":9,\"name\":\"Cara\",\"lvl\":70,\"carr\":2,\"carrlvl\":1,\"sex\":1,\"online\":1}]}");
         g.Open(open_window_type.MarryPanel);
         Assert.DoesNotContain("Bob", g.Dump(P + "_getMarryPage"));
         g.Click(P + "_getMarryPage/BtnPropose");
@@ -43,9 +43,14 @@ public class MarriageJobTests : IDisposable
         g.Click(P + "_getMarryPage/friendGrid/Alice");
         g.Click(P + "_getMarryPage/BtnPropose");
         Assert.Equal("Propose to Alice (female, Lv 60, class Warrior)?", Text(Tip + "SystemTip/Text"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Alice\",\"marryid\":4}");
         g.Click(Tip + "SystemTip/OK");
-        Assert.Equal("{\"tp\":2,\"cid\":7,\"id\":0,\"tpid\":1501,\"cnt\":1,\"agree\":0,\"autobuy\":0}", Marry(2));
+        Assert.Equal("That player is already married.", Text(Tip + "PopTip"));
         g.Click(P + "_getMarryPage/friendGrid/Cara");
+        g.Click(P + "_getMarryPage/BtnPropose");
+        Assert.Equal("Propose to Cara (female, Lv 70, class Sword)?", Text(Tip + "SystemTip/Text"));
+        g.Click(Tip + "SystemTip/OK");
+        Assert.Equal("{\"tp\":2,\"cid\":9,\"id\":0,\"tpid\":1501,\"cnt\":1,\"agree\":0,\"autobuy\":0}", Marry(2));
         g.Click(P + "_getMarryPage/BtnPropose");
         Assert.Single(g.Requests, r => r.StartsWith("c2s_marry {\"tp\":2,"));
     }
