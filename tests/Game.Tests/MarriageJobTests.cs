@@ -35,7 +35,7 @@ public class MarriageJobTests : IDisposable
         g.Send("s2c_role_info", "{\"cid\":1,\"name\":\"Me\",\"level\":60,\"carr\":1}");
         g.Send("s2c_bag_list", "{\"itms\":[{\"id\":9,\"tpid\":1501,\"cnt\":1}]}");
         g.Send("s2c_buddy_list", "{\"tp\":1,\"buddies\":[{\"fcid\":7,\"name\":\"Alice\",\"lvl\":60,\"carr\":1,\"carrlvl\":1,\"sex\":1,\"online\":1}," +
-            "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1},{\"fcid\":9,\"name\":\"Cara\",\"lvl\":70,\"online\":1}]}");
+            "{\"fcid\":8,\"name\":\"Bob\",\"lvl\":30,\"online\":1},{\"fcid\":9,\"name\":\"Cara\",\"lvl\":70,\"carr\":2,\"carrlvl\":1,\"sex\":1,\"online\":1}]}");
         g.Open(open_window_type.MarryPanel);
         Assert.DoesNotContain("Bob", g.Dump(P + "_getMarryPage"));
         g.Click(P + "_getMarryPage/BtnPropose");
@@ -43,9 +43,14 @@ public class MarriageJobTests : IDisposable
         g.Click(P + "_getMarryPage/friendGrid/Alice");
         g.Click(P + "_getMarryPage/BtnPropose");
         Assert.Equal("Propose to Alice (female, Lv 60, class Warrior)?", Text(Tip + "SystemTip/Text"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Alice\",\"marryid\":4}");
         g.Click(Tip + "SystemTip/OK");
-        Assert.Equal("{\"tp\":2,\"cid\":7,\"id\":0,\"tpid\":1501,\"cnt\":1,\"agree\":0,\"autobuy\":0}", Marry(2));
+        Assert.Equal("That player is already married.", Text(Tip + "PopTip"));
         g.Click(P + "_getMarryPage/friendGrid/Cara");
+        g.Click(P + "_getMarryPage/BtnPropose");
+        Assert.Equal("Propose to Cara (female, Lv 70, class Sword)?", Text(Tip + "SystemTip/Text"));
+        g.Click(Tip + "SystemTip/OK");
+        Assert.Equal("{\"tp\":2,\"cid\":9,\"id\":0,\"tpid\":1501,\"cnt\":1,\"agree\":0,\"autobuy\":0}", Marry(2));
         g.Click(P + "_getMarryPage/BtnPropose");
         Assert.Single(g.Requests, r => r.StartsWith("c2s_marry {\"tp\":2,"));
     }
@@ -155,12 +160,27 @@ public class MarriageJobTests : IDisposable
     [Fact]
     public void FlowersGoToTheMate()
     {
-        Married();
+        Married("{\"id\":30,\"tpid\":2851,\"cnt\":5},{\"id\":31,\"tpid\":2852,\"cnt\":2}");
         g.Click(P + "MarriedBg/eyeToeye");
         g.Click(P + "ToEyetoEyePage/_toHeart/BtnFlower");
-        Assert.Equal("Alice", Text(P + "ToEyetoEyePage/_sendFlowers/LoverName"));
-        g.Click(P + "ToEyetoEyePage/_sendFlowers/BtnSend");
-        Assert.Equal("{\"tp\":11,\"cid\":7,\"id\":0,\"tpid\":2851,\"cnt\":1,\"agree\":0,\"autobuy\":1}", Marry(11));
+        string f = P + "ToEyetoEyePage/_sendFlowers/";
+        Assert.Equal("Alice", Text(f + "LoverName"));
+        g.Click(f + "BtnAdd");
+        g.Click(f + "BtnAdd");
+        g.Click(f + "BtnMinus");
+        Assert.Equal("6", Text(f + "Number"));
+        g.Click(f + "Autobuy");
+        g.Click(f + "BtnMax");
+        Assert.Equal("5", Text(f + "Number"));
+        g.Click(f + "PopupList");
+        g.Click(f + "PopupList/Drop-down List/item#2");
+        Assert.Equal("Cost: 40", Text(f + "Yb"));
+        g.Click(f + "BtnSend");
+        Assert.Equal("{\"tp\":11,\"cid\":7,\"id\":0,\"tpid\":2852,\"cnt\":2,\"agree\":0,\"autobuy\":0}", Marry(11));
+        g.Click(f + "BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(P + "ToEyetoEyePage/_sendFlowers").activeSelf);
+        g.Click(P + "BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath("UI Root/Pad_Marry").activeSelf);
     }
 
     [Fact]
@@ -196,6 +216,10 @@ public class MarriageJobTests : IDisposable
         Assert.Equal("You and your spouse have formed a team.", Text(Tip + "PopTip"));
         Partner("BtnLog");
         Assert.Equal("Alice held your hand.", Text(P + "_logPage/logGrid/logItem(Clone)"));
+        g.Click(P + "_logPage/BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(P + "_logPage").activeSelf);
+        Partner("BtnClose");
+        Assert.False(UnityEngine.EngineHost.FindPath(M + "SerectPanel").activeSelf);
         Partner("BtnWhisper");
         Assert.Equal("/Alice", GUIManager.chattingroomPanel.UIInputText.value);
     }
