@@ -43,5 +43,6 @@ public class MapInfo
 
 public class MapParam
 {
-	public int tile_size = 32;
+	// A tile is one world unit (100 map pixels): the walk code takes world positions as tiles (AImgr.MoveToPt, RemotePlayerManager's follow and stop).
+	public int tile_size = 100;
 }

@@ -343,10 +343,9 @@ public class TreasureGuide : MonoBehaviour
         // The grid target starts one tile in from the area's corner.
         var mapGridPos = MapManager.Instance.getGPosByPPos(area["x"] + (int)tilesize, area["y"] + (int)tilesize);
         System.Random ran = new System.Random();
-        // Next(0, 10000) / 1000 is integer division, so the factor is a whole number from 0 to 9.
-        float randomnumberx = ran.Next(0, 10000) / 1000;
+        float randomnumberx = ran.Next(0, 10000) / 10000f;
         System.Random ran1 = new System.Random();
-        float randomnumbery = ran.Next(0, 10000) / 1000;
+        float randomnumbery = ran.Next(0, 10000) / 10000f;
         mapGridPos.x += (int)(randomnumberx * (area["width"] - tilesize + 1) / tilesize);
         mapGridPos.y += (int)(randomnumbery * (area["height"] - tilesize + 1) / tilesize);
         Variant args = APP.createGroup(new object[] { "mpid", GUIManager.CopyGuidePanel._getCurMap(), "x", mapGridPos.x, "y", mapGridPos.y });

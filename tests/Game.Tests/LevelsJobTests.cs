@@ -170,8 +170,10 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"mons\":[{\"mon_id\":5703,\"respawn_tm\":0}]}");
         g.Wait(2);
         g.Click("UI Root/CopyGuidePanel/Treasure/Items0/5703");
-        g.Wait(60);
-        Assert.InRange(PlayController.Instance.transform.position.x, 38f, 170f);
+        Vector3 p = PlayController.Instance.transform.position;
+        Assert.True(p.x >= 12 && p.x <= 17 && p.z >= 8 && p.z <= 12, p.ToString());
+        g.Click("UI Root/CopyGuidePanel/Treasure/Items0/5703");
+        Assert.Equal("You are already at the chest.", Text("UIToolTipManager/PopTip"));
         Assert.Equal("0/10", Text("CopyGuidePanel/Treasure/countLabel"));
         g.Send("s2c_collect_itm_res", "{\"ltpid\":104,\"collect_cnt\":3}");
         Assert.Equal("3/10", Text("CopyGuidePanel/Treasure/countLabel"));
