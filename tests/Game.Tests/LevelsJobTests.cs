@@ -88,12 +88,17 @@ public class LevelsJobTests : IDisposable
     [Fact]
     public void CrossBossTimerRunsAndBuyingTimeSendsTheAddTimeRequest()
     {
-        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
         g.Open(open_window_type.CrossServiceHall);
         Enter(9002);
         g.Wait(1);
         Assert.StartsWith("00:09:5", Text("CopyGuidePanel/CrossBoss/timeText"));
         Assert.EndsWith("Swamp Lord[-][/url][/u]  Alive", Text("CopyGuidePanel/CrossBoss/BossBlood0"));
+        for (int i = 1; i <= 4; i++)
+        {
+            g.Click("UI Root/CopyGuidePanel/CrossBoss/GotoKillBoss/" + i);
+            Assert.Equal(30 + 10 * i, PlayController.Instance.transform.position.x);
+        }
         g.Click("UI Root/CopyGuidePanel/CrossBoss/BuyDelayTimeBtn");
         Assert.Equal("Spend 30 ingots to extend the time?", Tip);
         Ok();
