@@ -145,9 +145,10 @@ public class AImgr
 {
 	public BaseController owner;
 
-	// Walks the player to a tile; the map switch itself is the level system's, so only a tile of the current map is reached.
+	// Walks the player to a tile of the current map; for another map the server is asked to move the player there, and what waits for the map change (Loading.LoadOverAct) runs after it.
 	public static void goto_map(uint mapid, uint x, uint y, bool fight)
 	{
+		if (mapid != MapManager.Instance.currentId) { NetworkManager.ClientHandle.Send(new c2s_change_map { map = mapid }); return; }
 		PlayController pc = PlayerManager.Instance != null ? PlayerManager.Instance.PlayerController : null;
 		if (pc != null && pc.components != null && pc.components.aiMgr != null) pc.components.aiMgr.MoveToPt(x, y);
 	}

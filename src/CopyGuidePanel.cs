@@ -31,10 +31,18 @@ public class CopyGuidePanel : PadBase
 
 	public Variant _getDropItem() { return _curClientConf == null ? null : _curClientConf["drop"]; }
 
-	// Walks the player to tile (x, y) of the map to fight there.
+	// Walks the player to tile (x, y) of the map; there the player locks the nearest monster and attacks it with the normal attack.
 	public void autokillmon(uint mapid, uint x, uint y)
 	{
-		if (PlayController.Instance != null) PlayController.Instance.components.aiMgr.MoveToPt(x, y);
+		PlayController pc = PlayController.Instance;
+		if (pc == null) return;
+		pc.components.aiMgr.MoveToPt(x, y);
+		MonsterController nearest = null;
+		foreach (MonsterController mc in MonsterManager.Instance.MonsterControllers.Values)
+			if (nearest == null || Vector3.Distance(mc.transform.position, pc.transform.position) < Vector3.Distance(nearest.transform.position, pc.transform.position)) nearest = mc;
+		if (nearest == null) return;
+		pc.components.skillmgr.StartLockEnemyAI(nearest);
+		pc.components.skillmgr.UseSkill(PlayerSkillUseController.Instance.GetSkillBtnSkidByIndex(0), true);
 	}
 
 	// A level was entered: keeps its data and shows the guide section its config names.

@@ -20,7 +20,7 @@ public class PlayerManager
     // The shown pad of type T, or null.
     public static T OpenPad<T>() where T : PadBase { return (T)PadBase.activePadBaseList.Find(p => p is T); }
 
-    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen, an open forge pad and the settings pad's name redraw the role's values.
+    // s2c_role_info: the fields the server sends are set on the role, the others kept ("map", the map the player is on, is the map manager's); the main screen, an open forge pad and the settings pad's name redraw the role's values.
     public void onRoleInfo(NetSocket.Request.s2c_role_info msg)
     {
         if (msg.fields != null)
@@ -28,6 +28,7 @@ public class PlayerManager
             {
                 System.Reflection.FieldInfo field = typeof(RoleInfo).GetField(f.Key);
                 if (field != null) field.SetValue(characterInfo, System.Text.Json.JsonSerializer.Deserialize(f.Value, field.FieldType, NetSocket.NetClient.Json));
+                if (f.Key == "map") MapManager.Instance.currentId = f.Value.GetUInt32();
             }
         GUIManager.MainGUIPanel.UpdateRoleValue();
         ForgePanel forge = OpenPad<ForgePanel>();

@@ -71,6 +71,7 @@ public class RemotePlayerManager : MonoBehaviour {
 	System.Collections.IEnumerator LoadMap(uint map){
 		yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("map" + map, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 		SystemManager.IsChangingMap = false;
+		MapManager.Instance.currentId = map;
 		OnChangeMapFin();
 		// The loading is over: what waited for it runs once (an event's travel then kills the monsters there).
 		System.Action over = SystemManager.Loading.LoadOverAct;

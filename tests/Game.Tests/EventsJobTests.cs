@@ -83,12 +83,14 @@ public class EventsJobTests : IDisposable
         Assert.Contains("[url=autokillmon_10_40_60]Swamp Lord", Text(Pad + "ContentTitle0"));
 
         // Go-kill: the player (in the world once the role has an iid) walks to the monster and, once the map has loaded, hunts there.
-        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000,\"map\":1}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100,\"sklvl\":1}]}");
         g.Click(Pad + "GotoPos0");
-        Assert.Equal(new Vector3(40, 0, 60), PlayController.Instance.transform.position);
-        Assert.NotNull(SystemManager.Loading.LoadOverAct);
+        Assert.Equal("{\"map\":10}", g.WaitFor("c2s_change_map"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"x\":4100,\"y\":6000}]}");
         g.Send("s2c_change_map", "{\"map\":10}");
-        Assert.Null(SystemManager.Loading.LoadOverAct);
+        Assert.Equal(new Vector3(40, 0, 60), PlayController.Instance.transform.position);
+        Assert.Equal("{\"sid\":100,\"to_iid\":801}", g.WaitFor("c2s_cast_skill"));
     }
 
     [Fact]

@@ -147,14 +147,18 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void PracticeBuysItsExpItem()
+    public void PracticeBuysItsExpItemAndAutoGameAttacksTheNearestMonster()
     {
-        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100,\"sklvl\":1}]}");
         Enter(105);
         g.Click("UI Root/CopyGuidePanel/Practice/BuyItem");
         Assert.Equal("Buy Training Pill x1 for 10 ingots?", Tip);
         Ok();
         Assert.Contains("\"tpid\":2011", g.WaitFor("c2s_buy_itm"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"x\":9000,\"y\":9000},{\"iid\":802,\"mid\":1002,\"x\":2100,\"y\":3000}]}");
+        g.Click("UI Root/CopyGuidePanel/Practice/AutoGame");
+        Assert.Equal("{\"sid\":100,\"to_iid\":802}", g.WaitFor("c2s_cast_skill"));
     }
 
     [Fact]

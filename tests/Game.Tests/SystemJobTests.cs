@@ -92,7 +92,7 @@ public class SystemJobTests : IDisposable
     [Fact]
     public void TaskRowsOpenTheirViewAndTheTravelTipMovesThePlayerToTheNpc()
     {
-        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000,\"map\":10}");
         g.Send("s2c_accepted_mis", "{\"ids\":[1001,1002,1003]}");
         g.Open(open_window_type.TaskPanel);
         string rows = g.Dump("UI Root/TaskPanel/lineParent");

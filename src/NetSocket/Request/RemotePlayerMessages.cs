@@ -110,6 +110,12 @@ namespace NetSocket.Request
 		public uint map;
 	}
 
+	/// <summary>The client asks the server to move the player to another map (answered by s2c_change_map).</summary>
+	public class c2s_change_map
+	{
+		public uint map;
+	}
+
 	/// <summary>Players who left the zone, by iid.</summary>
 	public class s2c_player_leave_zone
 	{
