@@ -88,12 +88,17 @@ public class LevelsJobTests : IDisposable
     [Fact]
     public void CrossBossTimerRunsAndBuyingTimeSendsTheAddTimeRequest()
     {
-        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
         g.Open(open_window_type.CrossServiceHall);
         Enter(9002);
         g.Wait(1);
         Assert.StartsWith("00:09:5", Text("CopyGuidePanel/CrossBoss/timeText"));
         Assert.EndsWith("Swamp Lord[-][/url][/u]  Alive", Text("CopyGuidePanel/CrossBoss/BossBlood0"));
+        for (int i = 1; i <= 4; i++)
+        {
+            g.Click("UI Root/CopyGuidePanel/CrossBoss/GotoKillBoss/" + i);
+            Assert.Equal(30 + 10 * i, PlayController.Instance.transform.position.x);
+        }
         g.Click("UI Root/CopyGuidePanel/CrossBoss/BuyDelayTimeBtn");
         Assert.Equal("Spend 30 ingots to extend the time?", Tip);
         Ok();
@@ -142,14 +147,18 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
-    public void PracticeBuysItsExpItem()
+    public void PracticeBuysItsExpItemAndAutoGameAttacksTheNearestMonster()
     {
-        g.Send("s2c_role_info", "{\"yb\":100}");
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100,\"sklvl\":1}]}");
         Enter(105);
         g.Click("UI Root/CopyGuidePanel/Practice/BuyItem");
         Assert.Equal("Buy Training Pill x1 for 10 ingots?", Tip);
         Ok();
         Assert.Contains("\"tpid\":2011", g.WaitFor("c2s_buy_itm"));
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"x\":9000,\"y\":9000},{\"iid\":802,\"mid\":1002,\"x\":2100,\"y\":3000}]}");
+        g.Click("UI Root/CopyGuidePanel/Practice/AutoGame");
+        Assert.Equal("{\"sid\":100,\"to_iid\":802}", g.WaitFor("c2s_cast_skill"));
     }
 
     [Fact]
@@ -170,8 +179,10 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_ply_msg", "{\"tp\":28,\"subtp\":2,\"mons\":[{\"mon_id\":5703,\"respawn_tm\":0}]}");
         g.Wait(2);
         g.Click("UI Root/CopyGuidePanel/Treasure/Items0/5703");
-        g.Wait(60);
-        Assert.InRange(PlayController.Instance.transform.position.x, 38f, 170f);
+        Vector3 p = PlayController.Instance.transform.position;
+        Assert.True(p.x >= 12 && p.x <= 17 && p.z >= 8 && p.z <= 12, p.ToString());
+        g.Click("UI Root/CopyGuidePanel/Treasure/Items0/5703");
+        Assert.Equal("You are already at the chest.", Text("UIToolTipManager/PopTip"));
         Assert.Equal("0/10", Text("CopyGuidePanel/Treasure/countLabel"));
         g.Send("s2c_collect_itm_res", "{\"ltpid\":104,\"collect_cnt\":3}");
         Assert.Equal("3/10", Text("CopyGuidePanel/Treasure/countLabel"));
