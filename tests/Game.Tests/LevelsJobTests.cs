@@ -194,7 +194,7 @@ public class LevelsJobTests : IDisposable
     {
         Enter(115);
         g.Wait(2);
-        Assert.StartsWith("00:00:5", Text("Pad_cutscene/timeRemain"));
+        Assert.StartsWith("00:00:5", Text("Pad_cutscene/clock/timeRemain"));
         g.Click("UI Root/Pad_cutscene/LevaBtn");
         Assert.Equal("Leave the level?", Tip);
         Ok();
@@ -210,12 +210,11 @@ public class LevelsJobTests : IDisposable
     public void LevelCutsceneTalksTeachesAndEnds()
     {
         Enter(115);
-        g.Wait(4);
-        Assert.StartsWith("The ", Text("Pad_cutscene/LeftWord"));
-        g.Wait(6);
-        Assert.Equal("Drag the joystick to move.", Text("Pad_cutscene/showwords"));
-        g.Wait(7);
-        Assert.Equal("Tap the titan icon to awaken its power.", Text("Pad_cutscene/guidStr"));
+        g.Wait(12);
+        Assert.Equal("The valley is quiet. Too quiet.", Text("Pad_cutscene/NpcModelPanelTrs/LeftFrame/LeftWord"));
+        Assert.Equal("Drag the joystick to move.", Text("Pad_cutscene/guidgo/showwords"));
+        g.Wait(5);
+        Assert.Equal("Tap the titan icon to awaken its power.", Text("Pad_cutscene/taitanBtn_Skill/skillGuidWords/guidStr"));
         g.Wait(4);
         Assert.True(EngineHost.FindPath("UI Root/Pad_cutscene/endtexture").activeInHierarchy);
     }
@@ -226,7 +225,7 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
         g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1}]}");
         Enter(117);
-        Assert.Equal("Tap the skill button to strike.", Text("Pad_cutscene/showwords"));
+        Assert.Equal("Tap the skill button to strike.", Text("Pad_cutscene/guidgo/showwords"));
         Assert.True(EngineHost.FindPath("UI Root/Pad_cutscene/guidgo").activeInHierarchy);
         g.Wait(6);
         Assert.False(EngineHost.FindPath("UI Root/Pad_cutscene/guidgo").activeInHierarchy);
