@@ -134,7 +134,7 @@ public class LevelsJobTests : IDisposable
         Enter(106);
         g.Send("s2c_role_info", "{\"exp\":350}");
         Assert.Equal("250", Text("CopyGuidePanel/Point/ExpLabel"));
-        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":1001,\"hp\":100,\"max_hp\":100}]}");
+        g.Send("s2c_monster_enter_zone", "{\"monsters\":[{\"iid\":801,\"mid\":5801,\"hp\":100,\"max_hp\":100}]}");
         g.Send("s2c_attchange", "{\"iid\":801,\"hpchange\":{\"hpadd\":-100,\"die\":true}}");
         Assert.Equal("1", Text("CopyGuidePanel/Point/num"));
         g.Click("UI Root/CopyGuidePanel/Point/btn_exit");
