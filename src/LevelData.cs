@@ -83,6 +83,7 @@ public class LevelData
 		int n;
 		killedMonsters.TryGetValue(mid, out n);
 		killedMonsters[mid] = n + 1;
+		if (!in_level) return;
 		GUIManager.CopyGuidePanel.Point.GetComponent<PointGuide>().SetKillCnt(get_level_kilmon_count((uint)current_lvl).ToString());
 		GUIManager.CopyGuidePanel.Practice.GetComponent<PracticeGuide>().levelKill();
 	}
