@@ -14,7 +14,7 @@ public class PlayerManager
     public UnityEngine.Shader remotePlayerMountShader;
 
     public System.Collections.Generic.List<msg_quickbar> clientConfig;
-    public void setClientConfig(System.Collections.Generic.List<msg_quickbar> conf) { clientConfig = conf; }
+    public void setClientConfig(System.Collections.Generic.List<msg_quickbar> conf) { clientConfig = conf; GameDataManager.skillData.ToSkillBar(); }
     public void RemoveSelectRoot(int type = 0) { SelectRootGuid = 0; }
 
     // The shown pad of type T, or null.

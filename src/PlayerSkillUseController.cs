@@ -220,6 +220,21 @@ public class PlayerSkillUseController : MonoBehaviour
         return tempquickBar;
     }
 
+    /// <summary>
+    /// The saved quickbar back on the bar: positions 49 to 54 are buttons 0 to 5, as GetQuickBarArr writes them.
+    /// </summary>
+    public void SetQuickBarArr(System.Collections.Generic.List<msg_quickbar> quickBar)
+    {
+        foreach (msg_quickbar mq in quickBar)
+        {
+            SkillBtnContainer sbc = GetSkillBtnByIndex(mq.pos - 49);
+            if (sbc != null)
+            {
+                ChangeSkill(sbc, (int)mq.id, false);
+            }
+        }
+    }
+
     //获取书上的技能解锁状态
     protected void getBookSkillForBkid(skillbooks bkdata)
     {

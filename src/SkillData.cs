@@ -23,7 +23,7 @@ public class SkillData
 			() => PlayController.Instance.components.skillmgr.UseSkill(skid, false));
 	}
 
-	// The learned skills take their slots on the skill bar, once the player is in the world.
+	// The learned skills take their slots on the skill bar, once the player is in the world, then the saved quickbar (s2c_get_conf_res) its own.
 	public void ToSkillBar()
 	{
 		if (PlayController.Instance == null || PlayerSkillUseController.Instance == null) return;
@@ -31,6 +31,7 @@ public class SkillData
 		foreach (skillsInfo s in skills)
 			if (SystemManager.database.GetSkill((int)s.skid)?.skillPos == 0) PlayerSkillUseController.Instance.SetNormalSkil((int)s.skid, (int)s.sklvl);
 			else PlayerSkillUseController.Instance.AddSkill((int)s.skid);
+		if (PlayerManager.Instance.clientConfig != null) PlayerSkillUseController.Instance.SetQuickBarArr(PlayerManager.Instance.clientConfig);
 	}
 
 	public bool isLearnSkill(int skid) { return skills.Exists(s => s.skid == skid); }

@@ -249,5 +249,7 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":101,\"sklvl\":1},{\"skid\":102,\"sklvl\":1}]}");
         g.Wait(3);
         Assert.Contains("{\"id\":102,\"pos\":51,\"linktp\":1}", g.WaitFor("c2s_commit_conf"));
+        g.Send("s2c_get_conf_res", "{\"quickbar\":[{\"id\":102,\"pos\":50,\"linktp\":1},{\"id\":101,\"pos\":51,\"linktp\":1}]}");
+        Assert.Contains("skillicon sprite=skill_icebolt", g.Dump("UI Root/MainGUIPanel/skillPad/skillbutton1"));
     }
 }
