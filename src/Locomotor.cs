@@ -1,4 +1,4 @@
-// The game's character movement part: places the character on the points it is sent to.
+// Stands in for the game's character movement and walk animation: places the character at once on the points it is sent to.
 using System;
 using System.Collections.Generic;
 using NetSocket.Request;

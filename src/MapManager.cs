@@ -1,4 +1,4 @@
-// The game's map manager: the walk grid of the current map (no map data here, so every tile is open).
+// Stands in for the game's map manager and its map data: the walk grid of the current map is open everywhere and a path is the straight line.
 using System.Collections.Generic;
 
 public class MapManager
