@@ -130,14 +130,32 @@ public class PetsManager
 	public void Destroy() { ForceRemovePets(true, true); }
 }
 
-// Weapon and cloth models on the character's skinned meshes: drawing only, nothing to do in this host.
+// Weapon and cloth parts on the character's model, put on as the menus' models (GuiModelBag) put them: the item's avatar (a fashion id is one
+// already), the cloth with its related part, through the character's model builder; removal takes them off.
 public class EquipModelMgr
 {
-	public void SetEntityScript(BaseController bc) { }
-	public void AddWeapon(uint tpid, bool isFashion, int fashioPos) { }
-	public void AddCloth(uint tpid, bool isFashion, int fashioPos) { }
-	public void RemoveWeaponAndCloth(uint tpid, int fashioPos) { }
+	BaseController bc;
+	public void SetEntityScript(BaseController bc) { this.bc = bc; }
+	public void AddWeapon(uint tpid, bool isFashion, int fashioPos) { int avatar = Avatar(tpid, isFashion); if (avatar != -1) bc.characterGene.ChangePartSimple(avatar, false); }
+	public void AddCloth(uint tpid, bool isFashion, int fashioPos)
+	{
+		int avatar = Avatar(tpid, isFashion);
+		if (avatar == -1) return;
+		bc.characterGene.ChangeBodyCloth(avatar, false);
+		PlayerAndEquipModel item = SystemManager.database.GetPlayerModel(avatar);
+		if (item != null && item.relatedEquip != 0) bc.characterGene.ChangePartSimple(item.relatedEquip, false);
+	}
+	public void RemoveWeaponAndCloth(uint tpid, int fashioPos)
+	{
+		PlayerAndEquipModel item = SystemManager.database.GetPlayerModel(Avatar(tpid, fashioPos != -1));
+		if (item == null) return;
+		TakeOff(item);
+		if (item.relatedEquip != 0) TakeOff(SystemManager.database.GetPlayerModel(item.relatedEquip));
+	}
 	public void RefreshEquips() { }
+
+	static int Avatar(uint tpid, bool isFashion) { return isFashion ? (int)tpid : LoadConfigManager.svrItemConfig.getEqpAvatarByTpid(tpid); }
+	void TakeOff(PlayerAndEquipModel part) { if (part != null) bc.characterGene.DestroyPartObject(part.bindPoint ?? string.Empty, part.bundlelName); }
 }
 
 // The character's auto-walk: walks its locomotor to a map tile.

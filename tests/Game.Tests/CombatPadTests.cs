@@ -92,10 +92,17 @@ public class CombatPadTests : IDisposable
     }
 
     [Fact]
-    public void ARideOnAnotherPlayerPutsItsMountUnderHimUntilTakenOff()
+    public void ARideWeaponOrClothOnAnotherPlayerShowsOnHimUntilTakenOff()
     {
         g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":501,\"cid\":51}]}");
         g.Send("s2c_player_show_info", "{\"pary\":[{\"iid\":501,\"cid\":51,\"name\":\"Bob\",\"carr\":1,\"sex\":1}]}");
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":12,\"tpid\":6002}}");
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":13,\"tpid\":6001}}");
+        string model = "RemotePlayerManager/RemotePlayer_501/role_1_1(Clone)/";
+        Assert.NotNull(EngineHost.FindPath(model + "cloth_2101"));
+        Assert.NotNull(EngineHost.FindPath(model + "Bip001 Prop1/weapon_2201"));
+        g.Send("s2c_other_eqp_change", "{\"iid\":501,\"rmv\":{\"id\":12,\"tpid\":6002}}");
+        Assert.Null(EngineHost.FindPath(model + "Bip001 Prop1/weapon_2201"));
         g.Send("s2c_other_eqp_change", "{\"iid\":501,\"add\":{\"id\":9,\"tpid\":8501}}");
         Assert.NotNull(EngineHost.FindPath("RemotePlayerManager/RemotePlayer_501/mount/mount"));
         g.Send("s2c_other_eqp_change", "{\"iid\":501,\"rmv\":{\"id\":9,\"tpid\":8501}}");
