@@ -16,7 +16,7 @@ public class BagPacks
 	public System.Action buyBack;
 
 	// s2c_bag_list: the whole bag replaces the one held; a stack kept keeps its BagItem, so slots showing it see the new count.
-	// The open forge, compose and cloak shop pads redraw through their own hooks, then a pending eqpChangeBack runs.
+	// The open forge, compose and cloak shop pads and an open trade table redraw through their own hooks, then a pending eqpChangeBack runs.
 	public void onBagList(NetSocket.Request.s2c_bag_list msg)
 	{
 		Dictionary<uint, BagItem> old = BagItemPackIndexs;
@@ -51,6 +51,8 @@ public class BagPacks
 		}
 		CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>();
 		if (cloak != null) cloak.RefreshPanel();
+		Pad_Trade trade = PlayerManager.OpenPad<Pad_Trade>();
+		if (trade != null && trade.trade.activeSelf) trade.RfreshToggleAndBag();
 		System.Action back = eqpChangeBack;
 		eqpChangeBack = null;
 		if (back != null) back();

@@ -9,7 +9,7 @@ using UnityEngine;
 
 internal static class PrefabView
 {
-    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click), "target": "child/path" (a play tween's target), "from": [x, y, z] (a scale tween, still until played, and its start), "finished": "Type.Method" (a tween's end),
+    // Data/Resources/<path>.json: { "child/path" ("" the root): { "click": "Type.Method", "group": 1, "on": true (a toggle starts on), "change": "Type.Method", "slider": …, "input": …, "drag": …, "press": …, "tap": … (a listener's click), "target": "child/path" (a play tween's target), "from": [x, y, z] (a scale tween, still until played, and its start), "finished": "Type.Method" (a tween's end),
     // "name": "NewName", "add": "ScriptType", "active": false, "exact": true, "parent": "other/child" (moved under it), "arrays": { "field": 15, "other": ["a", "b"] } } }; exact: the child is laid out as it is,
     // nothing is added to it on demand; arrays: an array or list field of a script on the child gets that many children (field0…) or the named ones
     internal static void Apply(GameObject root, string path)
@@ -27,6 +27,7 @@ internal static class PrefabView
                 {
                     case "click": EventDelegate.Add(go.GetComponent<UIButton>().onClick, Target(go, p.Value.GetString(), arg)); break;
                     case "group": go.GetComponent<UIToggle>().group = p.Value.GetInt32(); break;
+                    case "on": go.GetComponent<UIToggle>().startsActive = p.Value.GetBoolean(); break;
                     case "change": EventDelegate.Add(go.GetComponent<UIToggle>().onChange, Target(go, p.Value.GetString())); break;
                     case "slider": EventDelegate.Add(go.GetComponent<UISlider>().onChange, Target(go, p.Value.GetString())); break;
                     case "input": EventDelegate.Add(go.GetComponent<UIInput>().onChange, Target(go, p.Value.GetString())); break;
