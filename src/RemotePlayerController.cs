@@ -19,8 +19,9 @@ public class RemotePlayerController : MovCharacterController
 		components.aiMgr = new AImgr { owner = this };
 		IsInitial = true;
 		ModelReadyInit();
+		PlayerManager.Instance.InitialHudtext(this);
 		UpdateRemotePlayer(info);
-		transform.position = info.pos;
+		transform.position = APP.GetGamePos(info.pos);
 		if (info.states != null) AddStates(info.states);
 	}
 
@@ -36,7 +37,7 @@ public class RemotePlayerController : MovCharacterController
 
 	public void UpdateRemotePlayer(RemotePlayerEnter enter)
 	{
-		transform.position = new Vector3(enter.x, transform.position.y, enter.y);
+		transform.position = APP.GetGamePos(new Vector3(enter.x, transform.position.y * 100, enter.y));
 		components.health.maxHp = (int)enter.max_hp;
 		components.health.currenthp = (int)enter.hp;
 		SetDeathFlag(enter.isdie);

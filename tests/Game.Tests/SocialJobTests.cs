@@ -167,6 +167,12 @@ public class SocialJobTests : IDisposable
         g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501,\"x\":1200,\"y\":2100,\"hp\":800,\"max_hp\":800},{\"iid\":102,\"cid\":502,\"hp\":800,\"max_hp\":800}]}");
         Assert.Equal(new[] { "c2s_get_player_show_info {\"cidary\":[501,502]}" }, g.Requests.FindAll(r => r.StartsWith("c2s_get_player_show_info")));
         g.Send("s2c_player_show_info", "{\"pary\":[{\"cid\":501,\"name\":\"Aria\",\"carr\":1},{\"cid\":502,\"name\":\"Bo\"}]}");
+        Transform aria = RemotePlayerManager.Instance.RemotePlayerControllers[101].transform;
+        Assert.True(aria.position.x == 12 && aria.position.z == 21, aria.position.ToString());
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501,\"x\":1300,\"y\":2200,\"hp\":800,\"max_hp\":800}]}");
+        Assert.True(aria.position.x == 13 && aria.position.z == 22, aria.position.ToString());
+        g.Send("s2c_attchange", "{\"iid\":101,\"hpchange\":{\"hpadd\":-300,\"frm_iid\":102}}");
+        Assert.Contains("label=\"-300\"", g.Dump("UI Root/HUDRoot(Clone)"));
         g.Send("s2c_cast_skill", "{\"frm_iid\":101,\"to_iid\":102,\"skid\":101}");
         SkillMgr cast = RemotePlayerManager.Instance.RemotePlayerControllers[101].components.skillmgr;
         Assert.True(cast.skill != null && cast.target == RemotePlayerManager.Instance.RemotePlayerControllers[102]);
