@@ -156,6 +156,7 @@ public static class GameDataManager
 		NetworkManager.Register<s2c_query_ply_info_res>(rpm.on_query_ply_info_res);
 		NetworkManager.Register<s2c_get_user_cid_res>(rpm.on_get_user_cid_res);
 		NetworkManager.Register<s2c_player_leave_zone>(d => d.iidary.ForEach(rpm.OnRemotePlayerLeave));
+		NetworkManager.Register<s2c_player_leave_zone>(d => rpm.DocheckFollow());
 		NetworkManager.Register<s2c_player_respawn>(rpm.RemotePlayerRelive);
 		NetworkManager.Register<s2c_change_map>(rpm.OnChangeMap);
 		NetworkManager.Register<s2c_cast_skill>(d => rpm.HandleCastSkill(d.frm_iid, d.to_iid, d.skid, d.hp, d.jump, d.fly, d.telep, d.x, d.y));

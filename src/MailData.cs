@@ -31,6 +31,7 @@ public class MailData
 	public void onMailList(s2c_mail_list data)
 	{
 		_mail_list = data.mails ?? new List<mails>();
+		SetMailRed();
 	}
 
 	public void onGetMail(s2c_get_mail data)
@@ -38,7 +39,17 @@ public class MailData
 		mails m = _mail_list.Find(x => x.id == data.id);
 		if (m != null)
 			m.flag |= 1;
+		SetMailRed();
 		GUIManager.MailPanel.UpdateMail(data);
+	}
+
+	// The mail dot of the friends, mail and settings pads: on while a mail is unread.
+	void SetMailRed()
+	{
+		bool red = GUIManager.MailPanel.checkMailRed();
+		GUIManager.FriendPanel.SetMailRed(red);
+		GUIManager.MailPanel.SetMailRed(red);
+		GUIManager.SystemPanel.SetMailRed(red);
 	}
 
 	public void onGetMailItem(s2c_get_mail_item data)

@@ -49,6 +49,18 @@ public class MailTests : IDisposable
     }
 
     [Fact]
+    public void MailDotsShowWhileAMailIsUnread()
+    {
+        OpenWith("{\"mails\":[{\"id\":1,\"tm\":" + now + ",\"title\":\"offlinetime\"}]}");
+        GameObject[] dots = { Pad.RedPoint[1], GUIManager.FriendPanel.RedPoint[2], GUIManager.SystemPanel.RedPoint[1] };
+        Assert.All(dots, d => Assert.True(d.activeSelf));
+        g.Send("s2c_get_mail", "{\"id\":1,\"tm\":" + now + ",\"title\":\"offlinetime\",\"msg\":\"\"}");
+        Assert.All(dots, d => Assert.False(d.activeSelf));
+        g.Send("s2c_mail_list", list);
+        Assert.All(dots, d => Assert.True(d.activeSelf));
+    }
+
+    [Fact]
     public void ClickingRowRequestsMailAndShowsTextAndRewards()
     {
         OpenWith(list);

@@ -28,6 +28,7 @@ public class SocialJobTests : IDisposable
     public void TabsShowEachListWithItsCountsAndOnlineIsPolled()
     {
         Friends();
+        Assert.Contains("toggle=true", g.Dump(F + "Toggle_1"));
         Assert.Contains("name label=\"Aria\"", g.Dump(F + "listParent"));
         Assert.Contains("carr label=\"Blade\"", g.Dump(F + "listParent"));
         Assert.Equal("Friends online：[f90808]1[-]/2", Label(F + "firend_num"));
@@ -306,6 +307,9 @@ public class SocialJobTests : IDisposable
         g.Wait(30);
         Vector3 p = PlayController.Instance.transform.position;
         Assert.True(Mathf.Abs(p.x - 30) < 1 && Mathf.Abs(p.z - 40) < 1, p.ToString());
+        Assert.Equal("Aria", Label("UI Root/MainGUIPanel/otherHead/otherName"));
+        g.Send("s2c_player_leave_zone", "{\"iidary\":[101]}");
+        Assert.False(RemotePlayerManager.Instance.isFollowIng() || EngineHost.FindPath("UI Root/MainGUIPanel/otherHead/otherName").activeInHierarchy);
     }
 
     [Fact]
