@@ -28,6 +28,7 @@ public class SocialJobTests : IDisposable
     public void TabsShowEachListWithItsCountsAndOnlineIsPolled()
     {
         Friends();
+        Assert.Contains("toggle=true", g.Dump(F + "Toggle_1"));
         Assert.Contains("name label=\"Aria\"", g.Dump(F + "listParent"));
         Assert.Contains("carr label=\"Blade\"", g.Dump(F + "listParent"));
         Assert.Equal("Friends online：[f90808]1[-]/2", Label(F + "firend_num"));
@@ -167,6 +168,12 @@ public class SocialJobTests : IDisposable
         g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501,\"x\":1200,\"y\":2100,\"hp\":800,\"max_hp\":800},{\"iid\":102,\"cid\":502,\"hp\":800,\"max_hp\":800}]}");
         Assert.Equal(new[] { "c2s_get_player_show_info {\"cidary\":[501,502]}" }, g.Requests.FindAll(r => r.StartsWith("c2s_get_player_show_info")));
         g.Send("s2c_player_show_info", "{\"pary\":[{\"cid\":501,\"name\":\"Aria\",\"carr\":1},{\"cid\":502,\"name\":\"Bo\"}]}");
+        Transform aria = RemotePlayerManager.Instance.RemotePlayerControllers[101].transform;
+        Assert.True(aria.position.x == 12 && aria.position.z == 21, aria.position.ToString());
+        g.Send("s2c_player_enter_zone", "{\"pary\":[{\"iid\":101,\"cid\":501,\"x\":1300,\"y\":2200,\"hp\":800,\"max_hp\":800}]}");
+        Assert.True(aria.position.x == 13 && aria.position.z == 22, aria.position.ToString());
+        g.Send("s2c_attchange", "{\"iid\":101,\"hpchange\":{\"hpadd\":-300,\"frm_iid\":102}}");
+        Assert.Contains("label=\"-300\"", g.Dump("UI Root/HUDRoot(Clone)"));
         g.Send("s2c_cast_skill", "{\"frm_iid\":101,\"to_iid\":102,\"skid\":101}");
         SkillMgr cast = RemotePlayerManager.Instance.RemotePlayerControllers[101].components.skillmgr;
         Assert.True(cast.skill != null && cast.target == RemotePlayerManager.Instance.RemotePlayerControllers[102]);
@@ -197,7 +204,7 @@ public class SocialJobTests : IDisposable
     {
         const string T = "UI Root/Pad_Trade/";
         g.Send("s2c_role_info", "{\"cid\":5,\"gold\":1000}");
-        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":1502,\"cnt\":1}]}");
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":1502,\"cnt\":1},{\"id\":4,\"tpid\":5101,\"cnt\":5}]}");
         g.Send("s2c_trade_req", "{\"cid\":77,\"name\":\"Bob\"}");
         g.Send("s2c_trade_req", "{\"cid\":78,\"name\":\"Cid\"}");
         Assert.Contains("label=\"Bob\"", g.Dump(T + "applyGrid"));
@@ -205,29 +212,38 @@ public class SocialJobTests : IDisposable
         Assert.Equal("{\"cid\":77,\"agree\":false}", g.WaitFor("c2s_trade_req_confirm"));
         g.Click(T + "tradeApply/BtnAgree");
         Assert.Equal("{\"cid\":78,\"agree\":true}", g.WaitFor("c2s_trade_req_confirm"));
-        g.Send("s2c_trade_add_itm", "{\"cid\":78,\"gold\":300,\"add\":[{\"tpid\":1501,\"id\":9,\"cnt\":1},{\"tpid\":1501,\"id\":10,\"cnt\":1}]}");
         Assert.False(GUIManager.TradPanel.trade.activeInHierarchy);
+        Assert.DoesNotContain("bagObj", g.Dump(T));
         g.Send("s2c_trade_start", "{\"cid\":5,\"name\":\"Cid\"}");
         Assert.True(GUIManager.TradPanel.trade.activeInHierarchy);
+        Assert.Equal("2/100", Label(T + "trade/capLabel"));
         Assert.Equal("Cid", Label(T + "oppName"));
         g.Send("s2c_trade_add_itm", "{\"cid\":78,\"gold\":300,\"add\":[{\"tpid\":1501,\"id\":9,\"cnt\":1},{\"tpid\":1501,\"id\":10,\"cnt\":1}]}");
         Assert.Equal("300", Label(T + "goldNum"));
         g.Send("s2c_trade_rmv_itm", "{\"cid\":78,\"rmv\":[{\"id\":9}]}");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(g.Dump(T + "topRight"), "icon_ring1"));
-        g.Click(T + "toggleAll");
-        g.Click(T + "bagObj/child0");
+        g.Click(T + "trade/bagObj/child0");
         Assert.Equal("{\"gold\":0,\"yb\":0,\"ids\":[3]}", g.WaitFor("c2s_trade_add_itm"));
         g.Send("s2c_trade_add_itm", "{\"cid\":5,\"add\":[{\"tpid\":1502,\"id\":3,\"cnt\":1}]}");
         Assert.Contains("icon_ring2", g.Dump(T + "bottemRight/child0"));
+        g.Click(T + "trade/bagObj/child1");
+        g.Click(T + "splitObj/BtnAdd");
+        g.Click(T + "splitObj/BtnSplit");
+        Assert.Equal("{\"id\":4,\"cnt\":2}", g.WaitFor("c2s_split_item"));
+        g.Send("s2c_bag_list", "{\"itms\":[{\"id\":3,\"tpid\":1502,\"cnt\":1},{\"id\":4,\"tpid\":5101,\"cnt\":3},{\"id\":6,\"tpid\":5101,\"cnt\":2}]}");
+        Assert.Equal("3/100", Label(T + "trade/capLabel"));
+        g.Click(T + "trade/bagObj/child2");
+        g.Click(T + "splitObj/BtnAll");
+        Assert.Equal("{\"gold\":0,\"yb\":0,\"ids\":[6]}", g.WaitFor("c2s_trade_add_itm"));
         g.Send("s2c_trade_lock", "{\"cid\":78,\"lock\":true}");
         Assert.Equal("Locked", Label(T + "lockState"));
-        g.Click(T + "tradeBtnButton");
+        g.Click(T + "trade/tradeBtnButton");
         Assert.False(EngineHost.FindPath("UI Root/UIToolTipManager/SystemTip")?.activeSelf ?? false);
-        g.Click(T + "lockBtn");
+        g.Click(T + "trade/lockBtn");
         Assert.Equal("{}", g.WaitFor("c2s_trade_lock"));
         g.Send("s2c_trade_lock", "{\"cid\":5,\"lock\":true}");
-        Assert.False(EngineHost.FindPath(T + "lockBtn").activeSelf);
-        g.Click(T + "tradeBtnButton");
+        Assert.False(EngineHost.FindPath(T + "trade/lockBtn").activeSelf);
+        g.Click(T + "trade/tradeBtnButton");
         g.Click("UI Root/UIToolTipManager/SystemTip/OK");
         Assert.Equal("{}", g.WaitFor("c2s_trade_done"));
         g.Send("s2c_trade_done", "{}");
@@ -291,6 +307,9 @@ public class SocialJobTests : IDisposable
         g.Wait(30);
         Vector3 p = PlayController.Instance.transform.position;
         Assert.True(Mathf.Abs(p.x - 30) < 1 && Mathf.Abs(p.z - 40) < 1, p.ToString());
+        Assert.Equal("Aria", Label("UI Root/MainGUIPanel/otherHead/otherName"));
+        g.Send("s2c_player_leave_zone", "{\"iidary\":[101]}");
+        Assert.False(RemotePlayerManager.Instance.isFollowIng() || EngineHost.FindPath("UI Root/MainGUIPanel/otherHead/otherName").activeInHierarchy);
     }
 
     [Fact]
