@@ -22,9 +22,10 @@ public class ArenaData
 
 	public void GetWeekArenaList(int tp, int begin, int end) { NetworkManager.ClientHandle.Send(new c2s_week_arena_list { tp = tp, begin_idx = begin, end_idx = end }); }
 
-	// The weekly list fills the rank pad's cross-server tab (rank type 3).
+	// The weekly list fills the rank pad's cross-server tab (rank type 3) while that pad is shown.
 	public void onWeekArenaList(s2c_week_arena_list data)
 	{
+		if (!GUIManager.PadRank.isShow) return;
 		GUIManager.PadRank.refreshRank(new s2c_get_rank_info_res { rnk_tp = 3, begin_idx = (uint)data.begin_idx, self_idx = data.self_idx, infos = data.infos });
 	}
 }

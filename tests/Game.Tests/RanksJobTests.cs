@@ -81,6 +81,7 @@ public class RanksJobTests : IDisposable
 		Assert.DoesNotContain("btnAtk", D("ActivityHallPanel"));
 		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
 		Assert.StartsWith("{\"cid\":7,\"tp\":1,", g.WaitFor("c2s_query_ply_info"));
+		g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Aria\",\"carr\":2,\"combpt\":5000}");
 		Assert.Contains("lableRank label=\"3\"", D("ActivityHallPanel/modes0"));
 		Assert.Contains("5000", D("ActivityHallPanel/modes0"));
 		Assert.Contains("Swamp Lord", D("ActivityHallPanel/modes1"));
@@ -105,6 +106,7 @@ public class RanksJobTests : IDisposable
 		g.Open(open_window_type.CrossServiceHall);
 		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":" + left + "}]}");
 		g.Send("s2c_arena", Arena + yestAwd + "}");
+		g.Send("s2c_week_arena_list", "{\"self_idx\":2,\"infos\":[{\"cid\":7,\"name\":\"Fay\",\"rnkv\":900}]}");
 	}
 
 	[Fact]

@@ -198,7 +198,7 @@ namespace NetSocket.Request
 		public uint svrid;
 		public string svrnm;
 		public uint clanid;
-		public List<EquipInfo> equip;
+		public List<EquipInfo> equip = new List<EquipInfo>();
 		public int marryid;
 		public uint sex;
 		public uint carr;
