@@ -16,7 +16,13 @@ public class ActivityHallPanel : PadBase
 	public LogTemplate[] logRows;
 	public int ActIndex;
 	public Variant currAct;
-	public bool cd_lock;
+	// The challenge cooldown: a challenge starts it for client_general challenge_lvl "cd" seconds; the clear answer (tp 4) ends it.
+	float cdEnd;
+	public bool cd_lock
+	{
+		get { return Time.time < cdEnd; }
+		set { cdEnd = value ? Time.time + LoadConfigManager.clientGeneralConfig.GetChallengelvl()["cd"]._float : 0; }
+	}
 	public bool _isChallenged;
 	public s2c_olarena_ladder ladder;
 	public s2c_olarena_ladder self;
@@ -73,7 +79,7 @@ public class ActivityHallPanel : PadBase
 		}
 	}
 
-	public void SetGetAwardsButton(s2c_olarena_ladder data) { getAwardsBtn.SetActive(data != null); }
+	public void SetGetAwardsButton(s2c_olarena_ladder data) { getAwardsBtn.SetActive(data.can_awd); }
 
 	public void OnGetAwards() { GameDataManager.activityData.SendGetAwards(); }
 	public void OnBuyTimes() { UIToolTipManager.Instance.ToolPvpBuyCountTip.Show(); }

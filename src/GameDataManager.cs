@@ -46,6 +46,7 @@ public static class GameDataManager
 				case olarenasub_op.olarenasub_op_get_ladder_info: activityData.refreshChallengePlayerInfo(m); break;
 				case olarenasub_op.olarenasub_op_get_self_info: activityData.refreshSelfInfo(m); break;
 				case olarenasub_op.olarenasub_op_charge_pvp_cnt: activityData.refreshMaxChallengeTimesMsg(m); break;
+				case olarenasub_op.olarenasub_op_clear_dano_cd: GUIManager.ActivityHallPanel.cd_lock = false; break;
 				case olarenasub_op.olarenasub_op_self_log: activityData.ManageChallengeLogs(m); break;
 				case olarenasub_op.olarenasub_op_get_award: activityData.IsGetAwards(m); break;
 			}

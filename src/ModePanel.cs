@@ -383,6 +383,7 @@ public class ModePanel : MonoBehaviour {
             GUIManager.ScriptEnter.EnterScript_Ladder(ltpid, 0 , (int)LevelManager.Difficulty.NORMAL,getRank()-1 );
       
             GUIManager.ActivityHallPanel._isChallenged = true;
+            GUIManager.ActivityHallPanel.cd_lock = true;
         }
         else {
             string str = SystemManager.database.GetLanguagePark("ServerErrorCode", "-2800");

@@ -62,6 +62,8 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("You defeated Aria and rose to rank 4.", D("ActivityHallPanel/logRows0"));
 		g.Click("UI Root/ActivityHallPanel/getAwardsBtn");
 		Assert.StartsWith("{\"tp\":6,", g.WaitFor("c2s_olarena_ladder"));
+		g.Send("s2c_olarena_ladder", Ladder(6, "\"can_awd\":false"));
+		Assert.DoesNotContain("getAwardsBtn", D("ActivityHallPanel"));
 	}
 
 	[Fact]
@@ -87,6 +89,12 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("Swamp Lord", D("ActivityHallPanel/modes1"));
 		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
 		Assert.Contains("\"ltpid\":9003,", g.WaitFor("c2s_enter_lvl"));
+		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
+		Assert.Contains("still cooling down", D("UIToolTipManager/PopTip"));
+		g.Click("UI Root/ActivityHallPanel/clearCdBtn");
+		g.Send("s2c_olarena_ladder", Ladder(4, "\"count\":0"));
+		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
+		Assert.Equal(2, g.Requests.FindAll(r => r.StartsWith("c2s_enter_lvl")).Count);
 	}
 
 	[Fact]

@@ -25,6 +25,8 @@ namespace NetSocket.Request
 		public List<msg_olarena_challenge> infos;
 		// The challenges left after charging (tp 3).
 		public uint count;
+		// Whether a ladder award is left to claim (tp 6).
+		public bool can_awd;
 	}
 }
 
