@@ -154,11 +154,17 @@ public class UIToolTipManager : MonoBehaviour
     public class ShopTip { public void Show(TempShop shop) { Instance.ShowShopSecondPad(true, shop); } }
     public ShopTip ToolTipShop = new ShopTip();
 
-    // The arena's buy-challenges tip: confirms buying one challenge, then shows the challenges the server's answer leaves.
+    // The arena's buy-challenges tip: confirms buying one challenge at client_general challenge_lvl "costyb" ingots (without them, offers the shop), then shows the challenges the server's answer leaves.
     public class PvpBuyCountTip
     {
         public NetSocket.Request.s2c_olarena_ladder data;
-        public void Show() { Instance.ShowDialogTip(SystemManager.database.GetLanguagePark("activity_colosseum", "buycnt"), () => GameDataManager.activityData.SendChargeTimes(1)); }
+        public void Show()
+        {
+            int price = LoadConfigManager.clientGeneralConfig.GetChallengelvl()["costyb"]._int;
+            if (PlayerManager.characterInfo.yb < price)
+                Instance.ShowDialogTip(SystemManager.database.GetLanguagePark("firstcharge", "notenoughmoney"), () => { GUIManager.PadShop.SetCurrentToggle(2); GUIManager.PadShop.ShowPad(true); });
+            else Instance.ShowDialogTip(DebugTrace.Printf(SystemManager.database.GetLanguagePark("activity_colosseum", "buycnt"), price), () => GameDataManager.activityData.SendChargeTimes(1));
+        }
         public void refreshMaxChallengeTimes(NetSocket.Request.s2c_olarena_ladder d) { data = d; Instance.ShowPopTipMessage(DebugTrace.Printf(SystemManager.database.GetLanguagePark("activity_colosseum", "leftcnt"), d.count), PopTipMsgType.SYSMSG_TYPE_MIDMSG); }
     }
     public PvpBuyCountTip ToolPvpBuyCountTip = new PvpBuyCountTip();

@@ -11,6 +11,16 @@ public class RanksJobTests : IDisposable
 	string D(string path) { return g.Dump("UI Root/" + path); }
 	string Ladder(int tp, string rest) { return "{\"tp\":" + tp + "," + rest + "}"; }
 	const string Rivals = "\"infos\":[{\"rank\":2,\"id\":7,\"name\":\"Aria\",\"camp\":1,\"carr\":2,\"combpt\":5000},{\"rank\":3,\"id\":5801,\"ismon\":true,\"combpt\":3000}]";
+	// A buy button: refused (the tip shows why) until the server's message allows it, then asked and confirmed.
+	void RefusedThenConfirmed(string button, string tip, string refusal, string type, string json, string ask)
+	{
+		g.Click("UI Root/" + button);
+		Assert.Contains(refusal, D("UIToolTipManager/" + tip));
+		g.Send(type, json);
+		g.Click("UI Root/" + button);
+		Assert.Contains(ask, D("UIToolTipManager/SystemTip/Text"));
+		g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+	}
 	const string Arena = "{\"id\":1,\"fcnt\":20,\"win\":12,\"lose\":6,\"pt\":1200,\"pt_y\":1200,\"arena_yest_awd\":";
 
 	[Fact]
@@ -64,6 +74,8 @@ public class RanksJobTests : IDisposable
 		Assert.StartsWith("{\"tp\":6,", g.WaitFor("c2s_olarena_ladder"));
 		g.Send("s2c_olarena_ladder", Ladder(6, "\"can_awd\":false"));
 		Assert.DoesNotContain("getAwardsBtn", D("ActivityHallPanel"));
+		RefusedThenConfirmed("ActivityHallPanel/buyTimesBtn", "SystemTip/Text", "Not enough ingots.", "s2c_role_info", "{\"yb\":20}", "Buy one more challenge for 20 ingots?");
+		Assert.Equal("{\"tp\":3,\"begin_idx\":0,\"end_idx\":0,\"count\":1}", g.WaitFor("c2s_olarena_ladder"));
 	}
 
 	[Fact]
@@ -145,12 +157,7 @@ public class RanksJobTests : IDisposable
 	public void BuyingAttemptsRefusesWhileSomeAreLeftThenConfirms()
 	{
 		OpenCrossHall(3, 0);
-		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
-		Assert.Contains("You still have fights left today.", D("UIToolTipManager/PopTip"));
-		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
-		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
-		Assert.Contains("Buy one more entry for 20 ingots?", D("UIToolTipManager/SystemTip/Text"));
-		g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+		RefusedThenConfirmed("Pad_CrossServiceHall/AddWeekRankTimes", "PopTip", "You still have fights left today.", "s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}", "Buy one more entry for 20 ingots?");
 		Assert.Equal("{\"ltpid\":9001,\"cnt\":1}", g.WaitFor("c2s_buy_lvl_cnt"));
 	}
 
