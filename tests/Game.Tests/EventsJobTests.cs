@@ -57,17 +57,19 @@ public class EventsJobTests : IDisposable
     {
         g.Open(open_window_type.MainGUIPanel);
         g.Click("UI Root/MainGUIPanel/BtnFestival");
-        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22}]}");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22},{\"id\":23}]}");
         Assert.Equal("Festival day 2", Text("UI Root/Pad_FestivalActive/Content1_Obj1"));
         Assert.True(EngineHost.FindPath("UI Root/MainGUIPanel/RedBack11").activeSelf);
-        g.Click("UI Root/Pad_FestivalActive/Content1_GetBtn1");
+        foreach (int day in new[] { 0, 2, 1 }) g.Click("UI Root/Pad_FestivalActive/Content1_Obj" + day + "/GetBtn");
         Assert.Equal("{\"tp\":4,\"ractid\":22,\"awdid\":1,\"idx\":202}", Next("c2s_get_ract", "{\"tp\":4"));
+        Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_get_ract {\"tp\":4")));
 
         g.Click("UI Root/Pad_FestivalActive/LeftButton5");
         Assert.Equal("{\"idx\":12}", Next("c2s_get_cards", "{\"idx\":12"));
         g.Send("s2c_cards", "{\"idx\":12,\"cards\":[{\"tp\":41,\"btn_state\":1,\"funcpar\":100,\"lasttm\":\"3600\"}]}");
         Assert.Equal("Spend ingots 100", Text("UI Root/Pad_FestivalActive/Content5_Title0"));
-        g.Click("UI Root/Pad_FestivalActive/Content5_GetBtn0");
+        g.Click("UI Root/Pad_FestivalActive/Content5_Obj1/Content5_GetBtn1");
+        g.Click("UI Root/Pad_FestivalActive/Content5_Obj0/Content5_GetBtn0");
         Assert.Equal("{\"tp\":41}", g.WaitFor("c2s_get_card_awd"));
     }
 
