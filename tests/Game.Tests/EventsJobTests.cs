@@ -47,6 +47,9 @@ public class EventsJobTests : IDisposable
 
         g.Click(Pad + "LeftButton1");
         Assert.Equal("Rank 1\n[2c7400]Alice", Text(Pad + "ContentTitle0"));
+        g.Send("s2c_get_ract_res", "{\"tp\":1,\"ractid\":16,\"top\":[{\"name\":\"Dawn Camp\",\"val\":80}]}");
+        g.Click(Pad + "LeftButton2");
+        Assert.Equal("Rank 1\n[2c7400]Dawn Camp", Text(Pad + "ContentTitle0"));
         g.Click(Pad + "LeftButton3");
         Assert.Equal("Rank 1\n[2c7400]Bob", Text(Pad + "ContentTitle0"));
         Assert.Equal("My rank: [ffff00]1", Text(Pad + "MyRank"));
