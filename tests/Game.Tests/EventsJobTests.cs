@@ -53,6 +53,13 @@ public class EventsJobTests : IDisposable
         g.Click(Pad + "LeftButton3");
         Assert.Equal("Rank 1\n[2c7400]Bob", Text(Pad + "ContentTitle0"));
         Assert.Equal("My rank: [ffff00]1", Text(Pad + "MyRank"));
+        // Nobility 1 and noble rank 1 (days 5 and 6) are not reached at nobility 0.
+        foreach (int day in new[] { 4, 5 })
+        {
+            g.Click(Pad + "LeftButton" + day);
+            g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":" + (day + 2) + ",\"awdacts\":[{\"id\":6},{\"id\":7}]}");
+            Assert.False(EngineHost.FindPath(Pad + "ContentGetBtn0").GetComponent<UIButton>().isEnabled);
+        }
     }
 
     [Fact]
@@ -187,7 +194,7 @@ public class EventsJobTests : IDisposable
     [Fact]
     public void FirstRechargeSendsTheUnpaidToTheShopAndClaimsOncePaid()
     {
-        g.Send("s2c_role_info", "{\"level\":50,\"camp\":1,\"carr\":1}");
+        g.Send("s2c_role_info", "{\"level\":50,\"camp\":2,\"carr\":1}");
         g.Open(open_window_type.FirstRechargePanel);
         Assert.Equal("Recharge", Text("UI Root/FirstRecharge/BtnText"));
         Assert.Contains("sprite=icon_book", g.Dump("UI Root/FirstRecharge/ShowItems"));
