@@ -43,7 +43,7 @@ public class CardData
 
 	public void onCards(s2c_cards m)
 	{
-		tcyb = m.tcyb; tcyb_xf = m.tcyb_xf; fstChargeGot = m.fstcharge_got;
+		tcyb = m.tcyb ?? tcyb; tcyb_xf = m.tcyb_xf ?? tcyb_xf; fstChargeGot = m.fstcharge_got ?? fstChargeGot;
 		groups[m.idx] = m.cards;
 		GameDataManager.lguiNewKfActivityData._setShowData(m.cards, m.idx);
 	}

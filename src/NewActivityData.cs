@@ -150,11 +150,11 @@ public class NewActivityData
 
 	public Variant getOpenKFActCliConf() { return LoadConfigManager.svrGeneralConfig.GetOpenKFActCliConf(); }
 
-	// A gift box of a shopping event (box idx + 1 in the server's list): 1 to buy, 0 bought or not yet known.
+	// A gift box of a shopping event (box idx + 1 in the server's list): 1 to buy (also before the shopping info), 0 bought.
 	public int getBuyBtnState(uint idx, uint actid)
 	{
 		awdacts a;
-		if (!shopActs.TryGetValue(actid, out a)) return 0;
+		if (!shopActs.TryGetValue(actid, out a)) return 1;
 		tar box = a.tar == null ? null : a.tar.Find(t => t.tid == idx + 1);
 		return box != null && box.selfgot ? 0 : 1;
 	}

@@ -107,8 +107,10 @@ public class EventsJobTests : IDisposable
     public void RechargeBackBuysTheNextGiftBoxAndClaimsOnlyReachedRows()
     {
         g.Send("s2c_role_info", "{\"level\":40,\"camp\":1,\"gold\":5000}");
-        g.Send("s2c_get_ract_res", "{\"tp\":12,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"selfgot\":true}]}]}");
         g.Open(open_window_type.NewServerActivePanel);
+        g.Click(Pad + "ChargeBack");
+        Assert.Equal("Buy", Text(Pad + "ChargeBackContent1_ButtonLabel"));
+        g.Send("s2c_get_ract_res", "{\"tp\":12,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"selfgot\":true}]}]}");
         g.Click(Pad + "ChargeBack");
         Assert.Equal("Buy", Text(Pad + "ChargeBackContent1_ButtonLabel"));
         g.Click(Pad + "ChargeBackContent1_Button");
@@ -202,11 +204,13 @@ public class EventsJobTests : IDisposable
         Assert.Contains("2 toggle=true", g.Dump("UI Root/ShopPanel/tabs"));
 
         g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600}");
+        g.Send("s2c_cards", "{\"idx\":0}");
         g.Open(open_window_type.FirstRechargePanel);
         g.Click("UI Root/FirstRecharge/BtnReceive");
         Assert.NotNull(g.WaitFor("c2s_get_fstcharge_awd"));
         Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_get_fstcharge_awd")));
         g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600,\"fstcharge_got\":true}");
+        g.Send("s2c_cards", "{\"idx\":0}");
         g.Open(open_window_type.FirstRechargePanel);
         Assert.Equal("You have already claimed the first-charge gift.", Text("UI Root/UIToolTipManager/QuickTip"));
     }

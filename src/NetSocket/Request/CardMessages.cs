@@ -13,9 +13,10 @@ namespace NetSocket.Request
 	{
 		public int idx;
 		public List<msg_cards> cards = new List<msg_cards>();
-		public uint tcyb;
-		public uint tcyb_xf;
-		public bool fstcharge_got;
+		// Null when the message does not carry them.
+		public uint? tcyb;
+		public uint? tcyb_xf;
+		public bool? fstcharge_got;
 	}
 
 	public class c2s_get_fstcharge_awd
