@@ -47,9 +47,19 @@ public class EventsJobTests : IDisposable
 
         g.Click(Pad + "LeftButton1");
         Assert.Equal("Rank 1\n[2c7400]Alice", Text(Pad + "ContentTitle0"));
+        g.Send("s2c_get_ract_res", "{\"tp\":1,\"ractid\":16,\"top\":[{\"name\":\"Dawn Camp\",\"val\":80}]}");
+        g.Click(Pad + "LeftButton2");
+        Assert.Equal("Rank 1\n[2c7400]Dawn Camp", Text(Pad + "ContentTitle0"));
         g.Click(Pad + "LeftButton3");
         Assert.Equal("Rank 1\n[2c7400]Bob", Text(Pad + "ContentTitle0"));
         Assert.Equal("My rank: [ffff00]1", Text(Pad + "MyRank"));
+        // Nobility 1 and noble rank 1 (days 5 and 6) are not reached at nobility 0.
+        foreach (int day in new[] { 4, 5 })
+        {
+            g.Click(Pad + "LeftButton" + day);
+            g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":" + (day + 2) + ",\"awdacts\":[{\"id\":6},{\"id\":7}]}");
+            Assert.False(EngineHost.FindPath(Pad + "ContentGetBtn0").GetComponent<UIButton>().isEnabled);
+        }
     }
 
     [Fact]
@@ -57,17 +67,19 @@ public class EventsJobTests : IDisposable
     {
         g.Open(open_window_type.MainGUIPanel);
         g.Click("UI Root/MainGUIPanel/BtnFestival");
-        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22}]}");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":21,\"awdacts\":[{\"id\":21,\"tar\":[{\"tid\":1,\"selfgot\":true}]},{\"id\":22},{\"id\":23}]}");
         Assert.Equal("Festival day 2", Text("UI Root/Pad_FestivalActive/Content1_Obj1"));
         Assert.True(EngineHost.FindPath("UI Root/MainGUIPanel/RedBack11").activeSelf);
-        g.Click("UI Root/Pad_FestivalActive/Content1_GetBtn1");
+        foreach (int day in new[] { 0, 2, 1 }) g.Click("UI Root/Pad_FestivalActive/Content1_Obj" + day + "/GetBtn");
         Assert.Equal("{\"tp\":4,\"ractid\":22,\"awdid\":1,\"idx\":202}", Next("c2s_get_ract", "{\"tp\":4"));
+        Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_get_ract {\"tp\":4")));
 
         g.Click("UI Root/Pad_FestivalActive/LeftButton5");
         Assert.Equal("{\"idx\":12}", Next("c2s_get_cards", "{\"idx\":12"));
         g.Send("s2c_cards", "{\"idx\":12,\"cards\":[{\"tp\":41,\"btn_state\":1,\"funcpar\":100,\"lasttm\":\"3600\"}]}");
         Assert.Equal("Spend ingots 100", Text("UI Root/Pad_FestivalActive/Content5_Title0"));
-        g.Click("UI Root/Pad_FestivalActive/Content5_GetBtn0");
+        g.Click("UI Root/Pad_FestivalActive/Content5_Obj1/Content5_GetBtn1");
+        g.Click("UI Root/Pad_FestivalActive/Content5_Obj0/Content5_GetBtn0");
         Assert.Equal("{\"tp\":41}", g.WaitFor("c2s_get_card_awd"));
     }
 
@@ -97,8 +109,10 @@ public class EventsJobTests : IDisposable
     public void RechargeBackBuysTheNextGiftBoxAndClaimsOnlyReachedRows()
     {
         g.Send("s2c_role_info", "{\"level\":40,\"camp\":1,\"gold\":5000}");
-        g.Send("s2c_get_ract_res", "{\"tp\":12,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"selfgot\":true}]}]}");
         g.Open(open_window_type.NewServerActivePanel);
+        g.Click(Pad + "ChargeBack");
+        Assert.Equal("Buy", Text(Pad + "ChargeBackContent1_ButtonLabel"));
+        g.Send("s2c_get_ract_res", "{\"tp\":12,\"ractid\":1,\"awdacts\":[{\"id\":1,\"tar\":[{\"tid\":1,\"selfgot\":true}]}]}");
         g.Click(Pad + "ChargeBack");
         Assert.Equal("Buy", Text(Pad + "ChargeBackContent1_ButtonLabel"));
         g.Click(Pad + "ChargeBackContent1_Button");
@@ -184,7 +198,7 @@ public class EventsJobTests : IDisposable
     [Fact]
     public void FirstRechargeSendsTheUnpaidToTheShopAndClaimsOncePaid()
     {
-        g.Send("s2c_role_info", "{\"level\":50,\"camp\":1,\"carr\":1}");
+        g.Send("s2c_role_info", "{\"level\":50,\"camp\":2,\"carr\":1}");
         g.Open(open_window_type.FirstRechargePanel);
         Assert.Equal("Recharge", Text("UI Root/FirstRecharge/BtnText"));
         Assert.Contains("sprite=icon_book", g.Dump("UI Root/FirstRecharge/ShowItems"));
@@ -192,11 +206,13 @@ public class EventsJobTests : IDisposable
         Assert.Contains("2 toggle=true", g.Dump("UI Root/ShopPanel/tabs"));
 
         g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600}");
+        g.Send("s2c_cards", "{\"idx\":0}");
         g.Open(open_window_type.FirstRechargePanel);
         g.Click("UI Root/FirstRecharge/BtnReceive");
         Assert.NotNull(g.WaitFor("c2s_get_fstcharge_awd"));
         Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_get_fstcharge_awd")));
         g.Send("s2c_cards", "{\"idx\":3,\"tcyb\":600,\"fstcharge_got\":true}");
+        g.Send("s2c_cards", "{\"idx\":0}");
         g.Open(open_window_type.FirstRechargePanel);
         Assert.Equal("You have already claimed the first-charge gift.", Text("UI Root/UIToolTipManager/QuickTip"));
     }

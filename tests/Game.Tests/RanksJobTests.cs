@@ -11,6 +11,16 @@ public class RanksJobTests : IDisposable
 	string D(string path) { return g.Dump("UI Root/" + path); }
 	string Ladder(int tp, string rest) { return "{\"tp\":" + tp + "," + rest + "}"; }
 	const string Rivals = "\"infos\":[{\"rank\":2,\"id\":7,\"name\":\"Aria\",\"camp\":1,\"carr\":2,\"combpt\":5000},{\"rank\":3,\"id\":5801,\"ismon\":true,\"combpt\":3000}]";
+	// A buy button: refused (the tip shows why) until the server's message allows it, then asked and confirmed.
+	void RefusedThenConfirmed(string button, string tip, string refusal, string type, string json, string ask)
+	{
+		g.Click("UI Root/" + button);
+		Assert.Contains(refusal, D("UIToolTipManager/" + tip));
+		g.Send(type, json);
+		g.Click("UI Root/" + button);
+		Assert.Contains(ask, D("UIToolTipManager/SystemTip/Text"));
+		g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+	}
 	const string Arena = "{\"id\":1,\"fcnt\":20,\"win\":12,\"lose\":6,\"pt\":1200,\"pt_y\":1200,\"arena_yest_awd\":";
 
 	[Fact]
@@ -62,6 +72,10 @@ public class RanksJobTests : IDisposable
 		Assert.Contains("You defeated Aria and rose to rank 4.", D("ActivityHallPanel/logRows0"));
 		g.Click("UI Root/ActivityHallPanel/getAwardsBtn");
 		Assert.StartsWith("{\"tp\":6,", g.WaitFor("c2s_olarena_ladder"));
+		g.Send("s2c_olarena_ladder", Ladder(6, "\"can_awd\":false"));
+		Assert.DoesNotContain("getAwardsBtn", D("ActivityHallPanel"));
+		RefusedThenConfirmed("ActivityHallPanel/buyTimesBtn", "SystemTip/Text", "Not enough ingots.", "s2c_role_info", "{\"yb\":20}", "Buy one more challenge for 20 ingots?");
+		Assert.Equal("{\"tp\":3,\"begin_idx\":0,\"end_idx\":0,\"count\":1}", g.WaitFor("c2s_olarena_ladder"));
 	}
 
 	[Fact]
@@ -81,11 +95,18 @@ public class RanksJobTests : IDisposable
 		Assert.DoesNotContain("btnAtk", D("ActivityHallPanel"));
 		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
 		Assert.StartsWith("{\"cid\":7,\"tp\":1,", g.WaitFor("c2s_query_ply_info"));
+		g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Aria\",\"carr\":2,\"combpt\":5000}");
 		Assert.Contains("lableRank label=\"3\"", D("ActivityHallPanel/modes0"));
 		Assert.Contains("5000", D("ActivityHallPanel/modes0"));
 		Assert.Contains("Swamp Lord", D("ActivityHallPanel/modes1"));
 		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
 		Assert.Contains("\"ltpid\":9003,", g.WaitFor("c2s_enter_lvl"));
+		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
+		Assert.Contains("still cooling down", D("UIToolTipManager/PopTip"));
+		g.Click("UI Root/ActivityHallPanel/clearCdBtn");
+		g.Send("s2c_olarena_ladder", Ladder(4, "\"count\":0"));
+		g.Click("UI Root/ActivityHallPanel/modes0/btnAtk");
+		Assert.Equal(2, g.Requests.FindAll(r => r.StartsWith("c2s_enter_lvl")).Count);
 	}
 
 	[Fact]
@@ -105,6 +126,7 @@ public class RanksJobTests : IDisposable
 		g.Open(open_window_type.CrossServiceHall);
 		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":" + left + "}]}");
 		g.Send("s2c_arena", Arena + yestAwd + "}");
+		g.Send("s2c_week_arena_list", "{\"self_idx\":2,\"infos\":[{\"cid\":7,\"name\":\"Fay\",\"rnkv\":900}]}");
 	}
 
 	[Fact]
@@ -135,12 +157,7 @@ public class RanksJobTests : IDisposable
 	public void BuyingAttemptsRefusesWhileSomeAreLeftThenConfirms()
 	{
 		OpenCrossHall(3, 0);
-		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
-		Assert.Contains("You still have fights left today.", D("UIToolTipManager/PopTip"));
-		g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}");
-		g.Click("UI Root/Pad_CrossServiceHall/AddWeekRankTimes");
-		Assert.Contains("Buy one more entry for 20 ingots?", D("UIToolTipManager/SystemTip/Text"));
-		g.Click("UI Root/UIToolTipManager/SystemTip/OK");
+		RefusedThenConfirmed("Pad_CrossServiceHall/AddWeekRankTimes", "PopTip", "You still have fights left today.", "s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":9001,\"diff\":1,\"free_cnt\":0}]}", "Buy one more entry for 20 ingots?");
 		Assert.Equal("{\"ltpid\":9001,\"cnt\":1}", g.WaitFor("c2s_buy_lvl_cnt"));
 	}
 
