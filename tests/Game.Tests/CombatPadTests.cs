@@ -152,7 +152,7 @@ public class CombatPadTests : IDisposable
         }
         finally { Console.SetOut(stdout); }
         Assert.Contains("create abqueue obj succ character/weapon_2201", log.ToString());
-        Assert.NotNull(EngineHost.FindPath("UI Root/ForgePanel/forgTemps/modelParent/role_1_1(Clone)/Bip001 Prop1/weapon_2201"));
+        Assert.NotNull(EngineHost.FindPath("UI Root/ForgePanel/effGo/forgTemps/modelParent/role_1_1(Clone)/Bip001 Prop1/weapon_2201"));
     }
 
     [Fact]

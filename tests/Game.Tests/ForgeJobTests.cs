@@ -214,18 +214,20 @@ public class ForgeJobTests : IDisposable
     {
         g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
         g.Open(open_window_type.ForgePanel);
+        Assert.DoesNotContain("role_1_1(Clone)", g.Dump(P));
         Click("BtnEffShow");
-        Assert.Equal("Forge +7 Glow", Text("forgTemps/efflvlLab"));
+        Assert.Equal("Forge +7 Glow", Text("effGo/forgTemps/efflvlLab"));
         Click("effGo/BtnLeft");
-        Assert.Equal("Forge +13 Glow", Text("forgTemps/efflvlLab"));
+        Assert.Equal("Forge +13 Glow", Text("effGo/forgTemps/efflvlLab"));
         Click("effGo/BtnRight");
         Click("effGo/BtnRight");
-        Assert.Equal("Forge +8 Glow", Text("forgTemps/efflvlLab"));
-        string model = g.Dump(P + "forgTemps/modelParent");
+        Assert.Equal("Forge +8 Glow", Text("effGo/forgTemps/efflvlLab"));
+        string model = g.Dump(P + "effGo/forgTemps/modelParent");
         Assert.Contains("role_1_1(Clone)", model);
         Assert.Contains("cloth_2101", model);
         Click("effGo/BtnClose");
-        Assert.False(EngineHost.FindPath(P + "effGo").activeSelf);
+        Assert.DoesNotContain("role_1_1(Clone)", g.Dump(P));
+        Assert.DoesNotContain("Glow", g.Dump(P));
     }
 
     [Fact]

@@ -176,13 +176,13 @@ public class ItemsJobTests : IDisposable
         g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
         g.Open(open_window_type.ForgePanel);
         g.Click("UI Root/ForgePanel/BtnEffShow");
-        string parent = "UI Root/ForgePanel/forgTemps/modelParent";
+        string parent = "UI Root/ForgePanel/effGo/forgTemps/modelParent";
         Transform model = EngineHost.FindPath(parent + "/role_1_1(Clone)").transform;
         Assert.NotNull(model.Find("cloth_2101"));
         Assert.NotNull(model.Find("Bip001 Prop1/weapon_2201"));
         Assert.NotNull(model.Find("Bip001 Spine1/eff_wuxun_7_ngui"));
         g.Click("UI Root/ForgePanel/effGo/BtnLeft");
-        Assert.Equal("Forge +13 Glow", Label("UI Root/ForgePanel/forgTemps/efflvlLab"));
+        Assert.Equal("Forge +13 Glow", Label("UI Root/ForgePanel/effGo/forgTemps/efflvlLab"));
         Assert.NotNull(model.Find("Bip001 Spine1/eff_wuxun_13_ngui"));
 
         Assert.Equal(180f, model.localEulerAngles.y, 1);
