@@ -41,7 +41,9 @@ public class ForgeJobTests : IDisposable
         g.Send("s2c_role_info", "{\"gold\":1000}");
         Click("PanelStrengthen/BtnForge");
         Assert.Equal("Forge Stone is not enough.", Tip());
-        Bag("{\"id\":88,\"tpid\":5001,\"cnt\":1},{\"id\":90,\"tpid\":5101,\"cnt\":2}");
+        Bag("{\"id\":88,\"tpid\":5001,\"cnt\":1},{\"id\":89,\"tpid\":6001,\"cnt\":1},{\"id\":90,\"tpid\":5101,\"cnt\":2},{\"id\":91,\"tpid\":2001,\"cnt\":5}");
+        Assert.Contains("icon_robe", g.Dump(P + "tfList3BagItems"));
+        Assert.DoesNotContain("icon_hp", g.Dump(P + "tfList3BagItems"));
         Click("PanelStrengthen/BtnForge");
         Sent("c2s_eqp_forge", "{\"id\":77,\"tp\":1,\"useprt\":false,\"tar_lvl\":2,");
         Click("tfList3BagItems/slot0");
