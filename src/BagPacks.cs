@@ -16,7 +16,7 @@ public class BagPacks
 	public System.Action buyBack;
 
 	// s2c_bag_list: the whole bag replaces the one held; a stack kept keeps its BagItem, so slots showing it see the new count.
-	// The open forge, compose and cloak shop pads redraw through their own hooks, then a pending eqpChangeBack runs.
+	// The open forge (its lists, then the chosen piece), compose and cloak shop pads redraw through their own hooks, then a pending eqpChangeBack runs.
 	public void onBagList(NetSocket.Request.s2c_bag_list msg)
 	{
 		Dictionary<uint, BagItem> old = BagItemPackIndexs;
@@ -43,6 +43,7 @@ public class BagPacks
 			else continue;
 			changed.Add(item.info.tpid);
 		}
+		if (forge != null) forge.UpdateTopItem();
 		if (compose != null)
 		{
 			foreach (uint tpid in changed) compose.InitPartSign(tpid);

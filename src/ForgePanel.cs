@@ -2576,6 +2576,36 @@ public class ForgePanel : PadBase
         }
     }
 
+    // The role or the bag changed while the pad is open: the current page's own hook redraws the chosen piece.
+    public void UpdateTopItem()
+    {
+        if (!gameObject.activeInHierarchy || topItem.bagItem == null)
+        {
+            return;
+        }
+        uint id = topItem.bagItem.info.id;
+        if (currentPage == "BtnStrengthen")
+        {
+            SetStrengthenPanelByBageItem(topItem.bagItem);
+        }
+        else if (currentPage == "BtnInlay")
+        {
+            WhenEquipStoneChange(id);
+        }
+        else if (currentPage == "BtnAttached")
+        {
+            WhenEquipAttachedChange(id);
+        }
+        else if (currentPage == "BtnPetChange")
+        {
+            WhenPetChange(id);
+        }
+        else
+        {
+            WhenSoluLevelChange(id);
+        }
+    }
+
     private void PutEquipmentAttSoulInBag()					//放战甲腰
     {
         int n = 0;

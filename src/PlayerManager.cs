@@ -20,7 +20,7 @@ public class PlayerManager
     // The shown pad of type T, or null.
     public static T OpenPad<T>() where T : PadBase { return (T)PadBase.activePadBaseList.Find(p => p is T); }
 
-    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen, an open forge pad and the settings pad's name redraw the role's values.
+    // s2c_role_info: the fields the server sends are set on the role, the others kept; the main screen, an open forge pad (soul points and the chosen piece) and the settings pad's name redraw the role's values.
     public void onRoleInfo(NetSocket.Request.s2c_role_info msg)
     {
         if (msg.fields != null)
@@ -31,7 +31,7 @@ public class PlayerManager
             }
         GUIManager.MainGUIPanel.UpdateRoleValue();
         ForgePanel forge = OpenPad<ForgePanel>();
-        if (forge != null) forge.UpdateSoluValue();
+        if (forge != null) { forge.UpdateSoluValue(); forge.UpdateTopItem(); }
         pad_system system = OpenPad<pad_system>();
         if (system != null) system.setCharacterName();
     }

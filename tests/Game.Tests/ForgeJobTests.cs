@@ -39,11 +39,13 @@ public class ForgeJobTests : IDisposable
         Click("PanelStrengthen/BtnForge");
         Assert.Equal("Not enough gold.", Tip());
         g.Send("s2c_role_info", "{\"gold\":1000}");
+        Assert.Equal("200", Text("labStrenCoinNum"));
         Click("PanelStrengthen/BtnForge");
         Assert.Equal("Forge Stone is not enough.", Tip());
         Bag("{\"id\":88,\"tpid\":5001,\"cnt\":1},{\"id\":89,\"tpid\":6001,\"cnt\":1},{\"id\":90,\"tpid\":5101,\"cnt\":2},{\"id\":91,\"tpid\":2001,\"cnt\":5}");
         Assert.Contains("icon_robe", g.Dump(P + "tfList3BagItems"));
         Assert.DoesNotContain("icon_hp", g.Dump(P + "tfList3BagItems"));
+        Assert.Equal("[ffffff]2 / 1", Text("goStrenNeed/child0/LabelCount"));
         Click("PanelStrengthen/BtnForge");
         Sent("c2s_eqp_forge", "{\"id\":77,\"tp\":1,\"useprt\":false,\"tar_lvl\":2,");
         Click("tfList3BagItems/slot0");
@@ -117,7 +119,9 @@ public class ForgeJobTests : IDisposable
         Click("tfPetNeed/0/child3");
         Ok();
         Sent("c2s_buy_itm", "{\"tpid\":551,");
+        Bag("{\"id\":402,\"tpid\":551,\"cnt\":2},{\"id\":403,\"tpid\":551,\"cnt\":1}");
         Bag("{\"id\":402,\"tpid\":551,\"cnt\":2},{\"id\":403,\"tpid\":551,\"cnt\":2}");
+        Assert.Equal("4/3", Text("tfPetNeed/0/child2"));
         Click("PanelPetChange/BtnPetChange");
         Sent("c2s_eqp_forge", "\"tp\":12,\"useprt\":false,\"tar_lvl\":0,\"rateitem\":0,\"targetid\":0,\"itmid\":0,\"enhance\":false,\"grpid\":0,\"stn_idx\":0,\"cost_itms\":[{\"id\":402,\"cnt\":2},{\"id\":403,\"cnt\":1}]}");
         g.Send("s2c_eqp_forge_res", "{\"tp\":12,\"id\":80,\"t_lvl\":1}");
