@@ -97,11 +97,13 @@ public class SystemManager : MonoBehaviour
         charCreateLevel = level;
         foreach (PadBase pad in PadBase.activePadBaseListClone) pad.ShowPad(false);
         Loading.gameObject.SetActive(true);
-        // The role choice shows the role's model.
+        // The role choice shows the role's model as it is dressed: worn item ids map to their avatars as in GuiModelBag, edu ids already are model ids.
         CharBuilderModelBag roleModel = Loading.GetComponent<CharBuilderModelBag>() ?? Loading.gameObject.AddComponent<CharBuilderModelBag>();
         roleModel.dragObj = Loading.gameObject;
         RoleInfo role = PlayerManager.characterInfo;
-        roleModel.SpawnCharModel(Loading.transform, role.carr, (int)role.sex, role.clothing, role.weapon_right_);
+        int cloth = role.clothing == 0 || role.isEduCloth ? role.clothing : LoadConfigManager.svrItemConfig.getEqpAvatarByTpid((uint)role.clothing);
+        int weapon = role.weapon_right_ == 0 || role.isEduWeapon ? role.weapon_right_ : LoadConfigManager.svrItemConfig.getEqpAvatarByTpid((uint)role.weapon_right_);
+        roleModel.SpawnCharModel(Loading.transform, role.carr, (int)role.sex, cloth, weapon);
         yield return null;
         NetworkManager.Close();
     }

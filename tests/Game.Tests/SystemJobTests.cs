@@ -66,7 +66,7 @@ public class SystemJobTests : IDisposable
     [Fact]
     public void RenameNeedsVipAndChangeRoleShowsTheRoleModel()
     {
-        g.Send("s2c_role_info", "{\"carr\":2,\"sex\":1}");
+        g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
         g.Open(open_window_type.SystemPanel);
         g.Click(Pad + "BtnSystem");
         g.Click(Pad + "PanelSystem/BtnChangeName");
@@ -85,7 +85,10 @@ public class SystemJobTests : IDisposable
         Assert.Contains("Buy Revival Stone x1 for 10 ingots?", g.Dump("UI Root/UIToolTipManager/SystemTip"));
         g.Click(Pad + "BtnSystem");
         g.Click(Pad + "PanelSystem/BtnChangeRole");
-        Assert.Contains("role_2_1", g.Dump("UI Root/Loading"));
+        string model = g.Dump("UI Root/Loading/role_1_1(Clone)");
+        Assert.Contains("\n  cloth_2101", model);
+        Assert.Contains("Bip001 Spine1\n    wing_3101", model);
+        Assert.Contains("Bip001 Prop1\n    weapon_2201", model);
         Assert.False(GUIManager.SystemPanel.IsShow());
     }
 
