@@ -29,6 +29,7 @@ public class ItemsJobTests : IDisposable
         Assert.Equal("[00ff00]Attack Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("1000 gold", Label(Pad + "labCostCionNum"));
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
+        Assert.DoesNotContain("utAddRate", g.Dump(Pad));
         Assert.True(EngineHost.FindPath(Pad + "tfListFather/0/child1/child0/101/child2").activeSelf && EngineHost.FindPath(Pad + "Effect").activeSelf);
         g.Click(Pad + "goCompMul/BtnMax");
         Assert.Equal("4", Label(Pad + "labCompNum"));
@@ -46,7 +47,7 @@ public class ItemsJobTests : IDisposable
         g.Click(Pad + "tfListFather/0/child1/child0/102");
         Assert.Equal("[00ff00]Defense Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("Success rate: 80%", Label(Pad + "labRate"));
-        g.Click(Pad + "utAddRate");
+        g.Click(Pad + "goAddRate/utAddRate");
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
         g.Click(Pad + "buttonCompose");
         Assert.EndsWith("\"rate_yb_id\":1}", g.WaitFor("c2s_itm_merge"));
