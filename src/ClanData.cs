@@ -28,11 +28,14 @@ public class ItemData
 	public void onDbmktItm(s2c_get_dbmkt_itm_res msg) { dbmkt = msg; }
 	// Asks the server to sort the bag (tp 0) or the warehouse.
 	public void sort_pkg(int tp) { NetworkManager.ClientHandle.Send(new c2s_sort_pkg { tp = tp }); }
-	// A merge result goes to the compose pad; on a success an open cloak exchange sends its next conversion.
+	// A merge result goes to the pad that asked (BagPacks.cur_recipe): a cloak shop recipe's success lets an open cloak exchange send its next conversion; any other recipe's result goes to the compose pad.
 	public void onItmMerge(s2c_itm_merge_res res)
 	{
-		if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail();
-		CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>();
-		if (res.res == 0 && cloak != null && cloak.exchangePanel.gameObject.activeInHierarchy) cloak.exchangePanel.SendMSG();
+		if (LoadConfigManager.clientGeneralConfig.GetCloakConvertInfo().Exists(c => c["recipe"] == PlayerManager.bagPacks.cur_recipe))
+		{
+			CloakConvert cloak = PlayerManager.OpenPad<CloakConvert>();
+			if (res.res == 0 && cloak != null && cloak.exchangePanel.gameObject.activeInHierarchy) cloak.exchangePanel.SendMSG();
+		}
+		else if (res.res == 0) GUIManager.ComposePanel.CompSuccess(); else GUIManager.ComposePanel.CompFail();
 	}
 }

@@ -101,9 +101,8 @@ public class ItemsJobTests : IDisposable
             Assert.Equal("{\"id\":201,\"cost_eqps\":null,\"cost_itms\":[{\"id\":7,\"cnt\":3},{\"id\":8,\"cnt\":2}],\"rate_itms\":null,\"rate_yb_id\":0}", g.WaitFor("c2s_itm_merge"));
             g.Send("s2c_itm_merge_res", "{\"res\":0,\"id\":201}");
         }
-        g.WaitFor("c2s_sort_pkg");
-        g.WaitFor("c2s_sort_pkg");
         Assert.Equal(2, Count("c2s_itm_merge"));
+        Assert.Equal(0, Count("c2s_sort_pkg")); // the closed compose pad gets no answer
 
         g.Click(Shop + "exchangePanel/BtnClose");
         g.Click(Row + "#2/BtnBuy");
