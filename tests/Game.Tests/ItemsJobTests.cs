@@ -29,6 +29,7 @@ public class ItemsJobTests : IDisposable
         Assert.Equal("[00ff00]Attack Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("1000 gold", Label(Pad + "labCostCionNum"));
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
+        Assert.DoesNotContain("utAddRate", g.Dump(Pad));
         Assert.True(EngineHost.FindPath(Pad + "tfListFather/0/child1/child0/101/child2").activeSelf && EngineHost.FindPath(Pad + "Effect").activeSelf);
         g.Click(Pad + "goCompMul/BtnMax");
         Assert.Equal("4", Label(Pad + "labCompNum"));
@@ -46,7 +47,7 @@ public class ItemsJobTests : IDisposable
         g.Click(Pad + "tfListFather/0/child1/child0/102");
         Assert.Equal("[00ff00]Defense Gem Lv2[-]", Label(Pad + "labProduceItemname"));
         Assert.Equal("Success rate: 80%", Label(Pad + "labRate"));
-        g.Click(Pad + "utAddRate");
+        g.Click(Pad + "goAddRate/utAddRate");
         Assert.Equal("Success rate: 100%", Label(Pad + "labRate"));
         g.Click(Pad + "buttonCompose");
         Assert.EndsWith("\"rate_yb_id\":1}", g.WaitFor("c2s_itm_merge"));
@@ -100,9 +101,8 @@ public class ItemsJobTests : IDisposable
             Assert.Equal("{\"id\":201,\"cost_eqps\":null,\"cost_itms\":[{\"id\":7,\"cnt\":3},{\"id\":8,\"cnt\":2}],\"rate_itms\":null,\"rate_yb_id\":0}", g.WaitFor("c2s_itm_merge"));
             g.Send("s2c_itm_merge_res", "{\"res\":0,\"id\":201}");
         }
-        g.WaitFor("c2s_sort_pkg");
-        g.WaitFor("c2s_sort_pkg");
         Assert.Equal(2, Count("c2s_itm_merge"));
+        Assert.Equal(0, Count("c2s_sort_pkg")); // the closed compose pad gets no answer
 
         g.Click(Shop + "exchangePanel/BtnClose");
         g.Click(Row + "#2/BtnBuy");
@@ -176,13 +176,13 @@ public class ItemsJobTests : IDisposable
         g.Send("s2c_role_info", "{\"carr\":1,\"sex\":1,\"clothing\":6001,\"weapon_right_\":6002}");
         g.Open(open_window_type.ForgePanel);
         g.Click("UI Root/ForgePanel/BtnEffShow");
-        string parent = "UI Root/ForgePanel/forgTemps/modelParent";
+        string parent = "UI Root/ForgePanel/effGo/forgTemps/modelParent";
         Transform model = EngineHost.FindPath(parent + "/role_1_1(Clone)").transform;
         Assert.NotNull(model.Find("cloth_2101"));
         Assert.NotNull(model.Find("Bip001 Prop1/weapon_2201"));
         Assert.NotNull(model.Find("Bip001 Spine1/eff_wuxun_7_ngui"));
         g.Click("UI Root/ForgePanel/effGo/BtnLeft");
-        Assert.Equal("Forge +13 Glow", Label("UI Root/ForgePanel/forgTemps/efflvlLab"));
+        Assert.Equal("Forge +13 Glow", Label("UI Root/ForgePanel/effGo/forgTemps/efflvlLab"));
         Assert.NotNull(model.Find("Bip001 Spine1/eff_wuxun_13_ngui"));
 
         Assert.Equal(180f, model.localEulerAngles.y, 1);
