@@ -449,8 +449,7 @@ public class ActivityData
 	{
 		_ybActInfo[msg.ractid] = msg.ybract;
 		_ybActInfo[msg.ractid].ractid = msg.ractid;
-		// gotawd goes through the yb variant here, but the claim path below uses the rank
-		// variants, which read the rank config and use the default fget.
+		// gotawd goes through the yb variant here, as it does on the claim path below.
 		_ybActInfo[msg.ractid].finAwdState = getYbFinAwdState(_ybActInfo[msg.ractid].ractid, _ybActInfo[msg.ractid].self_idx, _ybActInfo[msg.ractid].gotawd);
 		_ybActInfo[msg.ractid].encAwdState = getYbEncourageAwdState(_ybActInfo[msg.ractid], _ybActInfo[msg.ractid].finAwdState);
 	}
@@ -460,9 +459,9 @@ public class ActivityData
 	{
 		if(_ybActInfo.ContainsKey(msg.ractid))
 		{
-			_ybActInfo[msg.ractid].gotawdValue = msg.gotawd;
-			_ybActInfo[msg.ractid].finAwdState = getFinAwdState(_ybActInfo[msg.ractid].ractid, _ybActInfo[msg.ractid].self_idx);
-			_ybActInfo[msg.ractid].encAwdState = getEncourageAwdState(_ybActInfo[msg.ractid].ractid, _ybActInfo[msg.ractid].finAwdState);
+			_ybActInfo[msg.ractid].gotawd = msg.gotawd;
+			_ybActInfo[msg.ractid].finAwdState = getYbFinAwdState(_ybActInfo[msg.ractid].ractid, _ybActInfo[msg.ractid].self_idx, _ybActInfo[msg.ractid].gotawd);
+			_ybActInfo[msg.ractid].encAwdState = getYbEncourageAwdState(_ybActInfo[msg.ractid], _ybActInfo[msg.ractid].finAwdState);
 		}
 	}
 
@@ -639,11 +638,11 @@ public class ActivityData
 			GameDataManager.newActivityData.GetHfactData();	
             _isHaveGetCombActTm = true;
 		}
-		// This sets _isHaveGetComFirstTm, not _isHaveGetFirstTm, so this branch can run again.
+		// This sets _isHaveGetFirstTm, so this branch runs only once.
 		if(false == _isHaveGetFirstTm && _combracttm <= 0)
 		{
 			GameDataManager.newActivityData.GetKfactData();	
-			_isHaveGetComFirstTm = true;
+			_isHaveGetFirstTm = true;
 		}
 	}
 
@@ -760,7 +759,7 @@ public class ActivityData
 				mode.isCanGet = false;
 			}
 			// - 是否结束后领取
-			if((act.ContainsKey("fin_get_awd") && !isOver) || ((!act.ContainsKey("fin_get_awd") || !act["fin_get_awd"]._bool) && isOver))
+			if((act.ContainsKey("fin_get_awd") && act["fin_get_awd"]._bool && !isOver) || ((!act.ContainsKey("fin_get_awd") || !act["fin_get_awd"]._bool) && isOver))
 			{
 				mode.isCanGet = false;
 			}

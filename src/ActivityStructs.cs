@@ -13,7 +13,6 @@ public class ybract
 	public uint self_idx;
 	public int self_ybs = -9999999;
 	public bool gotawd;
-	public bool gotawdValue;
 	public List<top> _rnkary = new List<top>();
 	public List<first_mode> finAwdState;
 	public List<first_mode> encAwdState;

@@ -285,4 +285,18 @@ public class EventsJobTests : IDisposable
         g.Click("UI Root/UIExperienceTip/BuffOverPage/BtnBuy");
         Assert.Equal("Buy Panda x1 for 300 ingots?", Dialog());
     }
+
+    [Fact]
+    public void YbRankClaimLeavesTheRowClaimed()
+    {
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":0,\"firstracttm\":1765584000,\"combracttm\":1765584000}");
+        g.Send("s2c_get_ract_res", "{\"tp\":5,\"ractid\":1,\"ybract\":{\"self_idx\":1,\"self_ybs\":2000,\"_rnkary\":[{\"name\":\"Bob\",\"val\":3000}]}}");
+        OpenNewServer();
+        g.Click(Pad + "LeftButton3");
+        Assert.True(EngineHost.FindPath(Pad + "ContentGetBtn0").GetComponent<UIButton>().isEnabled);
+        g.Click(Pad + "ContentGetBtn0");
+        Assert.NotNull(Next("c2s_get_ract", "{\"tp\":6,\"ractid\":1"));
+        g.Send("s2c_get_ract_res", "{\"tp\":6,\"ractid\":1,\"gotawd\":true}");
+        Assert.False(EngineHost.FindPath(Pad + "ContentGetBtn0").GetComponent<UIButton>().isEnabled);
+    }
 }
