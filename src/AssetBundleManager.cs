@@ -56,15 +56,17 @@ public class AssetBundleManager : MonoBehaviour {
     /// </summary>
     private TQueue<ABInfo> ABQueue = new TQueue<ABInfo>();
     private WWW[] ABQueueWWWList = new WWW[MaxQueues];
+    private ABInfo[] ABQueueInfoList = new ABInfo[MaxQueues];
     /// <summary>
     /// This holds a WWW for each name so repeat LoadABObject calls share one download. An entry
-    /// stays here after the load finishes, until RemoveAB is called.
+    /// stays here after a successful load, until RemoveAB is called.
     /// </summary>
     private readonly Dictionary<string, WWW> ABWWWs = new Dictionary<string, WWW>();
     private Dictionary<string, UnityEngine.Object> ABObjects = new Dictionary<string, UnityEngine.Object>();
 
     private TQueue<ABInfo> UIABQueue = new TQueue<ABInfo>();
     private WWW UIABQueueWWW = null;
+    private ABInfo UIABQueueInfo = null;
 
     /// <summary>
     /// This maps UI names to their request, so asking again for the same name returns the same
@@ -305,6 +307,7 @@ public class AssetBundleManager : MonoBehaviour {
         }
         Debug.Log(AssetbundleBaseURL + info.abName + SystemManager.assetEnd);
         ABQueueWWWList[index] = new WWW(AssetbundleBaseURL + info.abName + SystemManager.assetEnd);
+        ABQueueInfoList[index] = info;
         var www = ABQueueWWWList[index];
         while (!www.isDone)
         {
@@ -405,6 +408,7 @@ public class AssetBundleManager : MonoBehaviour {
         }
         Debug.Log(AssetbundleBaseURL + info.abName + SystemManager.assetEnd);
         UIABQueueWWW = new WWW(AssetbundleBaseURL + info.abName + SystemManager.assetEnd);
+        UIABQueueInfo = info;
         var www = UIABQueueWWW;
         while (!www.isDone)
         {
@@ -593,11 +597,12 @@ public class AssetBundleManager : MonoBehaviour {
     /// <summary>
     /// Stopping the coroutines first keeps a UI load from finishing after its WWW has been
     /// disposed. Pending UI requests are marked destroyed so that anyone waiting on them can tell.
-    /// The general queue and PublicObjs are left alone.
+    /// Queued general requests and PublicObjs are left alone.
     /// </summary>
     public void RemoveAllAB()
     {
         StopAllCoroutines();
+        ReleaseABQueueSlots();
         foreach(var info in UIABQueue)
         {
             info.Destroy();
@@ -609,6 +614,8 @@ public class AssetBundleManager : MonoBehaviour {
             if (UIABQueueWWW.assetBundle != null) UIABQueueWWW.assetBundle.Unload(true);
             UIABQueueWWW.Dispose();
             UIABQueueWWW = null;
+            UIABQueueInfo.objInst = null;
+            UIABQueueInfo.SetDone();
         }
         var removeList = new List<string>();
         foreach (var ab in ABObjects)
@@ -633,26 +640,31 @@ public class AssetBundleManager : MonoBehaviour {
 
     /// <summary>
     /// Coroutines are stopped before their WWWs are disposed, so none of them reads a disposed
-    /// download. Requests still queued are dropped without SetDone, so anyone polling IsDone on
-    /// them waits forever.
+    /// download. Requests still queued or in flight are marked done, so anyone polling IsDone on
+    /// them stops waiting.
     /// </summary>
     public void RemoveABsOnCloseMap()
     {
         StopAllCoroutines();
-        ABQueue.Clear();
-        for (int i = 0; i < MaxQueues; ++i)
+        foreach (var info in ABQueue)
         {
-            if (ABQueueWWWList[i] != null)
-            {
-                ABQueueWWWList[i].Dispose();
-                ABQueueWWWList[i] = null;
-            }
+            info.Destroy();
+            info.SetDone();
+        }
+        ABQueue.Clear();
+        ReleaseABQueueSlots();
+        foreach (var info in UIABQueue)
+        {
+            info.Destroy();
+            info.SetDone();
         }
         UIABQueue.Clear();
         if (UIABQueueWWW != null)
         {
             UIABQueueWWW.Dispose();
             UIABQueueWWW = null;
+            UIABQueueInfo.objInst = null;
+            UIABQueueInfo.SetDone();
         }
         RemoveAllABByPrefix(PrefixMonster);
         RemoveAllABByPrefix(PrefixDropitem);
@@ -662,6 +674,20 @@ public class AssetBundleManager : MonoBehaviour {
         // Of the public objects, only scene textures are freed. Other public objects live across
         // maps.
         RemoveAllPublicABByPrefix(DirSceneTexture);
+    }
+
+    private void ReleaseABQueueSlots()
+    {
+        for (int i = 0; i < MaxQueues; ++i)
+        {
+            var www = ABQueueWWWList[i];
+            if (www == null) continue;
+            if (www.isDone && string.IsNullOrEmpty(www.error) && www.assetBundle != null) www.assetBundle.Unload(true);
+            www.Dispose();
+            ABQueueWWWList[i] = null;
+            ABQueueInfoList[i].objInst = null;
+            ABQueueInfoList[i].SetDone();
+        }
     }
 
     /// <summary>
@@ -685,6 +711,8 @@ public class AssetBundleManager : MonoBehaviour {
         if (!string.IsNullOrEmpty(www.error))
         {
             UnityEngine.Debug.LogError(www.url + "\n" + www.error);
+            WWW current;
+            if (ABWWWs.TryGetValue(name, out current) && current == www) ABWWWs.Remove(name);
             yield break;
         }
         // A concurrent call with the same name may have finished first, so this returns without
