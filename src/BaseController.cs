@@ -957,7 +957,7 @@ public class BaseController : MonoBehaviour
         // Positions are sent to the server in 1/100 units. The cast to uint wraps negative
         // coordinates, and the face value is always 2.
         msgStop.x = (uint)(stoppos.x * 100f);
-        msgStop.y = (uint)(stoppos.y * 100f);
+        msgStop.y = (uint)(stoppos.z * 100f);
         msgStop.face = (uint)2;
         msgStop.tm = (uint)Connection.cur_server_ms_tm;
         NetworkManager.ClientHandle.Send(msgStop);
@@ -1359,9 +1359,12 @@ public class BaseController : MonoBehaviour
                     }
                     PlayerManager.Instance.ChangeBaoBao(IID, false, tpid); //特性获得宝宝
 
-                    // BaoBao_id is cleared on the local character info for any entity, not only
-                    // when this entity is the local player.
-                    PlayerManager.characterInfo.BaoBao_id = 0;
+                    // BaoBao_id is cleared on the local character info only when this entity is
+                    // the local player.
+                    if (IID == PlayerManager.characterInfo.iid)
+                    {
+                        PlayerManager.characterInfo.BaoBao_id = 0;
+                    }
 
                     GUIManager.headsDisplay.ElfSpeak(this, false);
                     GUIManager.BagPanel.AddModeToPanelBaobao();
