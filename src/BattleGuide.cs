@@ -125,8 +125,8 @@ public class BattleGuide : MonoBehaviour
 	public void _setModeB()
 	{
 		GUIManager.CopyGuidePanel.Battle.SetActive(true);
-		// Two drop slots are created; SetBagItem indexes them directly, so a drop list longer than
-		// two would run past the array.
+		// Two drop slots are created; SetBagItem fills at most that many, so entries past the
+		// second are not shown.
 		bagitems = GuiBagItemTools.instance.CreateGuiBagItems(ItemParent, 2, 76);
 
 		Variant config = LoadConfigManager.svrLevelConfig.get_level_data(GUIManager.CopyGuidePanel._curLvlData.ltpid);
@@ -163,7 +163,7 @@ public class BattleGuide : MonoBehaviour
 
 	public void SetBagItem(List<Variant> data)
 	{
-		for(int i = 0 ; i < data.Count ; i++)
+		for(int i = 0 ; i < data.Count && i < bagitems.Length ; i++)
 		{
 			bagitems[i].SetActive(true);
 			bagitems[i].SetValue(data[i]["tpid"]._int32);

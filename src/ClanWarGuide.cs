@@ -152,7 +152,7 @@ public class ClanWarGuide : MonoBehaviour
 
 	public void SetBagItem(List<Variant> data)
 	{
-		for (int i = 0; i < data.Count; i++)
+		for (int i = 0; i < data.Count && i < bagitems.Length; i++)
 		{
 			bagitems[i].SetActive(true);
 			bagitems[i].SetValue(data[i]["tpid"]._int32);

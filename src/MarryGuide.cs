@@ -180,7 +180,7 @@ public class MarryGuide : MonoBehaviour
 
 	public void SetBagItem(List<Variant> data)
 	{
-		for (int i = 0; i < data.Count; i++)
+		for (int i = 0; i < data.Count && i < this.bagitems.Length; i++)
 		{
 			this.bagitems[i].SetActive(true);
 			this.bagitems[i].SetValue(data[i]["tpid"]._int32);

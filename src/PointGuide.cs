@@ -201,7 +201,7 @@ public class PointGuide : MonoBehaviour
 
 	public void SetBagItem(List<Variant> data)
 	{
-		for (int i = 0; i < data.Count; i++)
+		for (int i = 0; i < data.Count && i < this.bagitems.Length; i++)
 		{
 			this.bagitems[i].SetActive(true);
 			this.bagitems[i].SetValue(data[i]["tpid"]._int32);
