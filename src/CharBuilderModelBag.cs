@@ -77,12 +77,14 @@ public class CharBuilderModelBag : MonoBehaviour
                 while (!characterGene.isDone)
                 {
                     yield return null;
+                    if (this == null) yield break;
                 }
 
             }
            
             yield return null;
 
+            if (this == null) yield break;
             modelObj = characterGene.characterRoot.transform;
             modelParent = parent;
             // The posZ default of 150 here never applies from SpawnCharModel, which always passes
@@ -99,6 +101,7 @@ public class CharBuilderModelBag : MonoBehaviour
 
 
             _dragRotate = modelObj.gameObject.AddComponent<UIDragRotation>();
+            UIEventListener.Get(dragObj).onDrag -= OnDragObject;
             UIEventListener.Get(dragObj).onDrag += OnDragObject;
         }
         #endregion
@@ -161,6 +164,7 @@ public class CharBuilderModelBag : MonoBehaviour
 
         yield return null;
 
+        if (this == null) yield break;
         if (playShowWhenSpawned)
         {
            PlayShowAnim();
@@ -206,7 +210,7 @@ public class CharBuilderModelBag : MonoBehaviour
         {
             yield return null;
         }
-        if (abinfo.objInst == null)
+        if (this == null || abinfo.objInst == null)
         {
             yield break;
         }
@@ -459,6 +463,10 @@ public class CharBuilderModelBag : MonoBehaviour
         animator = null;
         wuxunEffect = null;
         characterGene = null;
+        if (dragObj != null)
+        {
+            UIEventListener.Get(dragObj).onDrag -= OnDragObject;
+        }
         
     }
 
