@@ -272,6 +272,10 @@ public class CloakChildShop : MonoBehaviour
         }
 
         Cross.Variant data1 = data["recipeObj"];
+        if (data1 == null)
+        {
+            return;
+        }
         Cross.Variant item1 = data1["cost_itm"][0];
 
         int numItem1 = item1["itmid"];
