@@ -974,13 +974,13 @@ public class ComposePanel : PadBase
 
 	/// <summary>
 	/// Prices above 100000 are shown as a scaled number with a unit suffix. Example: 250000 gives
-	/// "2.5" + "0" + suffix.
+	/// "2.5" + suffix.
 	/// </summary>
 	string _setPrice(int price)
 	{
 		if (price > 100000)
 		{
-			return ((float)price / 100000).ToString() + "0" + SystemManager.database.GetLanguagePark("lan_panel","compose12");
+			return ((float)price / 100000).ToString() + SystemManager.database.GetLanguagePark("lan_panel","compose12");
 		}
 		else
 		{
@@ -1148,9 +1148,9 @@ public class ComposePanel : PadBase
 						var currEquip = e.Current;
 						if (currEquip.Value.info.tpid == tpid)
 						{
-							// This compares the stack against cnt + numTemp, while the amount sent
-							// is cnt - numTemp.
-							if (currEquip.Value.info.cnt >= cnt + numTemp)
+							// A stack that covers the remaining cnt - numTemp sends just that
+							// remainder.
+							if (currEquip.Value.info.cnt >= cnt - numTemp)
 							{
 								msg_modcnts itmInfo1 = new msg_modcnts();
 
@@ -1274,9 +1274,9 @@ public class ComposePanel : PadBase
 	/// </summary>
 	void doCompMul()
 	{
-		// Runs only when a recipe is selected, the counter is non-zero and the multi-craft widget
+		// Runs only when a recipe is selected, the counter is positive and the multi-craft widget
 		// is visible, so single crafts never chain.
-		if (currentRecipe > 0 && labCompNum.text != "0" && goCompMul.activeInHierarchy)
+		if (currentRecipe > 0 && goCompMul.activeInHierarchy && Convert.ToInt32(labCompNum.text) > 0)
 		{
 			if (labCompNum.text == "1")
 			{
@@ -1465,6 +1465,7 @@ public class ComposePanel : PadBase
 						num ++;
 					}
 					isAdd = true;
+					break;
 				}
 			}
 		}
@@ -1500,6 +1501,7 @@ public class ComposePanel : PadBase
 						num ++;
 					}
 					isAdd = true;
+					break;
 				}
 			}	
 		}

@@ -189,4 +189,13 @@ public class ItemsJobTests : IDisposable
         g.Drag(parent, 40, 0);
         Assert.Equal(160f, model.localEulerAngles.y, 1);
     }
+
+    [Fact]
+    public void CraftTakesOnlyTheRemainderFromTheLastStack()
+    {
+        Hold("{\"id\":1,\"tpid\":5101,\"cnt\":2},{\"id\":2,\"tpid\":5101,\"cnt\":2}");
+        g.Open(open_window_type.ComposePanel);
+        g.Click(Pad + "buttonCompose");
+        Assert.Equal("{\"id\":101,\"cost_eqps\":[],\"cost_itms\":[{\"id\":1,\"cnt\":2},{\"id\":2,\"cnt\":1}],\"rate_itms\":null,\"rate_yb_id\":0}", g.WaitFor("c2s_itm_merge"));
+    }
 }
