@@ -54,16 +54,22 @@ public class GUIScriptEnter : PadBase
             return;
         }
 
-        // Finding an entry whose lvl equals the requested difficulty shows the "not_match" tip and
+        // Finding no entry whose lvl equals the requested difficulty shows the "not_match" tip and
         // stops entry.
+        bool diffMatched = false;
         foreach (Variant item in levelData["diff_lvl"]._intDct)
         {
             if (item.ContainsKey("lvl") && (int)item["lvl"] == diff)
             {
-                string tipstr = SystemManager.database.GetLanguagePark("scriptenter", "not_match");
-                UIToolTipManager.Instance.ShowPopTipMessage(tipstr, PopTipMsgType.SYSMSG_TYPE_MIDMSG);
-                return;
+                diffMatched = true;
+                break;
             }
+        }
+        if (!diffMatched)
+        {
+            string tipstr = SystemManager.database.GetLanguagePark("scriptenter", "not_match");
+            UIToolTipManager.Instance.ShowPopTipMessage(tipstr, PopTipMsgType.SYSMSG_TYPE_MIDMSG);
+            return;
         }
         //属性消耗 -- 次数消耗
         if (costtp_to_lvl(ltpid, levelData["lmtp"], (uint)diff, buy_enter_lvl, mapid))
@@ -84,11 +90,11 @@ public class GUIScriptEnter : PadBase
                 return;
         }
 
-        // For team levels, a player who already has a team gets a dialog whose confirm calls
+        // For team levels, a player without a team gets a dialog whose confirm calls
         // creatTeam, and entry stops there.
         if (levelData["lmtp"]._int32 == (int)LevelManager.LevelType.TEAM)
         {
-            if (GameDataManager.teamData.selfHasTeam)//已经有队伍
+            if (!GameDataManager.teamData.selfHasTeam)//没有队伍
             {
                 string innerlvlerror1 = SystemManager.database.GetLanguagePark("scriptenter", "teamNeed");
                 UIToolTipManager.Instance.ShowDialogTip(innerlvlerror1, GUIManager.Teampanel.creatTeam, null, true, "确 定", "取 消");

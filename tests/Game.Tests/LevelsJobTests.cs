@@ -37,6 +37,9 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":112,\"diff\":1,\"free_cnt\":0,\"buy_cnt\":2}]}");
         g.Open(open_window_type.CopyMapPanel);
         g.Click("UI Root/pad_CopyMap/Levels/120");
+        Assert.Equal("This level needs a new team. Create one?", Tip);
+        g.Send("s2c_team_info", "{\"leader\":1}");
+        g.Click("UI Root/pad_CopyMap/Levels/120");
         Assert.Equal("Your team leader has not opened this level yet.", Text("UIToolTipManager/PopTip"));
         g.Click("UI Root/pad_CopyMap/Levels/111");
         Assert.Equal("Spend Health Potion*1 to enter Potion Cellar?", Tip);
