@@ -169,8 +169,9 @@ public class CrossBossGuide : MonoBehaviour
             {
                 // Fires only in the exact second where 30 s remain. If no update runs during that
                 // second, no extension is bought.
-                if ((uint)GUIManager.CopyGuidePanel._endTm - (uint)curtm == 30)
+                if ((uint)GUIManager.CopyGuidePanel._endTm - (uint)curtm == 30 && autoBuyTick != curtm)
                 {
+                    autoBuyTick = curtm;
                     Cross.Variant data = LoadConfigManager.svrLevelConfig.get_level_data(GUIManager.CopyGuidePanel._curLvlData.ltpid);
                     if (data.ContainsKey("add_time") == false)
                     {
@@ -502,6 +503,7 @@ public class CrossBossGuide : MonoBehaviour
     }
 
     bool isAutoBuy = false;
+    long autoBuyTick = -1;
     public UIToggle autoBuy;
     public void ValueChanged()
     {

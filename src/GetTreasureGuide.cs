@@ -33,6 +33,7 @@ public class GetTreasureGuide : MonoBehaviour
 	private bool isAutoBuy;
 	public UIToggle autoBuy;
 	private int before = 2;
+	private long autoBuyTick = -1L;
 
 	/// <summary>
 	/// Auto-buy is cleared every time the panel is shown, so it never carries over from an earlier
@@ -180,8 +181,9 @@ public class GetTreasureGuide : MonoBehaviour
 			this.timeText1.text = SystemManager.database.GetLanguagePark("newpanel", "endTimer") + text;
 			// Auto-buy fires only in the one-second tick where exactly 30 seconds remain. If no
 			// frame runs during that second, that purchase is skipped.
-			if (this.isAutoBuy && (uint)GUIManager.CopyGuidePanel._endTm - (uint)num == 30u)
+			if (this.isAutoBuy && (uint)GUIManager.CopyGuidePanel._endTm - (uint)num == 30u && this.autoBuyTick != num)
 			{
+				this.autoBuyTick = num;
 				Variant level_data = LoadConfigManager.svrLevelConfig.get_level_data(GUIManager.CopyGuidePanel._curLvlData.ltpid);
 				if (!level_data.ContainsKey("add_time"))
 				{
@@ -368,8 +370,8 @@ public class GetTreasureGuide : MonoBehaviour
 		{
 			return;
 		}
-		// Counts mission/content pairs that do not match. Zero mismatches or all mismatches hides
-		// the description and restores the title position.
+		// Counts mission/content pairs that do not match. All mismatches hides the description
+		// and restores the title position.
 		int num = 0;
 		if (!string.IsNullOrEmpty(this.misid))
 		{
@@ -415,7 +417,7 @@ public class GetTreasureGuide : MonoBehaviour
 				}
 			}
 		}
-		if (num == 0 || num == content.Count * this.mission.Length)
+		if (num == content.Count * this.mission.Length)
 		{
 			this.missDesc.gameObject.SetActive(false);
 			this.title.transform.localPosition = new Vector3(-348f, 76f, 0f);

@@ -94,6 +94,16 @@ public class LevelGuideTests : IDisposable
     }
 
     [Fact]
+    public void TreasureAutoBuyBuysTimeOnceAtThirtySecondsLeft()
+    {
+        g.Send("s2c_role_info", "{\"yb\":1000}");
+        g.Send("s2c_enter_lvl_res", "{\"ltpid\":109,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 32) + "}");
+        g.Click("UI Root/CopyGuidePanel/GetTreasure/autoBuy");
+        g.Wait(4);
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_ply_msg {\"tp\":44,"));
+    }
+
+    [Fact]
     public void TreasureMapBossesAndVaultChestsShowTheirRespawn()
     {
         Enter(109);

@@ -109,6 +109,17 @@ public class LevelsJobTests : IDisposable
     }
 
     [Fact]
+    public void CrossBossAutoBuyBuysTimeOnceAtThirtySecondsLeft()
+    {
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Open(open_window_type.CrossServiceHall);
+        g.Send("s2c_enter_lvl_res", "{\"ltpid\":9002,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 32) + "}");
+        g.Click("UI Root/CopyGuidePanel/CrossBoss/autoBuy");
+        g.Wait(4);
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_ply_msg {\"tp\":44,"));
+    }
+
+    [Fact]
     public void FactionGuideAsksForTheBoardOnceAndShowsSideTotals()
     {
         Enter(108, ",\"sidept\":[{\"sideid\":1,\"pt\":1200},{\"sideid\":2,\"pt\":900}]");
