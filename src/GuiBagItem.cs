@@ -181,6 +181,7 @@ public class GuiBagItem : MonoBehaviour
         this.name = string.Empty;
         this.iconName = string.Empty;
         this.itemNum = 0;
+        this.itemNeed = 0;
         this.bagItem = null;
         this.ActionOnClick = null;
         this.ActionOnDoubleClick = null;
@@ -329,11 +330,14 @@ public class GuiBagItem : MonoBehaviour
         {
             // Items with no "spritename" entry are looked up as skills by tpid. The icon stays
             // "defaulticon" when that lookup returns null.
-            name = bi.info.tpid.ToString(); // 给个默认图标标识和数值
-            string tp = LoadConfigManager.svrSkillConfig.GetSkillIconName((int)bi.info.tpid);
-            if (tp != null)
+            if (bi.info != null)
             {
-                iconName = tp;
+                name = bi.info.tpid.ToString(); // 给个默认图标标识和数值
+                string tp = LoadConfigManager.svrSkillConfig.GetSkillIconName((int)bi.info.tpid);
+                if (tp != null)
+                {
+                    iconName = tp;
+                }
             }
         }
 
@@ -345,7 +349,7 @@ public class GuiBagItem : MonoBehaviour
         if (ColorCover != null)
             ColorCover.alpha = 0;
         //判断是否需要展示 禁用框
-        Variant cfg = LoadConfigManager.svrItemConfig.get_item_conf(bi.info.tpid);
+        Variant cfg = bi.info != null ? LoadConfigManager.svrItemConfig.get_item_conf(bi.info.tpid) : null;
         // NoCheckCarr is static, so setting it turns off the unusable-gear tint for every slot at
         // once.
         if (!NoCheckCarr && cfg != null && cfg.ContainsKey("conf") && cfg["conf"].ContainsKey("attchk"))
@@ -644,7 +648,7 @@ public class GuiBagItem : MonoBehaviour
             this.uiQual.depth = 6;
 
         }
-        if (this.bagItem == null)
+        if (this.bagItem == null || this.bagItem.info == null)
         {
             // A near-zero alpha instead of disabling keeps the frame widget alive while showing
             // nothing.
@@ -654,7 +658,7 @@ public class GuiBagItem : MonoBehaviour
         else
         {
             this.uiQual.alpha = 1f;
-            // Reads bagItem.info.qual with no check that info is null.
+            // Reads the quality from bagItem.info.
             this.qualName = UIUtility.GetItemQualColorName((int)this.bagItem.info.qual);
         }
         this.uiQual.spriteName = this.qualName;
