@@ -54,10 +54,11 @@ public class GuiModelBag : MonoBehaviour
         if (modelParent != null && modelParent.gameObject.activeSelf && modelParent.childCount != 0)
         {
             SkinnedMeshRenderer[] smrs = modelParent.GetComponentsInChildren<SkinnedMeshRenderer>();
+            int key = 0;
             for (int i = 0; i < smrs.Length; i++)
             {
                 SkinnedMeshRenderer smr = smrs[i];
-                for (int index = 0; index < smr.materials.Length; index++)
+                for (int index = 0; index < smr.materials.Length; index++, key++)
                 {
                     if (isGray)
                     {
@@ -65,22 +66,23 @@ public class GuiModelBag : MonoBehaviour
                     }
                     else
                     {
-                        // Keys are materials.Length * i + index. For example, with two materials
-                        // per renderer, renderer 1's material 0 uses key 2. Materials without a
-                        // saved key keep their current colour.
-                        if (OldSmrColor.ContainsKey(smr.materials.Length * i + index))
+                        // Keys count materials in order across all renderers. For example, with two
+                        // materials per renderer, renderer 1's material 0 uses key 2. Materials
+                        // without a saved key keep their current colour.
+                        if (OldSmrColor.ContainsKey(key))
                         {
-                            smr.materials[index].color = OldSmrColor[smr.materials.Length * i + index];
+                            smr.materials[index].color = OldSmrColor[key];
                         }
                     } 
                 }
             }
             
             MeshRenderer[] mrs = modelParent.GetComponentsInChildren<MeshRenderer>();
+            int mrKey = 0;
             for (int i = 0; i < mrs.Length; i++)
             {
                 MeshRenderer mr = mrs[i];
-                for (int index = 0; index < mr.materials.Length; index++)
+                for (int index = 0; index < mr.materials.Length; index++, mrKey++)
                 {
                     if (isGray)
                     {
@@ -88,9 +90,9 @@ public class GuiModelBag : MonoBehaviour
                     }
                     else
                     {
-                        if (OldMrColor.ContainsKey(mr.materials.Length * i + index))
+                        if (OldMrColor.ContainsKey(mrKey))
                         {
-                            mr.materials[index].color = OldMrColor[mr.materials.Length * i + index];
+                            mr.materials[index].color = OldMrColor[mrKey];
                         }
                     } 
                 }
@@ -111,12 +113,13 @@ public class GuiModelBag : MonoBehaviour
         if (OldSmrColor.Count <= 0 && modelParent != null && modelParent.gameObject.activeSelf)
         {
             SkinnedMeshRenderer[] smrs = modelParent.GetComponentsInChildren<SkinnedMeshRenderer>();
+            int key = 0;
             for (int i = 0; i < smrs.Length; i++)
             {
                 SkinnedMeshRenderer smr = smrs[i];
-                for (int index = 0; index < smr.materials.Length; index++)
+                for (int index = 0; index < smr.materials.Length; index++, key++)
                 {
-                    OldSmrColor[smr.materials.Length * i + index] = smr.materials[index].color;
+                    OldSmrColor[key] = smr.materials[index].color;
                 }
             }
         }
@@ -124,14 +127,15 @@ public class GuiModelBag : MonoBehaviour
         if (OldMrColor.Count <= 0 && modelParent != null && modelParent.gameObject.activeSelf)
         {
             MeshRenderer[] mrs = modelParent.GetComponentsInChildren<MeshRenderer>();
+            int mrKey = 0;
             for (int i = 0; i < mrs.Length; i++)
             {
                 MeshRenderer mr = mrs[i];
-                for (int index = 0; index < mr.materials.Length; index++)
+                for (int index = 0; index < mr.materials.Length; index++, mrKey++)
                 {
                     if (mr.materials[index].HasProperty("_Color"))
                     {
-                        OldMrColor[mr.materials.Length * i + index] = mr.materials[index].color;
+                        OldMrColor[mrKey] = mr.materials[index].color;
                     } 
                 }
             }
@@ -399,6 +403,8 @@ public class GuiModelBag : MonoBehaviour
 
         wuxunEffect = null;
         currentWingId = 0;
+        OldSmrColor.Clear();
+        OldMrColor.Clear();
     }
 
     /// <summary>
@@ -470,7 +476,7 @@ public class GuiModelBag : MonoBehaviour
     /// </summary>
     public void AddWuxunEffectToModel(int level, int camp)
     {
-        if (!characterGene.isDone)
+        if (characterGene != null && !characterGene.isDone)
         {
             guiModelWuxunAction = () => AddWuxunEffectToModel(level, camp);
             return;
