@@ -215,7 +215,7 @@ public class ModePanel : MonoBehaviour {
             modeplayer.SpawnGuiCharModel(modeplayer.transform, (int)data.carr, (int)data.sex, (int)eduCloth, (int)weaponID, 120f, eduCloh, eduw);
 
             // The aura uses the level of the first equip that is neither 44651 nor in the config
-            // list. It is added only above 6. If every item is filtered out, flag[0] throws.
+            // list. It is added only above 6. If every item is filtered out, no aura is added.
             if(data.equip.Count >= 15)
             {
                 List<uint> flag = new List<uint>();
@@ -228,7 +228,7 @@ public class ModePanel : MonoBehaviour {
                     }
                 }
 
-                if(flag[0]>6)
+                if(flag.Count > 0 && flag[0]>6)
                 {
                     modeplayer.AddWuxunEffectToModel((int)flag[0],(int)data.camp);
                 }

@@ -110,6 +110,18 @@ public class RanksJobTests : IDisposable
 	}
 
 	[Fact]
+	public void OpponentCardWhoseEquipsAreAllExcludedShowsWithoutAnAura()
+	{
+		g.Open(open_window_type.ActivityHallPanel);
+		g.Send("s2c_olarena_ladder", Ladder(1, Rivals));
+		Assert.StartsWith("{\"cid\":7,\"tp\":1,", g.WaitFor("c2s_query_ply_info"));
+		// 15 equips, all the excluded id 44651: no equip is left to pick the aura level from.
+		g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Aria\",\"carr\":2,\"combpt\":5000,\"equip\":[{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9},{\"tpid\":44651,\"flvl\":9}]}");
+		Assert.Contains("Aria", D("ActivityHallPanel/modes0"));
+		Assert.False(RemotePlayerManager.Instance.backActlist.ContainsKey(7u));
+	}
+
+	[Fact]
 	public void BattleLogRowsNameTheOpponentAndTime()
 	{
 		g.Open(open_window_type.ActivityHallPanel);
