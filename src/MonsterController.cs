@@ -129,10 +129,10 @@ public class MonsterController : MovCharacterController
             }
         }
 
-        // This only waits a frame; execution continues even when CoreModel is null.
+        // Stop here when no model was produced.
         if (CoreModel == null)
         {
-            yield return null;
+            yield break;
         }
 
         // The monster may have been removed while loading; clean up both objects instead of
@@ -219,7 +219,7 @@ public class MonsterController : MovCharacterController
 			}
             if (info.showinfo != null)
             {
-                mHeadInfoIndex = GUIManager.headsDisplay.AddHeadInfo(CoreModel, (int)ObType, info.showinfo.name, info.showinfo.camp);
+                mHeadInfoIndex = GUIManager.headsDisplay.AddHeadInfo(CoreModel, (int)ObType, mon.needEquip == 1 ? name : info.showinfo.name, info.showinfo.camp);
             }
             else
             {
