@@ -680,12 +680,12 @@ public class Pad_CrossServiceHall : PadBase {
 					if(awd[i].ContainsKey("skexp")){
 						NextRankAwds [i].SetValue (480);
 						NextRankAwds [i].SetItemNum ((int)awd [i] ["skexp"]);
-					}if(awd[i].ContainsKey("w_hexp")){
+					}if(awd[i].ContainsKey("w_hexpt")){
 						NextRankAwds [i].SetValue (481);
-						NextRankAwds [i].SetItemNum ((int)awd [i] ["w_hexp"]);
-					}if(awd[i].ContainsKey("kexp")){
+						NextRankAwds [i].SetItemNum ((int)awd [i] ["w_hexpt"]);
+					}if(awd[i].ContainsKey("hexp")){
 						NextRankAwds [i].SetValue (482);
-						NextRankAwds [i].SetItemNum ((int)awd [i] ["kexp"]);
+						NextRankAwds [i].SetItemNum ((int)awd [i] ["hexp"]);
 					}
 					NextRankAwds [i].ActionOnClick = (GuiBagItem obj) => {
 					};

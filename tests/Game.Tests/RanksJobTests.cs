@@ -201,6 +201,7 @@ public class RanksJobTests : IDisposable
 		g.Click("UI Root/Pad_CrossServiceHall/GetBtn");
 		Assert.Single(g.Requests.FindAll(r => r.StartsWith("c2s_award {\"tp\":3")));
 		Assert.Contains("LabelCount label=\"200\"", D("Pad_CrossServiceHall/CurrentRankAwds0"));
+		Assert.Contains("LabelCount label=\"200\"", D("Pad_CrossServiceHall/NextRankAwds0"));
 		g.Click("UI Root/Pad_CrossServiceHall/OpenWeekAwd");
 		Assert.Contains("Rank 1-3", D("Pad_CrossServiceHall/WeekRankAwdData0"));
 		Assert.Contains("LabelCount label=\"2\"", D("Pad_CrossServiceHall/MyWeekRankAwds0"));
