@@ -613,9 +613,9 @@ public class Pad_FestivalActive : PadBase
     }
 
     /// <summary>
-    /// Stores a server end time, in seconds from now. Index 1 and index 7 both write
-    /// Conetnt1GoalTime. Negative values are clamped to 0, so the countdown shows "ended" on the
-    /// first tick.
+    /// Stores a server end time, in seconds from now. Index 1 writes Conetnt1GoalTime and index 7
+    /// writes Conetnt7GoalTime. Negative values are clamped to 0, so the first tab's countdown shows
+    /// "ended" on the first tick; the target power tab has no "ended" text.
     /// </summary>
     public void SetFestivalOverTime(int index, int overTime)
     {
@@ -629,7 +629,7 @@ public class Pad_FestivalActive : PadBase
         }
         else if (index == 7)
         {
-            Conetnt1GoalTime = overTime < 0 ? 0 : overTime;
+            Conetnt7GoalTime = overTime < 0 ? 0 : overTime;
         }
         // A new end time from the server restarts the tick count, so the shown time is not reduced
         // twice.
@@ -816,7 +816,7 @@ public class Pad_FestivalActive : PadBase
         if (Content2_Msg != null)
         {
             FestivalAcitveData[] datas = SystemManager.database.getFestivalActiveDatasbyType(2);
-            for (int i = 1; i < Content2_Msg.Count; i++)
+            for (int i = 0; i < Content2_Msg.Count; i++)
             {
                 if (Content2_Msg[i] == 1)
                 {
@@ -894,33 +894,33 @@ public class Pad_FestivalActive : PadBase
         LoadTextrue(Content4_TextureBig, "Fes_bosslx");
         Content4_Tips.text = "BOSS来袭";
         FestivalAcitveData[] datas = SystemManager.database.getFestivalActiveDatasbyType(4);
-        // Slot j reads item j from config row j, so each slot uses a different row.
+        // Slot j reads item j from the first config row.
         for (int j = 0; j < Content4_Items.Length; j++)
         {
             Content4_Items[j].gameObject.SetActive(false);
-            if (j == 0 && datas[j].item1Id != 0)
+            if (j == 0 && datas[0].item1Id != 0)
             {
                 Content4_Items[j].gameObject.SetActive(true);
-                Content4_Items[j].SetValue(datas[j].item1Id);
-                Content4_Items[j].ShowSpecialNum(datas[j].item1Numb.ToString());
+                Content4_Items[j].SetValue(datas[0].item1Id);
+                Content4_Items[j].ShowSpecialNum(datas[0].item1Numb.ToString());
             }
-            else if (j == 1 && datas[j].item2Id != 0)
+            else if (j == 1 && datas[0].item2Id != 0)
             {
                 Content4_Items[j].gameObject.SetActive(true);
-                Content4_Items[j].SetValue(datas[j].item2Id);
-                Content4_Items[j].ShowSpecialNum(datas[j].item2Numb.ToString());
+                Content4_Items[j].SetValue(datas[0].item2Id);
+                Content4_Items[j].ShowSpecialNum(datas[0].item2Numb.ToString());
             }
-            else if (j == 2 && datas[j].item3Id != 0)
+            else if (j == 2 && datas[0].item3Id != 0)
             {
                 Content4_Items[j].gameObject.SetActive(true);
-                Content4_Items[j].SetValue(datas[j].item3Id);
-                Content4_Items[j].ShowSpecialNum(datas[j].item3Numb.ToString());
+                Content4_Items[j].SetValue(datas[0].item3Id);
+                Content4_Items[j].ShowSpecialNum(datas[0].item3Numb.ToString());
             }
-            else if (j == 3 && datas[j].item4Id != 0)
+            else if (j == 3 && datas[0].item4Id != 0)
             {
                 Content4_Items[j].gameObject.SetActive(true);
-                Content4_Items[j].SetValue(datas[j].item4Id);
-                Content4_Items[j].ShowSpecialNum(datas[j].item4Numb.ToString());
+                Content4_Items[j].SetValue(datas[0].item4Id);
+                Content4_Items[j].ShowSpecialNum(datas[0].item4Numb.ToString());
             }
         }
     }
@@ -1158,7 +1158,7 @@ public class Pad_FestivalActive : PadBase
         }
         else if (CurrentRunningStatus == 6)
         {
-            // Conetnt7GoalTime is only read here; SetFestivalOverTime never assigns it.
+            // Conetnt7GoalTime is assigned by SetFestivalOverTime with index 7.
             Content5_TimeLabel.text = "[00ff00]活动时间剩余:" + GameDataManager.lguiNewKfActivityData.TimeStampToTime((uint)(Conetnt7GoalTime - TimeGone), false);
         }
     }

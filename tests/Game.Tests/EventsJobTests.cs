@@ -84,6 +84,17 @@ public class EventsJobTests : IDisposable
     }
 
     [Fact]
+    public void FestivalOnlineTabClaimsItsFirstRow()
+    {
+        g.Open(open_window_type.MainGUIPanel);
+        g.Click("UI Root/MainGUIPanel/BtnFestival");
+        g.Click("UI Root/Pad_FestivalActive/LeftButton1");
+        g.Send("s2c_get_ract_res", "{\"tp\":3,\"ractid\":41,\"awdacts\":[{\"id\":41}]}");
+        g.Click("UI Root/Pad_FestivalActive/Content2_GetButton");
+        Assert.Equal("{\"tp\":4,\"ractid\":41,\"awdid\":1,\"idx\":411}", Next("c2s_get_ract", "{\"tp\":4"));
+    }
+
+    [Fact]
     public void NewServerWeekCountsDownAndMarksClaimableDays()
     {
         OpenNewServer();
