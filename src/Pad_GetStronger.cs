@@ -708,7 +708,7 @@ public class Pad_GetStronger : PadBase {
 							itempid = LoadConfigManager.clientGeneralConfig.getdeEqpStoneTpidByStntpLvl((int)eqpStonevar["conf"]["stntp"],addLvl);
 							if(itempid > 0)
 							{
-								stoneAttArr=UIUtility.getAttData(eqpStonevar["conf"]["att"][0]);
+								stoneAttArr=UIUtility.getAttData(LoadConfigManager.svrItemConfig.get_item_conf((uint)itempid)["conf"]["att"][0]);
 								defaultCompt+=UIUtility.GetAttToCombpt(stoneAttArr,PlayerManager.characterInfo);
 							}
 						}
@@ -1179,12 +1179,12 @@ public class Pad_GetStronger : PadBase {
 				
 				if(temdataobj.ContainsKey("shownext"))
 				{
-					badCom=getAnalycombatPt(APP.createGroup(new object[]{"type",type+"class","myClass",myClasslvl,"maxClass",(myClasslvl+1)})); 
+					badCom=getAnalycombatPt(APP.createGroup(new object[]{"type",type+"class","myClass",bestClass,"maxClass",(bestClass+1)})); 
 					effectvalue+=badCom; 
-					commpareinfo=DebugTrace.Printf(commpareinfo,new string[]{(myClasslvl+1).ToString(),badCom.ToString()});
+					commpareinfo=DebugTrace.Printf(commpareinfo,new string[]{(bestClass+1).ToString(),badCom.ToString()});
 				}
 				else{
-					badCom=getAnalycombatPt(APP.createGroup(new object[]{"type",type+"class","myClass",myClasslvl,"maxClass",myClass}));
+					badCom=getAnalycombatPt(APP.createGroup(new object[]{"type",type+"class","myClass",bestClass,"maxClass",myClass}));
 					effectvalue+=badCom;
 					commpareinfo=DebugTrace.Printf(commpareinfo,new string[]{myClass.ToString(),badCom.ToString()});
 				}               
@@ -1282,7 +1282,7 @@ public class Pad_GetStronger : PadBase {
 			Cross.Variant eqpInfo=LoadConfigManager.svrItemConfig.get_item_conf(item.info.tpid);
 			if(eqpInfo.ContainsKey("conf")&&eqpInfo["conf"].ContainsKey("pos"))
 			{
-				if(((int)eqpInfo["conf"]["pos"]==3)||((int)eqpInfo["conf"]["pos"]==6))
+				if((((int)eqpInfo["conf"]["pos"]==3)||((int)eqpInfo["conf"]["pos"]==6))&&(item.info.addition_att!=null))
 				{
 					myLvl+=item.info.addition_att.att_lvl;
 				}
@@ -1439,11 +1439,11 @@ public class Pad_GetStronger : PadBase {
 				}
 					continue;
 				case "streng":
-					// Without ordinary gear this counts as met, but _maxPt is not raised, so
-					// _myppt can exceed _maxPt and the score can pass 100.
+					// Without ordinary gear this counts as met and earns the full points.
 					if((selfEqpArr==null)||(selfEqpArr.Count==0))
 				{
 					retArr.Add(APP.createGroup(new object[]{"state",3,"type","streng"}));
+							_maxPt+=BESTPT;
 							_myppt+=BESTPT;
 							continue;
 						}
@@ -1451,10 +1451,11 @@ public class Pad_GetStronger : PadBase {
 				uint myLvl=geteqpStrengLvl();
 				Cross.Variant duraStr=temarrobj["qual"];
 				// Per-piece average against maxNum/15, using integer division. Example: 150 gives
-				// 10. Above that the aspect is skipped entirely, with no entry and no earned
-				// points, though _maxPt was already raised.
+				// 10. Above that the aspect counts as met, with no entry and the full points
+				// earned.
 				if(myLvl/selfEqpArr.Count>(int)duraStr[0]["maxNum"]/ 15)
 				{
+					_myppt+=BESTPT;
 					continue;
 				}
 				fobj["type"]=temarrobj["type"];
@@ -1552,6 +1553,7 @@ public class Pad_GetStronger : PadBase {
 				{
 					retArr.Add(APP.createGroup(new object[]{"state",3,"type","stone"}));
 					
+							_maxPt+=BESTPT;
 							_myppt+=BESTPT;
 							continue;
 						}
@@ -1602,6 +1604,7 @@ public class Pad_GetStronger : PadBase {
 					if(((hushiwan==null)||(hushiwan.Count==0))&&((xiangl==null)||(xiangl.Count==0)))
 				{
 					retArr.Add(APP.createGroup(new object[]{"state",3,"type","addatt"}));
+							_maxPt+=BESTPT;
 							_myppt+=BESTPT;
 							continue;
 						}
