@@ -1166,7 +1166,7 @@ public class Pad_cutscene : PadBase
             return;
         }
         changeTargetBtnGuid.SetActive(true);
-        UIButton btn = PlayerSkillUseController.Instance.switchTargetBtn.GetComponent<UIButton>();
+        UIButton btn = PlayerSkillUseController.Instance.switchTargetBtn != null ? PlayerSkillUseController.Instance.switchTargetBtn.GetComponent<UIButton>() : null;
         if (btn != null)
         {
             // Records where this delegate will sit in onClick. It removes itself only if it is
@@ -1271,9 +1271,8 @@ public class Pad_cutscene : PadBase
         {
             ShowPad(true);
         }
-        // The skip button is shown even when canSkip is false. Only its click handler depends on
-        // canSkip.
-        skip.SetActive(true);
+        // The skip button is shown only when canSkip is true.
+        skip.SetActive(canSkip);
         NpcModelPanelTrs.gameObject.SetActive(true);
         // Only x comes from the caller. The y and z values place the NPC model panel in front of
         // the pad.
