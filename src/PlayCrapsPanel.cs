@@ -437,7 +437,7 @@ public class PlayCrapsPanel : PadBase
 
         //把第一个去掉，已经在处理这个了
         var pho = _movePath[0];
-        _movePath.Remove(0);
+        _movePath.RemoveAt(0);
     }
     /// <summary>
     /// 调用播放小人移动
