@@ -1765,7 +1765,7 @@ public class PlayerSkillUseController : MonoBehaviour
     private void OnButton5SwipeOut(int type)
     {
         Variant temp3 = LoadConfigManager.svrSkillConfig.get_skill_conf(skillbutton5.skillId);
-        if (temp3.ContainsKey("skill_type"))
+        if (temp3 != null && temp3.ContainsKey("skill_type"))
         {
             // Same as the slot 4 swipe, tagged with slot 5.
             PlayerManager.Instance._shortcutBtnEventBack("showUI", (uint)temp3["skill_type"], 5);

@@ -170,4 +170,13 @@ public class CombatPadTests : IDisposable
         Assert.Equal("ForgePanel (ForgePanel)\tComposePanel (ComposePanel)", g.Lua("local F = CS.UnityEngine.GameObject.Find; return F('UI Root/ForgePanel'):GetComponent('ForgePanel'), F('UI Root/ComposePanel'):GetComponent('ComposePanel')"));
         Assert.Equal("True", g.Lua("return CS.ForgePanel ~= nil and CS.ComposePanel ~= nil"));
     }
+
+    [Fact]
+    public void SwipingOutOfAnEmptySlotFiveDoesNothing()
+    {
+        g.Send("s2c_role_info", "{\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Send("s2c_skill_list", "{\"skills\":[{\"skid\":100},{\"skid\":101}]}");
+        // Slot 5 holds no skill: the swipe must not throw (the fixture fails on a logged exception).
+        g.Drag("UI Root/MainGUIPanel/skillPad/skillbutton5/skillbtn", 0, 50);
+    }
 }
