@@ -116,6 +116,12 @@ public class PvpGuide : MonoBehaviour
             {
                 // After the start second the text is cleared.
                 time32 = string.Empty;
+                if (InPvpReadyTime)
+                {
+                    InPvpReadyTime = false;
+                    if (isNeedStart)
+                        ChangePlayMoveState(true);
+                }
                 setTimeText(time32);
             }
             if(oldTm != nowTm)
