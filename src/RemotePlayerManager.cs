@@ -625,8 +625,8 @@ public class RemotePlayerManager : MonoBehaviour {
 
 	/// <summary>
 	/// Serves from cache when possible. tp -1 takes any cached data; tp 1 needs equip to be
-	/// present. A needdb hit is used once and then removed. An expired entry is only removed, so
-	/// act is not called and no query is sent on that call. Any other miss stores act, replacing an
+	/// present. A needdb hit is used once and then removed. An expired entry is removed and then
+	/// handled as a miss. Any miss stores act, replacing an
 	/// earlier one for this cid, and queries the server.
 	/// </summary>
 	public enum PlayerInfoQueryType { EQUIP = 1 }
@@ -649,6 +649,8 @@ public class RemotePlayerManager : MonoBehaviour {
 				}else{
 					if(nowtime > _bsPlayerInfoCache[cid].tm){
 						_bsPlayerInfoCache.Remove(cid);
+						bs_backActlist[cid] = act;
+						query_ply_info(cid , tp , bslvl , needdb);
 					}else{
 						if(tp == -1 || (tp == 1 && _bsPlayerInfoCache[cid].data.equip != null)) {
 							act(cid , _bsPlayerInfoCache[cid].data);
@@ -687,6 +689,8 @@ public class RemotePlayerManager : MonoBehaviour {
 				}else{
 					if(nowtime > _playInfoCache[cid].tm){
 						_playInfoCache.Remove(cid);
+						backActlist[cid] = act;
+						query_ply_info(cid , tp , bslvl , needdb);
 					}else{
 						if(tp == -1 || (tp == 1 && _playInfoCache[cid].data.equip != null) ) {
 							act(cid , _playInfoCache[cid].data);

@@ -336,4 +336,22 @@ public class SocialJobTests : IDisposable
         g.Click("UI Root/UIToolTipManager/SystemTip/OK");
         Assert.Equal("{}", g.WaitFor("c2s_agree_invite_add_clan"));
     }
+
+    [Fact]
+    public void ViewingAgainAfterTheCacheExpiredAsksTheServerAgain()
+    {
+        g.Send("s2c_role_info", "{\"cid\":5}");
+        Friends();
+        g.Click(F + "listParent/_friend(Clone)/btn_offLien");
+        g.Click(F + "FriendOptPanel/BtnView");
+        Assert.NotNull(g.WaitFor("c2s_query_ply_info"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Aria\",\"carr\":1,\"combpt\":900}");
+        g.Click("UI Root/RoleInfoPanel/BtnClose");
+        g.Wait(1201); // the cache keeps a reply 1200 s
+        g.Click(F + "listParent/_friend(Clone)/btn_offLien");
+        g.Click(F + "FriendOptPanel/BtnView");
+        Assert.Equal("{\"cid\":7,\"tp\":1,\"bslvl\":null,\"needdb\":null}", g.WaitFor("c2s_query_ply_info"));
+        g.Send("s2c_query_ply_info_res", "{\"cid\":7,\"name\":\"Aria\",\"carr\":1,\"combpt\":950}");
+        Assert.True(GUIManager.RoleInfoPanel.gameObject.activeSelf);
+    }
 }
