@@ -84,11 +84,11 @@ public class SendFlowers : MonoBehaviour
         CurItemName.text = PopupList.value;
         for (int i = 0; i < flowers.Count;i++ )
         {
-            string Goname = SystemManager.database.GetLanguagePark("itemname", flowers[i].ToString());
-            // Skips the first 8 characters of the entry (the colour prefix) and compares the next
-            // 4 to the localized name, so a name of another length never matches and curTpid keeps
-            // its last value.
-            if (PopupList.value.Substring(8,4) == Goname)
+            string itemcolorstr = UIUtility.GetItemColorbyQual(LoadConfigManager.svrItemConfig.get_item_conf(flowers[i])["conf"]["qual"]._int, false);
+            string Goname = itemcolorstr + SystemManager.database.GetLanguagePark("itemname", flowers[i].ToString());
+            // Rebuilds the entry (colour prefix plus localized name) as OpenFlowerPanel does and
+            // compares it to the selected value.
+            if (PopupList.value == Goname)
             {
                 curTpid = (int)flowers[i];
             }
