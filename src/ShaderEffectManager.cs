@@ -107,7 +107,7 @@ public class ShaderEffectManager : MonoBehaviour
                     {
                         currentMesh = newMesh;
                     }
-                    if (baseMesh != null)
+                    if (currentMesh != null)
                     {
                         tcg = currentMesh.gameObject.GetComponent<ChangeMaterial>();
                         if (tcg == null)
@@ -199,6 +199,11 @@ public class ShaderEffectManager : MonoBehaviour
             }
         }
 
+        if (tcg == null)
+        {
+            Debug.LogError("changeMaterial   is  null  !!!!");
+            return;
+        }
         if (tcg.Materials[eEffectShaderType.GlowEffect] == null)
         {
             // Glow reuses the hit shader with a fixed strength of 4.4, glowColor as the inner
@@ -262,6 +267,12 @@ public class ShaderEffectManager : MonoBehaviour
             }
         }
 
+        if (tcg == null)
+        {
+            if (effectChangeOver != null)
+                effectChangeOver();
+            return;
+        }
         if (tcg.Materials[eEffectShaderType.DieEffect] == null)
         {
             tcg.Materials[eEffectShaderType.DieEffect] = new UnityEngine.Material(ShaderEffectManager.Instance.ListShader[eEffectShaderType.DieEffect]);
