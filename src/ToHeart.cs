@@ -55,8 +55,8 @@ public class ToHeart : MonoBehaviour
     public void SetGradeHearts(int level,bool lvlup)
     {
         // Up to 10 the level itself is the heart count; above that it is the remainder by
-        // cursweetlvl, e.g. level 13 with cursweetlvl 10 lights 3 hearts and level 20 lights none.
-        int count = level <= 10 ? level : level % cursweetlvl;
+        // cursweetlvl, e.g. level 13 with cursweetlvl 10 lights 3 hearts and level 20 lights 10.
+        int count = level <= 10 ? level : (level % cursweetlvl == 0 ? 10 : level % cursweetlvl);
         for(int j=0;j<starParent.childCount;j++)
         {
             if (j < count)
