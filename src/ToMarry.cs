@@ -101,9 +101,12 @@ public class ToMarry : MonoBehaviour {
 			}
 		}
         // count indexes widths and SwitchBgpos by count - 1, so it must be 1 or 2; with no higher
-        // ring left count is 0 and the index is out of range.
-        SwitchBg.width = widths[count - 1];
-        SwitchBg.transform.localPosition = SwitchBgpos[count - 1];
+        // ring left count is 0 and the background is left as it is.
+        if (count > 0)
+        {
+            SwitchBg.width = widths[count - 1];
+            SwitchBg.transform.localPosition = SwitchBgpos[count - 1];
+        }
 	}
 	public void OnClickChangeBtn(GameObject go)
 	{

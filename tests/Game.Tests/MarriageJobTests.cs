@@ -246,4 +246,14 @@ public class MarriageJobTests : IDisposable
         g.Click(Tip + "SystemTip/OK");
         Assert.NotNull(g.WaitFor("c2s_leave_lvl"));
     }
+
+    [Fact]
+    public void TheTopRingLeavesNothingToChange()
+    {
+        Married("{\"id\":20,\"tpid\":325,\"cnt\":2},{\"id\":22,\"tpid\":1502,\"cnt\":1}");
+        g.Send("s2c_marry_res", "{\"tp\":1,\"lvl\":3,\"pt\":400,\"swlvl\":1,\"swpt\":150,\"mate\":{\"cid\":7,\"name\":\"Alice\",\"iswife\":true},\"marryeqp\":[{\"tpid\":1502}]}");
+        g.Click(M + "BtnRing");
+        Assert.True(UnityEngine.EngineHost.FindPath(M + "ChangeRingPage").activeSelf);
+        Assert.DoesNotContain("1502", g.Dump(M + "ChangeRingPage"));
+    }
 }
