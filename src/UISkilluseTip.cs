@@ -39,8 +39,7 @@ public class UISKillUseTipManager : MonoBehaviour {
 
         //统计正在使用的tip数量
         int usingtipcount=0;
-        // Tips in use are counted before one is claimed, so the new tip takes the next free
-        // offset.
+        // Tips in use are counted before one is claimed.
         for (int i = 0; i < skilltips.Count; i++)
         {
             if (!skilltips[i].isFree)
@@ -94,8 +93,8 @@ public class UISKillUseTipManager : MonoBehaviour {
             return null;
         }
 
-        // Each tip in use moves the new one 73 units left; with two in use it goes to x = -146.
-        freetip.singletip.tweenpos.to.x = -73 * usingtipcount;
+        // Each tip sits 73 units left of the one before it in the pool; the third goes to x = -146.
+        freetip.singletip.tweenpos.to.x = -73 * skilltips.IndexOf(freetip);
         freetip.singletip.Initial(spriteName, statename, onclick);
 
 
