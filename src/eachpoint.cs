@@ -21,6 +21,8 @@ public class eachpoint : UnityEngine.MonoBehaviour
     public void ClearTile()
     {
         _bagitem.gameObject.SetActive(false);
+        chineseIcon.gameObject.SetActive(false);
+        icon.transform.localRotation = UnityEngine.Quaternion.identity;
         setIcon("紫色格子");
         icon.atlas = defaultAtlas;
     }
