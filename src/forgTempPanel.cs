@@ -25,7 +25,7 @@ public class forgTempPanel : MonoBehaviour
     void OnDragObject(GameObject go, Vector2 deltaPos)
     {
         ////对模型进行旋转
-        if (_dragRotate == null && modelParent.GetComponentsInChildren<UIDragRotation>(true) != null)
+        if (_dragRotate == null && modelParent.GetComponentsInChildren<UIDragRotation>(true).Length > 0)
         {
             // The rotation component lives under the spawned model, so it is looked up on the
             // first drag rather than in Awake.
