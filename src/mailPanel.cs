@@ -273,15 +273,15 @@ public class mailPanel : PadBase
 
                     }
 						if (data.itm.itm != null) {		//道具
-							for (int j = 0; j< data.itm.itm.Count; j++) {
-                                // Each reward takes one slot; more rewards than awardItems.Length
-                                // would index past the array.
+							for (int j = 0; j< data.itm.itm.Count && k < awardItems.Length; j++) {
+                                // Each reward takes one slot; rewards beyond awardItems.Length
+                                // are not shown.
                                 awardItems[k].ShowAwdInfo(APP.createGroup("tpid", data.itm.itm[j].id, "cnt", data.itm.itm[j].cnt), false);
                             k++;
 						    }
 					    }
 						if (data.itm.eqp != null) {		//装备
-							for (int j = 0; j< data.itm.eqp.Count; j++) {
+							for (int j = 0; j< data.itm.eqp.Count && k < awardItems.Length; j++) {
                                 awardItems[k].ShowAwdInfo(APP.createGroup("tpid", data.itm.eqp[j].id, "flvl", data.itm.eqp[j].flvl), false);
 								k++;
                             }

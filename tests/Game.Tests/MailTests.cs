@@ -148,4 +148,15 @@ public class MailTests : IDisposable
         Assert.True(Pad.none.activeSelf);
         Assert.False(Pad.left.activeSelf || Pad.right.activeSelf);
     }
+
+    [Fact]
+    public void MoreRewardsThanSlotsFillTheSlots()
+    {
+        OpenWith(list);
+        Select(1);
+        g.Send("s2c_get_mail", "{\"id\":1,\"tm\":" + now + ",\"title\":\"offlinetime\",\"msg\":\"\",\"itm\":{\"bndyb\":20,\"gld\":30," +
+            "\"itm\":[{\"id\":2001,\"cnt\":1},{\"id\":2001,\"cnt\":2},{\"id\":2001,\"cnt\":3},{\"id\":2001,\"cnt\":4},{\"id\":2001,\"cnt\":5},{\"id\":2001,\"cnt\":6},{\"id\":2001,\"cnt\":7}]}}");
+        Assert.Equal("Offline Reward", Pad.mailTitle.text);
+        Assert.Contains("label=\"6\"", g.Dump("UI Root/mailPanel/awardItems7"));
+    }
 }
