@@ -41,8 +41,7 @@ public class template_mis_line : UnityEngine.MonoBehaviour
             }
             else
             {
-                // A row without data clears the reward view, yet UpdateMis below still reads
-                // misData.
+                // A row without data clears the reward view; UpdateMis below skips the config read.
                 GUIManager.TaskPanel.ClearAward();
             }
 
@@ -61,7 +60,7 @@ public class template_mis_line : UnityEngine.MonoBehaviour
     /// </summary>
     public void UpdateMis()
     {
-        Cross.Variant confData = LoadConfigManager.svrMissionConfig.get_mission_conf(
+        Cross.Variant confData = misData == null ? null : LoadConfigManager.svrMissionConfig.get_mission_conf(
             (uint)misData["tp"], PlayerManager.characterInfo.camp);
 
         if (confData != null)
