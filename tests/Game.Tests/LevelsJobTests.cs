@@ -37,6 +37,9 @@ public class LevelsJobTests : IDisposable
         g.Send("s2c_lvl_cnt_info", "{\"cnts\":[{\"ltpid\":112,\"diff\":1,\"free_cnt\":0,\"buy_cnt\":2}]}");
         g.Open(open_window_type.CopyMapPanel);
         g.Click("UI Root/pad_CopyMap/Levels/120");
+        Assert.Equal("This level needs a new team. Create one?", Tip);
+        g.Send("s2c_team_info", "{\"leader\":1}");
+        g.Click("UI Root/pad_CopyMap/Levels/120");
         Assert.Equal("Your team leader has not opened this level yet.", Text("UIToolTipManager/PopTip"));
         g.Click("UI Root/pad_CopyMap/Levels/111");
         Assert.Equal("Spend Health Potion*1 to enter Potion Cellar?", Tip);
@@ -103,6 +106,17 @@ public class LevelsJobTests : IDisposable
         Assert.Equal("Spend 30 ingots to extend the time?", Tip);
         Ok();
         Assert.Matches("^{\"tp\":44,\"subtp\":1,.*\"add_time_id\":2", g.WaitFor("c2s_ply_msg"));
+    }
+
+    [Fact]
+    public void CrossBossAutoBuyBuysTimeOnceAtThirtySecondsLeft()
+    {
+        g.Send("s2c_role_info", "{\"yb\":100,\"iid\":5,\"cid\":5,\"carr\":1,\"sex\":1,\"hp\":1000}");
+        g.Open(open_window_type.CrossServiceHall);
+        g.Send("s2c_enter_lvl_res", "{\"ltpid\":9002,\"llid\":7,\"diff_lvl\":1,\"end_tm\":" + (Now + 32) + "}");
+        g.Click("UI Root/CopyGuidePanel/CrossBoss/autoBuy");
+        g.Wait(4);
+        Assert.Single(g.Requests, r => r.StartsWith("c2s_ply_msg {\"tp\":44,"));
     }
 
     [Fact]
