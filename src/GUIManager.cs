@@ -64,7 +64,7 @@ public class GUIManager : MonoBehaviour
         if (pads.TryGetValue(typeof(T), out pad) && pad != null) return (T)pad;
         GameObject prefab = (GameObject)Resources.Load("UI/" + typeof(T).Name);
         prefab.SetActive(false);
-        GameObject go = (GameObject)Instantiate(prefab);
+        GameObject go = Instantiate(prefab);
         prefab.SetActive(true);
         go.name = typeof(T).Name;
         go.transform.parent = Instance.transform;
