@@ -14,7 +14,7 @@ public static class NGUITools
             t.parent = parent.transform;
             t.localPosition = Vector3.zero;
             t.localRotation = Quaternion.identity;
-            t.localScale = new Vector3(1f, 1f, 1f);
+            t.localScale = Vector3.one;
             go.layer = parent.layer;
         }
         return go;

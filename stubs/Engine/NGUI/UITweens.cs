@@ -107,8 +107,8 @@ public class TweenPosition : UITweener
 
 public class TweenScale : UITweener
 {
-    public Vector3 from = new Vector3(1f, 1f, 1f);
-    public Vector3 to = new Vector3(1f, 1f, 1f);
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
 
     protected override void OnUpdate(float factor) { transform.localScale = Lerp(from, to, factor); }
 

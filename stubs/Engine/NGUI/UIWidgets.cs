@@ -13,7 +13,7 @@ public class UIWidget : UIRect
 {
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
-    public Color color = new Color(1f, 1f, 1f, 1f);
+    public Color color = Color.white;
     public Pivot pivot = Pivot.Center;
     public int depth;
     public int width = 100;
@@ -70,10 +70,10 @@ public class UILabel : UIWidget
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     public UIFont bitmapFont;
     public Effect effectStyle = Effect.None;
-    public Color effectColor = new Color(0f, 0f, 0f, 1f);
+    public Color effectColor = Color.black;
     public Overflow overflowMethod = Overflow.ShrinkContent;
     public bool applyGradient;
-    public Color gradientTop = new Color(1f, 1f, 1f, 1f);
+    public Color gradientTop = Color.white;
     public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f, 1f);
 
     // No glyph metrics here, so the collider keeps its size.
