@@ -623,13 +623,13 @@ public class RemotePlayerManager : MonoBehaviour {
 		}
 	}
 
+	public enum PlayerInfoQueryType { EQUIP = 1 }
 	/// <summary>
 	/// Serves from cache when possible. tp -1 takes any cached data; tp 1 needs equip to be
 	/// present. A needdb hit is used once and then removed. An expired entry is removed and then
-	/// handled as a miss. Any miss stores act, replacing an
-	/// earlier one for this cid, and queries the server.
+	/// handled as a miss. Any miss stores act, replacing an earlier one for this cid, and queries
+	/// the server.
 	/// </summary>
-	public enum PlayerInfoQueryType { EQUIP = 1 }
 	public void GetPlayerInfoByCid(uint cid , Action<uint , s2c_query_ply_info_res> act , int tp = -1 , bool bslvl = false , bool needdb = false) {
 		long nowtime = APP.Instance.timer.getTimer();
 		if (bslvl) {
