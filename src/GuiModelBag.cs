@@ -54,11 +54,11 @@ public class GuiModelBag : MonoBehaviour
         if (modelParent != null && modelParent.gameObject.activeSelf && modelParent.childCount != 0)
         {
             SkinnedMeshRenderer[] smrs = modelParent.GetComponentsInChildren<SkinnedMeshRenderer>();
-            int key = 0;
+            int smrKey = 0;
             for (int i = 0; i < smrs.Length; i++)
             {
                 SkinnedMeshRenderer smr = smrs[i];
-                for (int index = 0; index < smr.materials.Length; index++, key++)
+                for (int index = 0; index < smr.materials.Length; index++, smrKey++)
                 {
                     if (isGray)
                     {
@@ -69,9 +69,9 @@ public class GuiModelBag : MonoBehaviour
                         // Keys count materials in order across all renderers. For example, with two
                         // materials per renderer, renderer 1's material 0 uses key 2. Materials
                         // without a saved key keep their current colour.
-                        if (OldSmrColor.ContainsKey(key))
+                        if (OldSmrColor.ContainsKey(smrKey))
                         {
-                            smr.materials[index].color = OldSmrColor[key];
+                            smr.materials[index].color = OldSmrColor[smrKey];
                         }
                     } 
                 }
@@ -113,13 +113,13 @@ public class GuiModelBag : MonoBehaviour
         if (OldSmrColor.Count <= 0 && modelParent != null && modelParent.gameObject.activeSelf)
         {
             SkinnedMeshRenderer[] smrs = modelParent.GetComponentsInChildren<SkinnedMeshRenderer>();
-            int key = 0;
+            int smrKey = 0;
             for (int i = 0; i < smrs.Length; i++)
             {
                 SkinnedMeshRenderer smr = smrs[i];
-                for (int index = 0; index < smr.materials.Length; index++, key++)
+                for (int index = 0; index < smr.materials.Length; index++, smrKey++)
                 {
-                    OldSmrColor[key] = smr.materials[index].color;
+                    OldSmrColor[smrKey] = smr.materials[index].color;
                 }
             }
         }
