@@ -37,15 +37,6 @@ public class UISKillUseTipManager : MonoBehaviour {
         bool isreuse = false;
         SkillTip freetip = null;
 
-        //统计正在使用的tip数量
-        int usingtipcount=0;
-        // Tips in use are counted before one is claimed.
-        for (int i = 0; i < skilltips.Count; i++)
-        {
-            if (!skilltips[i].isFree)
-                usingtipcount++;
-        }
-
        
 
         //寻找能重用的tip
