@@ -1244,7 +1244,7 @@ public class ForgePanel : PadBase
                 {
                     if (j > 29)
                     {
-                        return;
+                        break;
                     }
                     itemTemp.Add(bi);
                     j++;
@@ -3040,7 +3040,7 @@ public class ForgePanel : PadBase
         {
             return;
         }
-        if(topItem != null && topItem.bagItem != null && topItem.bagItem.info != null)
+        if(currentPage == "BtnAttached" && topItem != null && topItem.bagItem != null && topItem.bagItem.info != null)
         {
             SetAttachedPanelByBageItem(topItem.bagItem);
         }
@@ -3098,7 +3098,7 @@ public class ForgePanel : PadBase
         {
             return;
         }
-        if (topItem != null && topItem.bagItem != null && topItem.bagItem.info != null)
+        if (currentPage == "BtnAttached" && topItem != null && topItem.bagItem != null && topItem.bagItem.info != null)
         {
             SetAttachedPanelByBageItem(topItem.bagItem);
         }

@@ -1,5 +1,6 @@
 // The forge jobs (ForgePanel, BagLinkTips, forgTempPanel) driven through server messages, console windows and clicks.
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,22 @@ public class ForgeJobTests : IDisposable
         Sent("c2s_eqp_forge", "\"tp\":11,");
         g.Send("s2c_eqp_forge_res", "{\"tp\":11,\"id\":77,\"stn\":[{\"idx\":0,\"is_active\":true},{\"idx\":1,\"is_active\":true},{\"idx\":2,\"is_active\":true}]}");
         Assert.Equal("Inlay an attack or defense gem.", Text("tfStones/child2/child1"));
+    }
+
+    [Fact]
+    public void InlayKeepsTheChosenStoneWhileTheBagChangesAndListsThirtyOfMoreStones()
+    {
+        Bag("{\"id\":301,\"tpid\":5102,\"cnt\":1},{\"id\":302,\"tpid\":5103,\"cnt\":1},{\"id\":303,\"tpid\":5103,\"cnt\":1}");
+        g.Open(open_window_type.ForgePanelInlay);
+        Click("tfList1BagItems/slot0");
+        Click("tfList2BagItems/slot2");
+        Bag("{\"id\":301,\"tpid\":5102,\"cnt\":1},{\"id\":302,\"tpid\":5103,\"cnt\":2},{\"id\":303,\"tpid\":5103,\"cnt\":1}");
+        Bag("{\"id\":302,\"tpid\":5103,\"cnt\":2},{\"id\":303,\"tpid\":5103,\"cnt\":1}");
+        Click("PanelInlay/BtnChange");
+        Sent("c2s_embed_stone", "\"stnids\":[303]");
+        Bag(string.Join(",", Enumerable.Range(1001, 31).Select(id => "{\"id\":" + id + ",\"tpid\":5102,\"cnt\":1}")));
+        Click("tfList1BagItems/slot0");
+        Assert.Equal("icon_gem_atk", EngineHost.FindPath(P + "tfList2BagItems/slot29/SpriteIcon").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
