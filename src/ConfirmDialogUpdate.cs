@@ -46,7 +46,6 @@ public class ConfirmDialogUpdate : MonoBehaviour
     public void ShowNetworkTip(Action action)
     {
         // Retry closes the dialog before the callback runs, so the callback can open a new dialog.
-        // OnConfirm then closes it again right after.
         this.ShowConfirm("提示", "您当前的网络状况不太给力\n建议确认网络通畅后重试", "重试", () =>
         {
             this.CloseDialog();
@@ -162,25 +161,25 @@ public class ConfirmDialogUpdate : MonoBehaviour
         }
     }
     /// <summary>
-    /// The dialog closes after the action, so an action that opens a new dialog here has it hidden
-    /// straight away.
+    /// The dialog closes before the action, so an action that opens a new dialog here leaves it
+    /// shown.
     /// </summary>
     public void OnConfirm()
     {
+        CloseDialog();
         if (confirmButtonAction != null)
         {
             confirmButtonAction();
         }
-        CloseDialog();
     }
 
     public void OnCancel()
     {
+        CloseDialog();
         if (cancelButtonAction != null)
         {
             cancelButtonAction();
         }
-        CloseDialog();
     }
 
 }

@@ -73,12 +73,12 @@ public class SystemManager : MonoBehaviour
         Connect(host, port);
     }
 
-    // The connecting animation shows while connecting; a failed connect shows the network error dialog, whose retry connects again on the next frame (after its OK closed it).
+    // The connecting animation shows while connecting; a failed connect shows the network error dialog, whose retry connects again.
     static void Connect(string host, int port)
     {
         ConfirmDialogUpdate.ShowConnectingAnimation();
         try { NetworkManager.Connect(host, port); }
-        catch (System.Net.Sockets.SocketException) { ConfirmDialogUpdate.ShowNetworkError(() => FrameTimerHeap.AddTimer(0, 0, () => Connect(host, port))); }
+        catch (System.Net.Sockets.SocketException) { ConfirmDialogUpdate.ShowNetworkError(() => Connect(host, port)); }
         finally { ConfirmDialogUpdate.HideConnectingAnimation(); }
     }
 
