@@ -120,10 +120,10 @@ public class UIToolmissonTip : MonoBehaviour
         {
             cancelAction();
             cancelAction = null;
-            CountTime = -1;
-            timelabel.gameObject.SetActive(false);
-            SureAction = null;
         }
+        CountTime = -1;
+        timelabel.gameObject.SetActive(false);
+        SureAction = null;
         gameObject.SetActive(false);
         if (PadBase.activePadBaseListClone == null || PadBase.activePadBaseListClone.Count == 0)
         {
