@@ -195,7 +195,8 @@ public class GuiModelBag : MonoBehaviour
             
             yield return null;
 
-
+            // The spawn runs on assetBundleNew, so it ends here itself if this bag was destroyed.
+            if (this == null) yield break;
             modelObj = characterGene.characterRoot.transform;
             modelParent = parent;
 
@@ -270,6 +271,7 @@ public class GuiModelBag : MonoBehaviour
 
         // Waits one frame before the show animation and render-queue pass.
         yield return null;
+        if (this == null) yield break;
 
         if (playShowWhenSpanwed)
         {
@@ -312,7 +314,7 @@ public class GuiModelBag : MonoBehaviour
             yield return null;
         }
 
-        if (abinfo.objInst == null)
+        if (this == null || abinfo.objInst == null)
             yield break;
         GameObject go = abinfo.objInst as GameObject;
 
@@ -326,6 +328,7 @@ public class GuiModelBag : MonoBehaviour
 
 
         yield return null;
+        if (this == null) yield break;
         if (playShowWhenSpawned)
         {
             PlayShowAnim();
