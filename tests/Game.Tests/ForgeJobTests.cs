@@ -80,7 +80,7 @@ public class ForgeJobTests : IDisposable
     }
 
     [Fact]
-    public void InlayKeepsTheChosenStoneWhileTheBagChangesAndListsThirtyOfMoreStones()
+    public void InlayKeepsTheChosenStoneWhileTheBagChangesAndFillsThirtySlotsFromMoreStones()
     {
         Bag("{\"id\":301,\"tpid\":5102,\"cnt\":1},{\"id\":302,\"tpid\":5103,\"cnt\":1},{\"id\":303,\"tpid\":5103,\"cnt\":1}");
         g.Open(open_window_type.ForgePanelInlay);
